@@ -1,0 +1,772 @@
+using System;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
+using com.elrevia.tormelin.gui.util;
+using com.tormelin;
+using com.tormelin.viewcomparemerge;
+
+namespace com.elrevia.tormelin.gui
+{
+	public class DialogUtils{
+
+		private const string PERIOD              = ".";
+		private const string ASTERISK            = "*";
+		private const string SHORTCUT_FILE_EXT   = "stx";
+		private const string VBAR                = "|";
+		private const string SOFTWARE_KEY        = "SOFTWARE";
+		private const string ELREVIA_KEY         = "Elrevia";
+		private const string SDK_KEY             = "TormeLin SDK";
+
+		
+		private DialogUtils()
+		{
+		}
+
+		public static bool showOKCancel(System.Windows.Forms.Control component, object parent, string title)
+		{
+			return showOKCancel(component, (OkEnabler) null, parent, title, (InputValidator) null, (ActionInfo) null);
+		}
+
+		public static bool showOKCancel(System.Windows.Forms.Control component, object parent, string title, bool showOK)
+		{
+			if (showOK)
+				return showOKCancel(component, parent, title);
+			
+			// When OK is hidden, only a Close button is offered, and the result is always false,
+			// whatever the user does.
+			showClose(component, parent, title);
+			return false;
+		}
+		
+		public static bool showOKCancel(System.Windows.Forms.Control component, object parent, string title, InputValidator validator)
+		{
+			return showOKCancel(component, (OkEnabler) null, parent, title, validator, (ActionInfo) null);
+		}
+		
+		public static bool showOKCancel(System.Windows.Forms.Control component, object parent, string title, InputValidator validator, ActionInfo okText)
+		{
+			return showOKCancel(component, (OkEnabler) null, parent, title, validator, okText);
+		}
+		
+		public static bool showOKCancel(System.Windows.Forms.Control component, OkEnabler enabler, object parent, string title, InputValidator validator)
+		{
+			return showOKCancel(component, enabler, parent, title, validator, (ActionInfo) null);
+		}
+		
+		public static bool saveDirtyEmbeddedEditors(TormeLinDesktop desktop, com.tormelin.View view)
+		{
+			return true;
+		}
+		
+		public static void  closeAllEmbeddedEditors(TormeLinDesktop desktop, com.tormelin.View view)
+		{
+		}
+		
+		public static bool showOKCancel(object component, OkEnabler enabler, object parent, string title, InputValidator validator, ActionInfo okText)
+		{
+			// Any object that is not a Control shows no dialog and counts as cancelled.
+			if (component is System.Windows.Forms.Control)
+			{
+				System.Windows.Forms.Control com = (System.Windows.Forms.Control) component;
+				System.Windows.Forms.IWin32Window win = UIUtils.findControlWindow(parent);
+				OkCancelDialog okDialog = new OkCancelDialog(title);
+				if(validator != null)okDialog.setInputValidator(validator);
+				if(enabler != null)enabler.addOkEnablerListener(okDialog);
+				if(okText != null)okDialog.setOkText(okText);
+				okDialog.addCenterControl(com);
+				okDialog.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+				okDialog.ShowDialog(win);
+				// The result is read before Dispose, because the dialog object is not used
+				// afterwards.
+				bool ok = okDialog.getIsOK();
+				okDialog.Dispose();
+				return ok;
+			}
+			return false;
+		}
+		
+		public static bool showOKCancelWithPack(object component, OkEnabler enabler, object parent, string title, InputValidator validator, ActionInfo okText)
+		{
+			if (component is System.Windows.Forms.Control)
+			{
+				System.Windows.Forms.Control com = (System.Windows.Forms.Control) component;
+				System.Windows.Forms.IWin32Window win = UIUtils.findControlWindow(parent);
+				OkCancelDialog okDialog = new OkCancelDialog(title);
+				if (validator != null)okDialog.setInputValidator(validator);
+				if (enabler != null)enabler.addOkEnablerListener(okDialog);
+				if (okText != null)okDialog.setOkText(okText);
+				okDialog.addCenterControl(com);
+				okDialog.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+				okDialog.ShowDialog(win);
+				bool ok = okDialog.getIsOK();
+				okDialog.Dispose();
+				return ok;
+			}
+			return false;
+		}
+
+		public static bool showOK(object component, object parent, string title)
+		{
+			if (component is System.Windows.Forms.Control)
+			{
+				System.Windows.Forms.Control com = (System.Windows.Forms.Control) component;
+				System.Windows.Forms.IWin32Window win = UIUtils.findControlWindow(parent);
+				OkCancelDialog okDialog = new OkCancelDialog(title);
+				// Only one button is shown, and its label comes from the OK action. The return
+				// value reports whether the dialog ended through that button.
+				okDialog.setOkInvisible(ErrorHandlerOption.OK.getActionInfo());
+				okDialog.addCenterControl(com);
+				okDialog.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+				okDialog.ShowDialog(win);
+				bool ok = okDialog.getIsOK();
+				okDialog.Dispose();
+				return ok;
+			}
+			return false;
+		}
+		
+		public static void showClose(object component, object parent, string title)
+		{
+			if (component is System.Windows.Forms.Control)
+			{
+				System.Windows.Forms.Control com = (System.Windows.Forms.Control) component;
+				System.Windows.Forms.IWin32Window win = UIUtils.findControlWindow(parent);
+				OkCancelDialog okDialog = new OkCancelDialog(title);
+				okDialog.setOkInvisible(Res.getActionInfo(ResIDs.CLOSE_BUTTON_ACTION));
+				okDialog.addCenterControl(com);
+				okDialog.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+				okDialog.ShowDialog(win);
+				okDialog.Dispose();
+			}
+		}
+		
+		public static OperationControl createProgressMeter(object parent)
+		{
+      System.Windows.Forms.IWin32Window win = UIUtils.findControlWindow(parent);
+			ProgressMeter meter = new ProgressMeter();
+			meter.setOwner(win);
+			meter.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			return meter;
+		}
+
+		public static ErrorHandler createErrorHandler(object parent)
+		{
+			// A parent that is not a Control produces a handler with a null owner window.
+			System.Windows.Forms.Control win = null;
+			if (parent is System.Windows.Forms.Control)
+				win = (System.Windows.Forms.Control) parent;
+			return new ErrorHandlerImpl(win);
+		}
+		
+		public static void initializeEditors()
+		{
+			// Guards against registering the factory a second time. The flag is not synchronized,
+			// so calls are expected on one thread.
+			if (!DialogUtils.editorsInitialized)
+			{
+				DialogUtils.editorsInitialized = true;
+				ItemEditorManager.registerEditorFactory(new DialogUtils_ItemEditorFactory1());
+			}
+		}
+		
+		public static bool addWorkRecord(object parent, Task task, WorkRecord record, bool doUpdate)
+		{
+			WorkRecordControl wrControl = new WorkRecordControl(task);
+			wrControl.setWorkRecord(record);
+			WorkRecord[] records = task.getWorkRecords();
+			// The sort works in place on the array returned by getWorkRecords, so the control
+			// receives the records in sorted order.
+			java.util.Arrays.sort(records, new com.elrevia.tormelin.gui.DialogUtils.DialogUtils_ComparatorImpl2());
+			wrControl.setAllRecords(records, true);
+			InputValidator validator = new DialogUtils__InputValidatorImpl03(wrControl);
+			if (DialogUtils.showOKCancel(wrControl, parent,Res.getString(ResIDs.WORK_RECORD_DIALOG_TITLE), validator))
+			{
+				// The returned record is not used here. The call is made for its effect of writing
+				// the dialog's values into the record before the task is updated.
+				WorkRecord created = wrControl.updateWorkRecord();
+				// Only a task that is pending or ready to start is moved to in progress. A task in
+				// any other status keeps it, but update() is still called for every accepted
+				// entry.
+				int status = task.getStatus().getID();
+				if (status == Task.Status.PENDING.getID() || status == Task.Status.READY_TO_START.getID())
+					task.setStatus(Task.Status.IN_PROGRESS);
+				task.update();
+				return true;
+			}
+			return false;
+		}
+
+		public static bool showVCMWizard(object parent, View currentView, VCMOptions options)
+		{
+			return false;
+		}
+		
+		public static View showOpenProjectWizard(object parent, ServerInfoCollection list)
+		{
+		  System.Windows.Forms.IWin32Window win = UIUtils.findControlWindow(parent);
+			OpenProjectWizard wizard = new OpenProjectWizard((object)win, (ServerInfoCollection)null);
+			if (wizard.showWizard())
+			{
+				View newView = wizard.getSelectedView();
+				if (newView != null)
+				{
+					if (newView.isAccessible())
+					{
+						// Every server the wizard connected to, except the one that owns the
+						// returned view, is disconnected. That keeps the chosen view's connection
+						// alive for the caller.
+						wizard.disconnectServers(new Server[]{newView.getServer()});
+						return newView;
+					}
+					// An inaccessible view is not returned. After the warning, control falls
+					// through to disconnect all servers and return null.
+					OpenProjectWizard.warnNoAccessRights(win);
+				}
+			}
+			// Any path that returns no view (cancel, no selection, or no access) passes null,
+			// which disconnects all servers the wizard opened.
+			wizard.disconnectServers(null);
+			return null;
+		}
+		
+		public static View showNewProjectWizard(object parent, ServerInfoCollection list)
+		{
+			System.Windows.Forms.IWin32Window win = UIUtils.findControlWindow(parent);
+			NewProjectWizard wizard = new NewProjectWizard((object)win, (ServerInfoCollection)null);
+			if (wizard.showWizard())
+			{
+				View newView = wizard.getNewView();
+				if (newView != null)
+				{
+					// This keeps the server of the new view connected and releases the others, as
+					// the open-project wizard does.
+					wizard.disconnectServers(new Server[]{newView.getServer()});
+					return newView;
+				}
+			}
+			wizard.disconnectServers(null);
+			return null;
+		}
+		
+		public static View showNewViewWizard(object parent, View currentView)
+		{
+			System.Windows.Forms.IWin32Window win = UIUtils.findControlWindow(parent);
+			NewViewWizard wizard = new NewViewWizard((object)win, currentView);
+			if (wizard.showWizard())
+			{
+				return wizard.getNewView();
+			}
+			return null;
+		}
+		
+		public static int[] getWindowDimensions(object window)
+		{
+			int[] dimension = null;
+			// The null check is redundant with "is", which is already false for null.
+			if (window != null && window is System.Windows.Forms.Form)
+			{
+				System.Windows.Forms.Form frame = (System.Windows.Forms.Form) window;
+				// The array order is top, left, bottom, right. The bottom and right edges come
+				// from the client size, so borders and the caption are not counted.
+				dimension = new int[]{frame.Top, frame.Left, frame.Top+frame.ClientSize.Height, frame.Left+frame.ClientSize.Width};
+			}
+			return dimension;
+		}
+		
+		public static bool isFrameMaximized(object window)
+		{
+			if (window != null && window is System.Windows.Forms.Form)
+				return ((System.Windows.Forms.Form) window).WindowState.Equals((object)(System.Windows.Forms.FormWindowState.Maximized));
+			return false;
+		}	
+		
+		public static string getScreenID(object window)
+		{
+			// A non-Form or null window gives an empty ID, never null.
+			string sid = "";
+			if (window != null && window is System.Windows.Forms.Form)
+			{
+				System.Windows.Forms.Form frame = (System.Windows.Forms.Form) window;
+
+				System.Windows.Forms.Screen screen = System.Windows.Forms.Screen.FromControl(frame);
+				sid = screen.DeviceName;
+			}
+			return sid;
+		}
+
+		public static View[] getWorkspaceViews(object desktop)
+		{
+			if (desktop != null && desktop is TestMain)
+				return ((TestMain) desktop).getViews();
+			return null;
+		}
+		
+		public static ShortcutContainer getWorkspaceShortcutContainer(object desktop, View view)
+		{
+			if (desktop != null && desktop is TestMain)
+				return ((TestMain) desktop).getShortcutContainer(view);
+			return null;
+		}
+
+		public static java.io.File showSaveShortcutFileChooser(string defaultName, object parent)
+		{
+			System.Windows.Forms.Control win = null;
+			if (parent is System.Windows.Forms.Control)
+				win = (System.Windows.Forms.Control) parent;
+
+			System.Windows.Forms.SaveFileDialog chooser = new System.Windows.Forms.SaveFileDialog();
+			chooser.Title = Res.getString(ResIDs.SHORTCUT_SAVE_AS_TITLE);
+
+			String ext = ASTERISK + PERIOD + SHORTCUT_FILE_EXT;
+			// The filter string takes the form "description|pattern", for example "Shortcut files
+			// (*.stx)|*.stx", as SaveFileDialog.Filter requires.
+			chooser.Filter = (Res.formatKey(ResIDs.SHORTCUT_FILES_FILTER_DESCRIPTION,new object[]{ext})) + DialogUtils.VBAR + ext;
+
+			java.io.File cFile = new java.io.File(defaultName);
+      // The default name is split so the dialog opens in its folder with only the file name filled
+      // in. A bare name yields a null parent and no initial folder.
+      chooser.InitialDirectory = cFile.getParent();
+			chooser.FileName       = cFile.getName();
+
+			System.Windows.Forms.DialogResult result = chooser.ShowDialog(win);
+
+			if (result.Equals((object)(System.Windows.Forms.DialogResult.OK)))
+			{
+				java.io.File    file = new java.io.File(chooser.FileName);
+				String 			name = file.getName();
+				String 			abbr = PERIOD + SHORTCUT_FILE_EXT;
+				// The check lower-cases the name, so "a.STX" keeps its name while "a" becomes
+				// "a.stx".
+				if (!name.ToLower().EndsWith(abbr, StringComparison.Ordinal))
+				{
+					name = name + abbr;
+					file = new java.io.File(file.getParent(), name);
+				}
+				return file;
+			}
+			return null;
+		}
+		
+		public static java.io.File showOpenShortcutFileChooser(object parent)
+		{
+      System.Windows.Forms.Control win = null;
+			if (parent is System.Windows.Forms.Control)
+				win = (System.Windows.Forms.Control) parent;
+
+      System.Windows.Forms.OpenFileDialog chooser = new System.Windows.Forms.OpenFileDialog();
+			chooser.Title = (Res.getString(ResIDs.SHORTCUT_OPEN_TITLE));
+
+			String ext = ASTERISK + PERIOD + SHORTCUT_FILE_EXT;
+			chooser.Filter = (Res.formatKey(ResIDs.SHORTCUT_FILES_FILTER_DESCRIPTION,new object[]{ext})) + DialogUtils.VBAR + ext;
+
+			System.Windows.Forms.DialogResult result = chooser.ShowDialog(win);
+
+			if (result.Equals((object)(System.Windows.Forms.DialogResult.OK)))
+			{
+				java.io.File file = new java.io.File(chooser.FileName);
+				return file;
+			}
+			return null;
+		}
+		
+		public static void showPersonalOptions(object parent, ErrorHandler handler)
+		{
+			System.Windows.Forms.Control win = null; 
+			if (parent is System.Windows.Forms.Control)
+				win = (System.Windows.Forms.Control) parent;
+
+			try
+			{
+				PersonalOptions options = new PersonalOptions();
+				OkCancelDialog  dialog  = new OkCancelDialog(Res.getString(ResIDs.PERSONAL_OPTIONS_TITLE));
+				dialog.addCenterControl(options);
+				dialog.setInputValidator(options);
+				dialog.ShowDialog(win);
+				// Options are refreshed only when the parent is itself the main window, not when
+				// it is a control inside it.
+				if (dialog.getIsOK() && parent is TestMain)
+					((TestMain) parent).refreshPersonalOptions();
+			}
+			catch (java.io.IOException x)
+			{
+				// Only IOException is handled here. Other exceptions from building or showing the
+				// dialog propagate to the caller.
+				handler.handleError(null, null, x, null, null, 0, 0, 1);
+			}
+		}
+		
+		public static void showComparePropsDialog(object parent, ViewMember left, ViewMember right)
+		{
+			Property[] props = SDKDisplayNames.getCompareProperties(left.getType());
+
+			ViewMemberList list = new ViewMemberList(left);
+			list.addValid(right);
+
+			// The 2 matches the two members, left and right, added to the list above.
+			string tempfile = SDKDisplayNames.generateCompareHTML(list, 2, props);
+
+			long   ts    = java.lang.System.currentTimeMillis();
+			object obj   = new object();
+
+      System.Windows.Forms.Control win = null;
+			if (parent is System.Windows.Forms.Control)
+				win = (System.Windows.Forms.Control) parent;
+
+			try
+			{
+				// The hash code of a new object and the current time in milliseconds together make
+				// the temp file name distinct between calls. The file is left in the temp folder
+				// after it is shown.
+				java.io.File tmpFile = new java.io.File(System.IO.Path.GetTempPath(),"st-propCompare"+ obj.GetHashCode() + "-" + ts + ".html");
+				// The file is written through the Java stream with the platform default encoding
+				// and closed before the help viewer opens it, so the full page is on disk when it
+				// is read.
+				java.io.PrintWriter tmp = new java.io.PrintWriter(new java.io.FileOutputStream(tmpFile));
+				tmp.write(tempfile);
+				tmp.flush();
+				tmp.close();
+				System.Windows.Forms.Help.ShowHelp(win, tmpFile.getAbsolutePath());
+			}
+			catch (java.io.IOException x)
+			{
+				UserInput.showError(new ErrorHandlerImpl(win), x); 
+			}
+		}
+		
+		public static void showEditFiltersDialog(object parent)
+		{
+			if (parent is ItemsPane)
+			{
+				ItemsPane ip = (ItemsPane) parent;
+				FilterAndQueryManager mgr = ip.getFilterAndQueryManager();
+				FilterComponent comp = new FilterComponent();
+				comp.setMananger(mgr);
+				comp.setSelectedFilter(ip.getFilter());
+				comp.setView(ip.getView());
+				OkCancelDialog dlg = new OkCancelDialog(Res.getString(ResIDs.FILTERS_TITLE));
+				dlg.addCenterControl(comp);
+				dlg.setInputValidator(comp);
+				dlg.ShowDialog(ip);
+				
+				FilterChooser choose = ip.getFilterChooser();
+				// The previous selection is read after the dialog closes but before the manager is
+				// reassigned, since reassigning may repopulate the chooser and lose the selection.
+				Filter prevFilter = choose.getSelectedFilter();
+				// The manager is reassigned whether the dialog was accepted or cancelled, so edits
+				// made in the dialog are reflected in the chooser's list either way.
+				choose.setFilterAndQueryManager(mgr);
+				if (dlg.getIsOK())
+				{
+					Filter newFltr = comp.getSelectedFilter();
+					if (newFltr != null)
+						choose.selectFilter(newFltr);
+					else
+						choose.selectFilter(prevFilter);
+				}
+				else
+				{
+					choose.selectFilter(prevFilter);						
+				}
+
+				// If neither the dialog result nor the previous filter leaves a selection, the
+				// first entry is chosen so the pane is never left without a filter while entries
+				// exist.
+				if (choose.getSelectedFilter()==null && choose.Items.Count > 0)
+					choose.SelectedIndex = 0;
+			}
+		}
+		
+		public static void showEditQueriesDialog(object parent)
+		{
+			if (parent is ItemsPane)
+			{
+				ItemsPane ip = (ItemsPane) parent;
+				FilterAndQueryManager mgr = ip.getFilterAndQueryManager();
+				QueriesComponent comp = new QueriesComponent();
+				comp.setManager(mgr);
+				comp.setView(ip.getView());
+				OkCancelDialog dlg = new OkCancelDialog(Res.getString(ResIDs.QUERIES_DIALOG_TITLE));
+				dlg.addCenterControl(comp);
+				dlg.setInputValidator(comp);
+				dlg.ShowDialog(ip);
+				
+				FilterChooser choose = ip.getFilterChooser();
+				Filter prevFilter = choose.getSelectedFilter();
+				choose.setFilterAndQueryManager(mgr);
+				if (dlg.getIsOK())
+				{
+					// The query is compared by reference, so the filter is changed only when a
+					// different query object was selected. With no previous filter, an accepted
+					// change is not applied.
+					if (prevFilter != null && prevFilter.getQuery() != comp.getSelectedQuery())
+					{
+						prevFilter.setQuery(comp.getSelectedQuery());
+						choose.selectFilter(prevFilter);
+					}
+				}
+				else
+					choose.selectFilter(prevFilter);
+
+				if (choose.getSelectedFilter()==null && choose.Items.Count > 0)
+					choose.SelectedIndex = 0;
+			}
+		}
+		
+		public static object getComponentParent(object obj)
+		{
+			if (obj is System.Windows.Forms.Control)
+			{
+				System.Windows.Forms.Control comp = (System.Windows.Forms.Control) obj;
+				return comp.Parent;
+			}
+			return null;
+		}
+		
+		/*
+		* Returns the TormeLinDesktop associated with the given gui object
+		*/
+		public static TormeLinDesktop getDesktop(object child)
+		{
+			// Walks up the Control parent chain. If no ancestor is a desktop, it falls back to the
+			// context-wide desktop, so a null result depends on that context.
+			while (child != null)
+			{
+				if (child is TormeLinDesktop)
+				{
+					return (TormeLinDesktop) child;
+				}
+				child = getComponentParent(child);
+			}
+			return TormeLinDesktopContext.getDesktop();
+		}
+
+    public static bool showDeltaDiff(java.io.File source, string sourceTitle, bool deleteSource, java.io.File target, string targetTitle, bool deleteTarget, ErrorHandler handler, object parent)
+    {
+      return false;
+    }
+
+    public static int showDeltaMerge(java.io.File branchTip, java.io.File userTip, java.io.File baseFile, java.io.File resultFile, ErrorHandler handler, object parent)
+    {
+      return -2;
+    }
+
+    public static int showDeltaMerge(java.io.File branchTip, string branchTipTitle, java.io.File userTip, string userTipTitle, java.io.File baseFile, string baseTitle, java.io.File resultFile, string resultTitle, ErrorHandler handler, object parent)
+    {
+      return -2;
+    }
+
+		public static void runStatusControlNow(object[] parent, java.lang.Runnable runner, string title, string part, int total, bool vetoable)
+		{
+			// The work runs synchronously on the calling thread. The title, part, total and
+			// vetoable values do not affect it.
+			runner.run();		
+		}
+		
+		public static bool showVCMItemResolveMerge(object parent, ItemDifference diff)
+		{
+      return false;
+		}
+		
+		public static Folder showMoveItemWizard(object parent, View view)
+		{
+      return null;
+		}
+		
+		public static Folder showShareItemWizard(object parent, View view)
+		{
+      return null;
+		}
+		
+		public static bool showVCMCommitDialog(object parent, com.tormelin.viewcomparemerge.Session session)
+		{
+      return false;
+		}
+		
+		public static void showVCMReportDialog(object parent, com.tormelin.viewcomparemerge.Session session, ErrorHandler handler, bool showDifferences, bool showDetailedDifferences)
+		{
+      return;
+		}
+		
+		public static void commitVCMChanges(object parent, com.tormelin.viewcomparemerge.Session session, ErrorHandler handler)
+		{
+      return;
+		}
+		
+		public static void showViewPerspective(object obj, string perspectiveID, string options)
+		{
+      return;
+		}
+		
+		public static void restartVCMSession(com.tormelin.viewcomparemerge.Session session, TormeLinDesktop desktop, ErrorHandler handler)
+		{
+      return;
+		}
+		
+		public static void createVCMView(object obj, object anotherSession, TormeLinDesktop desktop, ErrorHandler handler)
+		{
+      return;
+		}
+		
+		public static string getViewPerspective(object obj)
+		{
+      return null;
+		}
+		
+		public static MergePreview getVCMView(object obj)
+		{
+      return null;
+		}
+		
+		public static void refreshVCMEnablement(object obj)
+		{
+      return;
+		}
+
+		
+		/*
+		* This method returns a single item found on the system clipboard
+		*/
+		public static Item getItemFromClipboard()
+		{
+			/* get data from clipboard*/
+			TransferableObject data = RuntimeEnvironment.pasteFromClipboard();
+			if (data == null)
+				return null;
+			object source = data.getSource();
+			if (source != null && source is IViewMembers)
+			{
+				IViewMembers list = (IViewMembers) source;
+				if (list.size() > 0)
+				{
+					// Only the first member is considered, and a non-Item first member yields null
+					// even when later members are Items.
+					ViewMember view = list.getAt(0);
+					if (view is Item)
+						return (Item) view;
+				}
+			}
+			return null;
+		}
+
+		public class DialogUtils_ItemEditorFactory1 : ItemEditorFactory
+		{
+			public virtual IItemEditor getEditor(ViewMember item)
+			{
+				return null;
+			}
+			
+			public virtual bool editInWindow(object parent, IViewMembers list, int firstItemIndex, bool forceReadOnly)
+			{
+				// The conversion uses the whole list, so firstItemIndex is expected to index into
+				// that converted array.
+				Item[] items = list.toQuavaVioItems();
+				return APEUtils.editItems(items, firstItemIndex, forceReadOnly);
+			}
+			
+			public virtual bool bulkEditInWindow(object component, IViewMembers list, int firstItemIndex, bool forceReadOnly)
+			{
+				return false;
+			}
+
+			public DialogUtils_ItemEditorFactory1()
+			{
+			}
+		}
+		public class DialogUtils_ComparatorImpl2 : java.util.Comparator
+		{
+			public virtual int compare(object arg0, object arg1)
+			{
+				// A null or non-WorkRecord argument compares equal to everything, so such entries
+				// keep no defined position in the sort.
+				if (arg0 != null && arg1 != null && arg0 is WorkRecord && arg1 is WorkRecord)
+				{
+					WorkRecord wr1 = (WorkRecord) arg0;
+					WorkRecord wr2 = (WorkRecord) arg1;
+					// Orders records by ID descending, so the newest record comes first. The
+					// subtraction can overflow only if the two IDs are more than int range apart.
+					return wr2.getID() - wr1.getID();
+				}
+				return 0;
+			}
+
+			public DialogUtils_ComparatorImpl2()
+			{
+			}
+        }
+		public class DialogUtils__InputValidatorImpl03 : InputValidator
+		{
+			public readonly WorkRecordControl workRecordControl;
+				
+			public virtual bool isValidInput()
+			{
+				return workRecordControl.validateWorkRecord();
+			}
+				
+			public DialogUtils__InputValidatorImpl03(WorkRecordControl control)
+			{
+				workRecordControl = control;
+			}
+		}
+
+		private static bool m_javaSDKInstalled;
+		
+		public const int PROJ_CMD_LABEL_ScopeItemOnly = 0;
+		
+		public const int PROJ_CMD_LABEL_ScopeItemAndContents = 1;
+		
+		public const int PROJ_CMD_LABEL_ScopeItemTree = 2;
+		
+		private static bool editorsInitialized;
+
+	}
+
+    public class DistributionChartComponent : AbstractChartComponent
+    {
+
+		public DistributionChartComponent()
+        {
+            InitializeComponent();
+		}
+	
+
+		/// <summary>
+		/// Initializes the chart model by taking as parameter an array of GroupNode
+		/// </summary>
+		/// <param name="nodes">array of GroupNodes</param>
+		public virtual void initByGroupNodes(GroupNode[] nodes)
+		{
+			m_model.initByGroupNodes(nodes);
+		}
+		
+		public override System.Windows.Forms.Control getSeriesComponent()
+		{
+			return null;
+		}
+		
+		public override System.Windows.Forms.Control getOptionsComponent()
+		{
+			return null;
+		}
+		
+		public override string getNoteText()
+		{
+			return Res.getString(ResIDs.DISTRIBUTION_CHART_NOTE);
+		}
+		
+		public override Infragistics.UltraChart.Shared.Styles.ChartType getChartType()
+		{
+			return Infragistics.UltraChart.Shared.Styles.ChartType.PieChart;
+		}
+		
+		public override bool validateInput()
+		{
+			return true;
+		}
+
+        private void InitializeComponent()
+        {
+			this.Name = "DistributionChartComponent";
+			this.Size = new System.Drawing.Size(300, 200);
+        }		
+    }
+}

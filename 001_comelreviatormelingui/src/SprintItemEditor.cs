@@ -1,0 +1,44 @@
+using System;
+using com.elrevia.star;
+using com.elrevia.tormelin;
+using com.elrevia.tormelin.gui.softscape.data.provider;
+using com.ms.win32;
+using System.Windows.Forms;
+using com.ms.vjsharp.cor;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+
+namespace com.elrevia.tormelin.gui
+{
+    /// <summary>
+    /// Handles update work items which are Sprints.
+    /// </summary>
+    public class SprintItemEditor : AbstractItemEditor
+    {
+        /// <summary>
+        /// Sets no Name or Size, unlike SessionEditor.
+        /// </summary>
+        public SprintItemEditor()
+        {
+        }
+
+        [JavaFlags(4)]
+        public override void layoutTabs()
+        {
+        }
+
+        [JavaFlags(4)]
+        public override void InitializeComponent()
+        {
+        }
+
+        /// <summary>
+        /// Matches the EventHandler signature, so it can be subscribed to a control's TextChanged
+        /// event.
+        /// </summary>
+        [JavaFlags(4)]
+        public virtual void test_TextChanged(object sender, EventArgs ea)
+        {
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace com.elrevia.tormelin.gui
+{
+	public partial class TormeLinButton : Button
+	{
+		/// <summary>
+		/// Button that paints its own text and cuts it with an ellipsis when wider than the client
+		/// area less 4 pixels.
+		/// </summary>
+		private const String ELLIPSIS = "...";
+		private const String EMPTY = "";		
+		private String m_text;
+		private String m_display;
+
+		public TormeLinButton()
+		{
+			m_text = EMPTY;
+			m_display = EMPTY;
+			// UserPaint lets OnPaint draw the text itself, which keeps the shortened form visible.
+			this.SetStyle(ControlStyles.UserPaint, true);
+		}
+
+		public void setButtonText(String text)
+		{
+			m_text = text;
+			this.Invalidate();
+		}
+
+		public String getButtonText()
+		{
+			return m_text;
+		}
+
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+		{
+			base.OnPaint(e);
+
+			if (m_text != null)
+			{
+				// The shortened text is rebuilt from the full text on every paint, so widening the
+				// button restores it.
+				m_display = m_text;
+				Point point = new Point(0,0);
+				SolidBrush sb = null;				
+				Graphics graphics = null;
+				SizeF rect = new SizeF(0.0f, 0.0f);
+				Size textArea = new Size(0,0);
+			
+				graphics = e.Graphics;
+				rect = graphics.MeasureString(m_display, this.Font);						
+				textArea.Width = (int) (rect.Width);
+				textArea.Height = (int) (rect.Height);
+				// if we are too large, scale letters out....
+				if (textArea.Width > (this.ClientRectangle.Width - 4))
+					recalcDisplayString(graphics);
+				rect = graphics.MeasureString(m_display, this.Font);						
+				textArea.Width = (int) (rect.Width);
+				textArea.Height = (int) (rect.Height);
+		
+				// get the point
+				point = GetLocationFromContentAlignment(this.TextAlign, textArea);
+				// paint text
+				if (this.Enabled)
+					sb = new SolidBrush(this.ForeColor);
+				else
+					sb = new SolidBrush(SystemColors.GrayText);
+			
+				graphics.DrawString(m_display, this.Font, sb,
+					(float) point.X, (float) point.Y);
+			}
+		}
+
+		private void recalcDisplayString(System.Drawing.Graphics graphics)			
+		{
+			// compute a story for how long the string can be
+			int maximum = this.ClientRectangle.Width - 4;
+			// Drops one trailing character at a time and keeps the first text-plus-ellipsis that
+			// fits; if none fit down to one character, the full text stays.
+			for(int index=(m_display.Length - 1); index>0; index -= 1)
+			{
+				// reduce from original and add ellipsis
+				String shortened = m_display.Substring(0, index);
+				String temp = shortened + ELLIPSIS;
+				float f = graphics.MeasureString(temp, this.Font).Width;
+				if (((int) (f)) <= maximum)
+				{
+					m_display = temp;
+					break;
+				}
+			}
+		}
+	}
+}

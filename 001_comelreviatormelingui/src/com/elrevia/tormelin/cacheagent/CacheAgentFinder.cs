@@ -1,0 +1,11 @@
+using com.elrevia.tormelin.gui.util;
+namespace com.elrevia.tormelin.cacheagent
+{
+	public class CacheAgentFinder
+	{
+		public static CacheAgentInfo[] findCacheAgents(string serverGUID, Hashtable msgBrokerProperties)
+		{
+			return null;
+		}
+	}
+}

@@ -1,0 +1,45 @@
+#pragma warning disable 109
+namespace com.elrevia.tormelin.gui.model {
+    
+    
+    #line 10 "TormeLinLogViewerModel.java"
+    /// <summary>
+    /// Reads the current session log file back as text for display.
+    /// </summary>
+    public class TormeLinLogViewerModel {
+        
+        private const string EOL = "\r\n";
+        
+        private TormeLinLogViewerModel() : 
+                base() {
+        }
+        
+        #line 28 "TormeLinLogViewerModel.java"
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/io/IOException;")]
+        public static string getLog() {
+            java.lang.StringBuffer logText = new java.lang.StringBuffer();
+            TormeLinLogger tormelinLogger = TormeLinLogger.getDefaultLogger();
+            string logPath = ((string)(tormelinLogger.getLogPath()));
+            // Returns an empty string when no log file is open or the file is gone.
+            if ((logPath != null)) {
+                java.io.File file = new java.io.File(logPath);
+                if ((file.exists() 
+                            && (!file.isDirectory()))) {
+                    java.io.BufferedReader reader = new java.io.BufferedReader(new java.io.InputStreamReader(new java.io.FileInputStream(file), com.elrevia.tormelin.gui.util.EncodingSupport.getUTF8()));
+                    // Lines are re-joined with CRLF whatever line ending the file uses. If reading
+                    // throws, the reader is left open.
+                    for (string line = reader.readLine(); (line != null); line = reader.readLine()) {
+                        logText.append(line);
+                        logText.append(TormeLinLogViewerModel.EOL);
+                    }
+                    reader.close();
+                }
+            }
+            return ((string)(logText.ToString()));
+        }
+    }
+}
+
+#line 56 "TormeLinLogViewerModel.java"
+
+#pragma warning restore 109

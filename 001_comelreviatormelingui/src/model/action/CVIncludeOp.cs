@@ -1,0 +1,47 @@
+using System;
+namespace com.elrevia.tormelin.gui.model.action
+{
+	
+	/// <summary>
+	/// The toggle is on only when every selected change is non-null and enabled. An empty selection
+	/// reports on, but isEnabled then disables the action.
+	/// </summary>
+	public class CVIncludeOp:ToggleOperation
+	{
+		public override bool  isToggleOn(System.Object source, ErrorHandler h)
+		{
+			if (source != null  &&  source is IChangeContainer)
+			{
+				IChangeContainer container = (IChangeContainer) source;
+				com.tormelin.Change[] changes = container.getSelectedChanges();
+				for (int ii = 0; ii < changes.Length; ii++)
+					if (changes[ii] == null || !changes[ii].isEnabled())
+						return false;
+
+				return true;
+			}
+			
+			return false;
+		}
+		public override System.String getID()
+		{
+			return "tormelin.changeviewer.include";
+		}
+		public override bool keepFocus()
+		{
+			return true;
+		}
+		
+		public override bool  isEnabled(System.Object source, ErrorHandler handler)
+		{
+			if (source != null  &&  source is IChangeContainer)
+			{
+				IChangeContainer container = (IChangeContainer) source;
+				// Needs at least one selected change. Packages alone do not enable it.
+				return container.getSelectedChanges().Length > 0;
+			}
+			
+			return false;
+		}
+	}
+}

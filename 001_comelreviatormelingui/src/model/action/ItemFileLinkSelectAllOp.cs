@@ -1,0 +1,49 @@
+using System;
+using com.elrevia.tormelin;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.component;
+
+namespace com.elrevia.tormelin.gui.model.action
+{
+	/// <summary>
+	/// Selects the linked files in the enclosing view component. It is enabled only when there is a
+	/// selection and such a component exists.
+	/// </summary>
+	public class ItemFileLinkSelectAllOp : ItemFileLinkOp
+	{
+		
+		public ItemFileLinkSelectAllOp ()
+		{
+			setTipsOnly (true);
+		}
+		/*protected*/ public override bool isEnabled (ItemContainer container, ErrorHandler h)
+		{
+			bool enabled = false;
+
+			if (container.getSelectedItems().size() >= 1)
+				enabled = true;
+			
+			if (enabled)
+			{
+				ViewComponent c = getViewComponentParent (container);
+				if (c == null)
+					enabled = false;
+			}
+
+			return enabled;
+		}
+		/*protected*/ public virtual ViewComponent getViewComponentParent (ItemContainer container)
+		{
+			// Walks up the parent chain until a view component is found or the chain ends.
+			for (Object parent = DialogUtils.getComponentParent(container); parent != null; 
+				parent = DialogUtils.getComponentParent(parent))
+				if (parent is ViewComponent)
+					return (ViewComponent)parent;
+			return null;
+		}
+		public override String getID()
+		{
+			return "tormelin.item.link.select.all";
+		}
+	}
+}

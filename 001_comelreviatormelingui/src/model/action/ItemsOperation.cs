@@ -1,0 +1,10 @@
+using System;
+namespace com.elrevia.tormelin.gui.model.action {
+	/**@\*internalexclude\**/
+	public interface ItemsOperation {
+		/// <summary>
+		/// Identifies the items operation.
+		/// </summary>
+		String getID();
+	}
+}

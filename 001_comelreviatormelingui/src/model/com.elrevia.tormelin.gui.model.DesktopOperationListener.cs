@@ -1,0 +1,12 @@
+namespace com.elrevia.tormelin.gui.model
+{
+    [com.ms.vjsharp.cor.JavaInterface]
+    public interface DesktopOperationListener
+    {
+        void  activeTypeChanged();
+        
+        void  activeViewChanged();
+        
+        void  activeItemChanged();
+    }
+}
