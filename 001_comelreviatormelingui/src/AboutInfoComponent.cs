@@ -4,11 +4,8 @@ using System.Windows.Forms;
 using com.ms.vjsharp.lang;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.view;
-using com.elrevia.tormelin.gui.help;
 using j = com.ms.vjsharp.util;
 using com.elrevia.tormelin;
-using Res = com.elrevia.tormelin.gui.ui_strings.Res;
-using ResIDs = com.elrevia.tormelin.gui.ui_strings.ResIDs;
 
 
 namespace com.elrevia.tormelin.gui

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using com.quavavio.tormelin.gui.basic;
 using com.tormelin;
 using java.awt;
-using java.awt.@event;
 using java.beans;
 using java.util;
 namespace com.elrevia.tormelin.gui

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using com.tormelin;
-using com.ms.vjsharp;
 using com.elrevia.tormelin.gui.model;
 
 

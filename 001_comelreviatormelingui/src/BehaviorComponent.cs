@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using com.ms.vjsharp;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
-using com.elrevia.tormelin.gui.view.tablecell;
 
 namespace com.elrevia.tormelin.gui
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using com.ms.vjsharp;
 using com.elrevia.tormelin.gui.model.action;
 
 namespace com.elrevia.tormelin.gui

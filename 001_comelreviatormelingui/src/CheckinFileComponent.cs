@@ -6,7 +6,6 @@ namespace com.elrevia.tormelin.gui
     
     using com.elrevia.tormelin.gui.model;
     using com.elrevia.tormelin.gui.model.action;
-    using com.elrevia.tormelin.gui.model.user;
     
     using com.ms.vjsharp.cor;
     using com.ms.vjsharp.lang;

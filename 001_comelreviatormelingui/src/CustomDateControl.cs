@@ -4,10 +4,7 @@ using com.tormelin;
 
 using com.elrevia.tormelin.gui;
 using com.tormelin.util;
-using com.tormelin.controls;
-using com.tormelin.ui.app;
 using com.elrevia.tormelin;
-using com.tormelin.ui;
 
 namespace com.elrevia.tormelin.gui
 {

@@ -1,6 +1,5 @@
 using System;
 
-using com.tormelin.controls;
 
 namespace com.elrevia.tormelin.gui
 {

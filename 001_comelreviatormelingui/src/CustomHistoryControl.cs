@@ -1,7 +1,5 @@
 using com.tormelin;
 
-using com.tormelin.ui;
-using com.tormelin.controls;
 
 namespace com.elrevia.tormelin.gui
 {

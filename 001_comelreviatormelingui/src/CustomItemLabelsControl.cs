@@ -1,6 +1,4 @@
 using com.tormelin;
-using com.tormelin.controls;
-using com.tormelin.ui.provider;
 
 namespace com.elrevia.tormelin.gui
 {

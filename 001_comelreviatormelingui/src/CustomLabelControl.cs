@@ -1,5 +1,4 @@
 using System;
-using com.ms.vjsharp;
 
 using System.Windows.Forms;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using com.ms.vjsharp;
 
 using System.Windows.Forms;
 using com.elrevia.tormelin.gui.model;

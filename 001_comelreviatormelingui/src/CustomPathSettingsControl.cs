@@ -1,7 +1,5 @@
-using com.ms.vjsharp;
 
 using System.Windows.Forms;
-using com.elrevia.tormelin.gui.model.workflow;
 using com.elrevia.tormelin.gui.model;
 using com.tormelin;
 using com.elrevia.tormelin.gui.view;

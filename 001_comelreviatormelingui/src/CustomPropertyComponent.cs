@@ -1,6 +1,5 @@
 using System;
 using com.elrevia.tormelin.gui.view;
-using com.ms.vjsharp;
 
 using System.Windows.Forms;
 using System.Drawing;

@@ -1,9 +1,7 @@
 using System;
-using com.ms.vjsharp;
 
 using System.Windows.Forms;
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.model.workflow;
 using com.tormelin;
 
 namespace com.elrevia.tormelin.gui {

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using com.elrevia.tormelin.gui.model;
-using com.ms.vjsharp;
-using com.elrevia.tormelin.gui.model.workflow;
 using com.tormelin;
 
 namespace com.elrevia.tormelin.gui {

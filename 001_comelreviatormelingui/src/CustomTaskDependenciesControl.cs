@@ -1,6 +1,5 @@
 namespace com.elrevia.tormelin.gui {
     
-    using com.elrevia.tormelin.gui.biglist;
     
     using com.elrevia.tormelin.gui.model;
     

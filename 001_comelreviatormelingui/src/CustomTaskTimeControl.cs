@@ -2,7 +2,6 @@ namespace com.elrevia.tormelin.gui {
     
     using com.elrevia.tormelin.gui.model;
     
-    using com.elrevia.tormelin.gui.task;
     
     using com.tormelin;
     

@@ -7,7 +7,6 @@ namespace com.elrevia.tormelin.gui {
     
     using java.text;
     
-    using com.elrevia.tormelin.gui.resource;
     
     using com.ms.vjsharp.cor;
     

@@ -6,7 +6,6 @@ namespace com.elrevia.tormelin.gui {
     
     using com.elrevia.tormelin.gui.model;
     
-    using com.elrevia.tormelin.gui.resource;
     
     using com.ms.vjsharp.cor;
     

@@ -1,5 +1,4 @@
 using System;
-using com.ms.win32;
 namespace com.elrevia.tormelin.gui
 {
 	

@@ -1,6 +1,5 @@
 using System;
 using com.elrevia.tormelin.gui.model;
-using com.ms.win32;
 namespace com.elrevia.tormelin.gui
 {
 	

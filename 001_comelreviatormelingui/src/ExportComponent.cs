@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Elrevia.TormeLin.Resources;
-using com.elrevia.tormelin.gui.memberview;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
 using com.tormelin;

@@ -1,5 +1,4 @@
 using System;
-using Elrevia.TormeLin;
 using com.elrevia.tormelin.gui.model;
 
 namespace com.elrevia.tormelin.gui

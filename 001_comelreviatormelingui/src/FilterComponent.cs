@@ -4,13 +4,10 @@ using System.Windows.Forms;
 using com.tormelin;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid;
-using com.tormelin.commands;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.view;
 using com.elrevia.tormelin.gui.model.action;
-using com.elrevia.tormelin.util;
 using com.elrevia.tormelin.gui;
-using com.elrevia.tormelin.util.logging;
 
 namespace com.elrevia.tormelin.gui
 {

@@ -7,7 +7,6 @@ using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
 using com.tormelin;
 using com.elrevia.tormelin.gui.view;
-using com.elrevia.tormelin.gui.dnd;
 
 namespace com.elrevia.tormelin.gui
 {

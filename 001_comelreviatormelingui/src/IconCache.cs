@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using com.ms.vjsharp.util.zip;
 using java.io;
 using java.util;
 using java.lang;

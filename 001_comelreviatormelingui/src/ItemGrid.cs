@@ -14,7 +14,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid.Columns;
 using com.elrevia.tormelin;
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.markup;
 using com.tormelin;
 using com.tormelin.util;
 

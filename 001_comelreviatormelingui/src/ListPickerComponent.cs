@@ -10,8 +10,6 @@ using java.util;
 using java.text;
 using java.lang;
 
-using Elrevia.TormeLin;
-using Elrevia.TormeLin.Controls;
 
 namespace com.elrevia.tormelin.gui
 {

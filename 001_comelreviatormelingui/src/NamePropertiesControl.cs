@@ -7,7 +7,6 @@ namespace com.elrevia.tormelin.gui {
     using com.elrevia.tormelin;
     using com.elrevia.tormelin.gui.view;
     using com.elrevia.tormelin.gui.model.action;
-    using com.elrevia.tormelin.util;
     using com.tormelin;
 
     public class NamePropertiesControl : FormLayoutPanel {

@@ -1,5 +1,4 @@
 namespace com.elrevia.tormelin.gui {
-    using com.elrevia.tormelin.edge;
 
     using System;
 

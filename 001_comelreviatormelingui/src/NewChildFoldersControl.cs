@@ -7,11 +7,8 @@ namespace com.elrevia.tormelin.gui {
 
     using com.elrevia.tormelin.gui.model.action;
     using com.elrevia.tormelin.gui.model;
-    using com.elrevia.tormelin.gui.widget;
     using com.elrevia.tormelin.gui.view;
     using com.tormelin;
-    using com.elrevia.tormelin.util;
-    using com.elrevia.tormelin.edge;
 
     /// <summary>
     /// Wizard page listing the child folders of a new folder, letting the user exclude some or

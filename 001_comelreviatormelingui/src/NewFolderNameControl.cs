@@ -8,10 +8,7 @@ namespace com.elrevia.tormelin.gui {
 
     using com.elrevia.tormelin.gui.model.action;
     using com.elrevia.tormelin.gui.model;
-    using com.elrevia.tormelin.gui.widget;
-    using com.elrevia.tormelin.util;
     using com.tormelin;
-    using com.elrevia.tormelin.edge;
 
     /// <summary>
     /// Wizard page for a new folder's name, description and local working folder.

@@ -6,7 +6,6 @@ namespace com.elrevia.tormelin.gui {
     using com.elrevia.tormelin;
     using com.elrevia.tormelin.gui.model;
     using com.elrevia.tormelin.gui.view;
-    using com.elrevia.tormelin.gui.widget;
 
     /// <summary>
     /// Tree that shows a root folder's hierarchy with one pending new folder marked under its

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Elrevia.TormeLin.Resources;
-using Elrevia.TormeLin.UI;
 
 namespace com.elrevia.tormelin.gui
 {

@@ -1,10 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using Elrevia.Core.Util;
 
-using Elrevia.TormeLin.Resources;
-using Elrevia.TormeLin.UI;
 
 namespace com.elrevia.tormelin.gui
 {

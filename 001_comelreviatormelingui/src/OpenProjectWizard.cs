@@ -2,8 +2,6 @@ using System;
 
 using System.Windows.Forms;
 
-using com.elrevia.tormelin.gui.ui.advancedToolBar;
-using com.elrevia.tormelin.gui.model.projectView;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
 using com.elrevia.tormelin.gui.model.util;

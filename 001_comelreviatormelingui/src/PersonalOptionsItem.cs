@@ -3,7 +3,6 @@ using com.elrevia.tormelin.gui.model.action;
 using System.Windows.Forms;
 using System.Drawing;
 using java.lang;
-using com.elrevia.tormelin.util;
 using com.elrevia.tormelin.gui.view;
 using com.elrevia.tormelin.gui.model;
 

@@ -1,4 +1,3 @@
-using com.ms.vjcporting;
 
 using com.elrevia.tormelin.gui.model;
 

@@ -1,4 +1,3 @@
-using com.ms.vjcporting;
 
 using System;
 using com.elrevia.tormelin.gui.model;

@@ -1,28 +1,17 @@
 namespace com.elrevia.tormelin.gui
 {
 	using AdvancedTimer = com.quavavio.util.AdvancedTimer;
-	using AsyncOperation = com.elrevia.tormelin.resources.AsyncOperation;
 	using CacheAgentProperties = com.elrevia.tormelin.cacheagent.CacheAgentProperties;
-	using CAInfoDialog = com.elrevia.tormelin.gui.dialogs.CAInfoDialog;
-	using EventTransfer = com.elrevia.tormelin.resources.EventTransfer;
-	using GlobalizedException = com.elrevia.tormelin.exceptions.GlobalizedException;
 	using IButtonExtension = com.elrevia.tormelin.gui.model.IButtonExtension;
 	using InputValidator = com.elrevia.tormelin.gui.model.InputValidator;
-	using LabelControl = com.elrevia.tormelin.gui.usercontrols.LabelControl;
 	using Localizable = com.elrevia.tormelin.Localizable;
-	using Runnable = com.elrevia.tormelin.threading.Runnable;
-	using TormeLinRichTextBox = com.elrevia.tormelin.gui.usercontrols.TormeLinRichTextBox;
-	using StringW = com.elrevia.tormelin.vjlib.types.StringW;
 	using UIUtils = com.elrevia.tormelin.gui.util.UIUtils;
-	using ClassW = com.ms.win32.ClassW;
-	using IOException = com.ms.vjsharp.io.IOException;
 	using StringImpl = com.ms.vjsharp.lang.StringImpl;
 	using Server = com.tormelin.Server;
 	using ServerAdmin = com.tormelin.ServerAdmin;
 	using ServerInfo = com.tormelin.ServerInfo;
 	using ServerInfoCollection = com.tormelin.ServerInfoCollection;
 	using ServerManager = com.tormelin.ServerManager;
-	using UnknownHostException = com.ms.vjsharp.net.UnknownHostException;
 	using PropGroup = com.tormelin.PropGroup;
 	using System;
 	using DataAccess = com.elrevia.tormelin.gui.util.DataAccess;

@@ -1,8 +1,5 @@
 using System;
-using com.elrevia.star;
 using com.elrevia.tormelin;
-using com.elrevia.tormelin.gui.softscape.data.provider;
-using com.ms.win32;
 using System.Windows.Forms;
 using com.ms.vjsharp.cor;
 using com.elrevia.tormelin.gui;

@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
-using com.ms.win32;
-using com.elrevia.tormelin.gui.softscape.data.provider;
 using com.elrevia.tormelin;
-using com.elrevia.star;
 using com.ms.vjsharp.cor;
-using com.elrevia.tormelin.gui.softscape.data.view;
 using com.elrevia.tormelin.gui;
 
 namespace com.elrevia.tormelin.gui

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using com.tormelin;
 using com.elrevia.tormelin.gui;
-using com.elrevia.vjbcl;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Elrevia.TormeLin.Edge;
 using com.elrevia.tormelin.gui.model.action;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.view;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using vjcor = com.ms.vjsharp.cor.ms.RCWConversion;
 using javalangobj = com.ms.vjsharp.lang.ObjectImpl;
 namespace com.elrevia.tormelin.gui
 {

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using com.tormelin;
-using com.elrevia.system;
 using com.elrevia.tormelin.gui.model;
 
 namespace com.elrevia.tormelin.gui

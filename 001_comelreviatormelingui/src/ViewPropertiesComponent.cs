@@ -6,13 +6,10 @@ using System.Drawing;
 
 using com.elrevia.tormelin.gui.model;
 
-using com.ms.vjsharp;
 using com.elrevia.tormelin.gui.util;
 
 using java.lang;
 using java.io;
-using com.elrevia.tormelin.sdktypes.common;
-using com.elrevia.tormelin.sdktypes.net;
 
 public class ViewPropertiesComponent : FormLayoutPanel, PropertiesOwner, InputValidator
 {

@@ -5,13 +5,10 @@ using System.ComponentModel;
 using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
 
-using com.ms.vjsharp;
 
 using java.lang;
 using java.io;
 
-using com.elrevia.tormelin.sdktypes.common;
-using com.elrevia.tormelin.sdktypes.net;
 
 /// <summary>
 /// Read-only tab showing the view's type, its branch default, its parent and its base

@@ -5,11 +5,8 @@ using System.ComponentModel;
 using System.Drawing;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui;
-using com.ms.vjsharp;
-using com.elrevia.tormelin.gui.listener;
 
 using java.lang;
-using com.elrevia.tormelin.sdktypes.common;
 
 // <summary>
 // This class provides UI support for selecting views.  The constructor allows

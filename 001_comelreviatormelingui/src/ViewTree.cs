@@ -4,10 +4,8 @@ using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.view;
 using com.elrevia.tormelin.gui.model;
 
-using com.ms.vjsharp;
 
 using java.lang;
-using com.elrevia.tormelin.sdktypes.common;
 
 // <summary>
 // A custom tree for viewing views.

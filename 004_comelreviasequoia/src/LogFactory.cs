@@ -11,10 +11,9 @@ namespace com.elrevia.sequoia
         #region Fields
 
         /// <summary>
-        /// Every getLogger call goes through this adapter, so it must be assigned before the first
-        /// logger is requested.
+        /// Every getLogger call goes through this adapter; it starts as the default LogAdapterImpl.
         /// </summary>
-        public static LogAdapter m_adapter;
+        public static LogAdapter m_adapter = new LogAdapterImpl();
 
         #endregion Fields
 

@@ -1,7 +1,6 @@
 using System;
 using com.tormelin;
 using System.Collections;
-using com.elrevia.tormelin.gui.components;
 using Type = com.tormelin.Type;
 
 namespace com.elrevia.tormelin.gui.model

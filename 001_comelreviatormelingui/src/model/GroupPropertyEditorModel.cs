@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.ComponentModel;
-using com.ms.vjsharp;
 using com.ms.vjsharp.cor;
 namespace com.elrevia.tormelin.gui.model
 {

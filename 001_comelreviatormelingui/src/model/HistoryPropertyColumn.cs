@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using com.ms.vjsharp;
 using com.ms.vjsharp.cor;
 namespace com.elrevia.tormelin.gui.model
 {

@@ -1,4 +1,3 @@
-using com.ms.vjsharp;
 namespace com.elrevia.tormelin.gui.model
 {
 	/// <summary>

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using com.ms.vjsharp;
 namespace com.elrevia.tormelin.gui.model
 {
 	public class InViewFolderTreeModel:AbstractFolderTreeModel

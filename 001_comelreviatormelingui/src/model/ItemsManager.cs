@@ -17,7 +17,6 @@ namespace com.elrevia.tormelin.gui.model
 	using ViewMember = com.tormelin.ViewMember;
 	using ViewMemberCollection = com.tormelin.ViewMemberCollection;
 	using com.elrevia.tormelin.gui.util;
-	using LocalFileCache = com.elrevia.tormelin.util.LocalFileCache;
 	using com.tormelin.util;
 	
 	public partial class ItemsManager

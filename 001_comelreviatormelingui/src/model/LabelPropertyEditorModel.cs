@@ -1,5 +1,4 @@
 using System;
-using ArrayTools = Elrevia.TormeLin.Edge.Collection.ArrayTools;
 using com.tormelin;
 
 namespace com.elrevia.tormelin.gui.model

@@ -5,7 +5,6 @@ using java.util;
 using com.ms.vjsharp.lang;
 using com.tormelin;
 using com.tormelin.util;
-using com.elrevia.tormelin.gui.dialogs;
 /// <summary>
 /// Builds a folder tree that merges server folders with local working subfolders not under version
 /// control. Local entries appear only when a caller asks for them.

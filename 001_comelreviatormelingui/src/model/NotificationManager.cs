@@ -2,7 +2,6 @@ namespace com.elrevia.tormelin.gui.model{
 using System;
 using com.elrevia.tormelin;
 using com.elrevia.tormelin.gui.util;
-using com.elrevia.tormelin.gui.util.ui;
 using com.ms.vjsharp.lang;
 using com.tormelin;
 using com.tormelin.util;

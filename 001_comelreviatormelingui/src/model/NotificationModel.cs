@@ -4,7 +4,6 @@ using com.tormelin;
 using com.elrevia.tormelin.gui.util;
 using com.elrevia.tormelin.gui.view;
 using com.tormelin.util;
-using com.tormelin.helpers;
 
 namespace com.elrevia.tormelin.gui.model {
 	/// <summary>

@@ -2,7 +2,6 @@
 namespace com.elrevia.tormelin.gui.model {
     
     
-    #line 10 "QuavavioItemCollection.java"
     /// <summary>
     /// Array-backed list of items that grows by at least 10 slots at a time. Only the first
     /// elementCount slots are live; slots past that are kept null after remove and clear.
@@ -39,7 +38,6 @@ namespace com.elrevia.tormelin.gui.model {
             items.toArray(this.elementData);
         }
         
-        #line 51 "QuavavioItemCollection.java"
         
         /// <summary>
         /// A null array gives an empty collection rather than an exception.
@@ -56,7 +54,6 @@ namespace com.elrevia.tormelin.gui.model {
             }
         }
         
-        #line 71 "QuavavioItemCollection.java"
         
         public QuavavioItemCollection(QuavavioItemCollection items) : 
                 base() {
@@ -75,9 +72,7 @@ namespace com.elrevia.tormelin.gui.model {
             }
         }
         
-        #line 90 "QuavavioItemCollection.java"
         
-        #line 95 "QuavavioItemCollection.java"
         public QuavavioItemCollection(com.tormelin.ViewMemberCollection items) : 
                 this(((com.quavavio.tormelin.Items)(new ItemsWrapper(items)))) {
         }
@@ -91,7 +86,6 @@ namespace com.elrevia.tormelin.gui.model {
             return arr;
         }
         
-        #line 106 "QuavavioItemCollection.java"
         
         /// <summary>
         /// No bounds check against elementCount, so indexes between size() and the array length
@@ -109,7 +103,6 @@ namespace com.elrevia.tormelin.gui.model {
             this.elementData[index] = item;
         }
         
-        #line 115 "QuavavioItemCollection.java"
         
         /// <summary>
         /// Copies straight into the backing array without growing it or changing elementCount; the
@@ -119,13 +112,11 @@ namespace com.elrevia.tormelin.gui.model {
             java.lang.System.arraycopy(((object)(items)), start, ((object)(this.elementData)), index, count);
         }
         
-        #line 121 "QuavavioItemCollection.java"
         
         public override int size() {
             return this.elementCount;
         }
         
-        #line 129 "QuavavioItemCollection.java"
         
         public override bool add(object o) {
             this.assureArrayLength(1);
@@ -156,9 +147,7 @@ namespace com.elrevia.tormelin.gui.model {
             }
         }
         
-        #line 148 "QuavavioItemCollection.java"
         
-        #line 153 "QuavavioItemCollection.java"
         /// <summary>
         /// Grows only when the free space is smaller than the request. Requests under 10 are raised
         /// to 10, so adding to a full array of 4 gives 14 slots.
@@ -198,6 +187,5 @@ namespace com.elrevia.tormelin.gui.model {
     }
 }
 
-#line 209 "QuavavioItemCollection.java"
 
 #pragma warning restore 109

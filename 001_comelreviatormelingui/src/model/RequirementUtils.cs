@@ -1,10 +1,4 @@
-using System;using javax.swing;
-using Elrevia.TormeLin.Requirements;using Elrevia.TormeLin.Requirements.util;
-using Elrevia.TormeLin;
-using com.elrevia.tormelin.gui.gateway;
-using com.tormelin;using com.elrevia.tormelin.gui.controls;
 using com.elrevia.tormelin.gui.util;
-using com.elrevia.tormelin.gui.explorer.permissions;
 
 namespace com.elrevia.tormelin.gui.model
 {

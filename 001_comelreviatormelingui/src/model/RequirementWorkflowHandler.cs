@@ -1,11 +1,7 @@
 using System;using java.util;
-using Elrevia.TormeLin.Requirements;
 using com.tormelin;
-using com.elrevia.tormelin.gui.explorer.model;
 
 using Infragistics.Win.UltraWinChart;
-using Infragistics.Win.Chart.Editors;
-using Elrevia.TormeLin.Requirements.workflow;
 
 namespace com.elrevia.tormelin.gui.model
 {

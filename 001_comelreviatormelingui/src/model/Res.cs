@@ -1,6 +1,5 @@
 using System;
 using System.Resources;
-using Elrevia.TormeLin.Requirements;
 using com.elrevia.tormelin.gui.model.action;
 
 namespace com.elrevia.tormelin.gui.model

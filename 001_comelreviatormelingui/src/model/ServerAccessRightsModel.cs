@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using com.elrevia.tormelin.gui.view.databind;
 namespace com.elrevia.tormelin.gui.model
 {
 	public class ServerAccessRightsModel : AccessRightsModel

@@ -1,7 +1,6 @@
 #region Imports
 
 using System;
-using com.ms.vjsharp;
 
 #endregion
 

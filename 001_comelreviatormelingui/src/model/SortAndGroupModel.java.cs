@@ -2,7 +2,6 @@
 namespace com.elrevia.tormelin.gui.model {
     
     
-    #line 10 "SortAndGroupModel.java"
     /// <summary>
     /// Holds a type's properties sorted and split into all and non-advanced lists; showAdvanced
     /// picks which list getProperties returns.
@@ -29,7 +28,6 @@ namespace com.elrevia.tormelin.gui.model {
             this.initFromProperties(((com.tormelin.Property[])(((com.tormelin.TormeLinCollection)(type.getProperties())).toArray(new com.tormelin.Property[0]))));
         }
         
-        #line 33 "SortAndGroupModel.java"
         /// <summary>
         /// Replaces both lists on every call, so earlier contents never carry over. The input array
         /// is sorted in place, so the caller sees its order change.
@@ -62,7 +60,6 @@ namespace com.elrevia.tormelin.gui.model {
             return props;
         }
         
-        #line 70 "SortAndGroupModel.java"
         /// <summary>
         /// Looks the ID up on the type given to initFromType, not in the sorted lists, so it can
         /// return a property that was filtered out. Returns null if only initFromProperties was
@@ -81,6 +78,5 @@ namespace com.elrevia.tormelin.gui.model {
     }
 }
 
-#line 102 "SortAndGroupModel.java"
 
 #pragma warning restore 109

@@ -2,7 +2,6 @@
 namespace com.elrevia.tormelin.gui.model {
     
     
-    #line 10 "SortOpts.java"
     /// <summary>
     /// Mutable pair of flags for one sort column: whether to compare as text and whether case
     /// matters.
@@ -31,13 +30,11 @@ namespace com.elrevia.tormelin.gui.model {
             this.isText = text;
         }
         
-        #line 40 "SortOpts.java"
         public virtual void setCase(bool ca) {
             this.isCase = ca;
         }
     }
 }
 
-#line 60 "SortOpts.java"
 
 #pragma warning restore 109

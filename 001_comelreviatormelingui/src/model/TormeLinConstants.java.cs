@@ -2,14 +2,12 @@
 namespace com.elrevia.tormelin.gui.model {
     
     
-    #line 10 "TormeLinConstants.java"
     /// <summary>
     /// Integer codes shared by the UI for message kinds, button sides, desktop window layouts and
     /// view types.
     /// </summary>
     public class TormeLinConstants {
         
-        #line 24 "TormeLinConstants.java"
         public const int ERROR_HANDLER_WARNING = 0;
         
         public const int ERROR_HANDLER_ERROR = 1;
@@ -42,6 +40,5 @@ namespace com.elrevia.tormelin.gui.model {
     }
 }
 
-#line 68 "TormeLinConstants.java"
 
 #pragma warning restore 109

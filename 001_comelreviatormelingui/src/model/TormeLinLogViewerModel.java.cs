@@ -2,7 +2,6 @@
 namespace com.elrevia.tormelin.gui.model {
     
     
-    #line 10 "TormeLinLogViewerModel.java"
     /// <summary>
     /// Reads the current session log file back as text for display.
     /// </summary>
@@ -14,7 +13,6 @@ namespace com.elrevia.tormelin.gui.model {
                 base() {
         }
         
-        #line 28 "TormeLinLogViewerModel.java"
         [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/io/IOException;")]
         public static string getLog() {
             java.lang.StringBuffer logText = new java.lang.StringBuffer();
@@ -40,6 +38,5 @@ namespace com.elrevia.tormelin.gui.model {
     }
 }
 
-#line 56 "TormeLinLogViewerModel.java"
 
 #pragma warning restore 109

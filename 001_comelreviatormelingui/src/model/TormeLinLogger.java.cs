@@ -2,7 +2,6 @@
 namespace com.elrevia.tormelin.gui.model {
     
     
-    #line 10 "TormeLinLogger.java"
     /// <summary>
     /// Writes the session log. Each entry is a tab-separated line of a running number, a timestamp,
     /// a one-letter code (M, W, E or F) and the message. It also listens for server command, MPX
@@ -66,7 +65,6 @@ namespace com.elrevia.tormelin.gui.model {
 
         private java.io.Writer m_writer;
 
-        #line 50 "TormeLinLogger.java"
         [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/io/IOException;")]
         public static string getDefaultLogOutputPath() {
             return com.tormelin.ConfigFiles.getServerList().getAbsoluteFile().getParentFile().getPath();
@@ -121,7 +119,6 @@ namespace com.elrevia.tormelin.gui.model {
             return TormeLinLogger.m_logger;
         }
         
-        #line 73 "TormeLinLogger.java"
         [com.ms.vjsharp.cor.JavaFlags(4)]
         public TormeLinLogger() : 
                 base() {
@@ -222,7 +219,6 @@ namespace com.elrevia.tormelin.gui.model {
             }
         }
         
-        #line 194 "TormeLinLogger.java"
         /// <summary>
         /// Synchronized so the lines of one operation's report are not interleaved with another
         /// call's report.
@@ -301,7 +297,6 @@ namespace com.elrevia.tormelin.gui.model {
             this.log(message, TormeLinLogger.WARNING_CODE);
         }
         
-        #line 312 "TormeLinLogger.java"
         public virtual void logError(string message) {
             if (this.m_logErrors) {
                 this.log(message, TormeLinLogger.ERROR_CODE);
@@ -324,7 +319,6 @@ namespace com.elrevia.tormelin.gui.model {
             }
         }
         
-        #line 387 "TormeLinLogger.java"
         /// <summary>
         /// Writes without number, date or code. A non-empty caller also sends the line to that
         /// named logger.
@@ -446,6 +440,5 @@ namespace com.elrevia.tormelin.gui.model {
     }
 }
 
-#line 578 "TormeLinLogger.java"
 
 #pragma warning restore 109

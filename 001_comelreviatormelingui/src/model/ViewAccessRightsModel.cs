@@ -1,24 +1,15 @@
 using System;
-using com.ms.@internal;
-using com.ms.lang;
 using java.util;
 using java.lang;
 using com.tormelin;
 using com.elrevia.tormelin.gui.view;
-using com.elrevia.tormelin.gui.client;
-using com.elrevia.tormelin.gui.client.resources;
-using com.elrevia.tormelin.gui.controller;
 namespace com.elrevia.tormelin.gui.model
 {
 
 #region Imports
 using Connection = com.tormelin.Connection;
-using ConnectionCommand = com.elrevia.tormelin.gui.controller.ConnectionCommand;
 using EncodedImageArray = com.elrevia.tormelin.gui.model.EncodedImageArray;
-using EntityUtils = com.elrevia.tormelin.gui.client.EntityUtils;
-using IConstants = com.elrevia.tormelin.gui.client.resources.IConstants;
 using IconInfo = com.elrevia.tormelin.gui.view.IconInfo;
-using IconManager = com.elrevia.tormelin.gui.client.IconManager;
 using IconModel = com.elrevia.tormelin.gui.model.IconModel;
 using IdentityHashMap = com.elrevia.tormelin.gui.model.IdentityHashMap;
 using JavaType = com.tormelin.JavaType;

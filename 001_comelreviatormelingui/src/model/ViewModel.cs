@@ -1,4 +1,3 @@
-using java = com.ms.vjsharp;
 using System.IO;
 using com.ms.vjsharp.cor;
 using com.ms.vjsharp.lang;

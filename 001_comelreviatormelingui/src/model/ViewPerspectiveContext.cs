@@ -1,7 +1,5 @@
-using java = com.ms.vjsharp;
 using com.elrevia.tormelin.gui.model.action;
 using com.elrevia.tormelin.gui.view;
-using com.ms.vjsharp;
 using com.ms.vjsharp.cor;
 using com.ms.vjsharp.lang;
 

@@ -1,5 +1,4 @@
 using System;
-using java = com.ms.vjsharp;
 using com.elrevia.tormelin.gui.model;
 using com.ms.vjsharp.cor;
 using com.ms.vjsharp.lang;

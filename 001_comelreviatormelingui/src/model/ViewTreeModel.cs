@@ -1,4 +1,3 @@
-using java = com.ms.vjsharp;
 using com.ms.vjsharp.cor;
 using com.ms.vjsharp.lang;
 using com.tormelin;

@@ -1,6 +1,6 @@
 using System;
 
-namespace com.elrevia.tormelin.gui.policy {
+namespace com.elrevia.tormelin.gui.model {
   //
 	// class uses internal storage for all instance variables
 	// class scope is "public"

@@ -1,7 +1,7 @@
 using System;
 using com.tormelin;
 
-namespace com.elrevia.tormelin.gui.policy {
+namespace com.elrevia.tormelin.gui.model {
   //
   // class scope is "public"
   //

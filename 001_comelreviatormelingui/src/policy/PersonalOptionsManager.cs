@@ -3,7 +3,7 @@ using com.elrevia.tormelin;
 using com.tormelin;
 using com.elrevia.tormelin.gui.util;
 
-namespace com.elrevia.tormelin.gui.policy {
+namespace com.elrevia.tormelin.gui.model {
   /// <summary>
   /// Moves option values between registered PersonalOptionControls and a TormeLinClientOptions set,
   /// with a separate default options instance as a fallback on load.

@@ -1,7 +1,6 @@
 #pragma warning disable 108
 
 using System;
-using com.ms.vjsharp;
 
 namespace com.elrevia.tormelin.gui.util
 {

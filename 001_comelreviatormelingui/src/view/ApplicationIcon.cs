@@ -2,7 +2,6 @@
 
 using System;
 using com.elrevia.tormelin.gui.util;
-using com.ms.vjsharp;
 
 namespace com.elrevia.tormelin.gui.view
 {

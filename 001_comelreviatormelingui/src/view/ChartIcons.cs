@@ -1,7 +1,6 @@
 #pragma warning disable 108
 
 using com.elrevia.tormelin.gui.util;
-using com.ms.vjsharp;
 
 namespace com.elrevia.tormelin.gui.view
 {

@@ -40,7 +40,7 @@ namespace com.elrevia.sequoia.impl
                         char prev = pattern[pos - 1];
                         if (prev == '\\')
                         {
-                            builder.Append(prev);
+                            builder.Append(LDELIM);
                             i = pos + 1;
                             pos = pattern.IndexOf('{', i);
                             continue;

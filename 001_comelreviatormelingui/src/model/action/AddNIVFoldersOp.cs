@@ -1,5 +1,4 @@
 using System;
-using TormeLinLogger = com.elrevia.tormelin.log.TormeLinLogger;
 
 namespace com.elrevia.tormelin.gui.model.action
 {

@@ -1,6 +1,5 @@
 using System;
 using ObjectMap = com.elrevia.tormelin.gui.util.ObjectMap;
-using TormeLinLogger = com.elrevia.tormelin.log.TormeLinLogger;
 
 namespace com.elrevia.tormelin.gui.model.action
 {

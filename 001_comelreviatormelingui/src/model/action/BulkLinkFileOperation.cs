@@ -1,7 +1,5 @@
 using System;
-using com.elrevia.tormelin.gui.support;
 using com.elrevia.tormelin.gui.util;
-using LinkContainerComponentHelper = com.elrevia.tormelin.gui.support.LinkContainerComponentHelper;
 
 namespace com.elrevia.tormelin.gui.model.action
 {

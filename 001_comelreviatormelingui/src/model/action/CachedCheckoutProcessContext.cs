@@ -1,5 +1,4 @@
 using System;
-using com.elrevia.tormelin.log;
 using com.tormelin;
 using com.tormelin.exceptions;
 

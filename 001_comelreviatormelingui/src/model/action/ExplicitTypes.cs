@@ -1,24 +1,15 @@
 namespace com.elrevia.tormelin.gui.model.action {
     using System;
-    using Elrevia.TormeLin.Edge;
     using java.util;
     using com.elrevia.tormelin;
     using com.elrevia.tormelin.gui.util;
     using com.tormelin;
     using com.tormelin.events;
-    using com.elrevia.tormelin.gui.command;
     using com.elrevia.tormelin.gui.model;
-    using com.tormelin.cloaking;
-    using com.tormelin.comparemerge;
-    using com.tormelin.diagnostics.views;
     using System.Runtime.CompilerServices;
     using com.tormelin.exceptions;
     using com.elrevia.tormelin.gui.view;
     using com.tormelin.viewcomparemerge;
-    using com.tormelin.diagnostics.main;
-    using com.elrevia.richtree;
-    using com.elrevia.richtree.util;
-    using com.elrevia.tormelin.gui.util.preferences;
     using com.ms.vjsharp.cor;
 
     [JavaInterfaces("1;com/elrevia/tormelin/gui/model/action/IOperationStatistics;")]

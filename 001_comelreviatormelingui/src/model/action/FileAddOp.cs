@@ -1,5 +1,4 @@
 using java.io;
-using com.elrevia.tormelin.sdl;
 using com.tormelin.events;
 using com.tormelin.exceptions;
 using com.tormelin.util;
@@ -33,7 +32,6 @@ namespace com.elrevia.tormelin.gui.model.action
 	using IViewContext = com.elrevia.tormelin.gui.model.action.context.IViewContext;
 	using ItemEditorManager = com.elrevia.tormelin.gui.model.editors.ItemEditorManager;
 	using SDKDisplayNames = com.elrevia.tormelin.gui.model.name.SDKDisplayNames;
-	using DefaultTormeLinFactory = com.elrevia.tormelin.gui.model.plugins.factory.DefaultTormeLinFactory;
 	using ItemPropertyIcons = com.elrevia.tormelin.gui.view.ItemPropertyIcons;
 	using ChangePackage = com.tormelin.ChangePackage;
 	using CheckinManager = com.tormelin.CheckinManager;

@@ -1,5 +1,4 @@
 using System;
-using com.elrevia.tormelin.gui.control;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.util;
 using com.ms.vjsharp.cor;

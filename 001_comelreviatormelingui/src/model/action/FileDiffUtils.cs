@@ -5,7 +5,6 @@ using com.elrevia.tormelin.gui.model.action;
 using com.elrevia.tormelin.gui.util;
 using com.tormelin;
 using com.tormelin.util;
-using com.elrevia.tormelin.gui.filecompare;
 using System.IO;
 
 namespace com.elrevia.tormelin.gui.model.action {

@@ -1,7 +1,6 @@
 using java.lang;
 using com.tormelin;
 using com.elrevia.tormelin;
-using com.elrevia.tormelin.vts.GUI;
 using com.elrevia.tormelin.gui.view;
 using com.ms.vjsharp.lang;
 

@@ -2,8 +2,6 @@ namespace com.elrevia.tormelin.gui.model.action
 {
 	using System;
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
-	using ResIDs = com.elrevia.tormelin.gui.resources.ResIDs;
-	using Res = com.elrevia.tormelin.gui.resources.Res;
 	using Link = com.tormelin.Link;
 	using Item = com.tormelin.Item;
 	using Trace = com.tormelin.Trace;

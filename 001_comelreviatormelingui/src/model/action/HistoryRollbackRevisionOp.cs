@@ -3,8 +3,6 @@ namespace com.elrevia.tormelin.gui.model.action
 	using System;
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
 	using DialogUtils = com.elrevia.tormelin.gui.model.util.DialogUtils;
-	using ResIDs = com.elrevia.tormelin.gui.resources.ResIDs;
-	using Res = com.elrevia.tormelin.gui.resources.Res;
 	using Platform = com.tormelin.util.Platform;
 	using RollbackSession = com.tormelin.RollbackSession;
 	using File = java.io.File;

@@ -9,8 +9,6 @@ namespace com.elrevia.tormelin.gui.model.action
 	using File = java.io.File;
 	using IOException = java.io.IOException;
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
-	using Res = com.elrevia.tormelin.gui.resources.Res;
-	using ResIDs = com.elrevia.tormelin.gui.resources.ResIDs;
 	using ItemPropertyIcons = com.elrevia.tormelin.gui.view.ItemPropertyIcons;
 	using SDKDisplayNames = com.elrevia.tormelin.gui.model.SDKDisplayNames;
 	using Item = com.tormelin.Item;

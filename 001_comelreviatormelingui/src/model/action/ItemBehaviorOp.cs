@@ -2,8 +2,6 @@ namespace com.elrevia.tormelin.gui.model.action
 {
 	using System;
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
-	using Res = com.elrevia.tormelin.gui.resources.Res;
-	using ResIDs = com.elrevia.tormelin.gui.resources.ResIDs;
 	using Item = com.tormelin.Item;
 	using Server = com.tormelin.Server;
 	using ServerOperationException = com.tormelin.ServerOperationException;

@@ -1,12 +1,9 @@
 using System;
 using System.Windows.Forms;
-using com.elrevia.tormelin.gui.progress;
-using com.elrevia.tormelin.utilities;
 using com.tormelin;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.component;
 using com.tormelin.util;
-using com.tormelin.localstatecache;
 using com.tormelin.viewcomparemerge;
 
 namespace com.elrevia.tormelin.gui.model.action

@@ -1,8 +1,5 @@
 using System;
 using java.io;
-using Elrevia.TormeLin.Core.SOAP;
-using com.elrevia.tormelin.gui.progress;
-using com.elrevia.tormelin.utilities;
 using java.util;
 using com.tormelin;
 using com.elrevia.tormelin.gui.model;

@@ -1,15 +1,9 @@
 using System;
 using System.Windows.Forms;
-using com.elrevia.tormelin.gui.progress;
-using com.elrevia.tormelin.utilities;
-using Elrevia.TormeLin.Core.SOAP;
-using Elrevia.TormeLin.Core.Services;
 
 using com.tormelin;
 using com.elrevia.tormelin;
-using com.elrevia.tormelin.services;
 using com.elrevia.tormelin.gui.model;
-using Elrevia.TormeLin.Stgml;
 
 
 namespace com.elrevia.tormelin.gui.model.action

@@ -2,7 +2,6 @@ using System;
 using com.tormelin;
 using com.elrevia.tormelin;
 using com.elrevia.tormelin.gui.model;
-using Elrevia.TormeLin.CommandLine;
 using com.elrevia.tormelin.gui.model.action;
 
 namespace com.elrevia.tormelin.gui.model.action

@@ -1,17 +1,10 @@
-using com.elrevia.tormelin.gui.progress;
 using com.tormelin;
-using com.elrevia.tormelin.utilities;
-using Elrevia.TormeLin.Core.SOAP;
-using com.elrevia.tormelin.services;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
-using com.elrevia.tormelin.gui.model.layout;
 using com.elrevia.tormelin.gui.component;
 using com.tormelin.util;
 using System;
 using System.Windows.Forms;
-using com.elrevia.tormelin.messageutils;
-using com.tormelin.localstatecache;
 using com.tormelin.viewcomparemerge;
 
 namespace com.elrevia.tormelin.gui.model.action

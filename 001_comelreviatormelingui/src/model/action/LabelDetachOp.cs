@@ -5,7 +5,6 @@ namespace com.elrevia.tormelin.gui.model.action
     using System.Xml.Serialization;
     using com.tormelin;
     using com.elrevia.tormelin.gui.model;
-    using Infragistics.Win.UltraWinTree;
     /// <summary>
     /// Detaches one selected label from the item shown in the label tree. It works on labels rather
     /// than revisions, and it is refused for a locked label or a view whose design data cannot be

@@ -3,10 +3,8 @@ namespace com.elrevia.tormelin.gui.model.action
     using System;
     using System.Windows.Forms;
     using System.Xml.Serialization;
-    using Elrevia.TormeLin;
     using com.tormelin;
     using com.elrevia.tormelin.gui.model;
-    using Infragistics.Win.UltraWinTree;
     using LinkFilterType = com.tormelin.LinkFilterType;
     using URL = com.tormelin.URL;
     using WorkbenchAlert = com.elrevia.tormelin.gui.model.WorkbenchAlert;

@@ -6,7 +6,6 @@ namespace com.elrevia.tormelin.gui.model.action
     using System.Xml.Serialization;
     using com.tormelin;
     using com.elrevia.tormelin.gui.model;
-    using Infragistics.Win.UltraWinTree;
     using Link = com.tormelin.Link;
     using Trace = com.tormelin.Trace;
     using TypedResource = com.tormelin.TypedResource;

@@ -5,7 +5,6 @@ namespace com.elrevia.tormelin.gui.model.action
     using System.Xml.Serialization;
     using com.tormelin;
     using com.elrevia.tormelin.gui.model;
-    using Infragistics.Win.UltraWinTree;
     /// <summary>
     /// Runs the label attach on the files of the selected links by reusing the item-level attach
     /// operation.

@@ -5,7 +5,6 @@ namespace com.elrevia.tormelin.gui.model.action
     using System.Xml.Serialization;
     using com.tormelin;
     using com.elrevia.tormelin.gui.model;
-    using Infragistics.Win.UltraWinTree;
     using LocalOpenDirection = com.tormelin.FileDifferencer.LocalOpenDirection;
     using PromotionState = com.tormelin.View.PromotionState;
     using RevisionInterval = com.tormelin.File.RevisionInterval;

@@ -1,6 +1,5 @@
 using System;
 using com.tormelin;
-using com.tormelin.o;
 namespace com.elrevia.tormelin.gui.model.action
 {
 	

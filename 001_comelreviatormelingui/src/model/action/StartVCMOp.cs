@@ -4,16 +4,8 @@ using System.Windows.Forms;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
-	using com.elrevia.tormelin.gui.dd;
-	using com.elrevia.tormelin.gui.@event;
 	using com.elrevia.tormelin.gui.util;
-	using com.elrevia.tormelin.gui.util.transferable;
-	using 
-		com.elrevia.tormelin.gui.vcm.view.compare;
-	using com.elrevia.tormelin.gui.vcm.view.compare.editors.sc;
-	using com.elrevia.tormelin.gui.vcm.view.merge;
 	using System.Windows.Forms;
-	using com.elrevia.tormelin.gui.vcm.view;
 	using com.ms.vjsharp.util;
 
 	/// <summary>

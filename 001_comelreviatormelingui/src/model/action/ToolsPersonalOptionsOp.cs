@@ -2,7 +2,6 @@ using System;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
-	using com.elrevia.tormelin.gui.@event;
 
 	/// <summary>
 	/// Always enabled; it opens the personal options through the context and then logs the

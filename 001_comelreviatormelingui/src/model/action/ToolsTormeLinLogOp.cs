@@ -2,9 +2,6 @@ using System;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
-	using com.elrevia.tormelin.gui.@event;
-	using 
-		com.elrevia.tormelin.gui.vcm.view.compare.editors.sc;
 	using com.ms.vjsharp.util;
 
 	public class ToolsTormeLinLogOp : Operation

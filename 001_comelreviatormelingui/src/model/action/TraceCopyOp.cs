@@ -5,8 +5,6 @@ using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
-	using com.elrevia.tormelin.gui.@event;
-	using com.elrevia.tormelin.gui.util.transferable;
 	using com.tormelin;
 
 	public class TraceCopyOp : ItemOperation

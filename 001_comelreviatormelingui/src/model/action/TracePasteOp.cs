@@ -2,9 +2,7 @@ using System;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
-	using com.elrevia.tormelin.gui.@event;
 	using com.elrevia.tormelin.gui.util;
-	using com.elrevia.tormelin.gui.util.transferable;
 	using com.ms.vjsharp.util;
 	using com.tormelin;
 	using com.tormelin.util;

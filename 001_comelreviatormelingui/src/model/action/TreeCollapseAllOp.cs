@@ -2,7 +2,6 @@ using System;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
-	using com.elrevia.tormelin.gui.@event;
 	using com.tormelin.util;
 
 	public class TreeCollapseAllOp : Operation

@@ -2,10 +2,7 @@ using System;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
-	using com.elrevia.tormelin.gui.@event;
 	using com.elrevia.tormelin.gui.util;
-	using 
-		com.elrevia.tormelin.gui.vcm.view.merge;
 	using 
 		com.tormelin.viewcomparemerge;
 	using com.ms.vjsharp.util;

@@ -3,9 +3,6 @@ using System.Windows.Forms;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
-	using com.elrevia.tormelin.gui.@event;
-	using 
-		com.elrevia.tormelin.gui.vcm.view.compare;
 	using com.tormelin.viewcomparemerge;
 	using com.ms.vjsharp.util;
 

@@ -1,7 +1,5 @@
 using System;
 
-using com.elrevia.tormelin.controls;
-using com.elrevia.tormelin.gui.res;
 using com.elrevia.tormelin.gui.util;
 using com.tormelin;
 using com.tormelin.viewcomparemerge;

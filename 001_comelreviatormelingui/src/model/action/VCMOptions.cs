@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using com.elrevia.tormelin.gui.util;
 using com.tormelin;
-using com.tormelin.util.edge;
 using com.tormelin.viewcomparemerge;
 #endregion Using declarations
 

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using java.util;
-using Elrevia.TormeLin.UIWrapper;
 
 namespace com.elrevia.tormelin.gui.model.action {
 	using java.util;

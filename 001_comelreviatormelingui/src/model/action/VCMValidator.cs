@@ -4,7 +4,6 @@ using View=com.tormelin.View;
 using ViewMember=com.tormelin.ViewMember;
 using Share=com.tormelin.Share;
 using MergeType = com.tormelin.viewcomparemerge.MergeType;
-using Elrevia.TormeLin.UIWrapper;
 
 namespace com.elrevia.tormelin.gui.model.action
 {

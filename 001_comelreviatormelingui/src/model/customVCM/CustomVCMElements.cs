@@ -1,7 +1,5 @@
 namespace com.elrevia.tormelin.gui.model.customVCM
 {
-	using Elrevia.TormeLin.Edge;
-	using ElementType = Elrevia.TormeLin.Edge.ElementType;
 	
 	/// <summary>
 	/// Holds only static, read-only element types and attributes that describe custom

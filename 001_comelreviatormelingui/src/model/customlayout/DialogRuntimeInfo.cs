@@ -1,13 +1,9 @@
 using System;
 using com.elrevia.tormelin.gui.util;
-using com.elrevia.tormelin.gui.common;
-using com.ms.vjsharp;
 using com.ms.vjsharp.cor;
 using com.ms.vjsharp.lang;
 using System.Security.Permissions;
-using Elrevia.TormeLin;
 using com.tormelin;
-using Elrevia.TormeLin.Edge;
 namespace com.elrevia.tormelin.gui.model.customlayout
 {
 	/// <summary>

@@ -4,7 +4,6 @@ using java.util;
 using com.tormelin;
 using com.tormelin.Filter;
 using com.tormelin.util;
-using com.elrevia.tormelin.utilities;
 
 namespace com.elrevia.tormelin.gui.model.sort
 {

@@ -1,9 +1,7 @@
 using System;
 using com.tormelin;
-using com.tormelin.ChangePackage.Type;
 using com.tormelin.Filter;
 using com.tormelin.util;
-using com.elrevia.tormelin.utilities;
 
 namespace com.elrevia.tormelin.gui.model.sort
 {

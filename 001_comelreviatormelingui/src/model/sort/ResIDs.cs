@@ -1,4 +1,3 @@
-using com.elrevia.tormelin.utilities;
 
 namespace com.elrevia.tormelin.gui.model.sort
 {

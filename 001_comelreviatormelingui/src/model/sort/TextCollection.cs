@@ -2,10 +2,8 @@ using System;
 using java.text;
 using java.util;
 using com.tormelin;
-using com.tormelin.ChangePackage.Type;
 using com.tormelin.Filter;
 using com.tormelin.util;
-using com.elrevia.tormelin.utilities;
 
 namespace com.elrevia.tormelin.gui.model.sort
 {

@@ -1,10 +1,8 @@
 using System;
 using java.util;
 using com.tormelin;
-using com.tormelin.ChangePackage.Type;
 using com.tormelin.Filter;
 using com.tormelin.util;
-using com.elrevia.tormelin.utilities;
 
 namespace com.elrevia.tormelin.gui.model.sort
 {

@@ -1,6 +1,4 @@
-using com.elrevia.gantry.gui.view.search;
 using System;
-using vjg.Strings;
 using com.elrevia.gantry.gui.model;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.view;

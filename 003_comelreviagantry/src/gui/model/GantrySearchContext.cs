@@ -1,5 +1,4 @@
 using System;
-using vjg.Strings;
 
 namespace com.elrevia.gantry.gui.model
 {

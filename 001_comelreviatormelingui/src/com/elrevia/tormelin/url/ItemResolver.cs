@@ -2,7 +2,6 @@ using System;
 using java.net;
 using com.tormelin;
 using com.elrevia.tormelin;
-using com.elrevia.tormelin.gui.dnd;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.url;
 using com.elrevia.tormelin.gui.util;

@@ -1,4 +1,3 @@
-using com.ms.vjsharp;
 using com.tormelin.util;
 using com.ms.vjsharp.lang;
 using System;
