@@ -40,6 +40,7 @@ namespace com.elrevia.tormelin.gui
 		/// </summary>
 		public static String getString(String key)
 		{
+			if (key == null) return ""; // an unassigned ResIDs key has no text
 			System.Resources.ResourceSet set = getResourceSet();
 			String value = null;
 

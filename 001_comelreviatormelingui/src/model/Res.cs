@@ -46,6 +46,7 @@ namespace com.elrevia.tormelin.gui.model
 
         public static String getString(String key)
         {
+            if (key == null) return ""; // an unassigned ResIDs key has no text
             ResourceSet resSet = getResourceSet();
             String str = null;
             if (resSet != null)

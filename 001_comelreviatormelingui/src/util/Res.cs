@@ -26,6 +26,7 @@ namespace com.elrevia.tormelin.gui.util
 		/// </returns>
         public static String getString(String key)
 		{
+            if (key == null) return ""; // an unassigned ResIDs key has no text
             // Tries the cached culture set first, then the manager's own fallback chain, and
             // finally the key itself, so a missing key is never null.
             ResourceSet resources = getResourceSet();

@@ -43,6 +43,7 @@ public class Res : ResIDs
 
 		public static String getString(String key)
 		{
+			if (key == null) return ""; // an unassigned ResIDs key has no text
 			System.Resources.ResourceSet res = getResourceSet();
 			System.String value = null;
 			if (res != null)

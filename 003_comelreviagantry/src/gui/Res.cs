@@ -41,6 +41,7 @@ namespace com.elrevia.gantry.gui
       
 		public static String getString(String key)
 		{
+			if (key == null) return ""; // an unassigned ResIDs key has no text
 			ResourceSet resSet = getResourceSet();
 			String returnStr = null;
 			if (resSet != null)

@@ -44,6 +44,7 @@ namespace com.elrevia.tormelin.gui.model.action
         /// </summary>
         public static string getString(string key)
         {
+            if (key == null) return ""; // an unassigned ResIDs key has no text
             var rs = getResourceSet();
             string str = null;
             if (rs != null)

@@ -41,6 +41,7 @@ namespace com.elrevia.tormelin.gui.model.sort
 
 		public static String getString(String key)
 		{
+			if (key == null) return ""; // an unassigned ResIDs key has no text
 			ResourceSet rs = getResourceSet();
 			String value = null;
 			if (rs != null)

@@ -29,6 +29,7 @@ namespace com.elrevia.gantry.gui.model {
         /// itself, so a missing string shows its key instead of null.
         /// </summary>
         public static string getString(string key) {
+            if (key == null) return ""; // an unassigned ResIDs key has no text
             System.Resources.ResourceSet inner = getResourceSet();
             string val = null;
             if (inner != null) val = inner.GetString(key);

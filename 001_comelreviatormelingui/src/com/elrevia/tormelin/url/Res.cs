@@ -43,6 +43,7 @@ namespace com.elrevia.tormelin.url
 		/// </summary>
 		public static System.String getString(System.String key)
 		{
+			if (key == null) return ""; // an unassigned ResIDs key has no text
 			System.Resources.ResourceSet rs = com.elrevia.tormelin.url.Res.getResourceSet();
 			System.String message = null;
 			if (rs != null)

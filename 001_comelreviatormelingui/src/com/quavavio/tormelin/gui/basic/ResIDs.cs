@@ -73,6 +73,7 @@ namespace com.quavavio.tormelin.gui.basic
         /// </summary>
         public static String getString(String key)
         {
+            if (key == null) return ""; // an unassigned ResIDs key has no text
             ResourceSet rs = getResourceSet();
             String str = null;
             if (rs != null)
