@@ -68,6 +68,14 @@ namespace com.elrevia.tormelin.gui
         }
         
         /// <summary>
+        /// Forces the tree to expand all child nodes.
+        /// </summary>
+        public virtual void expandAll()
+        {
+            this.ExpandAll();
+        }
+
+        /// <summary>
         /// Forces the tree to collapse all child nodes.
         /// </summary>
         public virtual void collapseAll()

@@ -8,7 +8,7 @@ namespace com.elrevia.tormelin.gui
 	/// Editor for change-request items. Every bound control is added to m_customList and registered
 	/// with the item model, so it shows and edits its named property.
 	/// </summary>
-	public class CRItemEditor:AbstractItemEditor
+	public partial class CRItemEditor:AbstractItemEditor
     {
       /// <summary>
       /// The layout engines are only created here. Constraints are applied later in layoutTabs.

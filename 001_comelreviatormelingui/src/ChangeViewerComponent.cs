@@ -1,5 +1,3 @@
-namespace com.elrevia.tormelin.gui;
-
 using System;
 using System.Windows.Forms;
 using java.lang;
@@ -35,6 +33,8 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace com.elrevia.tormelin.gui;
 
 /// <summary>Component that displays changes for a particular item.</summary>
 public class ChangeViewerComponent : FormLayoutControl

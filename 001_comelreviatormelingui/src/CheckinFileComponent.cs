@@ -1048,6 +1048,20 @@ namespace com.elrevia.tormelin.gui
 				return null;
 			}
 
+			/// <summary>
+			/// The input is valid when isValidInputMessage finds nothing; otherwise its message is shown.
+			/// </summary>
+			public virtual bool isValidInput()
+			{
+				String message = isValidInputMessage();
+				if (message != null)
+				{
+					m_handler.handleMessage(null, message, null, 0, 0, 1);
+					return false;
+				}
+				return true;
+			}
+
 			public virtual void enablePromptForReason(bool enabled)
 			{
 				chkPrompt.Enabled = enabled;

@@ -92,9 +92,9 @@ namespace com.elrevia.tormelin.gui
         [JavaFlags(4)]
         public override void  setTextAlignAtt(System.Object value)
         {
-            if (__n214b0f1c28eed475ce67c68b.isInstanceOfString(value))
+            if (value is System.String)
             {
-                System.String align = __n214b0f1c28eed475ce67c68b.genCastToString(value);
+                System.String align = (System.String) value;
                 if (align.Equals("Right"))
                     ((CheckBox) this.getControl()).TextAlign = System.Drawing.ContentAlignment.BottomLeft;
                 else if (align.Equals("Center"))

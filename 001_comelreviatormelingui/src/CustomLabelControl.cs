@@ -26,21 +26,21 @@ namespace com.elrevia.tormelin.gui {
 		}
 
 		//OVERRIDES
-		protected override void setControlValue(ViewMember it, bool init) {
+		public override void setControlValue(ViewMember it, bool init) {
 		}
 
 		/// <summary>
 		/// A caption holds no editable value, so it never reports a pending change.
 		/// </summary>
-		protected override bool doUpdateOfValue(ViewMember it, bool doChange) {
+		public override bool doUpdateOfValue(ViewMember it, bool doChange) {
 			return false;
 		}
 
-		protected override void setCaptionAtt(String value) {
+		public override void setCaptionAtt(String value) {
 			((Label)this.getControl()).Text = value;
 		}
 
-		protected override void setTextAlignAtt(System.Object value) {
+		public override void setTextAlignAtt(System.Object value) {
 			String constant = value.ToString();
 			if (constant != null) {
 				// Any value other than "Right" or "Center" falls back to bottom-left alignment.
@@ -53,17 +53,17 @@ namespace com.elrevia.tormelin.gui {
 			}
 		}
 
-		protected override void setAccessKeyAtt(System.Object value) {
+		public override void setAccessKeyAtt(System.Object value) {
 		}
 
-		protected override void setLabelPositionAtt(System.Object value) {
+		public override void setLabelPositionAtt(System.Object value) {
 		}
 
 		/// <summary>
 		/// Stores the name of the control this label belongs to; getControlName returns it
 		/// unchanged.
 		/// </summary>
-		protected override void setControlAtt(System.Object value) {
+		public override void setControlAtt(System.Object value) {
 			String constant = value.ToString();
 			if (constant != null)
 				m_controlName = constant;

@@ -17,14 +17,14 @@ namespace com.elrevia.tormelin.gui {
 		}
 
 		//OVERRIDES
-		protected override void setControlValue(ViewMember it, bool init){
+		public override void setControlValue(ViewMember it, bool init){
 			((LinksComponent)getControl()).setItem(it);
 		}
 
 		/// <summary>
 		/// Links are not edited through this control, so it never reports a change.
 		/// </summary>
-		protected override bool doUpdateOfValue(ViewMember it, bool doChange){
+		public override bool doUpdateOfValue(ViewMember it, bool doChange){
 			return false;
 		}
 

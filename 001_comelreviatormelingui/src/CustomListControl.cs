@@ -91,7 +91,7 @@ namespace com.elrevia.tormelin.gui {
 			}
 		}
 
-		protected override void setControlValue(ViewMember it, bool init){
+		public override void setControlValue(ViewMember it, bool init){
 			if (init) {
 				if (isPropertyControl()) {
 					// The property is looked up once at init so the selection handler can report
@@ -110,7 +110,7 @@ namespace com.elrevia.tormelin.gui {
 			}
 		}
 
-		protected override bool doUpdateOfValue(ViewMember it, bool doChange) {
+		public override bool doUpdateOfValue(ViewMember it, bool doChange) {
 			int initValue = m_editor.getInitialValue();
 			int selectedValue = m_editor.getSelectedValue();
 			// A change counts only when the selection differs from the initial value, so
@@ -149,7 +149,7 @@ namespace com.elrevia.tormelin.gui {
 		}
 
 
-		protected override void setSortAtt(Object value) {
+		public override void setSortAtt(Object value) {
 			if (value is String)
 				m_sort = (String)value;
 		}

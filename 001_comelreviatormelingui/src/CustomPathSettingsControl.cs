@@ -20,10 +20,10 @@ namespace com.elrevia.tormelin.gui
 
 
 		//OVERRIDES
-		protected override void setControlValue(ViewMember it, bool init){
+		public override void setControlValue(ViewMember it, bool init){
 		}
 
-		protected override bool doUpdateOfValue(ViewMember it, bool doChange){
+		public override bool doUpdateOfValue(ViewMember it, bool doChange){
 			bool retValue = false;
 			return retValue;
 		}

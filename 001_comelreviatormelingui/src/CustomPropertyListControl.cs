@@ -17,14 +17,14 @@ namespace com.elrevia.tormelin.gui {
 		}
 
 		//OVERRIDES
-		protected override void setControlValue(ViewMember it, bool init) {
+		public override void setControlValue(ViewMember it, bool init) {
 			// Only non-init calls reach this cast, and it casts to a different type than the
 			// control created in the constructor.
 			if (!init)
 				((ItemAttachmentsControl)getControl()).setItem(it);
 		}
 
-		protected override bool doUpdateOfValue(ViewMember it, bool doChange) {
+		public override bool doUpdateOfValue(ViewMember it, bool doChange) {
 			// The inner control decides whether anything changed and whether to write it.
 			return ((ItemCustomControl)getControl()).updateCustomProps(doChange);
 		}

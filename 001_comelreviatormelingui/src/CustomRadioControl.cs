@@ -32,7 +32,7 @@ namespace com.elrevia.tormelin.gui {
 			}
 		}
 
-		protected override void setControlValue(ViewMember it, bool init){
+		public override void setControlValue(ViewMember it, bool init){
 			//sets the item
 			if (m_parent != null) {
 				Property prop= getPropertyOrNull(((TypedResource)it).getType(), m_parent.getPropertyAtt());
@@ -52,7 +52,7 @@ namespace com.elrevia.tormelin.gui {
 			}
 		}
 
-		protected override bool doUpdateOfValue(ViewMember it, bool doChange){
+		public override bool doUpdateOfValue(ViewMember it, bool doChange){
 			//sets the item back
 			if (m_parent != null) {
 				Property prop= getPropertyOrNull(((TypedResource)it).getType(), m_parent.getPropertyAtt());
@@ -72,14 +72,14 @@ namespace com.elrevia.tormelin.gui {
 			m_parent = value;
 		}
 
-		protected override void setCaptionAtt(String value) {
+		public override void setCaptionAtt(String value) {
 			((RadioButton)getControl()).Text = value;
 		}
 
-		protected override void setAccessKeyAtt(Object value) {
+		public override void setAccessKeyAtt(Object value) {
 		}
 
-		protected override void setValueAtt(String value) {
+		public override void setValueAtt(String value) {
 			m_value = value;
 		}
 

@@ -29,27 +29,27 @@ namespace com.elrevia.tormelin.gui {
 		}
 
 		//OVERRIDES
-		protected override void setControlValue(ViewMember it, bool init) {
+		public override void setControlValue(ViewMember it, bool init) {
 		}
 
-		protected override bool doUpdateOfValue(ViewMember it, bool doChange) {
+		public override bool doUpdateOfValue(ViewMember it, bool doChange) {
 			return false;
 		}
-		protected  override void setHAlignAtt(String value) {
+		public  override void setHAlignAtt(String value) {
 			String temp = com.ms.vjsharp.lang.StringImpl.toString(value);
 			if (temp != null) {
 				m_hAlign = temp;
 			}
 		}
 
-		protected  override void setVAlignAtt(String value) {
+		public  override void setVAlignAtt(String value) {
 			String temp = com.ms.vjsharp.lang.StringImpl.toString(value);
 			if (temp != null) {
 				m_vAlign = temp;
 			}
 		}
 
-		protected override void setBorderAtt(String value) {
+		public override void setBorderAtt(String value) {
 			String temp = com.ms.vjsharp.lang.StringImpl.toString(value);
 			if (temp != null) {
 				String constant = temp;
@@ -65,15 +65,15 @@ namespace com.elrevia.tormelin.gui {
 		/// <summary>
 		/// Rows and columns are only stored; nothing in this class lays out the buttons with them.
 		/// </summary>
-		protected override void setRowsAtt(int value) {
+		public override void setRowsAtt(int value) {
 			m_rows = value;
 		}
 
-		protected  override void setColumnsAtt(int value) {
+		public  override void setColumnsAtt(int value) {
 			m_cols = value;
 		}
 	
-		protected override void setTextAlignAtt(Object value) {
+		public override void setTextAlignAtt(Object value) {
 			String constant = value.ToString();
 			if (constant != null) {
 				String c = constant;
@@ -100,11 +100,11 @@ namespace com.elrevia.tormelin.gui {
 			}
 		}
 
-		protected override void setCaptionAtt(String value) {
+		public override void setCaptionAtt(String value) {
 			((GroupBox)getControl()).Text = value;
 		}
 	
-		protected override void setLabelPositionAtt(Object value) {
+		public override void setLabelPositionAtt(Object value) {
 			String constant = value.ToString();
 			if (constant != null) {
 				String c = constant;

@@ -15,13 +15,13 @@ namespace com.elrevia.tormelin.gui {
 		}
 
 		//OVERRIDES
-		protected override void setControlValue(ViewMember it, bool init) {
+		public override void setControlValue(ViewMember it, bool init) {
 			// The tree is filled only after init and only for values that are Items.
 			if (!init && it is com.tormelin.Item)
 				((ItemReferenceTree)getControl()).setItem((com.tormelin.Item)it);
 		}
 
-		protected override bool doUpdateOfValue(ViewMember it, bool doChange) {
+		public override bool doUpdateOfValue(ViewMember it, bool doChange) {
 			return false;
 		}
 

@@ -83,7 +83,7 @@ namespace com.elrevia.tormelin.gui
             {
                 tabOrder += ", m_enableEnhancedProcLinks";
             }
-            base.TabOrder.setTabOrder(tabOrder, this);
+            TabOrder.setTabOrder(tabOrder, this);
         }
 
         public virtual void InitializeComponent()
@@ -535,6 +535,7 @@ namespace com.elrevia.tormelin.gui
             this.itemTypesTab.Name = "itemTypesTab";
             this.itemTypesTab.Text = com.elrevia.tormelin.gui.Res.getString(com.elrevia.tormelin.gui.ResIDs.DEFAULT_TYPES_TAB_NAME);
             this.itemTypesTab.Controls.Add(this.m_itemTypesPanel);
+            this.tabs.Controls.Add(this.itemTypesTab);
             if (this.m_isRulesSupported)
             {
                 this.m_rulesPanel = new com.elrevia.tormelin.gui.ProjectProcessRulesControl(this.m_hasReq, this.m_supportsEnhancedProcLinks);
@@ -695,6 +696,39 @@ namespace com.elrevia.tormelin.gui
         public virtual bool isModified()
         {
             return false;
+        }
+
+        /// <summary>
+        /// The name, rules and editors are checked first, each showing its tab when it fails; then
+        /// the changed values are saved, and projectUpdated reports whether anything was.
+        /// </summary>
+        public virtual bool isValidInput()
+        {
+            if (!this.m_namePanel.verifySTName())
+            {
+                this.tabs.SelectedTab = this.nameTab;
+                return false;
+            }
+            if (this.m_isRulesSupported && !this.m_rulesPanel.verifyRules())
+            {
+                this.tabs.SelectedTab = this.rulesTab;
+                return false;
+            }
+            if (!this.m_editorsPanel.verifyEditors())
+            {
+                this.tabs.SelectedTab = this.editorsTab;
+                return false;
+            }
+            try
+            {
+                this.m_projectUpdated = this.doUpdateOfValues(true);
+            }
+            catch (System.Exception e)
+            {
+                this.m_handler.handleError(null, null, e, null, null, 0, 0, 1);
+                return false;
+            }
+            return true;
         }
 
         public virtual bool projectUpdated()

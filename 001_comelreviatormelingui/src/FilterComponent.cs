@@ -38,7 +38,7 @@ namespace com.elrevia.tormelin.gui
         /// exactly when m_current is null.
         /// </summary>
         private Filter m_copy = null;
-        private View m_view = null;
+        private com.tormelin.View m_view = null;
         private FilterAndQueryManager m_manager = null;
         private ErrorHandler m_handler = null;
         /// <summary>
@@ -83,7 +83,7 @@ namespace com.elrevia.tormelin.gui
             m_accessRights.Visible = false;
         }
 
-        public virtual void setView(View view)
+        public virtual void setView(com.tormelin.View view)
         {
             this.m_view = view;
         }

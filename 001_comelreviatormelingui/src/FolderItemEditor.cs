@@ -5,7 +5,7 @@ namespace com.elrevia.tormelin.gui
 	/**
 	 * The Folder NSE.
 	 */
-	public class FolderItemEditor : com.elrevia.tormelin.gui.AbstractItemEditor
+	public partial class FolderItemEditor : com.elrevia.tormelin.gui.AbstractItemEditor
 	{
 		public FolderItemEditor()
 		{

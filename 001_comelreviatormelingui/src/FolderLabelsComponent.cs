@@ -12,9 +12,9 @@ namespace com.elrevia.tormelin.gui
 	{
 		private const String EMPTY_SPACE = "  ";
 
-        private class ErrorHandlerImpl : ErrorHandler
+        private class ErrorHandlerImpl : com.elrevia.tormelin.gui.ErrorHandlerImpl
         {
-            public ErrorHandlerImpl(FolderLabelsComponent enclosingInstance)
+            public ErrorHandlerImpl(FolderLabelsComponent enclosingInstance) : base(enclosingInstance)
             {
                 InitBlock(enclosingInstance);
             }

@@ -7,7 +7,6 @@ using com.elrevia.tormelin;
 using com.tormelin;
 using DevExpress.Data;
 using com.elrevia.tormelin.gui.model.action;
-using Res = com.elrevia.tormelin.Res;
 
 namespace com.elrevia.tormelin.gui
 {
@@ -348,6 +347,17 @@ namespace com.elrevia.tormelin.gui
 			return new ItemsEnumerator(m_items);
 		}
 		#endregion
+
+		bool DevExpress.Data.IXtraSortableEx.SupportsSorting
+		{
+			get { return get_SupportsSorting(); }
+		}
+
+		SortColumnInfoCollection DevExpress.Data.IXtraSortableEx.SortCollection
+		{
+			get { return get_SortCollection(); }
+			set { set_SortCollection(value); }
+		}
 
 		#region IXtraSortable Interface
 		public virtual bool get_SupportsSorting()

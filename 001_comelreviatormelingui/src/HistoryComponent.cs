@@ -1,5 +1,4 @@
 using System;
-using Res = com.elrevia.tormelin.Res;
 namespace com.elrevia.tormelin.gui
 {
 	

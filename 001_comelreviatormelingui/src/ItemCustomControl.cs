@@ -573,6 +573,25 @@ namespace com.elrevia.tormelin.gui
 			{
 				m_value.Enabled = m_dateCheckBox.Checked;
 			}
+
+			/// <summary>
+			/// The value the editor holds, in the form the item stores for the property: text, a
+			/// boxed number, a date (OA time 0.0 when the date box is cleared), or the chosen code.
+			/// </summary>
+			public virtual System.Object getValue()
+			{
+				if (m_prop is com.tormelin.TextProperty)
+					return m_value.Text;
+				if (m_prop is com.tormelin.IntegerProperty)
+					return new java.lang.Integer((int) ((System.Windows.Forms.NumericUpDown) m_value).Value);
+				if (m_prop is com.tormelin.LongIntegerProperty)
+					return new java.lang.Long((long) ((System.Windows.Forms.NumericUpDown) m_value).Value);
+				if (m_prop is com.tormelin.DoubleProperty)
+					return new java.lang.Double((double) ((System.Windows.Forms.NumericUpDown) m_value).Value);
+				if (m_prop is com.tormelin.DateTimeProperty || m_prop is com.tormelin.DateProperty)
+					return new com.tormelin.util.DateTime(m_dateCheckBox.Checked ? cdc.getDateTime() : 0.0);
+				return new java.lang.Integer(((ComboPropertyEditor) m_value).getSelectedValue());
+			}
 		}
 	}
 }

@@ -25,6 +25,10 @@ namespace com.elrevia.tormelin.gui
  */
 public class ItemGrid : UserControl
 {
+    // The view types a pane shows its items in: this grid, or the item tree.
+    public const int TABLE_VIEW = IViewTypeContext.LIST_VIEW;
+    public const int TREE_VIEW = IViewTypeContext.TREE_VIEW;
+
     /**
      * Default constructor.
      */

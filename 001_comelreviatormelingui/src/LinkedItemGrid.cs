@@ -30,6 +30,39 @@ namespace com.elrevia.tormelin.gui
 		private System.Windows.Forms.ContextMenu m_columnHeaderMenu;
 		private ProcessItemInfo m_info;
 		
+		/// <summary>
+		/// The grid shows its items through a group text view; clicks, keys and selection
+		/// changes reach the handlers below, and the header and row menus are built here.
+		/// </summary>
+		public LinkedItemGrid()
+		{
+			m_gridItems = new LinkedGridItems(this);
+			m_handler = new ErrorHandlerImpl(this);
+			m_colWidthTable = new java.util.Hashtable();
+			m_selection = new ViewMemberList();
+			InitializeComponent();
+			GridView gv = new GroupTextGridView(this);
+			gv.OptionsBehavior.Editable = false;
+			gv.OptionsView.ShowIndicator = false;
+			gv.OptionsView.ShowGroupPanel = false;
+			gv.OptionsView.ColumnAutoWidth = false;
+			gv.ShowGridMenu += new GridMenuEventHandler(doHeaderClick);
+			gv.CustomDrawCell += new RowCellCustomDrawEventHandler(my_CustomDrawCell);
+			gv.SelectionChanged += new DevExpress.XtraGrid.SelectionChangedEventHandler(gv_SelectionChanged);
+			gv.FocusedRowChanged += new FocusedRowChangedEventHandler(gv_FocusChanged);
+			gv.EndGrouping += new EventHandler(gv_EndGrouping);
+			gv.EndSorting += new EventHandler(gv_EndSorting);
+			gv.ColumnChanged += new EventHandler(gv_ColumnChanged);
+			gv.DoubleClick += new EventHandler(gv_dblClick);
+			gv.KeyPress += new System.Windows.Forms.KeyPressEventHandler(keyPressed);
+			DevExpress.XtraGrid.Views.Base.BaseView baseView = m_grid.MainView;
+			m_grid.MainView = gv;
+			baseView.Dispose();
+			m_grid.DataSource = m_gridItems;
+			m_columnHeaderMenu = createColumnHeaderMenu();
+			setContextMenu();
+		}
+		
 		private void  fireChanged(ItemSelectionChangedEventArgs args)
 		{
 			if (m_selectionChangedHandler != null)

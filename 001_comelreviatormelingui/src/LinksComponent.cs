@@ -14,7 +14,7 @@ namespace com.elrevia.tormelin.gui
 	/// user interface.  Users may select links and that selection will be made
 	/// available via the IPropertyConsumer interface.
 	/// </summary>
-	public class LinksComponent : FormLayoutControl
+	public partial class LinksComponent : FormLayoutControl
 	{
 		public partial class DropComboBox:ComboBoxEx2
 		{

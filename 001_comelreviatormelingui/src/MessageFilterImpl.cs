@@ -28,6 +28,40 @@ namespace com.elrevia.tormelin.gui
 		}
 
 		/// <summary>
+		/// Counts a task as started or ended. The first task started records its thread; the
+		/// listeners are told, when notify is set, as the first task starts and the last one
+		/// ends. Returns whether the running state changed.
+		/// </summary>
+		public static bool setIsRunningTask(bool runningTask, bool notify)
+		{
+			bool changed;
+			lock (taskSync)
+			{
+				if (runningTask)
+				{
+					if (m_runningCount == 0)
+						m_runningTaskThreadId = java.lang.Thread.currentThread().getName();
+					m_runningCount++;
+					changed = (m_runningCount == 1);
+				}
+				else
+				{
+					changed = (m_runningCount == 1);
+					if (m_runningCount > 0)
+						m_runningCount--;
+				}
+			}
+			if (notify && changed)
+			{
+				if (runningTask)
+					fireTaskStarted();
+				else
+					fireTaskCompleted();
+			}
+			return changed;
+		}
+
+		/// <summary>
 		/// Tells whether a task started from another thread is running
 		/// </summary>
 		public static bool isRunningTask()

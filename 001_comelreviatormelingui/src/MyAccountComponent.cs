@@ -1,6 +1,5 @@
 namespace com.elrevia.tormelin.gui
 {
-	using FormLayoutEngine = com.elrevia.tormelin.gui.FormLayoutEngine;
 	using MyAccountModel = com.elrevia.tormelin.gui.model.MyAccountModel;
 	using UserInput = com.elrevia.tormelin.gui.model.UserInput;
 	using User = com.tormelin.User;
@@ -408,6 +407,45 @@ namespace com.elrevia.tormelin.gui
 			// The password is sent only when blank is checked (an empty value) or something was
 			// typed. Empty fields with blank unchecked leave the current password unchanged.
 			if (blank.Checked || passwordBox.Text.Length > 0) m_model.setPassword(passwordBox.Text);
+		}
+
+		/// <summary>
+		/// A typed password must match its confirmation and fit the server's length limits; the
+		/// values are then written to the account on the server. A refusal or a failed update is
+		/// shown and leaves the dialog open.
+		/// </summary>
+		private bool validFieldValues()
+		{
+			string password = passwordBox.Text;
+			if (!isPasswordConfirmed())
+			{
+				UserInput.showWarning(m_handler, Res.getString(ResIDs.ERR_PASSWORDS_DONOT_MATCH));
+				showPasswordTab();
+				return false;
+			}
+			if (!blank.Checked && password.Length > 0 && password.Length < m_model.getMinimumPasswordLength())
+			{
+				UserInput.showWarning(m_handler, Res.formatKey(ResIDs.ERR_MINIMUM_PASSWORD_LENGTH, new object[]{m_model.getMinimumPasswordLength()}));
+				showPasswordTab();
+				return false;
+			}
+			if (password.Length > MyAccountModel.MAX_PASSWORD_LENGTH)
+			{
+				UserInput.showWarning(m_handler, Res.formatKey(ResIDs.ERR_PASSWORD_TOO_LONG, new object[]{MyAccountModel.MAX_PASSWORD_LENGTH}));
+				showPasswordTab();
+				return false;
+			}
+			try
+			{
+				transferUserAccountData();
+				m_model.updateAccount();
+			}
+			catch (System.Exception e)
+			{
+				UserInput.showError(m_handler, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e));
+				return false;
+			}
+			return true;
 		}
 
 		public virtual bool isValidInput()

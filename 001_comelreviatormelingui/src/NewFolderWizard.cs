@@ -153,6 +153,27 @@ public class NewFolderWizard : WizardDialog
         }
     }
 
+    /**
+    * Creates the folder under the chosen parent, with the name, description and working folder
+    * of the name page and the child folders of the child page. A failure is shown and keeps the
+    * wizard open.
+    */
+    public override bool validateAndOperate()
+    {
+        try
+        {
+            m_newFolder = com.elrevia.tormelin.gui.model.FolderModel.createNewFolder(m_parentPanel.getSelectedFolder(),
+                m_namePanel.getFolderName(), m_namePanel.getFolderDescription(), m_workingFolder,
+                createNodeDescription(m_childPanel.getRootNode()));
+            return (m_newFolder != null);
+        }
+        catch (Exception cause)
+        {
+            com.elrevia.tormelin.gui.model.UserInput.showError(new ErrorHandlerImpl(this), com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(cause));
+            return false;
+        }
+    }
+
     // Return the new created TormeLin file folder
     //
     public virtual com.tormelin.Folder getNewFolder()

@@ -130,6 +130,30 @@ public class NewProjectWizard : WizardDialog
         return ((info != null) ? info.getDescription() : EMPTY_STRING);
     }
 
+    /**
+    * Creates the project on the chosen server with the name, description, working folder and
+    * child folders of the pages, and takes its default view as the new view. A failure is shown
+    * and keeps the wizard open.
+    */
+    public override bool validateAndOperate()
+    {
+        try
+        {
+            com.tormelin.Project project = com.elrevia.tormelin.gui.model.ProjectModel.createNewProject(m_serverPanel.getSelectedNodesServer(),
+                m_namePanel.getProjectName(), m_namePanel.getProjectDescription(), m_folderPanel.getWorkingFolder(),
+                createNodeDescription(m_childPanel.getTreeRoot()));
+            if (project == null)
+                return false;
+            m_newView = com.elrevia.tormelin.gui.model.SDKTypedResourceUtils.getRefreshedDefaultView(project);
+            return (m_newView != null);
+        }
+        catch (Exception cause)
+        {
+            com.elrevia.tormelin.gui.model.UserInput.showError(new ErrorHandlerImpl(this), com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(cause));
+            return false;
+        }
+    }
+
     public virtual com.tormelin.View getNewView()
     {
         return m_newView;

@@ -6,6 +6,7 @@ using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.view;
 using com.tormelin;
+using View = com.tormelin.View;
 
 namespace com.elrevia.tormelin.gui
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
-using com.elrevia.tormelin.gui.model.util;
 
 using com.tormelin;
 namespace com.elrevia.tormelin.gui {

@@ -14,7 +14,7 @@ namespace com.elrevia.tormelin.gui
 	{
         public override Image getSysTrayImage()
         {
-            return IconCache.getIcon(ItemIcons.getReqSysTrayIcon());
+            return IconCache.getIcon(com.elrevia.tormelin.gui.view.ItemIcons.getReqSysTrayIcon());
         }
 
         public override System.String getTypeDisplayName()

@@ -13,7 +13,7 @@ namespace com.elrevia.tormelin.gui
 	{
         public override Image getSysTrayImage()
         {
-            return IconCache.getIcon(ItemIcons.getTaskSysTrayIcon());
+            return IconCache.getIcon(com.elrevia.tormelin.gui.view.ItemIcons.getTaskSysTrayIcon());
         }
 
         public override System.String getTypeDisplayName()

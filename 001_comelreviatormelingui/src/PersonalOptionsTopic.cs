@@ -14,7 +14,7 @@ namespace com.elrevia.tormelin.gui
 	{
 		public override System.Drawing.Image getSysTrayImage()
 		{
-			return IconCache.getIcon(ItemIcons.getTopicSysTrayIcon());
+			return IconCache.getIcon(com.elrevia.tormelin.gui.view.ItemIcons.getTopicSysTrayIcon());
 		}
 
         public override System.String getTypeDisplayName()

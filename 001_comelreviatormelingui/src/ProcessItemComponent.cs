@@ -43,7 +43,7 @@ namespace com.elrevia.tormelin.gui
 				"m_recurseBtn.top=m_itemsTab.top-5,m_recurseBtn.right=form.right");
 			
 			// Keyboard order differs from the left-to-right visual order of the radios.
-			com.elrevia.tormelin.gui.util.TabOrder.setTabOrder(
+			com.elrevia.tormelin.gui.TabOrder.setTabOrder(
 				"m_linked, m_permitted, m_assigned, m_itemsTab",	m_rightPanel);
 			
 			layoutControl(m_leftPanel, "m_serverLabel.left=form.left,m_serverLabel.top=form.top," +

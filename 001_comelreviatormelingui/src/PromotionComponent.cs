@@ -565,6 +565,36 @@ public partial class PromotionComponent : UserControl, IButtonExtension, InputVa
 	}
 
 
+	// Action Event Handler
+	private void rightsClick( Object sender, System.EventArgs e )
+	{
+		int idx = this.getSelectedRow();
+		if ( idx >= 0 )
+		{
+			com.elrevia.tormelin.gui.model.action.AccessRightsActionUtils.showAccessRightsViewer(
+				this, m_model.getPromotionStateAt( idx ), m_server );
+		}
+	}
+
+
+	/// <summary>
+	/// Apply and Reset follow whether there are pending changes; the row buttons follow the
+	/// selected row and its place in the list.
+	/// </summary>
+	private void setChangeEnablement( bool changed )
+	{
+		int idx = this.getSelectedRow();
+		m_applyBtn.Enabled = changed;
+		m_resetBtn.Enabled = changed;
+		m_editBtn.Enabled = idx >= 0;
+		m_deleteBtn.Enabled = idx >= 0;
+		m_promoteBtn.Enabled = idx > 0;
+		m_upBtn.Enabled = idx > 0;
+		m_downBtn.Enabled = idx >= 0 && idx < m_model.getRowCount() - 1;
+		m_rightsBtn.Enabled = idx >= 0;
+	}
+
+
 	public class Table_Impl : Table
 	{
 		private PromotionComponent _enclosing;

@@ -8,7 +8,7 @@ using com.elrevia.tormelin.gui.model.action;
 
     namespace com.elrevia.tormelin.gui
 {
-    public class RequirementItemEditor : AbstractItemEditor
+    public partial class RequirementItemEditor : AbstractItemEditor
 	{
 		[JavaFlags(4)]
 		public override void  InitializeComponent()

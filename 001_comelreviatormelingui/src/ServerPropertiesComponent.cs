@@ -1,20 +1,13 @@
 namespace com.elrevia.tormelin.gui
 {
-	using AdvancedTimer = com.quavavio.util.AdvancedTimer;
 	using CacheAgentProperties = com.elrevia.tormelin.cacheagent.CacheAgentProperties;
 	using IButtonExtension = com.elrevia.tormelin.gui.model.IButtonExtension;
 	using InputValidator = com.elrevia.tormelin.gui.model.InputValidator;
-	using Localizable = com.elrevia.tormelin.Localizable;
-	using UIUtils = com.elrevia.tormelin.gui.util.UIUtils;
 	using StringImpl = com.ms.vjsharp.lang.StringImpl;
 	using Server = com.tormelin.Server;
-	using ServerAdmin = com.tormelin.ServerAdmin;
 	using ServerInfo = com.tormelin.ServerInfo;
 	using ServerInfoCollection = com.tormelin.ServerInfoCollection;
-	using ServerManager = com.tormelin.ServerManager;
-	using PropGroup = com.tormelin.PropGroup;
 	using System;
-	using DataAccess = com.elrevia.tormelin.gui.util.DataAccess;
 	
 	/// <summary> Dialog used for create/opening Portless Non-SSL connections.
 	/// 
@@ -325,6 +318,53 @@ namespace com.elrevia.tormelin.gui
 			// position the button on the left of the Dialog
 			return 0;
 		}
+		/// <summary>
+		/// Builds the server entry from the fields and the cache agent tab, then adds it to the
+		/// list, or replaces the entry being edited; the list saves itself. Refused input is
+		/// reported and keeps the dialog open.
+		/// </summary>
+		public virtual bool isValidInput()
+		{
+			if (!CAPanel.validateProps())
+				return false;
+			ErrorHandlerImpl handler = new ErrorHandlerImpl(this);
+			try
+			{
+				ServerInfo info = new ServerInfo();
+				info.setDescription(getDescription());
+				info.setConnectionType(getConnectionType());
+				info.setHost(StringImpl.trim(getHost()));
+				info.setPort(getPort());
+				info.setCompression(isCompression());
+				info.setEncryption(getEncryption());
+				CAPanel.getProps().updateServerInfo(info);
+				bool saved;
+				if (m_info == null)
+					saved = com.elrevia.tormelin.gui.model.ServerInfoModel.addServerInfo(m_list, info, handler);
+				else
+					saved = com.elrevia.tormelin.gui.model.ServerInfoModel.updateServerInfo(m_list, info, m_info, handler);
+				if (saved)
+					m_savedInfo = info;
+				return saved;
+			}
+			catch (System.Exception e)
+			{
+				com.elrevia.tormelin.gui.model.UserInput.showError(handler, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e));
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Lets the user choose the MPX profile used with this server.
+		/// </summary>
+		private void  mpxClicked(System.Object sender, System.EventArgs e)
+		{
+			MPXProfilesComponent profiles = new MPXProfilesComponent();
+			profiles.setProfileName(m_profileName);
+			if (DialogUtils.showOKCancel(profiles, this, Res.getString(ResIDs.MPX_PROFILES_DIALOG_TITLE)))
+				m_profileName = profiles.getProfileName();
+		}
+
 		private void  noneChanged(System.Object sender, System.EventArgs e)
 		{
 			m_encryption = Server.EncryptionAlgorithm.NULL;

@@ -252,6 +252,43 @@ namespace com.elrevia.tormelin.gui
 			updateServerList(list);
 		}
 		
+		/// <summary>  Expanding a server node the first time logs on to that
+		/// server and replaces the blank child with the server's projects.  A
+		/// failed or cancelled log on, or a tree that may not expand, keeps the
+		/// node closed.
+		/// </summary>
+		public virtual void  before_Expand(System.Object sender, TreeViewCancelEventArgs e)
+		{
+			TreeNode node = e.Node;
+			if (!(node is ServerTreeNode) || !(node.Tag is ServerInfo))
+				return ;
+			if (!m_canExpand)
+			{
+				e.Cancel = true;
+				return ;
+			}
+			ServerTreeNode treeNode = (ServerTreeNode) node;
+			if (treeNode.hasExpanded())
+				return ;
+			ServerConnectionsModel logonModel = ServerConnectionsModel.getDefault();
+			LogOnContext connectCtx = new LogOnContext();
+			connectCtx.setServerInfo((ServerInfo) node.Tag);
+			connectCtx.setAuthenticator(new TormeLinAuthenticator(this));
+			connectCtx.setPasswordChooser(new TormeLinPasswordChooser(this));
+			connectCtx.setErrorHandler(m_handler);
+			Server s = logonModel.logOn(connectCtx);
+			if (s == null)
+			{
+				e.Cancel = true;
+				return ;
+			}
+			treeNode.setServer(s);
+			loadServerProjects(treeNode, s);
+			treeNode.setUserInfo(logonModel.getDefaultServerString(s));
+			treeNode.setExpanded(true);
+			this.applyNodeUI(treeNode);
+		}
+		
 		//############################################################################
 		// Protected
 		//############################################################################

@@ -139,7 +139,7 @@ namespace com.elrevia.tormelin.gui
 			{
 				System.String internalName = type.getName(); // use internal name for binary search in stock icons
 				Image icon = null; // image for notification button
-				IconInfo info = ItemIcons.getStockTypeIcon(internalName); // only the handful of object types that TormeLin provides stock icons for
+				IconInfo info = com.elrevia.tormelin.gui.view.ItemIcons.getStockTypeIcon(internalName); // only the handful of object types that TormeLin provides stock icons for
 				// The stock icon comes first; when there is none, the custom type icon is used.
 				if (info != null)
 					icon = IconCache.getIcon(info);

@@ -13,6 +13,21 @@ namespace com.elrevia.tormelin.gui
 	{
 		private ITableColumn m_col;
 		/// <summary>
+		/// The descriptor's name only has to be unique among the columns, since display names may
+		/// be empty or repeat; the column's display name is shown.
+		/// </summary>
+		public TableColumnDescriptor(ITableColumn col) : base("column" + System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(col), null)
+		{
+			m_col = col;
+		}
+		public override string DisplayName
+		{
+			get
+			{
+				return m_col.getColumnDisplayName();
+			}
+		}
+		/// <summary>
 		/// Every column reads as a string and cannot be written. SetValue and ResetValue do
 		/// nothing.
 		/// </summary>

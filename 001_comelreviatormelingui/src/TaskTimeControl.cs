@@ -387,6 +387,35 @@ namespace com.elrevia.tormelin.gui
 		}
 		
 
+		/// <summary>
+		/// Takes the planned work typed in hours into the model and tells the listener; text that
+		/// is not a number of zero or more is refused and the last value shown again.
+		/// </summary>
+		public virtual void  work_focusLost(System.Object sender, System.EventArgs ea)
+		{
+			double hours = -1;
+			try
+			{
+				hours = java.lang.Double.parseDouble(m_planWork.get_Text());
+			}
+			catch (System.Exception)
+			{
+			}
+			if (hours < 0)
+			{
+				com.elrevia.tormelin.gui.model.UserInput.showWarning(new ErrorHandlerImpl(this), Res.getString(ResIDs.TASK_NUMBER_VALUE_WARNING_MSG));
+				m_planWork.Text = (m_model.getPlanHours()).ToString();
+				return;
+			}
+			if (hours != m_model.getPlanHours().doubleValue())
+			{
+				m_model.setPlanHours(new java.lang.Double(hours));
+				if(m_customAction !=null)
+					m_customAction.propertyChanged(((com.tormelin.TypedResource) this.m_model.getTask()).getType().getProperties().find("StTaskEstimatedHours"), this.m_model.getPlanHours());
+			}
+		}
+
+
 		public virtual void  setNewItem(com.tormelin.Task task, bool isMSP)
 		{
 

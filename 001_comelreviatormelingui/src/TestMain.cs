@@ -8,6 +8,9 @@ namespace com.elrevia.tormelin.gui
 
 	using java.util;
 	using java.io;
+	using ViewComponent = com.elrevia.tormelin.gui.model.ViewComponent;
+	using View = com.tormelin.View;
+	using File = java.io.File;
 
 	/// <summary>
 	/// Summary description for TestMain.

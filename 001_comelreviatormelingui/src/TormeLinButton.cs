@@ -92,5 +92,25 @@ namespace com.elrevia.tormelin.gui
 				}
 			}
 		}
+
+		/// <summary>
+		/// Where text of the given size starts when placed by the alignment inside the client
+		/// area, 2 pixels in from its edges.
+		/// </summary>
+		private Point GetLocationFromContentAlignment(ContentAlignment align, Size textArea)
+		{
+			Rectangle client = this.ClientRectangle;
+			int x = client.Left + 2;
+			int y = client.Top + 2;
+			if (align == ContentAlignment.TopCenter || align == ContentAlignment.MiddleCenter || align == ContentAlignment.BottomCenter)
+				x = client.Left + (client.Width - textArea.Width) / 2;
+			else if (align == ContentAlignment.TopRight || align == ContentAlignment.MiddleRight || align == ContentAlignment.BottomRight)
+				x = client.Right - 2 - textArea.Width;
+			if (align == ContentAlignment.MiddleLeft || align == ContentAlignment.MiddleCenter || align == ContentAlignment.MiddleRight)
+				y = client.Top + (client.Height - textArea.Height) / 2;
+			else if (align == ContentAlignment.BottomLeft || align == ContentAlignment.BottomCenter || align == ContentAlignment.BottomRight)
+				y = client.Bottom - 2 - textArea.Height;
+			return new Point(x, y);
+		}
 	}
 }

@@ -88,7 +88,7 @@ namespace com.elrevia.tormelin.gui
 					"lblConfirm.bottom=txtConfirm.bottom," +
 					"txtConfirm.left=txtPassword.left");
 			
-			com.elrevia.tormelin.gui.model.TabOrder.setTabOrder("txtInstructions1, txtInstructions2, txtInstructions3, lblPassword, txtPassword, lblConfirm, txtConfirm", this.chooserControl);
+			com.elrevia.tormelin.gui.TabOrder.setTabOrder("txtInstructions1, txtInstructions2, txtInstructions3, lblPassword, txtPassword, lblConfirm, txtConfirm", this.chooserControl);
 			
 			OkCancelDialog dlg = new OkCancelDialog("Change password");
 			dlg.addCenterControl(chooserControl);
@@ -127,9 +127,9 @@ namespace com.elrevia.tormelin.gui
 		private void  InitializeComponent()
 		{
 			this.chooserControl = new System.Windows.Forms.UserControl();
-			this.txtInstructions1 = com.elrevia.tormelin.gui.model.ButtonFactory.createTextBoxNote(chooserControl);
-			this.txtInstructions2 = com.elrevia.tormelin.gui.model.ButtonFactory.createTextBoxNote(chooserControl);
-			this.txtInstructions3 = com.elrevia.tormelin.gui.model.ButtonFactory.createTextBoxNote(chooserControl);
+			this.txtInstructions1 = com.elrevia.tormelin.gui.ButtonFactory.createTextBoxNote(chooserControl);
+			this.txtInstructions2 = com.elrevia.tormelin.gui.ButtonFactory.createTextBoxNote(chooserControl);
+			this.txtInstructions3 = com.elrevia.tormelin.gui.ButtonFactory.createTextBoxNote(chooserControl);
 			this.lblPassword = new System.Windows.Forms.Label();
 			this.lblConfirm = new System.Windows.Forms.Label();
 			this.txtPassword = new System.Windows.Forms.TextBox();

@@ -53,8 +53,8 @@ namespace com.elrevia.tormelin.gui
 					"textField.bottom=form.bottom-6," +
 					"textField.right=form.right-6," ;
 			
-			com.elrevia.tormelin.gui.model.FormLayoutEngine.layoutControl(this, layoutConstraints);
-			com.elrevia.tormelin.gui.model.TabOrder.setTabOrder("labelField, labelValue, descriptionField, textField", this);
+			com.elrevia.tormelin.gui.FormLayoutEngine.layoutControl(this, layoutConstraints);
+			com.elrevia.tormelin.gui.TabOrder.setTabOrder("labelField, labelValue, descriptionField, textField", this);
 		}
 		
 		/* DESIGNER CODE BEGIN */
@@ -70,7 +70,7 @@ namespace com.elrevia.tormelin.gui
 			this.labelField.Name = "labelField";
 			this.labelField.Size = new System.Drawing.Size(216, 24);
 			this.labelField.TabIndex = 0;
-			com.elrevia.tormelin.gui.model.ButtonFactory.configureLabel(labelField, com.elrevia.tormelin.gui.model.Res.getActionInfo(ResIDs.FILE_METHOD_FILE_NAME_LABEL_ACTION), new System.Object[]{EMPTY});
+			com.elrevia.tormelin.gui.ButtonFactory.configureLabel(labelField, com.elrevia.tormelin.gui.model.Res.getActionInfo(ResIDs.FILE_METHOD_FILE_NAME_LABEL_ACTION), new System.Object[]{EMPTY});
 			
 			this.labelValue.Location = new System.Drawing.Point(0, 0);
 			this.labelValue.Name = "labelValue";
@@ -119,7 +119,7 @@ namespace com.elrevia.tormelin.gui
 			
 			labelValue.Text = name;
 			
-			com.elrevia.tormelin.gui.model.ButtonFactory.configureLabel(descriptionField, com.elrevia.tormelin.gui.model.Res.getActionInfo(ResIDs.FILE_METHOD_DESCRIPTION_LABEL_ACTION), new System.Object[]{(!description)?com.elrevia.tormelin.gui.model.Res.getString(ResIDs.FILE_METHOD_COMMENT):com.elrevia.tormelin.gui.model.Res.getString(ResIDs.FILE_METHOD_DESCRIPTION)});
+			com.elrevia.tormelin.gui.ButtonFactory.configureLabel(descriptionField, com.elrevia.tormelin.gui.model.Res.getActionInfo(ResIDs.FILE_METHOD_DESCRIPTION_LABEL_ACTION), new System.Object[]{(!description)?com.elrevia.tormelin.gui.model.Res.getString(ResIDs.FILE_METHOD_COMMENT):com.elrevia.tormelin.gui.model.Res.getString(ResIDs.FILE_METHOD_DESCRIPTION)});
 			
 			// Comments are capped at 65535 characters; descriptions use the server's maximum for
 			// the file type's "Description" property instead.

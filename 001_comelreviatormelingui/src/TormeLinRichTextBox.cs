@@ -29,7 +29,7 @@ namespace com.elrevia.tormelin.gui
 			m_defaultFore = this.ForeColor;
 		}
 		
-		public override void set_Multiline(bool val)
+		public virtual void set_Multiline(bool val)
 		{
 			base.Multiline = val;
 			// Single-line boxes get no focus handlers, so Enter in them still triggers the form's
@@ -76,7 +76,7 @@ namespace com.elrevia.tormelin.gui
 		/// <summary>Text field i/o helper.  This method returns the view of the wrapped text
 		/// field where CR=CR,LF.
 		/// </summary>
-		public override System.String get_Text()
+		public virtual System.String get_Text()
 		{
 			System.String txt = base.Text;
 			System.String csvtxt = com.elrevia.tormelin.gui.model.SDKDisplayNames.getCRLFString(txt);
@@ -103,7 +103,7 @@ namespace com.elrevia.tormelin.gui
 		/// </summary>
 		private System.Windows.Forms.Form getParentForm(System.Object obj)
 		{
-			for (System.Object parent = com.elrevia.tormelin.gui.model.DialogUtils.getComponentParent(obj); parent != null; parent = com.elrevia.tormelin.gui.model.DialogUtils.getComponentParent(parent))
+			for (System.Object parent = com.elrevia.tormelin.gui.DialogUtils.getComponentParent(obj); parent != null; parent = com.elrevia.tormelin.gui.DialogUtils.getComponentParent(parent))
 				if (parent is System.Windows.Forms.Form)
 					return (System.Windows.Forms.Form) parent;
 			return null;

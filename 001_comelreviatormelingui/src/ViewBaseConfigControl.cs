@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using com.tormelin;
+using View = com.tormelin.View;
 using com.elrevia.tormelin.gui.model;
 
 namespace com.elrevia.tormelin.gui

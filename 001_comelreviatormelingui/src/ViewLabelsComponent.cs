@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using LabelEditorComponent = com.elrevia.tormelin.gui.model.LabelEditorComponent;
 
 namespace com.elrevia.tormelin.gui
 {
@@ -250,6 +251,52 @@ namespace com.elrevia.tormelin.gui
 			doNewLabel(true);
 		}
 
+		//<summary>Event handler that is called when a delete button is clicked.  The selected label is deleted
+		//once the user confirms</summary>
+		private void deleteClick(object sender, System.EventArgs e)
+		{
+			com.tormelin.Label selectedLabel = getSelectedLabel();
+			if (selectedLabel != null && com.elrevia.tormelin.gui.model.UserInput.yesNoWarn(m_handler,
+				Res.formatKey(ResIDs.DELETING_LABEL_CONFIRM_MSG, new object[]{selectedLabel.getName()})))
+			{
+				try
+				{
+					selectedLabel.remove();
+				}
+				catch (System.Exception ex)
+				{
+					com.elrevia.tormelin.gui.model.UserInput.showError(m_handler, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(ex));
+				}
+				refreshLabels();
+				m_isLabelsChanged = true;
+				setButtonEnablement();
+			}
+		}
+
+		//<summary>Event handler that is called when a freeze button is clicked.  It freezes the selected label,
+		//or unfreezes it when it is frozen</summary>
+		private void freezeClick(object sender, System.EventArgs e)
+		{
+			com.tormelin.Label selectedLabel = getSelectedLabel();
+			if (selectedLabel != null)
+			{
+				int[] labelIDs = getSelectedIDs();
+				try
+				{
+					selectedLabel.setLocked(!selectedLabel.isLocked());
+					selectedLabel.update();
+				}
+				catch (System.Exception ex)
+				{
+					com.elrevia.tormelin.gui.model.UserInput.showError(m_handler, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(ex));
+				}
+				refreshLabels();
+				m_isLabelsChanged = true;
+				restoreSelection(labelIDs);
+				setButtonEnablement();
+			}
+		}
+
 		//<summary>Set the enabled state of the action buttons</summary> =y=
 		private void setButtonEnablement()
 		{
@@ -484,6 +531,15 @@ namespace com.elrevia.tormelin.gui
             public bool[] saveOccurred;
             public LabelEditorComponent fLec;
             private ViewLabelsComponent _Enclosing;
+
+            public virtual bool isValidInput()
+            {
+                // The name need not differ from the other labels' names.
+                if (!fLec.trySave(false))
+                    return false;
+                saveOccurred[0] = true;
+                return true;
+            }
         }
         //<summary>when this is the input validator for an OKCancelDialog.      validate the name and save the label</summary>
         public partial class EditLabelValidator : com.elrevia.tormelin.gui.model.InputValidator
@@ -500,6 +556,17 @@ namespace com.elrevia.tormelin.gui
             }
             public LabelEditorComponent fLec;
             private ViewLabelsComponent _Enclosing;
+
+            public virtual bool isValidInput()
+            {
+                if (!fLec.trySave(false))
+                    return false;
+                int[] labelIDs = _Enclosing.getSelectedIDs();
+                _Enclosing.refreshLabels();
+                _Enclosing.m_isLabelsChanged = true;
+                _Enclosing.restoreSelection(labelIDs);
+                return true;
+            }
         }
         //<summary>Anonymous label table to handle selections.      Override <code>endSelection</code>      and disable/enable buttons</summary>
         public class AnonymousLabelTable : LabelTable

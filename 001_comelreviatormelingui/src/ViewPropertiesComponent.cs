@@ -8,7 +8,6 @@ using com.elrevia.tormelin.gui.model;
 
 using com.elrevia.tormelin.gui.util;
 
-using java.lang;
 using java.io;
 
 public class ViewPropertiesComponent : FormLayoutPanel, PropertiesOwner, InputValidator

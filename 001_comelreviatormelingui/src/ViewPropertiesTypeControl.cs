@@ -6,7 +6,6 @@ using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
 
 
-using java.lang;
 using java.io;
 
 

@@ -6,7 +6,6 @@ using System.Drawing;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui;
 
-using java.lang;
 
 // <summary>
 // This class provides UI support for selecting views.  The constructor allows

@@ -5,7 +5,6 @@ using com.elrevia.tormelin.gui.view;
 using com.elrevia.tormelin.gui.model;
 
 
-using java.lang;
 
 // <summary>
 // A custom tree for viewing views.

@@ -29,16 +29,14 @@ namespace com.elrevia.tormelin.gui
 		private const string ONE_SPACE_STRING	= " ";
 
 		/// <summary>
-		/// These type ids are static fields never assigned here, so unless set elsewhere they all
-		/// hold 0 and share one value. Type matching in isAdvancedType and setViewType then cannot
-		/// tell types apart.
+		/// The type ids, one per kind of view; isAdvancedType and setViewType match on them.
 		/// </summary>
-		public static int BRANCH_ALL;
-		public static int BRANCH_NONE;
-		public static int REFERENCE;
-		public static int READ_ONLY;
-		public static int NON_DERIVED;
-		public static int BRANCH_ALL_FLOAT;
+		public static int BRANCH_ALL = 0;
+		public static int BRANCH_NONE = 1;
+		public static int REFERENCE = 2;
+		public static int READ_ONLY = 3;
+		public static int NON_DERIVED = 4;
+		public static int BRANCH_ALL_FLOAT = 5;
 
 		private ComboBox m_typeBox;
 		private TormeLinRichTextBox m_typeDescription;

@@ -352,6 +352,64 @@ namespace com.elrevia.tormelin.gui
         }
 
         /// <summary>
+        /// Work hours and remaining hours must be numbers of zero or more. Remaining hours the
+        /// user set to zero are confirmed first.
+        /// </summary>
+        public virtual bool validateWorkRecord()
+        {
+            ErrorHandlerImpl handler = new ErrorHandlerImpl(this);
+            double work = -1;
+            double remaining = -1;
+            try
+            {
+                work = java.lang.Double.parseDouble(m_workField.get_Text());
+            }
+            catch (System.Exception)
+            {
+            }
+            if (work < 0)
+            {
+                UserInput.showWarning(handler, Res.getString(ResIDs.ENTER_WORK_HOURS_ERROR_MSG));
+                m_workField.Focus();
+                return false;
+            }
+            try
+            {
+                remaining = java.lang.Double.parseDouble(m_remainingField.get_Text());
+            }
+            catch (System.Exception)
+            {
+            }
+            if (remaining < 0)
+            {
+                UserInput.showWarning(handler, Res.getString(ResIDs.ENTER_REMAINING_WORK_HOURS_ERROR_MSG));
+                m_remainingField.Focus();
+                return false;
+            }
+            if (remaining == 0 && m_userChangedRemaining)
+                return UserInput.yesNoWarn(handler, Res.getString(ResIDs.ENTERED_0_REMAINING_HOURS_WARNING_MSG));
+            return true;
+        }
+
+        /// <summary>
+        /// Hours typed as work lower the remaining estimate, until the user edits the remaining
+        /// hours himself; text that is not a number is left for validateWorkRecord.
+        /// </summary>
+        [com.ms.vjsharp.cor.JavaFlags(4)]
+        public virtual void work_focusLost(object sender, System.EventArgs ea)
+        {
+            if (m_userChangedRemaining)
+                return;
+            try
+            {
+                m_model.processWorkChange(java.lang.Double.parseDouble(m_workField.get_Text()));
+            }
+            catch (System.Exception)
+            {
+            }
+        }
+
+        /// <summary>
         /// Overwrites the remaining field text; unlike typing, this does not set
         /// m_userChangedRemaining.
         /// </summary>

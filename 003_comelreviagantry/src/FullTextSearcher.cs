@@ -182,8 +182,9 @@ namespace com.elrevia.gantry
 		}
 		private const System.String URL_PREFIX = "http://";
 	
-		private static System.String DEFAULT_GANTRY_LOC;
-		private static System.String DEFAULT_GANTRY_HELP_LOC;
+		// Paths on the search server after "host:port"; nothing else assigns them.
+		private static System.String DEFAULT_GANTRY_LOC = "/gantry/services/FullTextSearch";
+		private static System.String DEFAULT_GANTRY_HELP_LOC = "/gantry/help/index.html";
 	
 		private System.String m_url;
 		

@@ -228,6 +228,29 @@ namespace com{
 							return result;
 						}
 						
+						/// <summary>
+						/// Reads the workspace refresh options: timed refresh and its interval in minutes,
+						/// and push refresh with its delay bounds in seconds. A check box option counts as
+						/// on unless it is "0"; values that cannot be read keep what was read before.
+						/// </summary>
+						private void  getOptionValues()
+						{
+							try
+							{
+								com.tormelin.TormeLinClientOptions options = com.tormelin.TormeLinClientOptions.getDefault();
+								options.reloadIfNeeded();
+								m_optionAuto = !WS_OPTION_FALSE.Equals(options.getOption("Workspace::Auto Refresh", WS_OPTION_FALSE).Trim());
+								m_optionMPX = !WS_OPTION_FALSE.Equals(options.getOption("Workspace::Falcon", WS_OPTION_TRUE).Trim())
+									&& !WS_OPTION_FALSE.Equals(options.getOption("Workspace::Instant Refresh", WS_OPTION_TRUE).Trim());
+								m_autoVal = java.lang.Integer.parseInt(options.getOption("Workspace::Refresh Time", WS_OPTION_VALUE_10).Trim());
+								m_min = java.lang.Integer.parseInt(options.getOption("Workspace::Instant Refresh Min Time", WS_OPTION_VALUE_10).Trim());
+								m_max = java.lang.Integer.parseInt(options.getOption("Workspace::Instant Refresh Max Time", WS_OPTION_VALUE_30).Trim());
+							}
+							catch (System.Exception)
+							{
+							}
+						}
+						
 						private void  startRefreshThread()
 						{
 							java.lang.Runnable runner = new AnonymousClassRunnable(this);
@@ -483,6 +506,59 @@ namespace com{
 							public AnonymousClassRunnable(AutoRefresh enclosingInstance)
 							{
 								enclosingInstanceRef = enclosingInstance;
+							}
+							
+							/// <summary>
+							/// The refresh thread. With push refresh on, it asks every minimum delay whether the
+							/// view needs a refresh and has one done on the window's thread when it does. With
+							/// timed refresh on, the window is refreshed each interval. Otherwise it waits until
+							/// the mode changes; a mode change (m_reset) starts the wait again.
+							/// </summary>
+							public virtual void  run()
+							{
+								AutoRefresh owner = enclosingInstanceRef;
+								while (true)
+								{
+									bool mpx = owner.m_mpxEnabled;
+									bool auto = owner.m_autoEnabled;
+									int wait = System.Threading.Timeout.Infinite;
+									if (mpx)
+										wait = System.Math.Max(owner.m_min, 1) * 1000;
+									else if (auto)
+										wait = System.Math.Max(owner.m_autoVal, 1) * 60 * 1000;
+									bool reset;
+									lock (owner.m_sync)
+									{
+										if (!owner.m_reset)
+											System.Threading.Monitor.Wait(owner.m_sync, wait);
+									}
+									lock (owner)
+									{
+										reset = owner.m_reset;
+										owner.m_reset = false;
+									}
+									if (reset)
+										continue;
+									try
+									{
+										bool[] refreshRequired = new bool[]{false};
+										if (mpx)
+										{
+											new AnonymousClassRunnable1(this, refreshRequired).run();
+											if (refreshRequired[0])
+											{
+												bool firstMPXRefresh = owner.m_doFirstMPXRefresh;
+												owner.m_doFirstMPXRefresh = false;
+												owner.m_context.runTask(new AnonymousClassRunnable2(this, firstMPXRefresh, refreshRequired));
+											}
+										}
+										else if (auto)
+											owner.m_context.runTask(new AnonymousClassRunnable2(this, false, refreshRequired));
+									}
+									catch (System.Exception)
+									{
+									}
+								}
 							}
 							
 							public class AnonymousClassRunnable1 : java.lang.Runnable

@@ -36,6 +36,18 @@ public partial class AclEntrySource
 		listeners.removeElement(listener);
 	}
 
+	private void notifyChanged(com.tormelin.ACE entry)
+	{
+		for (int i = 0; i < listeners.size(); i++)
+			((AclEntrySourceListener) listeners.elementAt(i)).aclEntryChanged(entry);
+	}
+
+	public virtual void fireACEDataChanged()
+	{
+		for (int i = 0; i < listeners.size(); i++)
+			((AclEntrySourceListener) listeners.elementAt(i)).aclEntryDataChanged();
+	}
+
 	private com.tormelin.ACE m_entry;
 
 	public Vector listeners;

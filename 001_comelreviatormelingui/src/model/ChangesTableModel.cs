@@ -29,6 +29,8 @@ namespace com.elrevia.tormelin.gui.model
 
 		private bool m_useIconsInTable = true;
 
+		private ChangesTableModel.ChangeGroup[] m_changeGroups;
+
 		private const int ASCENDING_OFFSET = 100;
 
 		private string className;
@@ -421,6 +423,14 @@ namespace com.elrevia.tormelin.gui.model
 				type = change.getItemType();
 			}
 			return type;
+		}
+
+		/// <summary>
+		/// The description the link value carries; an absent end shows an empty string.
+		/// </summary>
+		private static string getLinkValueDescription(com.tormelin.Type type, com.tormelin.LinkValue lv)
+		{
+			return lv == null ? "" : lv.getDescription();
 		}
 
 		private string getItemRevision(com.tormelin.util.DotNotation dn)

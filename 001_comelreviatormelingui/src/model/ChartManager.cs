@@ -3,7 +3,7 @@ namespace com.elrevia.tormelin.gui.model
     public class ChartManager
     {
         private int m_numOpened;
-        private static object m_sync;
+        private static object m_sync = new object();
         private static ChartManager m_singleton;
         public static ChartManager getDefault()
         {

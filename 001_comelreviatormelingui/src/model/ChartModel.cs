@@ -101,6 +101,16 @@ namespace com.elrevia.tormelin.gui.model
         /// <summary> date format for monthly chart</summary>
         private java.text.SimpleDateFormat m_monthFormat;
         
+        static ChartModel()
+        {
+            TRACKING_DAILY_INTERVAL = "daily";
+            TRACKING_WEEKLY_INTERVAL = "weekly";
+            TRACKING_MONTHLY_INTERVAL = "monthly";
+            PORTRAIT_ORIENTATION = 0;
+            LANDSCAPE_ORIENTATION = 1;
+            m_calendar = new java.util.GregorianCalendar();
+        }
+
         /// <summary> 
         /// Default constructor
         /// </summary>
@@ -676,6 +686,151 @@ namespace com.elrevia.tormelin.gui.model
                 else if (isTimeSeries() && getSelectedChartSeries() != null)
                     setupTimeSeriesChart(items);
             }
+        }
+
+        /// <summary>
+        /// One row per item: its primary descriptor, then the value of each selected series.
+        /// </summary>
+        private void setupSimpleChart(IViewMembers items)
+        {
+            IChartSeries[] series = getSelectedChartSeries();
+            m_columns = new ITableColumn[series.Length + 1];
+            m_columns[0] = new SimpleCategoryColumn(this);
+            for (int i = 0; i < series.Length; i++)
+                m_columns[i + 1] = new SimpleSeriesColumn(this, i + 1, series);
+            m_rowData = new object[items.size()][];
+            for (int r = 0; r < items.size(); r++)
+            {
+                com.tormelin.ViewMember item = items.getAt(r);
+                object[] row = new object[series.Length + 1];
+                row[0] = SDKDisplayNames.getItemPrimaryDescriptor(item);
+                for (int i = 0; i < series.Length; i++)
+                    row[i + 1] = valueOrZero(series[i].getValue(item));
+                m_rowData[r] = row;
+            }
+        }
+
+        /// <summary>
+        /// One row per group node: its text and how many of the charted items fall into it.
+        /// </summary>
+        private void setupDistributionChart()
+        {
+            m_columns = new ITableColumn[] {new DistributionCategoryColumn(this), new DistributionStatusColumn(this)};
+            m_rowData = new object[m_grouping.Length][];
+            for (int i = 0; i < m_grouping.Length; i++)
+                m_rowData[i] = new object[] {m_grouping[i].getText(), valueOrZero(m_groupSeries.getValue(m_grouping[i]))};
+        }
+
+        /// <summary>
+        /// One row per item: its primary descriptor, its x value and its y value.
+        /// </summary>
+        private void setupCorrelationChart(IViewMembers items)
+        {
+            m_columns = new ITableColumn[] {new CorrelationCategoryColumn(this), new CorrelationXColumn(this), new CorrelationYColumn(this)};
+            m_rowData = new object[items.size()][];
+            for (int r = 0; r < items.size(); r++)
+            {
+                com.tormelin.ViewMember item = items.getAt(r);
+                m_rowData[r] = new object[] {SDKDisplayNames.getItemPrimaryDescriptor(item), valueOrZero(m_selXSeries.getValue(item)), valueOrZero(m_selYSeries.getValue(item))};
+            }
+        }
+
+        /// <summary>
+        /// One row per interval date in ascending order: the date, then for each selected series
+        /// how many item dates fall into that interval. Dates outside the limits are left out;
+        /// intervals without any date are added only when non restrictive is set, and cumulative
+        /// totals add up the counts from the first interval on.
+        /// </summary>
+        private void setupTimeSeriesChart(IViewMembers items)
+        {
+            IChartSeries[] series = getSelectedChartSeries();
+            java.util.Date[] limits = isLimitDates() ? getDateLimits() : null;
+            ObjectMap intervals = new ObjectMap();
+            ObjectList dates = new ObjectList();
+            for (int r = 0; r < items.size(); r++)
+            {
+                com.tormelin.ViewMember item = items.getAt(r);
+                for (int i = 0; i < series.Length; i++)
+                {
+                    java.util.Date date = toJavaDate(series[i].getValue(item));
+                    if (date == null || (limits != null && !withinLimits(date, limits[0], limits[1])))
+                        continue;
+                    string key = computeDateInterval(date, m_trackingInterval).getTime().ToString();
+                    DateSeries ds = (DateSeries) intervals.get(key);
+                    if (ds == null)
+                    {
+                        ds = new DateSeries(this, date, m_trackingInterval);
+                        intervals.put(key, ds);
+                        dates.add(ds);
+                    }
+                    if (ds.hasChartSeries(series[i]))
+                        ds.incCounter(series[i]);
+                    else
+                        ds.addSeries(series[i]);
+                }
+            }
+            DateSeries[] sorted = new DateSeries[dates.size()];
+            dates.toArray(sorted);
+            QuickSort.sortArray(sorted, new DateSeriesComparator(this));
+            if (isIncludeNonRestrictive() && sorted.Length > 1)
+            {
+                ObjectList all = new ObjectList();
+                for (int d = 0; d < sorted.Length; d++)
+                {
+                    if (d > 0)
+                    {
+                        java.util.Date[] gaps = getIntermediateIntervals(sorted[d - 1].getDateInterval(), sorted[d].getDateInterval(), m_trackingInterval);
+                        for (int g = 0; g < gaps.Length; g++)
+                            all.add(new DateSeries(this, gaps[g], m_trackingInterval));
+                    }
+                    all.add(sorted[d]);
+                }
+                sorted = new DateSeries[all.size()];
+                all.toArray(sorted);
+            }
+            m_columns = new ITableColumn[series.Length + 1];
+            m_columns[0] = new TimeSeriesDateColumn(this);
+            for (int i = 0; i < series.Length; i++)
+                m_columns[i + 1] = new TimeSeriesSeriesColumn(this, i + 1, series);
+            int[] totals = new int[series.Length];
+            m_rowData = new object[sorted.Length][];
+            for (int d = 0; d < sorted.Length; d++)
+            {
+                object[] row = new object[series.Length + 1];
+                row[0] = sorted[d];
+                for (int i = 0; i < series.Length; i++)
+                {
+                    int count = sorted[d].getCounter(series[i]);
+                    if (isCumulativeTotals())
+                    {
+                        totals[i] += count;
+                        count = totals[i];
+                        sorted[d].setCounterTo(series[i], count);
+                    }
+                    row[i + 1] = new java.lang.Integer(count);
+                }
+                m_rowData[d] = row;
+            }
+        }
+
+        /// <summary>
+        /// A missing value charts as 0.
+        /// </summary>
+        private static object valueOrZero(object value)
+        {
+            return (value == null) ? new java.lang.Integer(0) : value;
+        }
+
+        /// <summary>
+        /// The date a date or date-time property value stands for, or null for any other value.
+        /// </summary>
+        private static java.util.Date toJavaDate(object value)
+        {
+            if (value is com.tormelin.util.DateTime)
+                return ((com.tormelin.util.DateTime) value).toJavaDate();
+            if (value is com.tormelin.util.Date)
+                return ((com.tormelin.util.Date) value).toDateTime().toJavaDate();
+            return value as java.util.Date;
         }
 
         /// <summary>

@@ -10,6 +10,8 @@ namespace com.elrevia.tormelin.gui.model
     public class CustomizePropertyModel
     {
         private const string EMPTY = "";
+        private const string CUSTOM_FIELD_PREFIX = "Usr_";
+        private const int MAX_TEXT_LENGTH = 20000;
 
         public static int Property_Types_TEXT         = 0x3001;
         public static int Property_Types_ENUMERATED   = 0x3002;
@@ -141,6 +143,68 @@ namespace com.elrevia.tormelin.gui.model
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// A null default means the entered text was not a number.
+        /// </summary>
+        public static bool validateInt( Integer defaultVal, ErrorHandler h)
+        {
+            if( defaultVal == null )
+            {
+                h.handleMessage(null, Res.getString(ResIDs.INTEGER_ERROR_MSG), null, 0, 0, 0 );
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A text field's length must lie between 1 and MAX_TEXT_LENGTH.
+        /// </summary>
+        public static bool validateText( int length, ErrorHandler h)
+        {
+            if( length < 1 || length > MAX_TEXT_LENGTH )
+            {
+                h.handleMessage(null, Res.formatKey(ResIDs.INTEGER_CUSTOM_PROP_LENGTH_RANGE_ERROR_MSG, new object[] { new Integer(1), new Integer(MAX_TEXT_LENGTH) }), null, 0, 0, 0 );
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Creates the field on the type when property is null, stored under the "Usr_" prefix,
+        /// or else changes the given one; then sets its display names, whether input is
+        /// required and, by kind, its length, values and default, and saves it to the server.
+        /// defaultVal holds the length for a text field and the default values for an
+        /// enumerated one.
+        /// </summary>
+        public static void updateProperty( ViewMember.Type typeObj, Property property, int propType, string name, string displayName, Translations translations, object defaultVal, bool defaultValSet, EnumeratedValue[] enums, bool required, bool multi)
+        {
+            Property p = property;
+            if( p == null )
+            {
+                p = typeObj.createProperty(CUSTOM_FIELD_PREFIX + name, propType);
+                if( p is TextProperty && defaultVal is Integer )
+                    ((TextProperty) p).setMaxLength(((Integer) defaultVal).intValue());
+            }
+            translations.setDefault(displayName);
+            p.setDisplayNameTranslations(translations);
+            p.setRequired(required);
+            if( p is EnumeratedProperty && enums != null )
+            {
+                EnumeratedProperty ep = (EnumeratedProperty) p;
+                ep.setValues(enums);
+                ep.setMultiSelectable(multi);
+                if( defaultVal is EnumeratedValue[] )
+                    ep.setDefaultValues((EnumeratedValue[]) defaultVal);
+            }
+            else if( p is IntegerProperty && defaultVal is Integer )
+                ((IntegerProperty) p).setDefaultValue(((Integer) defaultVal).intValue());
+            else if( p is DoubleProperty && defaultVal is Double )
+                ((DoubleProperty) p).setDefaultValue(((Double) defaultVal).doubleValue());
+            else if( p is DateTimeProperty && defaultVal is com.tormelin.util.DateTime )
+                ((DateTimeProperty) p).setDefaultValue((com.tormelin.util.DateTime) defaultVal);
+            p.update();
         }
 
         /// <summary>

@@ -347,6 +347,44 @@ namespace com.elrevia.tormelin.gui.model
 			return gatherDnDActions(null, onItem, list, action, h);
 		}
 		
+		/// <summary>
+		/// Asks the user to confirm a move or share, offering to move the working files along or
+		/// to pin shared items. FALSE means the user declined; null means there was no handler to
+		/// ask, so the drop goes ahead without a process item.
+		/// </summary>
+		private static java.lang.Boolean confirmDrop(ViewMember target, IViewMembers list, DnDAction action, ErrorHandler h, bool[] moveLocal, bool[] smartShare, bool[] pin)
+		{
+			if (h == null)
+				return null;
+			ViewMember first = list.getAt(0);
+			System.String what = (list.size() > 1) ? Res.getString(ResIDs.FOLDER_TREE_ITEMS_LOWER_CASE) : SDKDisplayNames.getItemPrimaryDisplay(first);
+			System.Object[] args = new System.Object[] {what, SDKDisplayNames.getItemPrimaryDisplay(target)};
+			System.String msg;
+			if (action == DND_MOVE)
+			{
+				if (first is Folder)
+					msg = (list.size() > 1) ? Res.getString(ResIDs.FOLDER_TREE_MOVE_FOLDERS_CONFIRM_MSG) : Res.formatKey(ResIDs.FOLDER_TREE_MOVE_FOLDER_CONFIRM_MSG, args);
+				else
+					msg = Res.formatKey((target is Folder) ? ResIDs.FOLDER_TREE_MOVE_ITEM_CONFIRM_MSG : ResIDs.ITEM_TREE_MOVE_ITEM_CONFIRM_MSG, args);
+				if (first is Folder)
+					h.addOption(com.elrevia.tormelin.gui.Res.getActionInfo(com.elrevia.tormelin.gui.ResIDs.FOLDER_TREE_MOVE_LOCAL_FOLDER_CHECK_ACTION).getText(), moveLocal);
+				else if (first is File)
+					h.addOption(com.elrevia.tormelin.gui.Res.getActionInfo(com.elrevia.tormelin.gui.ResIDs.FOLDER_TREE_MOVE_LOCAL_FILE_CHECK_ACTION).getText(), moveLocal);
+			}
+			else
+			{
+				if (first is Folder)
+					msg = (list.size() > 1) ? Res.getString(ResIDs.FOLDER_TREE_SHARE_FOLDERS_CONFIRM_MSG) : Res.formatKey(ResIDs.FOLDER_TREE_SHARE_FOLDER_CONFIRM_MSG, args);
+				else
+					msg = Res.formatKey((target is Folder) ? ResIDs.FOLDER_TREE_SHARE_ITEM_CONFIRM_MSG : ResIDs.ITEM_TREE_SHARE_ITEM_CONFIRM_MSG, args);
+				// A source seen at a fixed configuration is pinned to that time, otherwise to now.
+				bool atTip = first.getView().getConfiguration().isTip();
+				h.addOption(Res.getString(atTip ? ResIDs.PIN_TO_CURRENT_TIME_MSG : ResIDs.PIN_TO_SOURCE_ITEM_CONFIG_TIME_MSG), pin);
+			}
+			ErrorHandlerOption answer = h.handleMessage(null, msg, new ErrorHandlerOption[] {ErrorHandlerOption.YES, ErrorHandlerOption.NO}, 0, 1, ErrorHandler.QUESTION);
+			return (answer == ErrorHandlerOption.YES) ? java.lang.Boolean.TRUE : java.lang.Boolean.FALSE;
+		}
+		
 		public static bool performDrop(ViewMember target, IViewMembers list, DnDAction action, ErrorHandler h)
 		{
 			// A link takes exactly one source; a multi-item link drop is refused as a whole.

@@ -25,15 +25,15 @@ namespace com.elrevia.tormelin.gui.model
 			com.tormelin.ViewMember item = items.getAt(0);
 			com.tormelin.Server server = ((com.tormelin.TypedResource) item).getServer();
 			
-			System.String subjectSuffix = com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_SUBJECT_SUFFIX, new System.Object[]{item.getView().getProject().getName(), SDKDisplayNames.getLoggedInUserName(server)});
+			System.String subjectSuffix = com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_SUBJECT_SUFFIX, new System.Object[]{item.getView().getProject().getName(), SDKDisplayNames.getLoggedInUserName(server)});
 			
 			if (items.size() == 1)
 			{
-				return com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_SUBJECT_SINGULAR, new System.Object[]{getEmailItemName(item), subjectSuffix});
+				return com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_SUBJECT_SINGULAR, new System.Object[]{getEmailItemName(item), subjectSuffix});
 			}
 			else
 			{
-				return com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_SUBJECT_PLURAL, new System.Object[]{SDKDisplayNames.getTypeDisplayName(((com.tormelin.TypedResource) item).getType()), subjectSuffix});
+				return com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_SUBJECT_PLURAL, new System.Object[]{SDKDisplayNames.getTypeDisplayName(((com.tormelin.TypedResource) item).getType()), subjectSuffix});
 			}
 		}
 	
@@ -139,7 +139,7 @@ namespace com.elrevia.tormelin.gui.model
 			if (itemsAsHTML)
 				emailBody = body;
 			else
-				emailBody = com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_FULL_BODY, new System.Object[]{body, generateEmbeddedInfo(items, container, forEdgeOnly)});
+				emailBody = com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_FULL_BODY, new System.Object[]{body, generateEmbeddedInfo(items, container, forEdgeOnly)});
 			
 			// The attachment path is used only when something is actually attached; with all three
 			// flags off, the plain sendMail overload is called.
@@ -329,7 +329,7 @@ namespace com.elrevia.tormelin.gui.model
 				com.tormelin.ViewMember item = items.getAt(i);
 
 				if (i != 0)
-					embeddedInfo = com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_EMBEDDED_INFO_SEPARATOR, new System.Object[]{embeddedInfo});
+					embeddedInfo = com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_EMBEDDED_INFO_SEPARATOR, new System.Object[]{embeddedInfo});
 
 
                 //     Provide a URL for this item for the recipient
@@ -347,7 +347,7 @@ namespace com.elrevia.tormelin.gui.model
 					// properties may belong to a different type object.
 					com.tormelin.Property prop = ((com.tormelin.TypedResource) item).getType().getProperties().find(columns[j].getProperty().getID());
 
-					embeddedInfo = com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_EMBEDDED_INFO_DATA, new System.Object[]{embeddedInfo, SDKDisplayNames.getPropertyDisplayName(prop), SDKDisplayNames.getDisplayValue((com.tormelin.TypedResource) item, prop)});
+					embeddedInfo = com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_EMBEDDED_INFO_DATA, new System.Object[]{embeddedInfo, SDKDisplayNames.getPropertyDisplayName(prop), SDKDisplayNames.getDisplayValue((com.tormelin.TypedResource) item, prop)});
 				}
 			}
 			
@@ -392,7 +392,7 @@ namespace com.elrevia.tormelin.gui.model
 				{
 					com.tormelin.ViewMember item = items.getAt(i);
 					if (i != 0)
-						writer.write(com.elrevia.tormelin.Res.getString(ResIDs.EMAIL_ITEMS_SEPARATOR));
+						writer.write(com.elrevia.tormelin.gui.model.Res.getString(ResIDs.EMAIL_ITEMS_SEPARATOR));
 
                     //     Provide a URL for this item for the recipient
                     //     ONLY if the Application Server URL has been set by the user.
@@ -410,7 +410,7 @@ namespace com.elrevia.tormelin.gui.model
 					for (int j = 0; j < columns.Length; ++j)
 					{
 						com.tormelin.Property prop = ((com.tormelin.TypedResource) item).getType().getProperties().find(columns[j].getProperty().getID());
-						writer.write(com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_WRITE_INFO, new System.Object[]{getEscapedString(SDKDisplayNames.getPropertyDisplayName(prop)), getEscapedString(SDKDisplayNames.getDisplayValue((com.tormelin.TypedResource) item, prop))}));
+						writer.write(com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_WRITE_INFO, new System.Object[]{getEscapedString(SDKDisplayNames.getPropertyDisplayName(prop)), getEscapedString(SDKDisplayNames.getDisplayValue((com.tormelin.TypedResource) item, prop))}));
 					}
 				}
 			}
@@ -435,19 +435,19 @@ namespace com.elrevia.tormelin.gui.model
             // Any other type uses the primary display.
             if (type is com.tormelin.File.Type)
             {
-                return com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_FILE_DISPLAY, new Object[] { item.getValue(propCol.find("Name")) });
+                return com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_FILE_DISPLAY, new Object[] { item.getValue(propCol.find("Name")) });
             }
             else if (type is com.tormelin.ChangeRequest.Type)
             {
-                return com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_CHANGE_REQUEST_DISPLAY, new Object[] { item.getValue(propCol.find("ChangeNumber")) });
+                return com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_CHANGE_REQUEST_DISPLAY, new Object[] { item.getValue(propCol.find("ChangeNumber")) });
             }
             else if (type is com.tormelin.Topic.Type)
             {
-                return com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_TOPIC_DISPLAY, new Object[] { item.getValue(propCol.find("TopicNumber")) });
+                return com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_TOPIC_DISPLAY, new Object[] { item.getValue(propCol.find("TopicNumber")) });
             }
             else if (type is com.tormelin.Task.Type)
             {
-                return com.elrevia.tormelin.Res.formatKey(ResIDs.EMAIL_ITEMS_TASK_DISPLAY, new Object[] { item.getValue(propCol.find("StTaskNumber")) });
+                return com.elrevia.tormelin.gui.model.Res.formatKey(ResIDs.EMAIL_ITEMS_TASK_DISPLAY, new Object[] { item.getValue(propCol.find("StTaskNumber")) });
             }
             else
             {

@@ -15,13 +15,13 @@ namespace com.elrevia.tormelin.gui.model
 		private bool m_isActionInfo;
 		
 		public static readonly ErrorHandlerOption IGNORE_ALL = new ErrorHandlerOption(Res.IGNORE_ALL);
-		public static readonly ErrorHandlerOption YES = new ErrorHandlerOption(Res.YES);
+		public static readonly ErrorHandlerOption YES = new ErrorHandlerOption(Res.OPTION_DIALOG_YES_OPTION);
 		public static readonly ErrorHandlerOption YES_ALL = new ErrorHandlerOption(Res.YES_ALL);
-		public static readonly ErrorHandlerOption NO = new ErrorHandlerOption(Res.NO);
+		public static readonly ErrorHandlerOption NO = new ErrorHandlerOption(Res.OPTION_DIALOG_NO_OPTION);
 		public static readonly ErrorHandlerOption NO_ALL = new ErrorHandlerOption(Res.NO_ALL);
 		public static readonly ErrorHandlerOption OK = new ErrorHandlerOption(Res.OK);
 		public static readonly ErrorHandlerOption CANCEL = new ErrorHandlerOption(Res.CANCEL);
-		public static readonly ErrorHandlerOption RECONNECT = new ErrorHandlerOption(Res.RECONNECT);
+		public static readonly ErrorHandlerOption RECONNECT = new ErrorHandlerOption(Res.RECONNECT_BTN);
 		
 		private ErrorHandlerOption(System.String key):this(key, false)
 		{

@@ -30,6 +30,62 @@ namespace com.elrevia.tormelin.gui.model
 		#endregion
 
 		#region Private Methods
+		/// <summary>
+		/// Writes the selected items to the output path in the chosen encoding: an optional
+		/// header row of field names, then one row per item, each value quoted when a quote
+		/// string is given and the values separated by the delimiter.
+		/// </summary>
+		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/io/IOException;")]
+		private static void export(ExportContext context, ErrorHandler handler)
+		{
+			IViewMembers items = context.getSelectedItems();
+			com.tormelin.Property[] props = context.getFields();
+			populateSelectedItems(items, props);
+
+			java.io.BufferedWriter writer = new java.io.BufferedWriter(new java.io.OutputStreamWriter(new java.io.FileOutputStream(context.getOutputPath()), context.getEncoding()));
+			try
+			{
+				if (context.exportFields())
+				{
+					String[] names = new String[props.Length];
+					for (int i = 0; i < props.Length; i++)
+						names[i] = SDKDisplayNames.getPropertyDisplayName(props[i]);
+					writer.write(getRow(context, names));
+				}
+				int count = (items == null) ? 0 : items.size();
+				for (int r = 0; r < count; r++)
+				{
+					String[] values = new String[props.Length];
+					for (int i = 0; i < props.Length; i++)
+						values[i] = SDKDisplayNames.getDisplayValue((com.tormelin.TypedResource) items.getAt(r), props[i]);
+					writer.write(getRow(context, values));
+				}
+			}
+			finally
+			{
+				writer.close();
+			}
+		}
+
+		private static String getRow(ExportContext context, String[] values)
+		{
+			String quote = context.getQuoteString();
+			java.lang.StringBuffer row = new java.lang.StringBuffer();
+			for (int i = 0; i < values.Length; i++)
+			{
+				if (i > 0)
+					row.append(context.getDelimiter());
+				String value = (values[i] == null) ? EMPTY : values[i];
+				if (context.replaceCarriageReturns())
+					value = getEscapedString(value);
+				if (quote != null && quote.Length > 0)
+					value = quote + getEscapedQuoteString(value, quote[0]) + quote;
+				row.append(value);
+			}
+			row.append(LINE_SEPARATOR);
+			return row.ToString();
+		}
+
 		private static bool checkValidFile(String filePath, ErrorHandler handler)
 		{
 			// Throws on a null path; only the empty string is reported as invalid here.

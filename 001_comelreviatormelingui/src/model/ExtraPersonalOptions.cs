@@ -11,7 +11,7 @@ namespace com.elrevia.tormelin.gui.model
 		/// </summary>
 		static ExtraPersonalOptions()
 		{
-			m_logger = com.elrevia.sequoia.Log.getCategory(@"com.elrevia.tormelin.gui.model.ExtraPersonalOptions");
+			m_logger = com.elrevia.sequoia.LogFactory.getLogger(@"com.elrevia.tormelin.gui.model.ExtraPersonalOptions");
 			FOLDER_SHOW_NIV_FOLDERS_BY_DEFAULT = "Folder::ShowNIVFoldersByDefault";
 			LAUNCH_CMD_KEY = "UIShell::Application\\Open Using\\Command";
 			LAUNCH_FILEMANAGER_KEY = "UIShell::Application\\Open Using\\FileManager";
@@ -71,6 +71,25 @@ namespace com.elrevia.tormelin.gui.model
 			if (value_Renamed == null)
 				return def;
 			return String.Equals(value_Renamed, "1");
+		}
+		
+		/// <summary>
+		/// A missing option, or one that is not a number, returns def.
+		/// </summary>
+		private static int getIntegerValue(string typeName, com.tormelin.Server s, com.tormelin.TormeLinClientOptions opts, string option, int def)
+		{
+			string sOption = getTypeKey(makeServerSpecificKey(typeName, s), option);
+			string value_Renamed = (string) opts.getOption(sOption, (string) null);
+			if (value_Renamed == null)
+				return def;
+			try
+			{
+				return java.lang.Integer.parseInt(value_Renamed.Trim());
+			}
+			catch (System.Exception)
+			{
+				return def;
+			}
 		}
 		
 		public static string getCheckNewItemActivatedKey(string typeName, com.tormelin.Server s)
@@ -443,6 +462,55 @@ namespace com.elrevia.tormelin.gui.model
 			return new System.Text.StringBuilder().Append("Item UI Service::Class ").Append(java.lang.Integer.toString(t.getClassID())).Append("\\Compare\\").ToString();
 		}
 
+		private static string getWindowPositionKey(string window, string part)
+		{
+			return new System.Text.StringBuilder().Append("UIShell::").Append(window).Append("\\Window State\\").Append(part).ToString();
+		}
+		
+		/// <summary>
+		/// The saved bounds of the named window, or def when none are saved or they cannot be read.
+		/// </summary>
+		private static java.awt.Rectangle getWindowPosition(string window, java.awt.Rectangle def)
+		{
+			try
+			{
+				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
+				opts.reloadIfNeeded();
+				string left = (string) opts.getOption(getWindowPositionKey(window, "Left"), (string) null);
+				string top = (string) opts.getOption(getWindowPositionKey(window, "Top"), (string) null);
+				string width = (string) opts.getOption(getWindowPositionKey(window, "Width"), (string) null);
+				string height = (string) opts.getOption(getWindowPositionKey(window, "Height"), (string) null);
+				if (left == null || top == null || width == null || height == null)
+					return def;
+				return new java.awt.Rectangle(java.lang.Integer.parseInt(left), java.lang.Integer.parseInt(top), java.lang.Integer.parseInt(width), java.lang.Integer.parseInt(height));
+			}
+			catch (System.Exception e)
+			{
+				java.lang.Throwable t = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e);
+				m_logger.error("problem getting window position: ", t);
+				return def;
+			}
+		}
+		
+		private static void  saveWindowPosition(string window, java.awt.Rectangle rect)
+		{
+			try
+			{
+				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
+				opts.reloadIfNeeded();
+				opts.setOption(getWindowPositionKey(window, "Left"), java.lang.Integer.toString(rect.x));
+				opts.setOption(getWindowPositionKey(window, "Top"), java.lang.Integer.toString(rect.y));
+				opts.setOption(getWindowPositionKey(window, "Width"), java.lang.Integer.toString(rect.width));
+				opts.setOption(getWindowPositionKey(window, "Height"), java.lang.Integer.toString(rect.height));
+				opts.save();
+			}
+			catch (System.Exception e)
+			{
+				java.lang.Throwable t = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e);
+				m_logger.error("problem saving window position: ", t);
+			}
+		}
+		
 		public static void  saveDiffWindowPosition(java.awt.Rectangle rect)
 		{
 			saveWindowPosition("VisDiff", rect);
@@ -745,6 +813,28 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				java.lang.Throwable ex = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e);
 				m_logger.error("problem saving LinkedItemListColumn order: ", ex);
+			}
+		}
+		
+		/// <summary>
+		/// The saved column order for the type, or null when none is saved or it cannot be read.
+		/// </summary>
+		public static java.lang.Integer[] getLinkedItemListColumnOrder(com.tormelin.Type t)
+		{
+			try
+			{
+				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
+				opts.reloadIfNeeded();
+				string spec = (string) opts.getOption(getLinkedItemListColumnKey(t), (string) null);
+				if (spec == null)
+					return null;
+				return parseLinkedItemListColumnOrder(spec);
+			}
+			catch (System.Exception e)
+			{
+				java.lang.Throwable ex = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e);
+				m_logger.error("problem getting LinkedItemListColumn order: ", ex);
+				return null;
 			}
 		}
 		

@@ -3,7 +3,6 @@ using com.tormelin;
 namespace com.elrevia.tormelin.gui.model
 {
 	using com.elrevia.tormelin;
-	using com.elrevia.tormelin.ui;
 	/// <summary>
 	/// Access-rights model for one item or for an item type. Built from an item, it reads and
 	/// writes that item's own ACL; built from a type, it only lists the rights and has no ACL to
@@ -102,24 +101,24 @@ namespace com.elrevia.tormelin.gui.model
 
 			// The ID check is made per right against this server, so no right shows that the
 			// server would not accept.
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_PERFORM_MAINTENANCE.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_PERFORM_MAINTENANCE.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_PERFORM_MAINTENANCE_PERMISSION_ACTION, com.tormelin.Permission.ITEM_PERFORM_MAINTENANCE));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_PERFORM_MAINTENANCE_PERMISSION_ACTION, com.tormelin.Permission.ITEM_PERFORM_MAINTENANCE));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_LOCK_EXCLUSIVELY.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_LOCK_EXCLUSIVELY.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SET_EXCLUSIVE_LOCKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_LOCK_EXCLUSIVELY));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SET_EXCLUSIVE_LOCKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_LOCK_EXCLUSIVELY));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_BREAK_EXCLUSIVE_LOCK.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_BREAK_EXCLUSIVE_LOCK.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_BREAK_EXCLUSIVE_LOCK_PERMISSION_ACTION, com.tormelin.Permission.ITEM_BREAK_EXCLUSIVE_LOCK));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_BREAK_EXCLUSIVE_LOCK_PERMISSION_ACTION, com.tormelin.Permission.ITEM_BREAK_EXCLUSIVE_LOCK));
 			}
 
 			// The array is sized from the list, so its length is the number of rights that passed
 			// the checks.
-			com.elrevia.tormelin.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
+			com.elrevia.tormelin.gui.model.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
 			list.toArray(rval);
 			return rval;
 		}
@@ -133,32 +132,32 @@ namespace com.elrevia.tormelin.gui.model
 		{
 			com.tormelin.Server server = this.m_type.getServer();
 			com.elrevia.tormelin.gui.util.ObjectList list = new com.elrevia.tormelin.gui.util.ObjectList();
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_SEE_OBJECT.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_SEE_OBJECT.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SEE_ITEM_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_SEE_OBJECT));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SEE_ITEM_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_SEE_OBJECT));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_MODIFY_OBJECT.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_MODIFY_OBJECT.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_MODIFY_OBJECT_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_MODIFY_OBJECT));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_MODIFY_OBJECT_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_MODIFY_OBJECT));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_DELETE_OBJECT.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_DELETE_OBJECT.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_DELETE_FROM_PARENT_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_DELETE_OBJECT));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_DELETE_FROM_PARENT_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_DELETE_OBJECT));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_CHANGE_ACCESS_RIGHTS.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_CHANGE_ACCESS_RIGHTS.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_CHANGE_ITEM_SECURITY_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_CHANGE_ACCESS_RIGHTS));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_CHANGE_ITEM_SECURITY_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_CHANGE_ACCESS_RIGHTS));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_SEE_HISTORY.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_SEE_HISTORY.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SEE_HISTORY_PERMISSION_ACTION, com.tormelin.Permission.ITEM_SEE_HISTORY));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SEE_HISTORY_PERMISSION_ACTION, com.tormelin.Permission.ITEM_SEE_HISTORY));
 			}
 
-			com.elrevia.tormelin.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
+			com.elrevia.tormelin.gui.model.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
 			list.toArray(rval);
 			return rval;
 		}
@@ -168,31 +167,31 @@ namespace com.elrevia.tormelin.gui.model
 		/// instance. The result depends only on what the type's server supports.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(8)]
-		public static com.elrevia.tormelin.AccessRightsInfo[] getLabelRights(com.tormelin.Type type)
+		public static com.elrevia.tormelin.gui.model.AccessRightsInfo[] getLabelRights(com.tormelin.Type type)
 		{
 			com.tormelin.Server server = type.getServer();
 			com.elrevia.tormelin.gui.util.ObjectList list = new com.elrevia.tormelin.gui.util.ObjectList();
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_ADD_TO_VIEW_LABEL.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_ADD_TO_VIEW_LABEL.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_ADJUST_VIEW_LABELS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_ADD_TO_VIEW_LABEL));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_ADJUST_VIEW_LABELS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_ADD_TO_VIEW_LABEL));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_ADD_TO_REVISION_LABEL.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_ADD_TO_REVISION_LABEL.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_ADJUST_REVISION_LABELS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_ADD_TO_REVISION_LABEL));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_ADJUST_REVISION_LABELS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_ADD_TO_REVISION_LABEL));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_DETACH_FROM_VIEW_LABEL.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_DETACH_FROM_VIEW_LABEL.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_DETACH_VIEW_LABELS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_DETACH_FROM_VIEW_LABEL));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_DETACH_VIEW_LABELS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_DETACH_FROM_VIEW_LABEL));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_DETACH_FROM_REVISION_LABEL.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_DETACH_FROM_REVISION_LABEL.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_DETACH_FROM_REVISION_LABELS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_DETACH_FROM_REVISION_LABEL));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_DETACH_FROM_REVISION_LABELS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_DETACH_FROM_REVISION_LABEL));
 			}
 
-			com.elrevia.tormelin.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
+			com.elrevia.tormelin.gui.model.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
 			list.toArray(rval);
 			return rval;
 		}
@@ -202,31 +201,31 @@ namespace com.elrevia.tormelin.gui.model
 		/// by server support.
 		/// </summary>
 		[com.ms.vjsharp.cor.JavaFlags(8)]
-		public static com.elrevia.tormelin.AccessRightsInfo[] getLinkRights(com.tormelin.Type type)
+		public static com.elrevia.tormelin.gui.model.AccessRightsInfo[] getLinkRights(com.tormelin.Type type)
 		{
 			com.tormelin.Server server = type.getServer();
 			com.elrevia.tormelin.gui.util.ObjectList list = new com.elrevia.tormelin.gui.util.ObjectList();
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_SEE_LINKS.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_SEE_LINKS.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SEE_LINKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_SEE_LINKS));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SEE_LINKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_SEE_LINKS));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_CREATE_LINKS.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_CREATE_LINKS.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_CREATE_LINKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_CREATE_LINKS));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_CREATE_LINKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_CREATE_LINKS));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_MODIFY_LINKS.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_MODIFY_LINKS.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_MODIFY_LINKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_MODIFY_LINKS));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_MODIFY_LINKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_MODIFY_LINKS));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_DELETE_LINKS.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_DELETE_LINKS.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_DELETE_LINKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_DELETE_LINKS));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_DELETE_LINKS_PERMISSION_ACTION, com.tormelin.Permission.ITEM_DELETE_LINKS));
 			}
 
-			com.elrevia.tormelin.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
+			com.elrevia.tormelin.gui.model.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
 			list.toArray(rval);
 			return rval;
 		}
@@ -239,27 +238,27 @@ namespace com.elrevia.tormelin.gui.model
 		{
 			com.tormelin.Server server = this.m_type.getServer();
 			com.elrevia.tormelin.gui.util.ObjectList list = new com.elrevia.tormelin.gui.util.ObjectList();
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_CREATE_NEW_OBJECT.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.GENERIC_CREATE_NEW_OBJECT.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_CREATE_IN_FOLDER_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_CREATE_NEW_OBJECT));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_CREATE_IN_FOLDER_PERMISSION_ACTION, com.tormelin.Permission.GENERIC_CREATE_NEW_OBJECT));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_SHARE.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_SHARE.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SHARE_OUT_OF_FOLDER_PERMISSION_ACTION, com.tormelin.Permission.ITEM_SHARE));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_SHARE_OUT_OF_FOLDER_PERMISSION_ACTION, com.tormelin.Permission.ITEM_SHARE));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_MOVE.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_MOVE.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_MOVE_OUT_OF_FOLDER_PERMISSION_ACTION, com.tormelin.Permission.ITEM_MOVE));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_MOVE_OUT_OF_FOLDER_PERMISSION_ACTION, com.tormelin.Permission.ITEM_MOVE));
 			}
 
-			if (com.elrevia.tormelin.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_MODIFY_BEHAVIOR.getID()))
+			if (com.elrevia.tormelin.gui.model.AccessRightsVersions.isItemRightSupported(server, com.tormelin.Permission.ITEM_MODIFY_BEHAVIOR.getID()))
 			{
-				list.add(new com.elrevia.tormelin.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_CHANGE_BEHAVIOR_PERMISSION_ACTION, com.tormelin.Permission.ITEM_MODIFY_BEHAVIOR));
+				list.add(new com.elrevia.tormelin.gui.model.AccessRightsInfo(ResIDs.ACCESS_RIGHTS_MODEL_CHANGE_BEHAVIOR_PERMISSION_ACTION, com.tormelin.Permission.ITEM_MODIFY_BEHAVIOR));
 			}
 
-			com.elrevia.tormelin.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
+			com.elrevia.tormelin.gui.model.AccessRightsInfo[] rval = new AccessRightsInfo[list.size()];
 			list.toArray(rval);
 			return rval;
 		}
@@ -271,7 +270,7 @@ namespace com.elrevia.tormelin.gui.model
 
 		public override string getDisplayName()
 		{
-			return com.elrevia.tormelin.ui.SDKDisplayNames.getTypeDisplayName(this.m_type);
+			return com.elrevia.tormelin.gui.model.SDKDisplayNames.getTypeDisplayName(this.m_type);
 		}
 
 		/// <summary>

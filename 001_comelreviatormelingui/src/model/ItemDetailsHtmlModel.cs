@@ -374,7 +374,7 @@ namespace com.elrevia.tormelin.gui.model
 				return sb.ToString();
 			}
 
-			return com.elrevia.tormelin.ui.SDKDisplayNames.getDisplayValue((com.tormelin.TypedResource)item, propName);
+			return com.elrevia.tormelin.gui.model.SDKDisplayNames.getDisplayValue((com.tormelin.TypedResource)item, propName);
 		}
 
 		private string findProperty(com.tormelin.ViewMember item, string pname)

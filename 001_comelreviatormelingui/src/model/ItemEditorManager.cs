@@ -15,7 +15,7 @@ namespace com.elrevia.tormelin.gui.model
 		private static com.elrevia.tormelin.gui.model.ItemEditorFactory editorFactory;
 		private static com.elrevia.tormelin.gui.model.ItemEditorManager.IValidater embeddedValidater;
 		private static com.elrevia.tormelin.gui.model.ItemEditorManager.IValidater licenseValidater;
-		public static com.elrevia.tormelin.gui.model.ItemEditorFactory defaultFactory;
+		public static com.elrevia.tormelin.gui.model.ItemEditorFactory defaultFactory = new DefaultEditorFactory();
 		private ItemEditorManager()
 		{
 		}
@@ -180,13 +180,13 @@ namespace com.elrevia.tormelin.gui.model
                     java.lang.Throwable e; 
                     {
                         e = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(_e);
-					    com.elrevia.tormelin.gui.model.ErrorHandler eh = com.elrevia.tormelin.gui.model.DialogUtils.createErrorHandler(w);
+					    com.elrevia.tormelin.gui.model.ErrorHandler eh = com.elrevia.tormelin.gui.DialogUtils.createErrorHandler(w);
 					    eh.handleError(null, null, e, null, new com.elrevia.tormelin.gui.model.ErrorHandlerOption[]{com.elrevia.tormelin.gui.model.ErrorHandlerOption.OK}, 0, 0, 1);
                     }
                 }
 				if (editor != null)
 				{
-					com.elrevia.tormelin.gui.model.ItemEditorDialog.createItemEditorDialog(w, editor, items, first, forceReadOnly, false);
+					com.elrevia.tormelin.gui.ItemEditorDialog.createItemEditorDialog(w, editor, items, first, forceReadOnly, false);
 					return true;
 				}
 				return false;
@@ -209,13 +209,13 @@ namespace com.elrevia.tormelin.gui.model
                     java.lang.Throwable e; 
                     {
                         e = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(_e);
-					    com.elrevia.tormelin.gui.model.ErrorHandler eh = com.elrevia.tormelin.gui.model.DialogUtils.createErrorHandler(w);
+					    com.elrevia.tormelin.gui.model.ErrorHandler eh = com.elrevia.tormelin.gui.DialogUtils.createErrorHandler(w);
 					    eh.handleError(null, null, e, null, new com.elrevia.tormelin.gui.model.ErrorHandlerOption[]{com.elrevia.tormelin.gui.model.ErrorHandlerOption.OK}, 0, 0, 1);
                     }
 				}
 				if (editor != null)
 				{
-					com.elrevia.tormelin.gui.model.ItemEditorDialog.createItemEditorDialog(w, editor, vms, first, forceReadOnly, true);
+					com.elrevia.tormelin.gui.ItemEditorDialog.createItemEditorDialog(w, editor, vms, first, forceReadOnly, true);
 					return true;
 				}
 				return false;
@@ -230,23 +230,23 @@ namespace com.elrevia.tormelin.gui.model
 				if ((customEditor = new com.elrevia.tormelin.gui.model.CustomItemEditor()).canEditItem(item))
 					editor = customEditor;
 				else if (item is com.tormelin.File)
-					editor = new com.elrevia.tormelin.gui.model.FileItemEditor();
+					editor = new com.elrevia.tormelin.gui.FileItemEditor();
 				else if (item is com.tormelin.ChangeRequest)
-					editor = new com.elrevia.tormelin.gui.model.CRItemEditor();
+					editor = new com.elrevia.tormelin.gui.CRItemEditor();
 				else if (item is com.tormelin.Folder)
-					editor = new com.elrevia.tormelin.gui.model.FolderItemEditor();
+					editor = new com.elrevia.tormelin.gui.FolderItemEditor();
 				else if (item is com.tormelin.Task)
-					editor = new com.elrevia.tormelin.gui.model.TaskItemEditor();
+					editor = new com.elrevia.tormelin.gui.TaskItemEditor();
 				else if (item is com.tormelin.Topic)
-					editor = new com.elrevia.tormelin.gui.model.TopicItemEditor();
+					editor = new com.elrevia.tormelin.gui.TopicItemEditor();
 				else if (item is com.tormelin.ChangePackage)
-					editor = new com.elrevia.tormelin.gui.model.ChangePackageEditor();
+					editor = new com.elrevia.tormelin.gui.ChangePackageEditor();
 				else if (item is com.tormelin.Requirement)
-					editor = new com.elrevia.tormelin.gui.model.RequirementItemEditor();
+					editor = new com.elrevia.tormelin.gui.RequirementItemEditor();
                 else if (item is com.tormelin.Sprint)
-                    editor = new com.elrevia.tormelin.gui.model.SprintItemEditor();
+                    editor = new com.elrevia.tormelin.gui.SprintItemEditor();
                 else if (item is com.tormelin.Story)
-                    editor = new com.elrevia.tormelin.gui.model.StoryItemEditor();
+                    editor = new com.elrevia.tormelin.gui.StoryItemEditor();
                 return editor;
 
 			}

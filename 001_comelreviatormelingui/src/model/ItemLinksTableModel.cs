@@ -11,6 +11,7 @@ using Type = com.tormelin.Type;
 
 namespace com.elrevia.tormelin.gui.model
 {
+	using ItemIcons = com.elrevia.tormelin.gui.view.ItemIcons;
 	public class ItemLinksTableModel : ISortTableModel
 	{
 		/// <summary>
@@ -155,6 +156,20 @@ namespace com.elrevia.tormelin.gui.model
 				item = link.getView().findItem((Item.Type) ep.getType(), ep.getVMID());
 			
 			return item;
+		}
+		
+		/// <summary>
+		/// A row is resolved when the item at its other end can be reached. An item in another
+		/// view counts only when resolving other-view links is switched on.
+		/// </summary>
+		private bool isResolved(Object o)
+		{
+			if (!(o is LinkWrapper))
+				return false;
+			ViewMember other = ((LinkWrapper) o).getResolvedOpposite();
+			if (other == null)
+				return false;
+			return m_resolveOtherViewLinks || m_viewMember == null || other.getView().getID() == m_viewMember.getView().getID();
 		}
 		
 		//endregion

@@ -252,6 +252,26 @@ namespace com.elrevia.tormelin.gui.model
             }
         }
 
+        /// <summary>
+        /// Sets up the workflow handler for the current item and its layout info. The layout is
+        /// looked up again only when the item's server, type or view differ from the cached one;
+        /// otherwise the cached layout is kept and its property names are stored for this item.
+        /// </summary>
+        private void initItemModel()
+        {
+            if (m_item == null)
+            {
+                m_workflowHandler = null;
+                cacheLayoutInfo(null, null);
+                return ;
+            }
+            setupWorkflowHandler();
+            if (isCachedLayoutInfoValid())
+                cacheLayoutInfo(m_currentInfo, m_item);
+            else
+                isValidLayoutInfoAvailable(m_item);
+        }
+
         private bool isCachedLayoutInfoValid()
         {
             // The cached layout is valid only for the same server address and port, the same type

@@ -4,7 +4,7 @@ using System.ComponentModel;
 namespace com.elrevia.tormelin.gui.model
 {
 	
-	using HashMap = com.elrevia.tormelin.gui.util.java.HashMap;
+	using HashMap = java.util.HashMap;
 	using Folder = com.tormelin.Folder;
 	using Item = com.tormelin.Item;
 	using Filter = com.tormelin.Filter;
@@ -159,10 +159,10 @@ namespace com.elrevia.tormelin.gui.model
 				}
 			}
 			
-			System.Collections.IEnumerator enum_Renamed = lookup.values().iterator();
-			while (enum_Renamed.MoveNext())
+			java.util.Iterator enum_Renamed = lookup.values().iterator();
+			while (enum_Renamed.hasNext())
 			{
-				System.Object next = enum_Renamed.Current;
+				System.Object next = enum_Renamed.next();
 				ItemTreeNode node = (ItemTreeNode) next;
 				Item item = node.getItem();
 				ItemTreeNode parentNode = javaThis.findParentNode(item, lookup);
@@ -182,9 +182,9 @@ namespace com.elrevia.tormelin.gui.model
 			}
             
 			enum_Renamed = lookup.values().iterator();
-			while (enum_Renamed.MoveNext())
+			while (enum_Renamed.hasNext())
 			{
-				System.Object next = enum_Renamed.Current;
+				System.Object next = enum_Renamed.next();
 				ItemTreeNode node = (ItemTreeNode) next;
 				node.sort(gsinfo);
 			}

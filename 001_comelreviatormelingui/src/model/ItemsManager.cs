@@ -288,7 +288,7 @@ namespace com.elrevia.tormelin.gui.model
 				}
 				
 				// read cached file names
-				System.String[] cachedNames = LocalFileCache.getCachedLocalFileNames(folderFile);
+				System.String[] cachedNames = LocalFileCache.getCachedLocalFileNames(new java.io.File(folderFile.FullName));
 				
 				// Use the fast attributes stuff in the com.tormelin.util.Platform
 				// package now, which is available in native and Java implementations.
@@ -560,6 +560,27 @@ namespace com.elrevia.tormelin.gui.model
 				ViewMember item = items.getAt(i);
 				updateAuditPropertyItemInCatalog(item, map, itemsToRemove, mpxEnabled, propertyName);
 			}
+		}
+
+		/// <summary>
+		/// Queues the catalog ID of the item an audit record's "Item", "Item 2" or "Item 3"
+		/// property refers to. Records about items of restricted types are collected for removal,
+		/// and nothing is queued when MPX is enabled.
+		/// </summary>
+		private static void  updateAuditPropertyItemInCatalog(ViewMember item, System.Collections.Hashtable map, System.Collections.ArrayList itemsToRemove, bool mpxEnabled, System.String propertyName)
+		{
+			System.String objectIdPropertyName = getAuditObjectIdPropertyName(propertyName);
+			if (objectIdPropertyName.Length == 0 || !(item is Audit))
+				return ;
+			System.String className = getAuditItemClassName((Audit) item, propertyName);
+			if (SDKTypeUtils.isRestrictedType(className))
+			{
+				if (!itemsToRemove.Contains(item))
+					itemsToRemove.Add(item);
+				return ;
+			}
+			if (!mpxEnabled)
+				collectCacheInfo(map, item, className, objectIdPropertyName);
 		}
 
 		private static System.String getAuditItemClassName(Audit item, System.String propertyName)

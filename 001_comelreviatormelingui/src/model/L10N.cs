@@ -16,6 +16,12 @@ namespace com.elrevia.tormelin.gui.model
 		private const string SINGLE_ARG = "{0}";
 		private static Collator m_collator = null;
 		
+		/// <summary>
+		/// File properties that follow the working file, by name, mapped to the file state they
+		/// apply to (see SDKDisplayNames.displayEmptyString). None are listed.
+		/// </summary>
+		public static readonly com.elrevia.tormelin.gui.util.ObjectMap SYNCH_PROPERTIES = new com.elrevia.tormelin.gui.util.ObjectMap();
+		
 		/**
 		 * Method formatNumber
 		 *

@@ -12,7 +12,7 @@ namespace com.elrevia.tormelin.gui.model
     /// </summary>
     public sealed class LocalFileCache
     {
-        public static readonly HashMap m_dirLocalNames;
+        public static readonly HashMap m_dirLocalNames = new HashMap();
         private static readonly bool bWin32;
 
         private LocalFileCache()
@@ -48,8 +48,8 @@ namespace com.elrevia.tormelin.gui.model
             // The listing may be null when the path is not a readable folder, and that null is
             // cached and handed on as the file names.
             filenames = directory.list();
-            // Folder names are not gathered here, so entries made by this class always hold null
-            // for them.
+            // Folder names are not gathered here; getCachedLocalFolderNames fills them in on first
+            // use.
             localFilesObject = new LocalFileNames(folderLastModified, filenames, null);
             m_dirLocalNames.put(directoryKey, localFilesObject);
             return localFilesObject;
@@ -69,6 +69,33 @@ namespace com.elrevia.tormelin.gui.model
         public static String[] getCachedLocalFileNames(File directory)
         {
             return getCachedLocalFileNames(directory, true);
+        }
+
+        /// <summary>
+        /// Get the names of the folders located in the directory specified. They are picked out of
+        /// the cached listing once and kept with it until the directory changes.
+        /// </summary>
+        /// <param name="directory">The directory to search for folders in.</param>
+        public static String[] getCachedLocalFolderNames(File directory)
+        {
+            LocalFileNames localFilesObject = getCachedLocalFilesObject(directory);
+            String[] folders = localFilesObject.getFolderNames();
+            if (folders == null)
+            {
+                String[] names = localFilesObject.getFileNames();
+                if (names == null)
+                    return null;
+                java.util.Vector list = new java.util.Vector();
+                for (int i = 0; i < names.Length; i++)
+                {
+                    if (new File(directory, names[i]).isDirectory())
+                        list.addElement(names[i]);
+                }
+                folders = new String[list.size()];
+                list.copyInto(folders);
+                localFilesObject.setFolderNames(folders);
+            }
+            return folders;
         }
 
         /// <summary>

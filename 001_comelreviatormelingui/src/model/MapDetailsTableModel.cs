@@ -2,9 +2,6 @@ using System;
 
 namespace com.elrevia.tormelin.gui.model
 {
-    using HAlign = com.elrevia.tormelin.gui.model.HAlign;
-    using ITableColumn = com.elrevia.tormelin.gui.model.ITableColumn;
-    using ITableModel = com.elrevia.tormelin.gui.model.ITableModel;
     using IconInfo = com.elrevia.tormelin.gui.view.IconInfo;
     using Hashtable = java.util.Hashtable;
 

@@ -111,6 +111,46 @@ namespace com.elrevia.tormelin.gui.model
             }
         }
 
+        /// <summary>  The mark-as-read mode the personal options hold for the container's item type;
+        /// manual when there is no type or the options cannot be read.</summary>
+        private int getMarkReadOnSelection()
+        {
+            if (this.m_type == null)
+                return MARK_READ_MANUAL;
+            try
+            {
+                com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
+                opts.reloadIfNeeded();
+                if (ExtraPersonalOptions.getReadOnSelectChangeActivated(this.m_type.getName(), this.m_type.getServer(), opts, false))
+                    return MARK_READ_ON_SELECTION;
+                if (ExtraPersonalOptions.getSelectedItemTimerActivated(this.m_type.getName(), this.m_type.getServer(), opts, false))
+                    return MARK_READ_ON_INTERVAL;
+            }
+            catch (System.Exception)
+            {
+            }
+            return MARK_READ_MANUAL;
+        }
+
+        /// <summary>  The delay before a selected item is marked read, in milliseconds. The option
+        /// holds seconds and defaults to 15.</summary>
+        private int getMarkReadInterval()
+        {
+            int seconds = DEFAULT_MARK_READ_SECONDS;
+            try
+            {
+                com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
+                opts.reloadIfNeeded();
+                seconds = ExtraPersonalOptions.getSelectedItemTimerInterval(this.m_type.getName(), this.m_type.getServer(), opts, DEFAULT_MARK_READ_SECONDS);
+            }
+            catch (System.Exception)
+            {
+            }
+            return seconds * 1000;
+        }
+
+        private const int DEFAULT_MARK_READ_SECONDS = 15;
+
         /// <summary>  MarkAsRead the item that was remembered for the idle event.</summary>
         public virtual void  markSelectedItemRead()
         {

@@ -1,6 +1,7 @@
 namespace com.elrevia.tormelin.gui.model{
 using System;
 using java.lang;
+using System = global::System;
 using java.util;
 using com.ms.vjsharp.lang;
 using com.tormelin;
@@ -21,7 +22,7 @@ private bool m_casesens;
 private String m_separator;
 private bool m_win32;
 private bool m_filterDeleted;
-private static java.util.Hashtable g_canonicalPaths;
+private static java.util.Hashtable g_canonicalPaths=new java.util.Hashtable();
 private const bool CHECK_CONSISTENCY=false;
 public NIVFolderModel():base(){
 m_root=null;
@@ -107,6 +108,24 @@ else {
 String path=i_this.computeCanonicalPath(folder);
 buf.append(path);
 }
+}
+/// <summary>
+/// The canonical form java.io.File gives a path, kept per path because each lookup asks the file
+/// system. A path that cannot be resolved keeps its absolute form.
+/// </summary>
+private static String getJavaCanonicalPath(String path){
+String result=(String)g_canonicalPaths.get(path);
+if(result==null){
+java.io.File file=new java.io.File(path);
+try{
+result=file.getCanonicalPath();
+}
+catch(java.io.IOException){
+result=file.getAbsolutePath();
+}
+g_canonicalPaths.put(path,result);
+}
+return result;
 }
 private String computeCanonicalPath(com.tormelin.Folder f){
 NIVFolderModel i_this=this;

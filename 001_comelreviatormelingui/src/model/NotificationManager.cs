@@ -6,6 +6,7 @@ using com.ms.vjsharp.lang;
 using com.tormelin;
 using com.tormelin.util;
 using java.lang;
+using System = global::System;
 using java.util;
 [com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/tormelin/gui/model/NotificationItemsContext;")]
 public class NotificationManager:NotificationItemsContext{
@@ -92,6 +93,66 @@ i_this.notify(ii);
 }
 }
 }
+/// <summary>
+/// Registers an opened view and starts the new-item checks for its server's types.
+/// </summary>
+public virtual void  notifyView(com.tormelin.View view){
+if(!m_views.contains(view)){
+m_views.addElement(view);
+startTimers(view);
+}
+}
+/// <summary>
+/// Rebuilds every timer from the personal options, after they have changed.
+/// </summary>
+public virtual void  refreshTimers(){
+stopTimers();
+java.util.Enumeration viewsEnumeration=m_views.elements();
+while(viewsEnumeration.hasMoreElements()){
+startTimers((com.tormelin.View)viewsEnumeration.nextElement());
+}
+}
+/// <summary>
+/// Each tabbed item type of the view's server other than files, folders and audits is registered
+/// with the UI and, unless its check is switched off, gets one timer that looks for new items at
+/// the interval in seconds the personal options hold (600 when none is set).
+/// </summary>
+private void  startTimers(com.tormelin.View view){
+com.tormelin.Server s=view.getServer();
+com.tormelin.TormeLinClientOptions opts;
+try{
+opts=com.tormelin.TormeLinClientOptions.getDefault();
+opts.reloadIfNeeded();
+}
+catch(System.Exception){
+return;
+}
+com.tormelin.TypeCollection tc=s.getTypes();
+for(int i=0;i<tc.size();++i){
+com.tormelin.Item.Type type=tc.get(i) as com.tormelin.Item.Type;
+if(type==null||!SDKTypeUtils.isTabbedComponent(type)||SDKTypeUtils.isFile(type)||SDKTypeUtils.isFolder(type)||SDKTypeUtils.isAudit(type)){
+continue;
+}
+m_ui.register(type);
+if(m_timers.get(type)!=null){
+continue;
+}
+string active=(string)opts.getOption(ExtraPersonalOptions.getCheckNewItemActivatedKey(type.getName(),s),PERSONAL_OPTIONS_TRUE);
+if(PERSONAL_OPTIONS_FALSE.Equals(active)){
+continue;
+}
+int seconds;
+try{
+seconds=java.lang.Integer.parseInt((string)opts.getOption(ExtraPersonalOptions.getCheckNewItemIntervalKey(type.getName(),s),PERSONAL_OPTIONS_SIX_HUNDRED));
+}
+catch(System.Exception){
+seconds=java.lang.Integer.parseInt(PERSONAL_OPTIONS_SIX_HUNDRED);
+}
+NotificationTimer timer=new NotificationTimer(this,seconds*1000,type);
+m_timers.put(type,timer);
+timer.start();
+}
+}
 public virtual void  disposeView(com.tormelin.View view){
 NotificationManager i_this=this;
 if(m_views.contains(view)){
@@ -155,6 +216,12 @@ if(manager==null){
 ((object)manager).GetType();
 }
 m_type=type;
+}
+/// <summary>
+/// Each tick looks for new items of the timer's type in every open view.
+/// </summary>
+public override void  performAction(){
+m_manager.refreshItems(m_type.getComponentGUID());
 }
 }
 /// <summary>

@@ -12,7 +12,7 @@ namespace com.elrevia.tormelin.gui.model
         /// Placeholder child that gives a node an expand marker before its real children have been
         /// loaded.
         /// </summary>
-        public static readonly System.Object DUMMY;
+        public static readonly System.Object DUMMY = new System.Object();
     
         private const int PROJECT_LEVEL = 1;
         private const int VIEW_LEVEL = PROJECT_LEVEL + 1;

@@ -297,6 +297,30 @@ namespace com.elrevia.tormelin.gui.model
             return null;
         }
     
+        /// <summary>
+        /// Saves the edited states, in their current order, as the view's promotion model and
+        /// reloads them. A failure is reported through the handler and leaves the list as edited.
+        /// </summary>
+        public virtual bool updateModel(ErrorHandler handler)
+        {
+            if (m_model == null)
+                return false;
+            try
+            {
+                com.tormelin.PromotionState[] states = new com.tormelin.PromotionState[m_states.Count];
+                m_states.CopyTo(states);
+                m_model.setPromotionStates(states);
+                m_model.update();
+                resetModel();
+                return true;
+            }
+            catch (System.Exception e)
+            {
+                handler.handleError(null, null, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e), m_view, null, 0, 0, MESSAGE_ERROR);
+                return false;
+            }
+        }
+    
         public virtual void  resetModel()
         {
             m_view.refreshPromotionModel();

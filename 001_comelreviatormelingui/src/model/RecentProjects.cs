@@ -763,5 +763,53 @@ namespace com.elrevia.tormelin.gui.model
 				parseProject(projects[i]);
 			}
 		}
+		
+		//----------------
+		// RecentProjects.parseProject
+		//----------------
+		// Reads one <RecentProject> element as written by RecentProjectItem.toXMLString.
+		// throws: invalid format
+		private void  parseProject(XMLElement element)
+		{
+			if (!element.getName().Equals("RecentProject"))
+				throw new IOException(Res.formatKey(ResIDs.RECENT_PROJECTS_TAG_UNDEFINED_ERROR_MSG, new System.Object[]{"<RecentProject>", element.getName()}));
+			
+			String display = getProjectAttribute(element, "name");
+			String host = getProjectAttribute(element, "host");
+			int port = getIntProjectAttribute(element, "endpoint");
+			int projectID = getIntProjectAttribute(element, "projectid");
+			int viewID = getIntProjectAttribute(element, "viewid");
+			RecentProjectItem item;
+			if (element.getAttributeValue("configlabel") != null)
+				item = new RecentProjectItem(display, host, port, projectID, viewID, RecentProjectItem.LABEL_CONFIGURATION, new Integer(getIntProjectAttribute(element, "configlabel")));
+			else if (element.getAttributeValue("configpromotion") != null)
+				item = new RecentProjectItem(display, host, port, projectID, viewID, RecentProjectItem.PROMOTION_CONFIGURATION, new Integer(getIntProjectAttribute(element, "configpromotion")));
+			else if (element.getAttributeValue("configtime") != null)
+				item = new RecentProjectItem(display, host, port, projectID, viewID, RecentProjectItem.TIME_CONFIGURATION, element.getAttributeValue("configtime"));
+			else
+				item = new RecentProjectItem(display, host, port, projectID, viewID);
+			m_recentProjectItems.addElement(item);
+		}
+		
+		private static String getProjectAttribute(XMLElement element, String name)
+		{
+			String value = element.getAttributeValue(name);
+			if (value == null)
+				throw new IOException(Res.formatKey(ResIDs.RECENT_PROJECTS_ATTRIBUTE_UNDEFINED_ERROR_MSG, new System.Object[]{name, "<RecentProject>"}));
+			return value;
+		}
+		
+		private static int getIntProjectAttribute(XMLElement element, String name)
+		{
+			String value = getProjectAttribute(element, name);
+			try
+			{
+				return Integer.parseInt(value);
+			}
+			catch (java.lang.NumberFormatException)
+			{
+				throw new IOException(Res.formatKey(ResIDs.RECENT_PROJECTS_BAD_ATTRIBUTE_VALUE_ERROR_MSG, new System.Object[]{name, value}));
+			}
+		}
 	}
 }

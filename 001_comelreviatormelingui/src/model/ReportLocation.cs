@@ -280,6 +280,16 @@ namespace com.elrevia.tormelin.gui.model{
         }
         
         /// <summary>
+        /// The number a section name ends with, e.g. "3" from "Group3", or -1 when the rest is not
+        /// a number.
+        /// </summary>
+        private int getIntegerValue(System.String value)
+        {
+            int result;
+            return System.Int32.TryParse(value, out result) ? result : -1;
+        }
+        
+        /// <summary>
         /// Orders ProcessTitle first, ProcessEnd last, and ProcessGroup&lt;n&gt; files between them
         /// in ascending numeric order.
         /// </summary>
@@ -326,7 +336,7 @@ namespace com.elrevia.tormelin.gui.model{
                                 System.String placed = (System.String) ordered.get(slot);
                                 // Numbers are compared as integers here, unlike the string sort of
                                 // ordinary Group sections.
-                                if (groupNumber < this.getIntegerValue(placed.Substring(ReportLocation.REPORT_PROCESS_GROUP.Length)))
+                                if (groupNumber < this.getIntegerValue(placed.Substring(placed.LastIndexOf(ReportLocation.DOT_STRING) + 1 + ReportLocation.REPORT_PROCESS_GROUP.Length)))
                                 {
                                     for (int target = ordered.size() - 1; target > slot; target--)
                                     {

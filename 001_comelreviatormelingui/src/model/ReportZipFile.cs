@@ -1,6 +1,7 @@
 using java.util.zip;
 
 using com.elrevia.tormelin.gui.util;
+using com.ms.vjsharp.cor;
 
 namespace com.elrevia.tormelin.gui.model
 {

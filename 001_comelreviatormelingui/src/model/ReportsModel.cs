@@ -295,6 +295,251 @@ namespace com.elrevia.tormelin.gui.model
 				_reportsmodel.generateRichReport(context, items);
 		}
 		
+		/// <summary>
+		/// Writes the report from the template's section files: Title, then for each group its
+		/// GrpInfo and numbered Group sections (once for all items when there is no grouping), or
+		/// the GroupSummary, then EndReport. Process tasks met in link rows get the process
+		/// sections appended. historyCount and linkCount grow with the rows written.
+		/// </summary>
+		[JavaThrownExceptions("1;java/io/IOException;")]
+		private void  generateLegacyReport(ReportsContext context, string reportTypeName, IViewMembers items, IViewMembers allItems, int recordCount, int historyCount, int linkCount, ViewMemberList processTasks, GroupNode[] groups, IViewMembers[] groupedItems)
+		{
+			ReportsModel _reportsmodel = this;
+			string templateName = context.getTemplateName();
+			string[] files = m_location.getTemplateFileNames(reportTypeName, templateName);
+			string processTypeName = reportTypeName;
+			if (files == null || files.Length == 0)
+			{
+				files = m_location.getTemplateFileNames(GENERIC_REPORT_NAME, templateName);
+				processTypeName = GENERIC_REPORT_NAME;
+			}
+			if (files == null || files.Length == 0)
+				throw new java.io.IOException(Res.formatKey(ResIDs.REPORT_NO_TEMPLATE_FILES_FOUND_EX, new object[]{templateName}));
+			
+			ObjectList groupSections = new ObjectList();
+			for (int i = 0; i < files.Length; i++)
+			{
+				string section = _reportsmodel.getSection(files[i]);
+				if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_GROUPINFO) || (section.ToLower().StartsWith(ReportLocation.REPORT_GROUP.ToLower()) && !StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_GROUPSUMMARY)))
+					groupSections.add(files[i]);
+			}
+			// Without a grouping the items are reported through the numbered Group sections alone,
+			// so a template made only for grouped reports cannot be used.
+			if (groups == null && groupSections.size() == 0)
+				throw new java.io.IOException(Res.formatKey(ResIDs.REPORT_NON_GROUP_TEMPLATES_MISSING_EX, new object[]{templateName}));
+			
+			int[] counts = new int[]{historyCount, linkCount};
+			java.io.Writer w = new java.io.BufferedWriter(new java.io.OutputStreamWriter(new java.io.FileOutputStream(context.getOutputPath()), EncodingSupport.getUTF8()));
+			try
+			{
+				w.write(UTF_HEADER, 0, StringImpl.length(UTF_HEADER));
+				bool groupSectionsWritten = false;
+				for (int i = 0; i < files.Length; i++)
+				{
+					string section = _reportsmodel.getSection(files[i]);
+					if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_TITLE))
+					{
+						java.io.Reader r = _reportsmodel.openSection(files[i]);
+						try
+						{
+							_reportsmodel.writeReportHeader(r, w, context.getReportTitle());
+						}
+						finally
+						{
+							r.close();
+						}
+					}
+					else if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_GROUPSUMMARY))
+					{
+						if (groups != null)
+							_reportsmodel.reportGroupSummary(w, groups, items, allItems);
+					}
+					else if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_ENDREPORT))
+					{
+						java.io.Reader r = _reportsmodel.openSection(files[i]);
+						try
+						{
+							_reportsmodel.writeReportSuffix(r, w, recordCount, counts[0], counts[1], context.getType().getDisplayName());
+						}
+						finally
+						{
+							r.close();
+						}
+					}
+					else if (groupSections.contains(files[i]) && !groupSectionsWritten)
+					{
+						// All group sections are written together, once per group.
+						groupSectionsWritten = true;
+						for (int g = 0; g < groupedItems.Length; g++)
+						{
+							for (int j = 0; j < groupSections.size(); j++)
+							{
+								string file = (string) groupSections.get(j);
+								java.io.Reader r = _reportsmodel.openSection(file);
+								try
+								{
+									if (StringImpl.equalsIgnoreCase(_reportsmodel.getSection(file), ReportLocation.REPORT_GROUPINFO))
+									{
+										if (groups != null)
+											_reportsmodel.reportGroupInfo(r, w, groups[g], groupedItems[g]);
+									}
+									else
+										_reportsmodel.writeItemsSection(r, w, context, groupedItems[g], processTasks, counts);
+								}
+								finally
+								{
+									r.close();
+								}
+							}
+						}
+					}
+				}
+				
+				if (processTasks.size() > 0)
+				{
+					string[] processFiles = m_location.getProcessTemplateFileNames(processTypeName, templateName);
+					int[] processCounts = new int[]{0, 0};
+					for (int i = 0; processFiles != null && i < processFiles.Length; i++)
+					{
+						string section = _reportsmodel.getSection(processFiles[i]);
+						java.io.Reader r = _reportsmodel.openSection(processFiles[i]);
+						try
+						{
+							if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_PROCESS_TITLE))
+								_reportsmodel.writeProcessTaskHeader(r, w);
+							else if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_PROCESS_END))
+								_reportsmodel.writeProcessTaskSuffix(r, w, processTasks.size(), processCounts[1]);
+							else
+								_reportsmodel.writeItemsSection(r, w, context, processTasks, null, processCounts);
+						}
+						finally
+						{
+							r.close();
+						}
+					}
+				}
+			}
+			finally
+			{
+				w.close();
+			}
+		}
+		
+		/// <summary>
+		/// Rich templates are designs for a report engine the client does not hold, so the report
+		/// is written as an HTML table instead: the title, a heading row of the current filter's
+		/// columns and one row per item.
+		/// </summary>
+		[JavaThrownExceptions("1;java/io/IOException;")]
+		private void  generateRichReport(ReportsContext context, IViewMembers items)
+		{
+			ReportsModel _reportsmodel = this;
+			string body = "<TR><TH>" + _reportsmodel.getDelimitedString(INSERT_HEADING_TAG) + "</TH><TD>" + _reportsmodel.getDelimitedString(INSERT_DATA_TAG) + "</TD></TR>";
+			java.io.Writer w = new java.io.BufferedWriter(new java.io.OutputStreamWriter(new java.io.FileOutputStream(context.getOutputPath()), EncodingSupport.getUTF8()));
+			try
+			{
+				string title = "<HTML><HEAD>" + UTF_HEADER + "<TITLE>" + _reportsmodel.getEscapedString(context.getReportTitle()) + "</TITLE></HEAD><BODY><H1>" + _reportsmodel.getEscapedString(context.getReportTitle()) + "</H1>";
+				w.write(title, 0, StringImpl.length(title));
+				for (int i = 0; i < items.size(); i++)
+				{
+					w.write("<TABLE>", 0, 7);
+					_reportsmodel.repeatItemInfo(items.getAt(i), context.getCurrentFilter(), body, w);
+					w.write("</TABLE><BR>", 0, 12);
+				}
+				w.write("</BODY></HTML>", 0, 14);
+			}
+			finally
+			{
+				w.close();
+			}
+		}
+		
+		/// <summary>
+		/// Copies one section file and expands each ~~BeginRepeat~~ block for the items: filter
+		/// columns when the block has InsertHeading and InsertData, the links of each item when it
+		/// has Link keywords, the history of each item when it has History keywords, otherwise one
+		/// copy per item. BeginRepeat50 takes at most the first 50 items. Process tasks found among
+		/// the links are collected when processTasks is given.
+		/// </summary>
+		[JavaThrownExceptions("1;java/io/IOException;")]
+		private void  writeItemsSection(java.io.Reader r, java.io.Writer w, ReportsContext context, IViewMembers items, ViewMemberList processTasks, int[] counts)
+		{
+			ReportsModel _reportsmodel = this;
+			string delim = StringImpl.valueOf(DELIMITER) + StringImpl.valueOf(DELIMITER);
+			for (int c = r.read(); c >= 0; c = r.read())
+			{
+				if ((System.Char) c == DELIMITER)
+				{
+					c = r.read();
+					if ((System.Char) c == DELIMITER)
+					{
+						string keyword = _reportsmodel.getKeyWord(r);
+						if (StringImpl.equals(keyword, REPORT_TITLE_TAG))
+						{
+							string title = context.getReportTitle();
+							w.write(title, 0, StringImpl.length(title));
+						}
+						else if (StringImpl.equals(keyword, BEGIN_REPEAT_TAG) || StringImpl.equals(keyword, BEGIN_REPEAT_FIFTY_TAG))
+						{
+							string body = _reportsmodel.getRepeatBody(r);
+							ViewMemberList rows = new ViewMemberList(items);
+							if (StringImpl.equals(keyword, BEGIN_REPEAT_FIFTY_TAG))
+								while (rows.size() > 50)
+									rows.removeAt(rows.size() - 1);
+							for (int i = 0; i < rows.size(); i++)
+							{
+								com.tormelin.ViewMember item = rows.getAt(i);
+								if (_reportsmodel.containsInfo(body, _reportsmodel.getDelimitedString(INSERT_DATA_TAG)))
+									_reportsmodel.repeatItemInfo(item, context.getCurrentFilter(), body, w);
+								else if (_reportsmodel.containsInfo(body, delim + LINK_TAG))
+								{
+									LinkWrapper[] links = _reportsmodel.getLinkWrappers(item, context.getTemplateName());
+									if (processTasks != null)
+										_reportsmodel.storeProcessTasks(item, links, processTasks);
+									_reportsmodel.reportItemLinks(item, links, body, w, processTasks != null);
+									counts[1] += links.Length;
+								}
+								else if (_reportsmodel.containsInfo(body, delim + HISTORY_TAG))
+								{
+									ViewMemberList history = new ViewMemberList((java.util.Collection) item.getHistory());
+									_reportsmodel.reportItems(history, body, w);
+									counts[0] += history.size();
+								}
+								else
+									_reportsmodel.reportItems(new ViewMemberList(item), body, w);
+							}
+						}
+					}
+				}
+				else
+				{
+					w.write(c);
+				}
+			}
+		}
+		
+		private string getSection(string fileName)
+		{
+			return fileName.Substring(fileName.LastIndexOf('.') + 1);
+		}
+		
+		[JavaThrownExceptions("1;java/io/IOException;")]
+		private java.io.Reader openSection(string fileName)
+		{
+			java.io.InputStream stream = m_location.getFileInputStream(fileName);
+			if (stream == null)
+				throw new java.io.IOException(Res.formatKey(ResIDs.REPORT_FILE_NOT_FOUND_EX, new object[]{fileName}));
+			return new java.io.BufferedReader(new java.io.InputStreamReader(stream, EncodingSupport.getUTF8()));
+		}
+		
+		/// <summary>
+		/// A trace counts as resolved when the item at its other end can be reached.
+		/// </summary>
+		private bool isResolved(LinkWrapper lw)
+		{
+			return lw.getResolvedOpposite() != null;
+		}
+		
 		private bool isLinkedProcessTask(com.tormelin.Link link, com.tormelin.Link.Endpoint endpoint)
 		{
 			com.tormelin.Task.Type taskType = link.getServer().getTypes().TASK;

@@ -1,5 +1,6 @@
 using System;using java.util;
 using com.tormelin;
+using com.ms.vjsharp.cor;
 
 using Infragistics.Win.UltraWinChart;
 

@@ -751,6 +751,8 @@ namespace com.elrevia.tormelin.gui.model
 
         public static readonly string NOTIFICATION_FRAME_VIEW_COLUMN_NAME;
 
+        public static readonly string NO_ALL;
+
         public static readonly string NUMBER_ERROR_MSG;
 
         public static readonly string OK;
@@ -1122,6 +1124,8 @@ namespace com.elrevia.tormelin.gui.model
         public static readonly string VIEW_NAME_COLUMN_HEADING;
 
         public static readonly string WHITE_BOARD_TAB_NAME;
+
+        public static readonly string YES_ALL;
 
         /// <summary>
         /// This public virtual member hides the protected, non-virtual Object.MemberwiseClone under

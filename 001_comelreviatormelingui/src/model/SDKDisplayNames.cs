@@ -49,7 +49,7 @@ namespace com.elrevia.tormelin.gui.model
 	using SortCompare = com.tormelin.util.SortCompare;
 	using LongIntegerProperty = com.tormelin.LongIntegerProperty;
 	using Property = com.tormelin.Property;
-	using U_L10N = com.elrevia.tormelin.gui.util.l10n.L10N;
+	using U_L10N = com.elrevia.tormelin.gui.model.L10N;
 
 	
 	public partial class SDKDisplayNames
@@ -653,6 +653,20 @@ namespace com.elrevia.tormelin.gui.model
 				return Res.getString(ResIDs.ITEM_PROP_BAD_ITEM_DISPLAY);
 			}
 			return getDisplayValue(item, primaryDescriptorProp);
+		}
+
+		/// <summary>
+		/// The item's type display name together with its primary descriptor, as items are named
+		/// in messages.
+		/// </summary>
+		public static System.String getItemPrimaryDisplay(ViewMember item)
+		{
+			Property primaryDescriptorProp = item.getType().getPrimaryDescriptor();
+			if (primaryDescriptorProp == null)
+			{
+				return Res.getString(ResIDs.ITEM_PROP_BAD_ITEM_DISPLAY);
+			}
+			return Res.formatKey(ResIDs.ITEM_PROP_ITEM_PRIMARY_DISPLAY, new System.Object[]{item.getType().getDisplayName(), getDisplayValue(item, primaryDescriptorProp)});
 		}
 
 		/// <summary>
@@ -1969,6 +1983,33 @@ namespace com.elrevia.tormelin.gui.model
 		
 		
 		/// <summary>
+		/// A user friendly description of one query condition: the property, the relation and the
+		/// value.
+		/// </summary>
+		public static System.String getQueryPartDisplay(Type type, QueryPart part)
+		{
+			Property prop = type.getProperties().find(part.getProperty().getID());
+			if (prop == null)
+				prop = part.getProperty();
+			System.Object[] args = new System.Object[]{getPropertyDisplayName(prop), getQueryPartRelationName(prop, part.getRelation().getID(), part.isCaseIgnored()), getQueryValueDisplay(prop, part)};
+			return Res.formatKey(ResIDs.ITEM_PROP_GET_QUERY_DISPLAY, args);
+		}
+
+		/// <summary>
+		/// The value of a query condition as the property displays it. For the duration
+		/// relations the value is a count of days or weeks and is shown as it is.
+		/// </summary>
+		public static System.String getQueryValueDisplay(Property prop, QueryPart part)
+		{
+			System.Object value = part.getValue();
+			if (value == null)
+				return EMPTY_STRING;
+			if (isTimeDuration(part.getRelation().getID()))
+				return value.ToString();
+			return getObjectDisplay(value, prop);
+		}
+
+		/// <summary>
 		/// Get a user friendly description of the query node
 		/// </summary>
 		public static System.String humanReadableQuery(Type type, QueryNode node)
@@ -2221,6 +2262,15 @@ namespace com.elrevia.tormelin.gui.model
 		private static QueryOp queryOp(Property prop, int code)
 		{
 			return new QueryOp(getQueryPartRelationName(prop, code, false), code);
+		}
+
+		/// <summary> Changes every line termination, CR-LF, CR or LF, to CR-LF. Null gives an
+		/// empty string.</summary>
+		public static System.String getCRLFString(System.String text)
+		{
+			if (text == null)
+				return EMPTY_STRING;
+			return text.Replace("\r\n", "\n").Replace('\r', '\n').Replace("\n", "\r\n");
 		}
 
 		/// <summary> Given any type of line termination, change them all to CRLF and compare

@@ -37,6 +37,28 @@ namespace com.elrevia.tormelin.gui.model {
             }
         }
 
+        /// <summary>
+        /// Drops s onto the item d, or onto destinationFolder when d is null, as a drag and drop
+        /// does: MOVE moves it there and COPY shares it. Errors go to the handler and give false.
+        /// </summary>
+        public static bool moveItem(com.tormelin.Folder destinationFolder, com.tormelin.Item d, com.tormelin.Item s, string mode, ErrorHandler handler) {
+            DragAndDropSupport.DnDAction action = null;
+            if (MOVE.Equals(mode)) {
+                action = DragAndDropSupport.DND_MOVE;
+            } else if (COPY.Equals(mode)) {
+                action = DragAndDropSupport.DND_SHARE;
+            } else {
+                return false;
+            }
+            com.tormelin.ViewMember target = (d != null) ? (com.tormelin.ViewMember)d : (com.tormelin.ViewMember)destinationFolder;
+            try {
+                return DragAndDropSupport.performDrop(target, new ViewMemberList(s), action, handler);
+            } catch (System.Exception e) {
+                handler.handleError(null, null, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e), s, null, 0, 0, ErrorHandler.ERROR);
+                return false;
+            }
+        }
+
         public static IViewMembers getWholeTree(com.tormelin.Item item) {
             java.util.Vector vector = new java.util.Vector();
 

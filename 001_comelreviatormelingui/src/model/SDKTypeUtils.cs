@@ -17,6 +17,12 @@ namespace com.elrevia.tormelin.gui.model
 
 		private static FiltColumn[] FileFolderFilterColumns;
 
+		/// <summary>
+		/// Predefined default filters; none are defined, so createDefaultFilters builds the
+		/// temporary filter for every type.
+		/// </summary>
+		private static FilterSpec[] definedFilterSpecs = new FilterSpec[0];
+
 
 		//----------------------------------------------------
 		// Utility methods
@@ -276,9 +282,28 @@ namespace com.elrevia.tormelin.gui.model
 			return new System.String[]{address, port};
 		}
 
-        private static String ALMViewSuffix;
-        private static String ALMUriPrefix;
-        private static String TormeLinUriPrefix;
+        private static String ALMViewSuffix = "scheme=id;ns=view";
+        private static String ALMUriPrefix = "http://";
+        private static String TormeLinUriPrefix = com.elrevia.tormelin.url.TormeLinURL.TORMELIN_SCHEME + "://";
+
+		/// <summary>
+		/// The repository GUID of a URL in GUID form, whose server part is the canonical GUID
+		/// followed by ";id=guid". Null for a URL in host:port form.
+		/// </summary>
+		public static com.tormelin.util.GUID getServerGUID(System.String url)
+		{
+			System.String alm = getALMorTormeLinUrlPrefix(url);
+			if (alm == null)
+				return null;
+			url = url.Substring(alm.Length);
+			int slash = url.IndexOf("/");
+			if (slash != - 1)
+				url = url.Substring(0, slash);
+			int param = url.IndexOf(";id=guid");
+			if (param == - 1)
+				return null;
+			return new com.tormelin.util.GUID(url.Substring(0, param));
+		}
 		
 		/// <summary>
 		/// The view ID is the digits between the '/' before the suffix and the single character

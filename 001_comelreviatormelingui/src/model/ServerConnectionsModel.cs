@@ -151,6 +151,20 @@ namespace com.elrevia.tormelin.gui.model
 			return getLoggedInServer(url) != null;
 		}
 		
+		/// <summary> Provide the connected server the specified URL names, by its repository ID
+		/// in GUID form or else by address and port.  Return <code> null </code> if there is none.
+		/// </summary>
+		public static com.tormelin.Server getLoggedInServer(System.String url)
+		{
+			com.tormelin.util.GUID guid = SDKTypeUtils.getServerGUID(url);
+			if (guid != null)
+				return getLoggedInServer(guid);
+			System.String[] addressPort = SDKTypeUtils.getServerAddressPort(url);
+			if (addressPort == null)
+				return null;
+			return getLoggedInServer(addressPort[0], System.Int32.Parse(addressPort[1]));
+		}
+		
 		/// <summary> Provide the connected server whose repository ID matches the
 		/// specified ID.  Return <code> null </code> if there is no connected
 		/// server in the process with that repository ID.

@@ -110,6 +110,26 @@ namespace com.elrevia.tormelin.gui.model
             return true;
         }
         /// <summary>
+        /// The description and host must not be blank and the port must lie in 1 to 65535. The
+        /// first problem found is reported through the handler.
+        /// </summary>
+        private static bool validateServerInfo(ServerInfo info, ErrorHandler handle)
+        {
+            string error = null;
+            if(info.getDescription() == null || info.getDescription().Trim().Equals(EMPTY_STRING))
+                error = ResIDs.DESCRIPTION_BLANK_ERROR_MSG;
+            else if(info.getHost() == null || info.getHost().Trim().Equals(EMPTY_STRING))
+                error = ResIDs.HOST_BLANK_ERROR_MSG;
+            else if(info.getPort() < 1 || info.getPort() > 65535)
+                error = ResIDs.PORT_RANGE_ERROR_MSG;
+            if(error != null)
+            {
+                handle.handleMessage(null, Res.getString(error), null, 0, 0, 0);
+                return false;
+            }
+            return true;
+        }
+        /// <summary>
         /// Unlike the add and update paths, this expects a non-null list and info.
         /// </summary>
         public static bool hasUniqueDescription(ServerInfoCollection list, ServerInfo info, ErrorHandler handle)

@@ -328,6 +328,23 @@ namespace com.elrevia.tormelin.gui.model
 			return v;
 		}
 		
+		/// <summary> Check the node for an integer value of attribute. A value that is not a
+		/// number is reported as a bad port for the endpoint and as a bad protocol otherwise.</summary>
+		[JavaThrownExceptions("1;java/io/IOException;")]
+		private static int checkIntAttribute(com.tormelin.xml.XMLElement node, System.String attr, System.String sID)
+		{
+			System.String v = checkHasAttribute(node, attr, sID);
+			try
+			{
+				return System.Int32.Parse(v);
+			}
+			catch (System.FormatException)
+			{
+				throwIOException(attr.Equals("endpoint" /*NOI18N*/) ? ResIDs.SHORTCUT_BAD_PORT_VALUE_ERROR_MSG : ResIDs.SHORTCUT_BAD_PROTOCOL_VALUE_ERROR_MSG, v);
+				return - 1;
+			}
+		}
+		
 		/// <summary> Check the node for a value of attribute id.</summary>
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private static void  checkHasID(System.String sID, com.tormelin.xml.XMLElement node)
@@ -519,6 +536,132 @@ namespace com.elrevia.tormelin.gui.model
 			srvInfo.setCompression(false);
 			srvInfo.setEncryption(com.tormelin.Server.EncryptionAlgorithm.NULL);
 			return srvInfo;
+		}
+		
+		/// <summary> The ServerInfo for the host, endpoint and protocol of a server node.</summary>
+		[JavaThrownExceptions("1;java/io/IOException;")]
+		private static ServerInfo getServerInfo(com.tormelin.xml.XMLElement serverNode)
+		{
+			System.String host = checkHasAttribute(serverNode, "host" /*NOI18N*/, "server" /*NOI18N*/);
+			int port = checkIntAttribute(serverNode, "endpoint" /*NOI18N*/, "server" /*NOI18N*/);
+			int protocol = checkIntAttribute(serverNode, "protocol" /*NOI18N*/, "server" /*NOI18N*/);
+			return getServerInfo(host, port, protocol);
+		}
+		
+		/// <summary> Find the project of a project node on the server. A project that is not
+		/// found is remembered as invalid and reported once; later lookups of it give null.</summary>
+		[JavaThrownExceptions("1;java/io/IOException;")]
+		private static com.tormelin.Project findProject(Server server, com.tormelin.xml.XMLElement projectNode, MultipleOpenMgr omgr)
+		{
+			int id = checkIntAttribute(projectNode, "id" /*NOI18N*/, "project" /*NOI18N*/);
+			if (omgr != null && omgr.isInvalidProject(server, id))
+				return null;
+			com.tormelin.Project[] projects = SDKTypedResourceUtils.getRefreshedProjects(server);
+			for (int i = 0; i < projects.Length; i++)
+			{
+				if (projects[i].getID() == id)
+					return projects[i];
+			}
+			if (omgr != null)
+				omgr.makeInvalidProject(server, id);
+			throwIOException(ResIDs.SHORTCUT_PROJECT_NOT_FOUND_ERROR_MSG, getAttributeVal(projectNode, "name" /*NOI18N*/));
+			return null;
+		}
+		
+		/// <summary> Find the view of a view node in the project, opened with the label,
+		/// promotion state or time configuration the node names. A view that is not found is
+		/// remembered as invalid and reported once; later lookups of it give null.</summary>
+		[JavaThrownExceptions("1;java/io/IOException;")]
+		private static com.tormelin.View findView(com.tormelin.Project project, com.tormelin.xml.XMLElement viewNode, MultipleOpenMgr omgr)
+		{
+			int id = checkIntAttribute(viewNode, "id" /*NOI18N*/, "view" /*NOI18N*/);
+			if (omgr != null && omgr.isInvalidView(project, id))
+				return null;
+			com.tormelin.View[] views = SDKTypedResourceUtils.getRefreshedViews(project);
+			View view = null;
+			for (int i = 0; i < views.Length && view == null; i++)
+			{
+				if (views[i].getID() == id)
+					view = views[i];
+			}
+			if (view == null)
+			{
+				if (omgr != null)
+					omgr.makeInvalidView(project, id);
+				throwIOException(ResIDs.SHORTCUT_VIEW_NOT_FOUND_ERROR_MSG, getAttributeVal(viewNode, "name" /*NOI18N*/));
+			}
+			System.String label = getAttributeVal(viewNode, "configlabel" /*NOI18N*/);
+			System.String promotion = getAttributeVal(viewNode, "configpromotion" /*NOI18N*/);
+			System.String time = getAttributeVal(viewNode, "configtime" /*NOI18N*/);
+			if (label != null)
+			{
+				com.tormelin.Label lbl = view.findLabel(checkIntAttribute(viewNode, "configlabel" /*NOI18N*/, "view" /*NOI18N*/));
+				if (lbl == null)
+					throwIOException(ResIDs.SHORTCUT_INVALID_VIEW_CONFIGURATION_LABEL_ID_ERROR_MSG, label);
+				view = new View(view, com.tormelin.ViewConfiguration.createFrom(lbl));
+			}
+			else if (promotion != null)
+			{
+				com.tormelin.PromotionState state = view.getPromotionModel().findPromotionState(checkIntAttribute(viewNode, "configpromotion" /*NOI18N*/, "view" /*NOI18N*/));
+				if (state == null)
+					throwIOException(ResIDs.SHORTCUT_INVALID_VIEW_CONFIGURATION_PROMOTION_STATE_ID_ERROR_MSG, promotion);
+				view = new View(view, com.tormelin.ViewConfiguration.createFrom(state));
+			}
+			else if (time != null)
+			{
+				long msec = 0;
+				try
+				{
+					msec = com.tormelin.util.ISO8601.parse(time);
+				}
+				catch (System.Exception)
+				{
+					throwIOException(ResIDs.SHORTCUT_INVALID_VIEW_CONFIGURATION_TIME_ERROR_MSG, time);
+				}
+				view = new View(view, com.tormelin.ViewConfiguration.createFrom(new com.tormelin.util.DateTime(msec)));
+			}
+			return view;
+		}
+		
+		/// <summary> Find the folder of a folder node in the view, or null when there is no node
+		/// or no such folder.</summary>
+		private static Folder findFolder(View view, com.tormelin.xml.XMLElement folderNode)
+		{
+			System.String id = getAttributeVal(folderNode, "id" /*NOI18N*/);
+			if (view == null || id == null)
+				return null;
+			return FolderModel.findFolder(view.getRootFolder(), System.Int32.Parse(id));
+		}
+		
+		/// <summary> Find the filter of a filter node among the type's filters, or null when
+		/// there is no node or no such filter.</summary>
+		private static Filter findFilter(com.tormelin.Type type, com.tormelin.xml.XMLElement filterNode)
+		{
+			System.String id = getAttributeVal(filterNode, "id" /*NOI18N*/);
+			if (id == null)
+				return null;
+			Filter[] filters = type.getFilters();
+			for (int i = 0; i < filters.Length; i++)
+			{
+				if (System.Convert.ToString(filters[i].getID()).Equals(id))
+					return filters[i];
+			}
+			return null;
+		}
+		
+		/// <summary> The IDs of the item nodes in a list node, or null when there is no list.</summary>
+		private static ObjectList getItemIDs(com.tormelin.xml.XMLElement itemsNode)
+		{
+			if (itemsNode == null)
+				return null;
+			ObjectList ids = new ObjectList();
+			com.tormelin.xml.XMLElement[] children = itemsNode.getChildren();
+			for (int i = 0; i < children.Length; i++)
+			{
+				if (children[i].getName().Equals("item" /*NOI18N*/))
+					ids.add(new java.lang.Integer(System.Int32.Parse(getAttributeVal(children[i], "id" /*NOI18N*/))));
+			}
+			return ids;
 		}
 		
 		/// <summary> Find a type in a server given an XMLElement.</summary>

@@ -3,8 +3,6 @@ using System;
 namespace com.elrevia.tormelin.gui.model
 {
 	
-	using ErrorHandler = com.elrevia.tormelin.gui.util.ErrorHandler;
-	using Res = com.elrevia.tormelin.gui.util.Res;
 	using IEnumeratedValue = com.tormelin.IEnumeratedValue;
 	using ITypedResource = com.tormelin.ITypedResource;
 	using NoSuchItemException = com.tormelin.NoSuchItemException;

@@ -2,8 +2,6 @@ using System;
 
 namespace com.elrevia.tormelin.gui.model
 {
-	using ErrorHandler = com.elrevia.tormelin.gui.util.ErrorHandler;
-	using Res = com.elrevia.tormelin.gui.util.Res;
 	using ResNames = com.tormelin.ResNames;
 	using Task = com.tormelin.Task;
 	using DateTime = com.tormelin.util.DateTime;

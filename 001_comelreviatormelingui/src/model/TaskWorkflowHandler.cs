@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 namespace com.elrevia.tormelin.gui.model
 {
-	using Res = com.elrevia.tormelin.gui.util.Res;
 	using IEnumeratedValue = com.tormelin.IEnumeratedValue;
 	using IPropertyCollection = com.tormelin.IPropertyCollection;
 	using ITypedResource = com.tormelin.ITypedResource;

@@ -30,13 +30,13 @@ namespace com.elrevia.tormelin.gui.model {
 
         private static TormeLinLogger m_logger;
 
-        private static object m_sync;
+        private static object m_sync = new object();
 
         private static ErrorHandler m_errorHandler;
 
-        private static java.text.SimpleDateFormat m_dateFormat;
+        private static java.text.SimpleDateFormat m_dateFormat = new java.text.SimpleDateFormat(DATE_FORMAT);
 
-        private static java.text.SimpleDateFormat m_fileDateFormat;
+        private static java.text.SimpleDateFormat m_fileDateFormat = new java.text.SimpleDateFormat(FILE_DATE_FORMAT);
 
         private const string DATE_FORMAT = "yyyy\'-\'MM\'-\'dd\' \'HH\':\'mm\':\'ss";
 
@@ -45,7 +45,7 @@ namespace com.elrevia.tormelin.gui.model {
         /// <summary>
         /// Line ending added after every written entry.
         /// </summary>
-        private static string EOL;
+        private static string EOL = java.lang.System.getProperty(LINE_SEPARATOR_PROP, LF);
 
         private int m_messageCount;
 

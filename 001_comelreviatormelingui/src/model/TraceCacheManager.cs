@@ -102,6 +102,6 @@ namespace com.elrevia.tormelin.gui.model
         /// server as often.
         /// The cache allows populating.
         /// </summary>
-        private static java.util.HashMap m_viewToTraceCollection; 
+        private static java.util.HashMap m_viewToTraceCollection = new java.util.HashMap(); 
 	}
 }

@@ -274,9 +274,9 @@ namespace com.elrevia.tormelin.gui.model
 				com.tormelin.Item source = (com.tormelin.Item) vm;
 				if (!TraceUtils.isValidForTrace(((com.tormelin.TypedResource) source).getType()))
 					return false;
-				ErrorHandler eh = com.elrevia.tormelin.gui.util.DialogUtils.createErrorHandler(parent);
+				ErrorHandler eh = com.elrevia.tormelin.gui.DialogUtils.createErrorHandler(parent);
 				TraceUtils.copyItemAndCreateTrace(parent, folder, source, eh);
-				TormeLinDesktop desktop = com.elrevia.tormelin.gui.util.DialogUtils.getDesktop(parent);
+				TormeLinDesktop desktop = com.elrevia.tormelin.gui.DialogUtils.getDesktop(parent);
 				if (desktop != null)
 					desktop.refreshActiveView(false, false);
 				// Returns true even if the user cancelled the copy; the drop counts as handled.

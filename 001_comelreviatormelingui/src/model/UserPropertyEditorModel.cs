@@ -7,39 +7,17 @@ namespace com.elrevia.tormelin.gui.model
 {
 
 #region Imports
-using Connection = com.tormelin.Connection;
-using EncodedImageArray = com.elrevia.tormelin.gui.model.EncodedImageArray;
 using IconInfo = com.elrevia.tormelin.gui.view.IconInfo;
-using IconModel = com.elrevia.tormelin.gui.model.IconModel;
-using IdentityHashMap = com.elrevia.tormelin.gui.model.IdentityHashMap;
-using JavaType = com.tormelin.JavaType;
 using Label = com.tormelin.Label;
 using List = java.awt.List;
-using MapLocation = com.tormelin.MapLocation;
-using OpenOption = com.tormelin.OpenOption;
-using OpenSelection = com.elrevia.tormelin.gui.model.OpenSelection;
-using Point = com.tormelin.Point;
-using PostingState = com.tormelin.PostingState;
-using Promotion = com.tormelin.Promotion;
 using PromotionModel = com.tormelin.PromotionModel;
 using PromotionState = com.tormelin.PromotionState;
-using PromotionStateGroup = com.tormelin.PromotionStateGroup;
-using PropertyTag = com.tormelin.PropertyTag;
-using PropertyType = com.tormelin.PropertyType;
-using ProxyDetection = com.tormelin.ProxyDetection;
-using Request = com.tormelin.Request;
-using Role = com.tormelin.Role;
 using SDKDisplayNames = com.elrevia.tormelin.gui.model.SDKDisplayNames;
-using ScriptType = com.tormelin.ScriptType;
 using Server = com.tormelin.Server;
-using StringView = com.elrevia.tormelin.gui.model.StringView;
-using Subproject = com.tormelin.Subproject;
-using TypedEnumeratedPropertyWithDefaultValue = com.tormelin.TypedEnumeratedPropertyWithDefaultValue;
 using Item = com.tormelin.Item;
 using Permission = com.tormelin.Permission;
 using User = com.tormelin.User;
 using Property = com.tormelin.Property;
-using EnumeratedPropertyWithDefaultValue = com.tormelin.EnumeratedPropertyWithDefaultValue;
 using com.tormelin.util;
 using com.elrevia.tormelin.gui.view;
 using DateTime = com.tormelin.util.DateTime;

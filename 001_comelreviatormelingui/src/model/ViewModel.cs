@@ -155,6 +155,27 @@ namespace com.elrevia.tormelin.gui.model
             }
         }
 
+        /// <summary>
+        /// Applies the workstation settings and then the view's property changes through the
+        /// manager. On a failure the workstation settings go back to their values from setView,
+        /// and the failure is returned instead of thrown; null means everything was applied.
+        /// </summary>
+        public virtual java.lang.Exception updateOrRestoreValues(StatusMethod method, bool isAlternate, string altPath, string defPath, PropertiesManager manager)
+        {
+            try
+            {
+                this.updateViewWorkstation(method, isAlternate, altPath, defPath, true);
+                manager.doUpdateOfValues(true);
+                return null;
+            }
+            catch (System.Exception e)
+            {
+                this.restoreWorkstationValues();
+                java.lang.Throwable t = ThrowableWrapper.wrapThrowable(e);
+                return (t is java.lang.Exception) ? (java.lang.Exception) t : new NestedException(t);
+            }
+        }
+
         [JavaThrownExceptions("1;java/io/IOException;")]
         private void changeStatusMethod(StatusMethod method)
         {

@@ -18,7 +18,7 @@ namespace com.elrevia.tormelin.gui.util
 		/// </summary>
 		private static System.String[] m_validInputEncodings = null;
 		private static System.String[] m_validOutputEncodings = null;
-		private static System.String[] m_baseEncodings;
+		private static System.String[] m_baseEncodings = new System.String[]{UTF8, ISO_8859_1, UNICODE_BIG, UNICODE_LITTLE};
 		
 		
 		/// <summary> Report the UTF8 encoding name</summary>

@@ -204,6 +204,28 @@ namespace com.elrevia.tormelin.gui.util
 			return data;
 		}
 
+		/// <summary> Calls every listener whose interval has passed since its last
+		/// call (or its registration), and drops the listeners that asked for a
+		/// single call.
+		/// </summary>
+		private static void  fireIdleEvents()
+		{
+			IdleEventData[] data = getEvents();
+			if (data == null)
+				return ;
+			long now = java.lang.System.currentTimeMillis();
+			for (int i = 0; i < data.Length; i++)
+			{
+				if (now - data[i].lastEventTime >= data[i].interval)
+				{
+					data[i].lastEventTime = now;
+					if (data[i].once)
+						removeListener(data[i].listener);
+					data[i].listener.idleEvent();
+				}
+			}
+		}
+
 		/// <summary> Update the value of the delay for the timer based on
 		/// the currently stored interval values. The minimum interval value
 		/// of all the listeners is used, and the DEFAULT_DELAY value is the

@@ -3,7 +3,6 @@ using System;
 namespace com.elrevia.tormelin.gui.util
 {
 	
-	using Runtime = java.lang.Runtime;
 	using System.Security;
 	using Microsoft.Win32;
 

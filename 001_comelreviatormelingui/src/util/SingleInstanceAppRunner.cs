@@ -7,7 +7,7 @@ namespace com.elrevia.tormelin.gui.util
 			
 public partial class SingleInstanceAppRunner
 {
-	private static com.elrevia.sequoia.Log m_logger;
+	private static com.elrevia.sequoia.Log m_logger = com.elrevia.sequoia.LogFactory.getLogger(java.lang.Class.FromType(typeof(SingleInstanceAppRunner)));
 	
 	/// <summary>
 	/// Upper bound enforced by readString for strings received over the socket.
@@ -400,6 +400,73 @@ public partial class SingleInstanceAppRunner
 			args[i] = readString(stream);
 		return args;
 		}
+	
+	/**
+	 * serves one connection; called by the server thread for each accepted socket
+	 */
+	private void  runCommand(java.net.Socket socket)
+	{
+		processCommand(socket);
+	}
+	
+	/**
+	 * writes the int as four bytes, high byte first
+	 */
+	private static void  writeInt(java.io.OutputStream stream, int value)
+	{
+		stream.write((value >> 24) & 0xff);
+		stream.write((value >> 16) & 0xff);
+		stream.write((value >> 8) & 0xff);
+		stream.write(value & 0xff);
+	}
+	
+	private static int readInt(java.io.InputStream stream)
+	{
+		int value = 0;
+		for (int i = 0; i < 4; ++i)
+		{
+			int b = stream.read();
+			if (b < 0)
+				throw new java.io.IOException("unexpected end of stream");
+			value = (value << 8) | b;
+		}
+		return value;
+	}
+	
+	/**
+	 * writes the length of the string's UTF-8 bytes, then the bytes; null is written as length -1
+	 */
+	private static void  writeString(java.io.OutputStream stream, string value)
+	{
+		if (value == null)
+		{
+			writeInt(stream, -1);
+			return ;
+		}
+		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(value);
+		writeInt(stream, bytes.Length);
+		for (int i = 0; i < bytes.Length; ++i)
+			stream.write(bytes[i]);
+	}
+	
+	/* null | NotNull */
+	private static string readString(java.io.InputStream stream)
+	{
+		int len = readInt(stream);
+		if (len == -1)
+			return null;
+		if (len < 0 || len > MAX_STRING_LENGTH)
+			throw new java.lang.RuntimeException("Invalid string length: " + len);
+		byte[] bytes = new byte[len];
+		for (int i = 0; i < len; ++i)
+		{
+			int b = stream.read();
+			if (b < 0)
+				throw new java.io.IOException("unexpected end of stream");
+			bytes[i] = (byte) b;
+		}
+		return System.Text.Encoding.UTF8.GetString(bytes);
+	}
 	
 	// ***********************************************
 	// ************ debug stuff **********************

@@ -21,6 +21,39 @@ public partial class ApplicationName
 		return m_name;
 	}
 
+	/// <summary>
+	/// The "name" entry of the props file in the install folder, read once; null when there is
+	/// no such file or entry.
+	/// </summary>
+	private static string getBrandName()
+	{
+		if (m_brandName == null)
+		{
+			java.io.File f = getTormeLinPropFile();
+			if (f != null)
+			{
+				try
+				{
+					java.io.FileInputStream stream = new java.io.FileInputStream(f);
+					try
+					{
+						java.util.Properties props = new java.util.Properties();
+						props.load(stream);
+						m_brandName = props.getProperty("name");
+					}
+					finally
+					{
+						stream.close();
+					}
+				}
+				catch (System.Exception)
+				{
+				}
+			}
+		}
+		return m_brandName;
+	}
+
     private static java.io.File getTormeLinPropFile()
     {
 		string root = com.elrevia.tormelin.gui.util.RuntimeEnvironment.getAppDirectory();

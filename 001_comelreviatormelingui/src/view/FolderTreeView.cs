@@ -3,15 +3,15 @@ using System;
 namespace com.elrevia.tormelin.gui.view {
 	public class FolderTreeView : TreeNodeView {
 		const string EMPTY_STRING = "";
-		public static readonly Object FOLDER_VISIBLE;
+		public static readonly Object FOLDER_VISIBLE = new Object();
 
-		public static readonly Object FOLDER_INVISIBLE;
+		public static readonly Object FOLDER_INVISIBLE = new Object();
 
-		public static readonly Object FOLDER_MISSING;
+		public static readonly Object FOLDER_MISSING = new Object();
 
-		public static readonly Object FOLDER_NOT_IN_VIEW;
+		public static readonly Object FOLDER_NOT_IN_VIEW = new Object();
 
-		public static readonly Object FOLDER_PATH_OVERRIDDEN;
+		public static readonly Object FOLDER_PATH_OVERRIDDEN = new Object();
 
 		public FolderTreeView() {}
 

@@ -40,8 +40,8 @@ namespace com.elrevia.tormelin.gui.view
 			int numConnections = model.numConnections(info, false);
 			com.elrevia.tormelin.gui.model.LogOnContext logOnContext = new com.elrevia.tormelin.gui.model.LogOnContext();
 			logOnContext.setServerInfo(info);
-			logOnContext.setAuthenticator(new com.elrevia.tormelin.gui.view.TormeLinAuthenticator(frameParent));
-			logOnContext.setPasswordChooser(new com.elrevia.tormelin.gui.view.TormeLinPasswordChooser(frameParent));
+			logOnContext.setAuthenticator(new com.elrevia.tormelin.gui.TormeLinAuthenticator(frameParent));
+			logOnContext.setPasswordChooser(new com.elrevia.tormelin.gui.TormeLinPasswordChooser(frameParent));
 			// With more than one connection to this server counted, the logon dialog is always
 			// shown instead of being skipped.
 			logOnContext.setAlwaysShow(numConnections > 1);

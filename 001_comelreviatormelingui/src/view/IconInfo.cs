@@ -11,9 +11,9 @@ namespace com.elrevia.tormelin.gui.view {
 		bool m_isLocal;
 		const string DEFAULT_TREE_ICON = "DefaultTreeComponent.gif";
 		const string DEFAULT_LIST_ICON = "DefaultListComponent.gif";
-		static com.elrevia.tormelin.gui.util.ObjectMap m_typeToIconInfo;
-		static IconInfo m_defaultList;
-		static IconInfo m_defaultTree;
+		static com.elrevia.tormelin.gui.util.ObjectMap m_typeToIconInfo = new com.elrevia.tormelin.gui.util.ObjectMap();
+		static IconInfo m_defaultList = new IconInfo(DEFAULT_LIST_ICON);
+		static IconInfo m_defaultTree = new IconInfo(DEFAULT_TREE_ICON);
 		/// <summary>
 		/// Key example: an unread type named "Bug" on repository 7 gives "Unread7Bug", and the read
 		/// form gives "7Bug", so types from different servers never share an entry.

@@ -3,11 +3,11 @@ using System;
 namespace com.elrevia.tormelin.gui.view {
 	public class ItemLabelTreeView : TreeNodeView {
 		const string EMPTY_STRING = "";
-		public static readonly Object ITEM_NODE;
+		public static readonly Object ITEM_NODE = new Object();
 
-		public static readonly Object LABEL_NODE;
+		public static readonly Object LABEL_NODE = new Object();
 
-		public static readonly Object FROZEN_LABEL_NODE;
+		public static readonly Object FROZEN_LABEL_NODE = new Object();
 
 		public ItemLabelTreeView() {}
 

@@ -80,10 +80,9 @@ namespace com.elrevia.tormelin.gui.view {
 		private const int REQ_PRIORITY_DESIRABLE = 3;
 
 		/// <summary>
-		/// Holds the last seen status of each folder, keyed by folder path. It is never assigned
-		/// here, so it must be set before getFolderIconIndex runs.
+		/// Holds the last seen status of each folder, keyed by folder path.
 		/// </summary>
-		public static java.util.HashMap folderStates;
+		public static java.util.HashMap folderStates = new java.util.HashMap();
 
 		/// <summary>
 		/// Indexed by the result of getFolderIconIndex, which ranges from 0 to 15, so this array

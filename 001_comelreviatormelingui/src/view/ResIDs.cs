@@ -124,6 +124,23 @@ namespace com.elrevia.tormelin.gui.view
 		public static readonly System.String TOPIC_TREE_ITEM_DISPLAY = "TOPIC_STRING";
 
 		public static readonly System.String VIEW_LABEL_NAME_DISPLAY_STRING = "LABEL_UP_TO_DATE_VIEW_STRING";
+
+		/// <summary>
+		/// Tooltips of the folder status icons, in the order of the icon strip.
+		/// </summary>
+		public static readonly System.String FolderStatus_New;
+		public static readonly System.String FolderStatus_NewMissing;
+		public static readonly System.String FolderStatus_Different;
+		public static readonly System.String FolderStatus_OpenFileMismatch;
+		public static readonly System.String FolderStatus_OpenFileMissing;
+		public static readonly System.String FolderStatus_MyLocked;
+		public static readonly System.String FolderStatus_MyNotUserVisible;
+		public static readonly System.String FolderStatus_MyDifferent;
+		public static readonly System.String FolderStatus_MyOpenFileMismatch;
+		public static readonly System.String FolderStatus_LockedByOther;
+		public static readonly System.String FolderStatus_LockedByOtherNotUserVisisble;
+		public static readonly System.String FolderStatus_LockedByOtherDifferent;
+		public static readonly System.String FolderStatus_LockedByOtherOpenFileMismatch;
 		
 		public ResIDs()
 		{

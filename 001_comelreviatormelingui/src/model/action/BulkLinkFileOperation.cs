@@ -95,6 +95,46 @@ namespace com.elrevia.tormelin.gui.model.action
 			return m_container;
 		} //getItemContainerHelper
 		
+		/// <summary>
+		/// Runs op on the files the selected links lead to, as if those files were selected; false
+		/// when op is not enabled for them. Their cached local file properties are then cleared, so
+		/// their status is read anew.
+		/// </summary>
+		public virtual bool performFileOpAction(ILinkContainer container, ItemOperation op, ErrorHandler h)
+		{
+			ItemContainer files = getItemContainerHelper(container, h);
+			if (!op.isEnabled(files, h))
+				return false;
+			op.performItemsAction(files, h);
+			workAroundSDKNotClearingProperties(files);
+			return true;
+		} //performFileOpAction
+
+		/// <summary>True when a selected link leads to a file whose working file is on disk.</summary>
+		/// <param name="inView">Only links whose file end is in the link's own view count.</param>
+		public virtual bool containsExistingWorkingFile(ILinkContainer container, bool inView)
+		{
+			if (container == null)
+				return false;
+			LinkWrapper[] selected = container.getSelectedWrappedLinks();
+			for (int i = 0; i < selected.Length; i++)
+			{
+				LinkWrapper wrap = selected[i];
+				com.tormelin.File file = null;
+				if (wrap.isStandardLink())
+				{
+					com.tormelin.Link l = (com.tormelin.Link) wrap.getLinkObject();
+					if (isChildFile(l, inView))
+						file = l.getChildEndpoint().resolve() as com.tormelin.File;
+				}
+				else if (wrap.isTrace())
+					file = getTracedFile((com.tormelin.Trace) wrap.getLinkObject(), wrap.isItemSourceOfLink(), inView);
+				if (file != null && new java.io.File(file.getFullName()).exists())
+					return true;
+			}
+			return false;
+		} //containsExistingWorkingFile
+		
 		/// <summary>Item container for the selected items.</summary>
 		private ItemContainerComponentHelper m_container;
 		protected internal ItemOperation m_op;

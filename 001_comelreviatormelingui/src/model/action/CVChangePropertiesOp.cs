@@ -24,7 +24,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				propsComp.setChange(change);
 				m_context.showClose(propsComp, source, propsComp.getDialogTitle());
 
-				com.elrevia.tormelin.gui.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + change.getDisplayName());
+				com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + change.getDisplayName());
 			}
 			else
 			{
@@ -36,7 +36,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					// Package properties open through the item editor, with reverting turned off.
 					m_context.editItems(source, new ViewMemberList(changePackage), 0, true, allowRevert);
 
-					com.elrevia.tormelin.gui.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + changePackage.getDisplayName());
+					com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + changePackage.getDisplayName());
 				}
 			}
 		}

@@ -53,7 +53,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				m_context.showComparePropsDialog(source, del, ins);
 
                 if (del != null && ins != null)
-                    com.elrevia.tormelin.gui.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + del.getDisplayName() + " " + ins.getDisplayName());
+                    com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + del.getDisplayName() + " " + ins.getDisplayName());
 			}
 		}
 		

@@ -27,6 +27,22 @@ namespace com.elrevia.tormelin.gui.model.action
 		{
 			return "tormelin.changeviewer.include";
 		}
+
+		/// <summary>
+		/// Flips the toggle: when every selected change is included they are all excluded,
+		/// otherwise they are all included.
+		/// </summary>
+		public override void  performAction(System.Object source, ErrorHandler handler)
+		{
+			if (source is IChangeContainer)
+			{
+				bool include = !isToggleOn(source, handler);
+				com.tormelin.Change[] changes = ((IChangeContainer) source).getSelectedChanges();
+				for (int ii = 0; ii < changes.Length; ii++)
+					if (changes[ii] != null)
+						changes[ii].setEnabled(include);
+			}
+		}
 		public override bool keepFocus()
 		{
 			return true;

@@ -33,7 +33,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				// Reverting is turned off in the item editor.
 				m_context.editItems(source, new ViewMemberList(item), 0, true, allowRevert);
 				
-				com.elrevia.tormelin.gui.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + item.getDisplayName());
+				com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + item.getDisplayName());
 			}
 		}
 		

@@ -89,7 +89,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				listeners.postSubHookItems(new PostItemsOpEvent(source, found_items, items_in_other_views, unfound_items, this));
 
 				if (itemToSelect != null)
-					com.elrevia.tormelin.gui.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + itemToSelect.getDisplayName());
+					com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + itemToSelect.getDisplayName());
 			}
 			catch (System.Exception t)
 			{
@@ -197,7 +197,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					m_context.diffRemote(this, handler, f1, f2, (FileUtils.getClientAutoEOL() != null));
 					
 					if (f1 != null  &&  f2 != null)
-						com.elrevia.tormelin.gui.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + f1.getDisplayName() + " " + f2.getDisplayName());
+						com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(getID() + " " + f1.getDisplayName() + " " + f2.getDisplayName());
 				}
 				catch (java.io.IOException e)
 				{

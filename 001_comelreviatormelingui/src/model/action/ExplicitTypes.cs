@@ -699,8 +699,8 @@ namespace com.elrevia.tormelin.gui.model.action {
                 if ((needToExit == false)) {
                     return;
                 }
-                com.elrevia.tormelin.gui.ExtraPersonalOptions.saveEmbeddedFileCompareLocation(desktop.getItemToolLocation());
-                com.elrevia.tormelin.gui.ExtraPersonalOptions.saveEmbeddedItemToolSelection(desktop.getItemToolID());
+                com.elrevia.tormelin.gui.model.ExtraPersonalOptions.saveEmbeddedFileCompareLocation(desktop.getItemToolLocation());
+                com.elrevia.tormelin.gui.model.ExtraPersonalOptions.saveEmbeddedItemToolSelection(desktop.getItemToolID());
                 // Servers are disconnected only after the vetoes pass, so a cancelled exit leaves
                 // the connections open.
                 scm.disconnectAllServers();
@@ -836,7 +836,7 @@ namespace com.elrevia.tormelin.gui.model.action {
                 if ((fileName != null)) {
                     java.io.File fileN = new java.io.File(loc, fileName);
                     try {
-                        Shortcut.createShortcut(fileN, desktop, v);
+                        com.elrevia.tormelin.gui.model.Shortcut.createShortcut(fileN, desktop, v);
                         allStaleFiles.remove(((object)(fileName)));
                         number++;
                     }

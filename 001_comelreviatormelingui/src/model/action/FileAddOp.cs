@@ -20,18 +20,12 @@ namespace com.elrevia.tormelin.gui.model.action
 	using StringImpl = com.ms.vjsharp.lang.StringImpl;
 	using ThrowableWrapper = com.ms.vjsharp.lang.ThrowableWrapper;
 	using DialogUtils = com.elrevia.tormelin.gui.DialogUtils;
-	using ResIDs = com.elrevia.tormelin.gui.ResIDs;
-	using Res = com.elrevia.tormelin.gui.UIResources;
-	using UserInput = com.elrevia.tormelin.gui.UserInput;
-	using ErrorHandler = com.elrevia.tormelin.gui.model.action.ErrorHandler;
-	using ItemContainer = com.elrevia.tormelin.gui.model.action.ItemContainer;
-	using OperationControl = com.elrevia.tormelin.gui.model.action.OperationControl;
-	using OperationListenerManager = com.elrevia.tormelin.gui.model.action.OperationListenerManager;
-	using PostItemsOpEvent = com.elrevia.tormelin.gui.model.action.PostItemsOpEvent;
-	using PreItemsOpEvent = com.elrevia.tormelin.gui.model.action.PreItemsOpEvent;
-	using IViewContext = com.elrevia.tormelin.gui.model.action.context.IViewContext;
-	using ItemEditorManager = com.elrevia.tormelin.gui.model.editors.ItemEditorManager;
-	using SDKDisplayNames = com.elrevia.tormelin.gui.model.name.SDKDisplayNames;
+	using UserInput = com.elrevia.tormelin.gui.model.UserInput;
+	using ErrorHandler = com.elrevia.tormelin.gui.model.ErrorHandler;
+	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
+	using IViewContext = com.elrevia.tormelin.gui.model.IViewContext;
+	using ItemEditorManager = com.elrevia.tormelin.gui.model.ItemEditorManager;
+	using SDKDisplayNames = com.elrevia.tormelin.gui.model.SDKDisplayNames;
 	using ItemPropertyIcons = com.elrevia.tormelin.gui.view.ItemPropertyIcons;
 	using ChangePackage = com.tormelin.ChangePackage;
 	using CheckinManager = com.tormelin.CheckinManager;
@@ -44,11 +38,11 @@ namespace com.elrevia.tormelin.gui.model.action
 	using TormeLinCollection = com.tormelin.TormeLinCollection;
 	using Task = com.tormelin.Task;
 	using TypedResource = com.tormelin.TypedResource;
-	using IViewMembers = com.tormelin.IViewMembers;
+	using IViewMembers = com.elrevia.tormelin.gui.model.IViewMembers;
 	using View = com.tormelin.View;
 	using ViewMember = com.tormelin.ViewMember;
 	using ViewMemberCollection = com.tormelin.ViewMemberCollection;
-	using ViewMemberList = com.tormelin.ViewMemberList;
+	using ViewMemberList = com.elrevia.tormelin.gui.model.ViewMemberList;
 
 	[com.ms.vjsharp.cor.JavaInterfaces("1;com/tormelin/events/CheckinListener;")]
 	public class FileAddOp : MultiItemsOperation, CheckinListener

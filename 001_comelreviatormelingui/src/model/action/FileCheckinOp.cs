@@ -1,10 +1,7 @@
 using System;
 using com.elrevia.tormelin;
 using com.elrevia.tormelin.gui;
-using com.elrevia.tormelin.ui;
 using com.elrevia.tormelin.gui.view;
-using com.elrevia.tormelin.extensibility.util;
-using com.elrevia.tormelin.file;
 using com.tormelin;
 using com.tormelin.events;
 using com.tormelin.util;
@@ -23,7 +20,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         this.m_control = null;
         this.m_olManager = OperationListenerManager.getManager();
         this.m_reasonContext = null;
-        this.m_currentItems = new com.tormelin.ViewMemberList();
+        this.m_currentItems = new com.elrevia.tormelin.gui.model.ViewMemberList();
     }
     
     public FileCheckinOp(bool prompt, int lockType) {
@@ -33,7 +30,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         this.m_control = null;
         this.m_olManager = OperationListenerManager.getManager();
         this.m_reasonContext = null;
-        this.m_currentItems = new com.tormelin.ViewMemberList();
+        this.m_currentItems = new com.elrevia.tormelin.gui.model.ViewMemberList();
         this.m_prompt = prompt;
         this.m_lockType = lockType;
     }
@@ -45,7 +42,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         this.m_control = null;
         this.m_olManager = OperationListenerManager.getManager();
         this.m_reasonContext = null;
-        this.m_currentItems = new com.tormelin.ViewMemberList();
+        this.m_currentItems = new com.elrevia.tormelin.gui.model.ViewMemberList();
         this.m_prompt = false;
         this.m_checkinContext = context;
     }
@@ -57,7 +54,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         this.m_control = null;
         this.m_olManager = OperationListenerManager.getManager();
         this.m_reasonContext = null;
-        this.m_currentItems = new com.tormelin.ViewMemberList();
+        this.m_currentItems = new com.elrevia.tormelin.gui.model.ViewMemberList();
         this.m_prompt = false;
         this.m_checkinContext = context;
         this.m_reasonContext = reasonContext;
@@ -85,7 +82,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
     }
     
     public override String getOperationDisplayName() {
-        return com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.CHECK_IN_OPERATION_NAME);
+        return com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.CHECK_IN_OPERATION_NAME);
     }
     
     public override String getItemDisplayName(com.tormelin.ViewMember item) {
@@ -102,13 +99,13 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
     
     public override bool actionStarted(ItemContainer c, ErrorHandler h) {
         try {
-            com.tormelin.IViewMembers selected = c.getSelectedItems();
+            com.elrevia.tormelin.gui.model.IViewMembers selected = c.getSelectedItems();
             if ((selected.size() > 0)) {
                 // A dialog-less context is used only when prompting is off and a context was
                 // supplied. Otherwise one is built here, either from the dialog or by default.
                 if ((this.m_prompt || (this.m_checkinContext == null))) {
                     // Prompt the user to do check-in
-                    int defaultLock = com.elrevia.tormelin.file.FileUtils.getDefaultCheckinLock();
+                    int defaultLock = com.elrevia.tormelin.gui.model.action.FileUtils.getDefaultCheckinLock();
                     com.tormelin.ViewMember item = selected.getAt(0);
                     com.tormelin.Project proj = item.getView().getProject();
                     // Refresh project properites from server.
@@ -120,7 +117,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
                     // The read-only setting is optional. Any failure leaves it false instead of
                     // aborting the check-in.
                     try {
-                        markUnlockedFilesReadOnly = com.elrevia.tormelin.file.FileUtils.getMarkUnlockedFilesReadOnly(proj);
+                        markUnlockedFilesReadOnly = com.elrevia.tormelin.gui.model.action.FileUtils.getMarkUnlockedFilesReadOnly(proj);
                     }
                     catch (System.Exception) {
                     }
@@ -132,7 +129,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
                         lockType = defaultLock;
                     }
                     bool processRules = com.elrevia.tormelin.gui.model.ProcessItem.requiresProcessRules(proj);
-                    bool comment = com.elrevia.tormelin.file.FileUtils.requiresCheckinComment(proj);
+                    bool comment = com.elrevia.tormelin.gui.model.action.FileUtils.requiresCheckinComment(proj);
                     com.tormelin.Item procItem = com.elrevia.tormelin.gui.model.ProcessItem.getProcessItem(item.getView());
                     // The dialog is forced when the project demands process rules or a comment,
                     // even if prompting is off. Otherwise the check-in would skip required input.
@@ -141,7 +138,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
                         CheckinFileComponent pane = new CheckinFileComponent(view);
                         pane.setProcessItem(procItem);
                         pane.setItems(selected);
-                        pane.enableEOLOptions(com.elrevia.tormelin.file.FileUtils.eolOptionsApplicable(selected));
+                        pane.enableEOLOptions(com.elrevia.tormelin.gui.model.action.FileUtils.eolOptionsApplicable(selected));
                         pane.setUpdateStatus(true);
                         pane.setLockStatus(lockType);
                         pane.setProcessRules(processRules);
@@ -165,7 +162,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
                 // Completing a process item that another user holds locked asks for confirmation.
                 // Cancel stops the whole operation.
                 if ((this.m_checkinContext.getMarkProcessItemFixed() && com.elrevia.tormelin.gui.model.ProcessItem.isLockedByAnotherUser(this.m_checkinContext.getProcessItem()))) {
-                    String msg = com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.ACTIVE_PROCESS_ITEM_LOCKKED_WARNING);
+                    String msg = com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.ACTIVE_PROCESS_ITEM_LOCKKED_WARNING);
                     if ((!com.elrevia.tormelin.gui.model.UserInput.okCancelWarn(h, msg))) {
                         return false;
                     }
@@ -184,10 +181,10 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
     
     public override void actionEnded(ItemContainer c, PostItemsOpEvent @event, ErrorHandler h) {
         this.m_reasonContext = null;
-        com.tormelin.IViewMembers success = @event.getSuccess();
+        com.elrevia.tormelin.gui.model.IViewMembers success = @event.getSuccess();
         // Files that were already CURRENT and were checked in anyway are added, so their displayed
         // properties are refreshed too.
-        com.tormelin.ViewMemberList successEx = new com.tormelin.ViewMemberList();
+        com.elrevia.tormelin.gui.model.ViewMemberList successEx = new com.elrevia.tormelin.gui.model.ViewMemberList();
         successEx.addAll(success);
         successEx.addAll(this.m_currentItems);
         c.refreshProperties(successEx);
@@ -215,14 +212,14 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
             }
         }
         if ((((success.size() > 0) && this.m_checkinContext.getShowEditor()) && (this.m_checkinContext.getProcessItem() != null))) {
-            com.elrevia.tormelin.gui.view.ItemEditorManager.editItem(c, this.m_checkinContext.getProcessItem());
+            com.elrevia.tormelin.gui.model.ItemEditorManager.editItem(c, this.m_checkinContext.getProcessItem());
         }
         // Dropping the context makes the next run prompt again or use a fresh default.
         this.m_checkinContext = null;
     }
     
     public override void performItemsAction(ItemContainer container, ErrorHandler h) {
-        com.tormelin.IViewMembers selected = container.getSelectedItems();
+        com.elrevia.tormelin.gui.model.IViewMembers selected = container.getSelectedItems();
         int maxSelection = this.getMaxSelection();
         // Too many selected items end the operation silently, before any hook fires.
         if (((maxSelection > -1) && (selected.size() > maxSelection))) {
@@ -235,7 +232,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         if ((!this.actionStarted(container, h))) {
             // Listeners always get a post hook to pair with the pre hook, even when the start is
             // refused. All selected items are reported as skipped.
-            com.tormelin.ViewMemberList empty = new com.tormelin.ViewMemberList();
+            com.elrevia.tormelin.gui.model.ViewMemberList empty = new com.elrevia.tormelin.gui.model.ViewMemberList();
             // ! If there is an error preventing selection.  Do a post hook and return.
             // ! PostHook.
             PostItemsOpEvent pEvent = new PostItemsOpEvent(container, empty, empty, selected, this);
@@ -243,7 +240,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
             return;
         }
         if (this.useProgressDialog()) {
-            this.m_progress = com.elrevia.tormelin.gui.model.DialogUtils.createProgressMeter(container);
+            this.m_progress = com.elrevia.tormelin.gui.DialogUtils.createProgressMeter(container);
             OperationControl control = this.m_progress;
             // The check-in runs through the progress meter, which calls CheckinRunnable.run. The
             // final cleanup of the meter happens there.
@@ -265,10 +262,10 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         catch (java.io.IOException) {
         }
         // Fresh result lists every run. notifyProgress fills them through the listener callbacks.
-        this.m_succeded = new com.tormelin.ViewMemberList();
-        this.m_failed = new com.tormelin.ViewMemberList();
-        this.m_skipped = new com.tormelin.ViewMemberList();
-        com.tormelin.IViewMembers selected = container.getSelectedItems();
+        this.m_succeded = new com.elrevia.tormelin.gui.model.ViewMemberList();
+        this.m_failed = new com.elrevia.tormelin.gui.model.ViewMemberList();
+        this.m_skipped = new com.elrevia.tormelin.gui.model.ViewMemberList();
+        com.elrevia.tormelin.gui.model.IViewMembers selected = container.getSelectedItems();
         this.m_control = progress;
         this.m_defaultHandler = defaultHandler;
         this.m_itemContainer = container;
@@ -330,11 +327,11 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
             // g_ResetComment is set to false in startFile when the user continues past an error.
             // The saved comment and change package name then survive this run, and the flag is
             // re-armed for the next one.
-            if (com.elrevia.tormelin.file.FileUtils.g_ResetComment) {
-                com.elrevia.tormelin.file.FileUtils.g_lastComment = null;
-                com.elrevia.tormelin.file.FileUtils.g_lastCPname = null;
+            if (com.elrevia.tormelin.gui.model.action.FileUtils.g_ResetComment) {
+                com.elrevia.tormelin.gui.model.action.FileUtils.g_lastComment = null;
+                com.elrevia.tormelin.gui.model.action.FileUtils.g_lastCPname = null;
             }
-            com.elrevia.tormelin.file.FileUtils.g_ResetComment = true;
+            com.elrevia.tormelin.gui.model.action.FileUtils.g_ResetComment = true;
             // clean up folder icon change list
             ItemPropertyIcons.folderStates.clear();
             // clean up extra history clientprops
@@ -353,7 +350,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         }
         if ((progress != null)) {
             if (cancled) {
-                System.String message = com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.OPERATION_CANCELED_INFO_MSG);
+                System.String message = com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.OPERATION_CANCELED_INFO_MSG);
                 this.m_context.showInformation(this.getValidHandler(progress, defaultHandler), message);
             }
             else {
@@ -431,7 +428,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
             com.tormelin.File f = ((com.tormelin.File)(item));
             // New items are added, not checked in.
             if (((com.tormelin.TypedResource)(item)).isNew()) {
-                success = com.elrevia.tormelin.file.FileUtils.add(new AddContextAdapter(this.m_checkinContext), f, this.m_reasonContext, this.getProgressMeter());
+                success = com.elrevia.tormelin.gui.model.action.FileUtils.add(new AddContextAdapter(this.m_checkinContext), f, this.m_reasonContext, this.getProgressMeter());
             }
             else {
                 // A CURRENT file without force is still sent to checkin, but is also recorded so
@@ -439,7 +436,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
                 if (((f.getStatus().getID() == com.tormelin.File.Status.CURRENT.getID()) && (!this.m_checkinContext.getForceCheckin()))) {
                     this.m_currentItems.add(f);
                 }
-                success = com.elrevia.tormelin.file.FileUtils.checkin(this.m_checkinContext, f, this.m_reasonContext, this.getProgressMeter());
+                success = com.elrevia.tormelin.gui.model.action.FileUtils.checkin(this.m_checkinContext, f, this.m_reasonContext, this.getProgressMeter());
             }
             return (success ? 0 : 2);
         }
@@ -490,7 +487,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
                 }
                 // The last argument is true only when no files remain, so the prompt can word
                 // itself for the final file.
-                continueError = this.m_context.continueError(this.getValidHandler(this.m_control, this.m_defaultHandler), new BasicClientException(fileName + "\n\n" + com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.FILE_METHOD_MERGE_ON_CHECKIN_WARNING_MSG)), ((@event.getCheckinManager().getProgress().getTotalFilesRemaining() != 0)) ? false : true);
+                continueError = this.m_context.continueError(this.getValidHandler(this.m_control, this.m_defaultHandler), new BasicClientException(fileName + "\n\n" + com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.FILE_METHOD_MERGE_ON_CHECKIN_WARNING_MSG)), ((@event.getCheckinManager().getProgress().getTotalFilesRemaining() != 0)) ? false : true);
             }
             else {
                 continueError = this.m_context.continueError(this.getValidHandler(this.m_control, this.m_defaultHandler), @event.getError(), ((@event.getCheckinManager().getProgress().getTotalFilesRemaining() != 0)) ? false : true);
@@ -513,7 +510,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
                 this.m_skipped.add(@event.getCurrentFile());
             }
             else {
-                com.tormelin.ViewMemberList list = new com.tormelin.ViewMemberList();
+                com.elrevia.tormelin.gui.model.ViewMemberList list = new com.elrevia.tormelin.gui.model.ViewMemberList();
                 list.add(@event.getCurrentFile());
                 if (@event.isSuccessful()) {
                     this.m_succeded.add(@event.getCurrentFile());
@@ -536,7 +533,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
             this.m_manager.setCanceled();
             return ;
         }
-        com.tormelin.ViewMemberList list = new com.tormelin.ViewMemberList();
+        com.elrevia.tormelin.gui.model.ViewMemberList list = new com.elrevia.tormelin.gui.model.ViewMemberList();
         list.add(@event.getCurrentFile());
         this.m_olManager.preSubHookItems(new PreItemsOpEvent(this.m_itemContainer, list, this));
         if ((this.m_control != null)) {
@@ -559,7 +556,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         System.String checkinReason = this.m_checkinContext.getReason();
         bool wasNull = false;
         if ((checkinReason == null)) {
-            checkinReason = com.elrevia.tormelin.extensibility.util.CustomTriggerUtil.invokeCustomTrigger(this, this.m_context, @event.getCurrentFile(), @event.getOptions().getBuildLabel(), com.tormelin.File.Operation.CHECKIN, this.m_control, this.m_defaultHandler);
+            checkinReason = com.elrevia.tormelin.gui.model.action.CustomTriggerUtil.invokeCustomTrigger(this, this.m_context, @event.getCurrentFile(), @event.getOptions().getBuildLabel(), com.tormelin.File.Operation.CHECKIN, this.m_control, this.m_defaultHandler);
             if (((this.m_control != null) && this.m_control.isCanceled())) {
                 this.m_manager.setCanceled();
                 return ;
@@ -621,11 +618,11 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
                 }
                 // Continuing past an error keeps the last comment and change package name for the
                 // retry, because doItemAction will not reset them this run.
-                com.elrevia.tormelin.file.FileUtils.g_ResetComment = false;
-                continueError = this.m_context.continueError(this.getValidHandler(this.m_control, this.m_defaultHandler), new BasicClientException(fileName + "\n\n" + com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.FILE_METHOD_MERGE_ON_CHECKIN_WARNING_MSG)), ((@event.getCheckinManager().getProgress().getTotalFilesRemaining() != 0)) ? false : true);
+                com.elrevia.tormelin.gui.model.action.FileUtils.g_ResetComment = false;
+                continueError = this.m_context.continueError(this.getValidHandler(this.m_control, this.m_defaultHandler), new BasicClientException(fileName + "\n\n" + com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.FILE_METHOD_MERGE_ON_CHECKIN_WARNING_MSG)), ((@event.getCheckinManager().getProgress().getTotalFilesRemaining() != 0)) ? false : true);
             }
             else {
-                com.elrevia.tormelin.file.FileUtils.g_ResetComment = false;
+                com.elrevia.tormelin.gui.model.action.FileUtils.g_ResetComment = false;
                 continueError = this.m_context.continueError(this.getValidHandler(this.m_control, this.m_defaultHandler), @event.getError(), ((@event.getCheckinManager().getProgress().getTotalFilesRemaining() != 0)) ? false : true);
             }
             if ((!continueError)) {
@@ -653,11 +650,11 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
     
     private com.tormelin.CheckinOptions m_options;
     
-    private com.tormelin.ViewMemberList m_skipped;
+    private com.elrevia.tormelin.gui.model.ViewMemberList m_skipped;
     
-    private com.tormelin.ViewMemberList m_succeded;
+    private com.elrevia.tormelin.gui.model.ViewMemberList m_succeded;
     
-    private com.tormelin.ViewMemberList m_failed;
+    private com.elrevia.tormelin.gui.model.ViewMemberList m_failed;
     
     private OperationControl m_control;
     
@@ -673,7 +670,7 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
     
     private ReasonContext m_reasonContext;
     
-    private com.tormelin.ViewMemberList m_currentItems;
+    private com.elrevia.tormelin.gui.model.ViewMemberList m_currentItems;
     
     
     /// <summary>

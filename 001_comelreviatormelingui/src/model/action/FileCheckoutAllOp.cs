@@ -106,9 +106,92 @@ namespace com.elrevia.tormelin.gui.model.action
 			return true;
 		}
 		
+		/// <summary>
+		/// Gathers every file under the selected folder that passes the current filter's query, has
+		/// the user confirm and choose the checkout settings, and fixes them for the run. Files
+		/// from folders hidden from the user are kept only when the dialog says to include them.
+		/// No to the confirmation ends the action with no events; Cancel in the dialog ends it with
+		/// the gathered files reported as not done.
+		/// </summary>
+		[JavaFlags(4)]
+		public override bool actionStarted(ItemContainer c, ErrorHandler h)
+		{
+			try
+			{
+				setIgnoreList(new com.elrevia.tormelin.gui.util.ObjectList());
+				m_itemContainer = c;
+				Folder root = ((IFolderSelection) c).getFolder();
+				if (root == null || !UserInput.yesNoWarn(h, Res.formatKey(ResIDs.CHECKOUT_ALL_DESCENDANTS_CONFIRM, new System.Object[]{root.getPath()}), Res.getString(ResIDs.CHECKOUT_ALL_DESCENDANTS_TITLE)))
+				{
+					m_aborted = true;
+					return false;
+				}
+				Filter filter = ((IFilteredItems) c).getFilter();
+				Query query = (filter != null) ? filter.getQuery() : null;
+				ViewMemberList items = new ViewMemberList();
+				m_invisibleFilesFound = getRecurseItems(root, items, query, root.getUserVisible());
+				m_items = items;
+				m_olManager.preHookItems(new PreItemsOpEvent(c, m_items, this));
+
+				View view = root.getView();
+				Item processItem = ProcessItem.getProcessItem(view);
+				CheckoutFileComponent design = new CheckoutFileComponent(view, m_showConfig, true);
+				design.setProcessItem(processItem);
+				design.setItems(m_items);
+				design.setTimeStampNow(FileUtils.getClientTimestampNow());
+				design.setUpdateStatus(true);
+				design.setEOL(FileUtils.getClientAutoEOL());
+				design.enableEOLOptions(!CAEUpdateStatusOp.isAvailable());
+				design.setLockStatus(FileUtils.getDefaultCheckoutLock());
+				if (!m_context.showOKCancel(design, c, getOperationDisplayName(), design))
+					return false;
+				if (design.isOverride())
+				{
+					// An alternate location must be a directory that exists or can be made.
+					java.io.File altLoc = design.getAlternateLocation();
+					if (altLoc == null)
+					{
+						m_context.showError(Res.getString(ResIDs.CHECKOUT_ALTERNATE_PATH_IS_EMPTY_ERROR_MSG));
+						return false;
+					}
+					if (altLoc.exists() ? !altLoc.isDirectory() : !altLoc.mkdirs())
+					{
+						m_context.showError(Res.getString(ResIDs.CHECKOUT_ALTERNATE_LOCATION_INVALID_ERROR_MSG));
+						return false;
+					}
+				}
+				if (m_invisibleFilesFound && !design.getIncludeInvisibleFiles())
+					removeInvisibleFiles(root, items, query, root.getUserVisible());
+				// One fetch of the properties the checkout and the filter need, instead of one per
+				// file.
+				items.getCache().populate(getProps(filter, query, root.getServer().getTypes().FILE));
+
+				if (FileUtils.verifyCheckoutProcess())
+					m_checkoutContext = new CachedCheckoutProcessContext(design);
+				else
+					m_checkoutContext = new CachedCheckoutContext(design);
+			}
+			catch (java.io.IOException ioe)
+			{
+				throw new NestedException(ioe);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Checks out the files gathered by actionStarted, in place of the container's selection.
+		/// </summary>
+		[JavaFlags(4)]
+		public override void doItemAction(OperationControl progress, ItemContainer container, ErrorHandler progressHandler, ErrorHandler defaultHandler)
+		{
+			base.doItemAction(progress, new ItemContainerComponentHelper(container, m_items), progressHandler, defaultHandler);
+		}
+
 		[JavaFlags(4)]
 		public override void  actionEnded(ItemContainer c, PostItemsOpEvent event_Renamed, ErrorHandler h)
 		{
+			// The files ran through a helper container; the updates go to the one the user acted on.
+			c = m_itemContainer;
 			if (m_checkoutContext is CheckoutProcessContext)
 			{
 				CheckoutProcessContext context = (CheckoutProcessContext) m_checkoutContext;

@@ -77,7 +77,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			}
 			catch (java.io.IOException e)
 			{
-				throw new com.tormelin.NestedException(e);
+				throw new com.elrevia.tormelin.gui.NestedException(e);
 			}
 		}
 	}

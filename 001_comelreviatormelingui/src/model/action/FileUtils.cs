@@ -1430,6 +1430,24 @@ namespace com.elrevia.tormelin.gui.model.action
             return "Folder renamed";
 		}
 		
+        /// <summary>
+        /// Saves the file's changed properties. When its name changed, the working file is renamed
+        /// to match, and its status record moves with it; a working file already under the new
+        /// name is left alone.
+        /// </summary>
+        public static void doFileUpdate(File file, System.String oldName)
+        {
+            file.update();
+            ItemPropertyIcons.folderStates.clear();
+            if (oldName != null && !oldName.Equals(file.getName()))
+            {
+                java.io.File newPath = new java.io.File(file.getFullName());
+                java.io.File oldPath = new java.io.File(newPath.getParentFile(), oldName);
+                if (oldPath.exists() && !newPath.exists() && oldPath.renameTo(newPath))
+                    moveStatusRecord(file, oldPath);
+            }
+        }
+
         /// <summary>Moves the status record of a passed file from the old location to the new location</summary>
         /// <param name="file">
         /// </param>

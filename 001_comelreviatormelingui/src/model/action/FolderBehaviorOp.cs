@@ -124,7 +124,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					if (!behaviorComp.isBranchChanged())
 					{
 						System.String msg = Res.getString(ResIDs.BRANCH_BEHAVIOR_NOT_CHANGED_WARNING_MSG);
-						object result = m_context.yesNoCancelMessage(msg, ErrorHandler.Severity.WARNING);
+						object result = m_context.yesNoCancelMessage(msg, ErrorHandler.WARNING);
 						if (result == ErrorHandlerOption.CANCEL)
 						{
 							return ;
@@ -135,7 +135,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					if (!behaviorComp.isConfigurationChanged())
 					{
 						System.String confMsg = Res.getString(ResIDs.CONFIGURATION_BEHAVIOR_NOT_CHANGED_CONFIRM_MSG);
-						object comfim = m_context.yesNoCancelMessage(confMsg, ErrorHandler.Severity.WARNING);
+						object comfim = m_context.yesNoCancelMessage(confMsg, ErrorHandler.WARNING);
 						if (comfim == ErrorHandlerOption.CANCEL)
 						{
 							return ;
@@ -156,7 +156,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				}
 				if (mixedFloat)
 				{
-					System.Object result = m_context.yesNoCancelMessage(Res.getString(ResIDs.FOLDER_CONFIGURATION_FLOATING_WARNING_MSG), ErrorHandler.Severity.WARNING);
+					System.Object result = m_context.yesNoCancelMessage(Res.getString(ResIDs.FOLDER_CONFIGURATION_FLOATING_WARNING_MSG), ErrorHandler.WARNING);
 					if (result == ErrorHandlerOption.CANCEL)
 					{
 						return ;
@@ -226,6 +226,53 @@ namespace com.elrevia.tormelin.gui.model.action
 				}
 				return total;
 			}
+		}
+
+		/// <summary>
+		/// Applies the chosen configuration (when configurationCheck) and branch-on-change (when
+		/// branching is enabled and branchCheck) to the folder, and in tree mode to every
+		/// descendant too, one meter step per folder. New folders and their subtrees are left
+		/// out, as countFolders leaves them out. Returns false once the user cancels the meter or
+		/// declines to go on after an error.
+		/// </summary>
+		private bool applyToFolders(System.Object container, Folder folder, bool branchEnabled, bool branchOnChange, ViewConfiguration config, bool applyTree, OperationControl progress, bool configurationCheck, bool branchCheck, ErrorHandler handler)
+		{
+			if (((com.tormelin.TypedResource)folder).isNew())
+				return true;
+			if (progress.isCanceled())
+				return false;
+			progress.next(SDKDisplayNames.getItemPrimaryDisplay(folder));
+			try
+			{
+				ViewMemberBehavior behavior = folder.getBehavior();
+				if (configurationCheck)
+				{
+					// A tip configuration makes the folder float; any other fixes it at that point.
+					if (config.isTip())
+						behavior.setFloatingConfiguration();
+					else
+						behavior.setConfiguration(config);
+				}
+				if (branchEnabled && branchCheck)
+					behavior.setBranchOnChange(branchOnChange);
+				folder.setBehavior(behavior);
+			}
+			catch (System.Exception e)
+			{
+				java.lang.Throwable t = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e);
+				if (!m_context.continueError(getValidHandler(progress, handler), t, false))
+					return false;
+			}
+			if (applyTree)
+			{
+				Folder[] sub = folder.getSubFolders();
+				for (int i = 0; i < sub.Length; i++)
+				{
+					if (!applyToFolders(container, sub[i], branchEnabled, branchOnChange, config, applyTree, progress, configurationCheck, branchCheck, handler))
+						return false;
+				}
+			}
+			return true;
 		}
 
 		/// <summary>

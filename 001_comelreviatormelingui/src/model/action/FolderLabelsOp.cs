@@ -85,7 +85,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			
 			if (item == null || !(item is Folder) || ((com.tormelin.TypedResource)item).isNew())
 			{
-				return FAILURE;
+				return FAILED;
 			}
 			
 			Folder f = (Folder) item;

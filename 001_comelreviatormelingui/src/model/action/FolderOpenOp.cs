@@ -1,4 +1,5 @@
 using java.io;
+using File = java.io.File;
 using java.lang;
 using com.tormelin;
 using com.elrevia.tormelin.gui.util;
@@ -81,7 +82,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			// Rechecks the item, since its local folder may have been removed after the menu was
 			// enabled.
 			if (!isItemEnabled(item))
-				return INVALID;
+				return SKIPPED;
 			
 			try
 			{
@@ -91,7 +92,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					RuntimeEnvironment.launchFile(target, h);
 					return SUCCESS;
 				}
-				return FAILURE;
+				return FAILED;
 			}
 			catch (IOException e)
 			{

@@ -4,6 +4,7 @@ using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.view;
 using com.tormelin;
 using java.io;
+using File = java.io.File;
 using java.lang;
 
 namespace com.elrevia.tormelin.gui.model.action
@@ -87,14 +88,14 @@ namespace com.elrevia.tormelin.gui.model.action
 			FolderWorkingFoldersOp _this = this;
 			if (item == null || !(item is Folder))
 			{
-				return FAILURE;
+				return FAILED;
 			}
 			
 			Folder root = (Folder) item;
 			
 			if (((com.tormelin.TypedResource)root).isNew() || !root.getUserVisible())
 			{
-				return INVALID;
+				return SKIPPED;
 			}
 			
 			try
@@ -104,7 +105,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				yesToAll = false;
 
 				//Perform the create working folders action...
-				int create_working_folders_result = _this.createWorkingFolders(root, h)?SUCCESS:INVALID;
+				int create_working_folders_result = _this.createWorkingFolders(root, h)?SUCCESS:SKIPPED;
 
 				TormeLinClientOptions stco = TormeLinClientOptions.getDefault();
 
@@ -179,7 +180,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				if (!mkdir_result && !yesToAll)
 				{
 					System.String msg = Res.formatKey(ResIDs.WORKING_FOLDER_TOO_LONG_ERROR_MSG, new object[]{parent.getPath()});
-					object result = m_context.showYesToAllYesNoMessage(msg, ErrorHandler.Severity.WARNING);
+					object result = m_context.showYesToAllYesNoMessage(msg, ErrorHandler.WARNING);
 					if (result == ErrorHandlerOption.NO)
 					{
 						return false;

@@ -57,16 +57,16 @@ namespace com.elrevia.tormelin.gui.model.action
     } //- getItemDisplayName
 
     [com.ms.vjsharp.cor.JavaFlags(4)]
-    public override bool actionStarted(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.ErrorHandler h) {
+    public override bool actionStarted(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.ErrorHandler h) {
       return true;
     }
 
     [com.ms.vjsharp.cor.JavaFlags(4)]
-    public override void actionEnded(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.PostItemsOpEvent @event, com.elrevia.tormelin.gui.model.action.ErrorHandler h) {
+    public override void actionEnded(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.action.PostItemsOpEvent @event, com.elrevia.tormelin.gui.model.ErrorHandler h) {
     }
 
     [com.ms.vjsharp.cor.JavaFlags(4)]
-    public override bool isEnabled(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.ErrorHandler h) {
+    public override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.ErrorHandler h) {
       IViewMembers list = c.getSelectedItems();
       if (c.getSelectedItems().size() == 1) {
         com.tormelin.ViewMember vm = list.getAt(0);
@@ -79,11 +79,11 @@ namespace com.elrevia.tormelin.gui.model.action
     }
 
     [com.ms.vjsharp.cor.JavaFlags(4)]
-    public override int performSingleItemAction(com.tormelin.ViewMember item, bool last, com.elrevia.tormelin.gui.model.action.ItemContainer container, com.elrevia.tormelin.gui.model.action.OperationControl progress, com.elrevia.tormelin.gui.model.action.ErrorHandler h) {
+    public override int performSingleItemAction(com.tormelin.ViewMember item, bool last, com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.action.OperationControl progress, com.elrevia.tormelin.gui.model.ErrorHandler h) {
       // Returns 1 when the item is not a file or the container is not a history window.
       if (item == null || !(item is com.tormelin.File)) return 1;
-      if (!(container is com.elrevia.tormelin.gui.model.action.IItemHistory)) return 1;
-      com.elrevia.tormelin.gui.model.action.IItemHistory hw = (com.elrevia.tormelin.gui.model.action.IItemHistory)container;
+      if (!(container is com.elrevia.tormelin.gui.model.IItemHistory)) return 1;
+      com.elrevia.tormelin.gui.model.IItemHistory hw = (com.elrevia.tormelin.gui.model.IItemHistory)container;
       com.tormelin.File f = (com.tormelin.File)item;
       // The rows are ordered newest first, so the row after the selected one is the previous
       // revision. If the selected row is last, or is not found, f stays the selected revision.

@@ -99,7 +99,7 @@ namespace com.elrevia.tormelin.gui.model.action
     public override bool doBulkOperation(ItemContainer container, IViewMembers validItems, ErrorHandler h) {
       try {
         if (!(container is IItemHistory)) return false;
-        com.elrevia.tormelin.gui.model.action.IItemHistory hw = (com.elrevia.tormelin.gui.model.action.IItemHistory) container;
+        com.elrevia.tormelin.gui.model.IItemHistory hw = (com.elrevia.tormelin.gui.model.IItemHistory) container;
         com.tormelin.File sourceItem = null;
         com.tormelin.File targetItem = null;
         int validItemsSize = validItems.size();

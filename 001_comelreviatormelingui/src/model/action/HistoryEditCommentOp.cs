@@ -35,13 +35,13 @@ namespace com.elrevia.tormelin.gui.model.action
         } //- getItemDisplayName
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
-        public override bool actionStarted(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.ErrorHandler h)
+        public override bool actionStarted(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             return true;
         }
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
-        public override void actionEnded(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.PostItemsOpEvent @event, com.elrevia.tormelin.gui.model.action.ErrorHandler h)
+        public override void actionEnded(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.action.PostItemsOpEvent @event, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
         }
 
@@ -61,7 +61,7 @@ namespace com.elrevia.tormelin.gui.model.action
         } //- isItemEnabled
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
-        public override bool isEnabled(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.ErrorHandler h)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             bool result = true;
             IViewMembers vmList = c.getSelectedItems();
@@ -69,14 +69,14 @@ namespace com.elrevia.tormelin.gui.model.action
             result = (vmList.size() == 1? true:false);
 
             if (result)
-                result = com.elrevia.tormelin.gui.model.action.SDKTypeUtils.isRestrictedType(((com.tormelin.TypedResource)vmList.getAt(0)).getType()) ^ result;
+                result = com.elrevia.tormelin.gui.model.SDKTypeUtils.isRestrictedType(((com.tormelin.TypedResource)vmList.getAt(0)).getType()) ^ result;
             return result;
         }
 
 
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
-        public override int performSingleItemAction(com.tormelin.ViewMember item, bool last, com.elrevia.tormelin.gui.model.action.ItemContainer container, com.elrevia.tormelin.gui.model.action.OperationControl progress, com.elrevia.tormelin.gui.model.action.ErrorHandler h)
+        public override int performSingleItemAction(com.tormelin.ViewMember item, bool last, com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.action.OperationControl progress, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             // Returns 1 for no item or a new item; new items have no revision comment to change.
             if (item == null || (((com.tormelin.TypedResource)item).isNew()))
@@ -85,7 +85,7 @@ namespace com.elrevia.tormelin.gui.model.action
             string oldComment = item.getComment();
 
             // get the new comment from a dlg
-            com.elrevia.tormelin.gui.view.CommentComponent comment = new com.elrevia.tormelin.gui.view.CommentComponent();
+            com.elrevia.tormelin.gui.CommentComponent comment = new com.elrevia.tormelin.gui.CommentComponent();
             comment.setText(oldComment);
 
             // put up the comment dlg
@@ -102,9 +102,9 @@ namespace com.elrevia.tormelin.gui.model.action
                     // Reads the comment back after the update.
                     item.getComment();
 
-                    com.elrevia.tormelin.gui.model.action.IItemHistory hw = null;
-                    if (container is com.elrevia.tormelin.gui.model.action.IItemHistory)
-                        hw = (com.elrevia.tormelin.gui.model.action.IItemHistory) container;
+                    com.elrevia.tormelin.gui.model.IItemHistory hw = null;
+                    if (container is com.elrevia.tormelin.gui.model.IItemHistory)
+                        hw = (com.elrevia.tormelin.gui.model.IItemHistory) container;
 
                     if (hw != null)
                         hw.dataChanged();

@@ -68,18 +68,18 @@ namespace com.elrevia.tormelin.gui.model.action
         } //- getItemDisplayName
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
-        public override bool actionStarted(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.ErrorHandler h)
+        public override bool actionStarted(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             return true;
         }
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
-        public override void actionEnded(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.PostItemsOpEvent @event, com.elrevia.tormelin.gui.model.action.ErrorHandler h)
+        public override void actionEnded(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.action.PostItemsOpEvent @event, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
         }
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
-        public override bool isEnabled(com.elrevia.tormelin.gui.model.action.ItemContainer c, com.elrevia.tormelin.gui.model.action.ErrorHandler h)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer c, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             IViewMembers list = c.getSelectedItems();
             if (c.getSelectedItems().size() == 1)
@@ -94,7 +94,7 @@ namespace com.elrevia.tormelin.gui.model.action
         } //- isEnabled
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
-        public override int performSingleItemAction(com.tormelin.ViewMember item, bool last, com.elrevia.tormelin.gui.model.action.ItemContainer container, com.elrevia.tormelin.gui.model.action.OperationControl progress, com.elrevia.tormelin.gui.model.action.ErrorHandler h)
+        public override int performSingleItemAction(com.tormelin.ViewMember item, bool last, com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.action.OperationControl progress, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             try
             {

@@ -5,14 +5,14 @@ namespace com.elrevia.tormelin.gui.model.action
 	using Link = com.tormelin.Link;
 	using Item = com.tormelin.Item;
 	using Trace = com.tormelin.Trace;
-	using IViewMembers = com.tormelin.IViewMembers;
+	using IViewMembers = com.elrevia.tormelin.gui.model.IViewMembers;
 	using View = com.tormelin.View;
 	using File = com.tormelin.File;
 	using IOException = java.io.IOException;
 	using ViewMember = com.tormelin.ViewMember;
 	using TraceCollection = com.tormelin.TraceCollection;
 	using LinkValue = com.tormelin.LinkValue;
-	using DialogUtils = com.elrevia.tormelin.gui.model.util.DialogUtils;
+	using DialogUtils = com.elrevia.tormelin.gui.DialogUtils;
 	using ChangePackage = com.tormelin.ChangePackage;
 	using Change = com.tormelin.Change;
 	using ChangeCollection = com.tormelin.ChangeCollection;
@@ -164,7 +164,7 @@ namespace com.elrevia.tormelin.gui.model.action
 						if (!(parent is ChangePackage) && parent != null)
 						{
 							LinkSelectItemOp.selectInView(parent, 
-								com.elrevia.tormelin.gui.model.util.DialogUtils.getDesktop(null), m_context);
+								com.elrevia.tormelin.gui.DialogUtils.getDesktop(null), m_context);
 							return 0;
 						}
 					}

@@ -2,7 +2,7 @@ namespace com.elrevia.tormelin.gui.model.action
 {
 	using System;
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
-	using DialogUtils = com.elrevia.tormelin.gui.model.util.DialogUtils;
+	using DialogUtils = com.elrevia.tormelin.gui.DialogUtils;
 	using Platform = com.tormelin.util.Platform;
 	using RollbackSession = com.tormelin.RollbackSession;
 	using File = java.io.File;
@@ -13,7 +13,7 @@ namespace com.elrevia.tormelin.gui.model.action
 	using BufferedInputStream = java.io.BufferedInputStream;
 	using BufferedOutputStream = java.io.BufferedOutputStream;
 	using Item = com.tormelin.Item;
-	using IViewMembers = com.tormelin.IViewMembers;
+	using IViewMembers = com.elrevia.tormelin.gui.model.IViewMembers;
 	using IOException = java.io.IOException;
 	using ViewMember = com.tormelin.ViewMember;
 	using TypedResource = com.tormelin.TypedResource;

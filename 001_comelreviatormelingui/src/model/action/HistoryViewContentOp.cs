@@ -1,11 +1,10 @@
 namespace com.elrevia.tormelin.gui.model.action
 {
 	using System;
-	using FileUtils = com.elrevia.tormelin.gui.model.util.FileUtils;
 	using RuntimeEnvironment = com.elrevia.tormelin.gui.util.RuntimeEnvironment;
 	using CheckoutManager = com.tormelin.CheckoutManager;
 	using CheckoutOptions = com.tormelin.CheckoutOptions;
-	using IViewMembers = com.tormelin.IViewMembers;
+	using IViewMembers = com.elrevia.tormelin.gui.model.IViewMembers;
 	using File = java.io.File;
 	using IOException = java.io.IOException;
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;

@@ -1,9 +1,7 @@
 namespace com.elrevia.tormelin.gui.model.action
 {
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
-	using AccessRightsActionUtils = com.elrevia.tormelin.gui.model.util.AccessRightsActionUtils;
 	using Item = com.tormelin.Item;
-	using ServerOperationException = com.tormelin.ServerOperationException;
 	using View = com.tormelin.View;
 	using ViewMember = com.tormelin.ViewMember;
 	using TypedResource = com.tormelin.TypedResource;

@@ -4,13 +4,12 @@ namespace com.elrevia.tormelin.gui.model.action
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
 	using Item = com.tormelin.Item;
 	using Server = com.tormelin.Server;
-	using ServerOperationException = com.tormelin.ServerOperationException;
 	using View = com.tormelin.View;
 	using ViewConfiguration = com.tormelin.ViewConfiguration;
 	using ViewMember = com.tormelin.ViewMember;
 	using ViewMemberBehavior = com.tormelin.ViewMemberBehavior;
-	using BehaviorComponent = com.elrevia.tormelin.gui.component.BehaviorComponent;
-	using IViewMembers = com.tormelin.IViewMembers;
+	using BehaviorComponent = com.elrevia.tormelin.gui.BehaviorComponent;
+	using IViewMembers = com.elrevia.tormelin.gui.model.IViewMembers;
 	using IOException = java.io.IOException;
 	using TypedResource = com.tormelin.TypedResource;
 	using MergePreview = com.tormelin.viewcomparemerge.MergePreview;

@@ -3,8 +3,7 @@ namespace com.elrevia.tormelin.gui.model.action
 	using System;
 	using ItemContainer = com.elrevia.tormelin.gui.model.ItemContainer;
 	using Server = com.tormelin.Server;
-	using ServerOperationException = com.tormelin.ServerOperationException;
-	using IViewMembers = com.tormelin.IViewMembers;
+	using IViewMembers = com.elrevia.tormelin.gui.model.IViewMembers;
 	using View = com.tormelin.View;
 	using ViewMember = com.tormelin.ViewMember;
 	using IOException = java.io.IOException;

@@ -390,7 +390,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			ItemDeleteOp _enclosing = this;
 			try
 			{
-				int ret = OperationControl_Fields.CANCEL;
+				int ret = SKIPPED;
 				//don't allow you to delete the root folder
 				if (item is Folder)
 				{
@@ -400,7 +400,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					if (!folder.getHasParentFolder())
 					{
 						m_context.showError(Res.getString(ResIDs.ROOT_FOLDER_CANT_BE_DELETED_ERROR_MSG));
-						return OperationControl_Fields.CANCEL; 
+						return SKIPPED; 
 					}
 				}
 				if (_enclosing.confirmDelete(item, last, control, h))
@@ -454,7 +454,7 @@ namespace com.elrevia.tormelin.gui.model.action
 							removed = SDKTypedResourceUtils.deleteItem(item, serverSideOnly, deleteWorkingFile, h);
 						}
 					}
-					ret = removed ? OperationControl_Fields.OK : OperationControl_Fields.CANCEL;
+					ret = removed ? SUCCESS : SKIPPED;
 				}
 				return ret;
 			}
@@ -574,7 +574,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			}
 			// The operation is paused while the modal prompt is shown and resumed afterwards.
 			m_context.pauseOperation();
-			object resp = eHandler.handleMessage(null, deleteWorkingFileCmp, opts, defIndex, cancelIndex, ErrorHandlerImpl_Fields.QUERY);
+			object resp = eHandler.handleMessage(null, deleteWorkingFileCmp, opts, defIndex, cancelIndex, ErrorHandler.QUESTION);
 			m_context.runOperation();
 			string key = _enclosing.getKeyForItem(item);
 			if (key != null)

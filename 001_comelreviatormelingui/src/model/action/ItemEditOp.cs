@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using com.tormelin;
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.component;
 using com.tormelin.util;
 using com.tormelin.viewcomparemerge;
 
@@ -128,7 +127,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				// item is marked failed, but the pre and post hooks still fire as a pair.
 				if (index == -1)
 				{
-					UserInput.showError(h, Res.formatKey(ResIDs.COULD_NOT_FIND_ITEM_ERROR_MSG, SDKDisplayNames.getItemPrimaryDisplay(selectedItem)));
+					UserInput.showError(h, Res.formatKey(ResIDs.COULD_NOT_FIND_ITEM_ERROR_MSG, new object[]{SDKDisplayNames.getItemPrimaryDisplay(selectedItem)}));
 					failed.addAll(all);
 					mgr.preSubHookItems(new PreItemsOpEvent(container, all, this));
 					mgr.postSubHookItems(new PostItemsOpEvent(container, null, all, null, this));

@@ -3,7 +3,6 @@ using java.io;
 using java.util;
 using com.tormelin;
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.component;
 using com.tormelin.viewcomparemerge;
 
 namespace com.elrevia.tormelin.gui.model.action

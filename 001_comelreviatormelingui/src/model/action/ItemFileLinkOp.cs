@@ -118,5 +118,19 @@ namespace com.elrevia.tormelin.gui.model.action
 			
 			return c;
 		}
+		/// <summary>
+		/// Runs op on the files linked to the selected items, as if those files were selected;
+		/// false when op is not enabled for them. Their cached local file properties are then
+		/// cleared, so their status is read anew.
+		/// </summary>
+		public virtual bool performFileOpAction (ItemContainer container, ItemOperation op, ErrorHandler h)
+		{
+			ItemContainer files = getItemContainerHelper (container, h);
+			if (!op.isEnabled (files, h))
+				return false;
+			op.performItemsAction (files, h);
+			workAroundSDKNotClearingProperties (files);
+			return true;
+		}
 	}
 }

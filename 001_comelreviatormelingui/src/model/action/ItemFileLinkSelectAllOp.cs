@@ -1,7 +1,6 @@
 using System;
 using com.elrevia.tormelin;
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.component;
 
 namespace com.elrevia.tormelin.gui.model.action
 {
@@ -40,6 +39,19 @@ namespace com.elrevia.tormelin.gui.model.action
 				if (parent is ViewComponent)
 					return (ViewComponent)parent;
 			return null;
+		}
+		/// <summary>
+		/// Selects, in the enclosing view component, the files linked to the selected items.
+		/// </summary>
+		public override void performItemsAction (ItemContainer container, ErrorHandler h)
+		{
+			ViewComponent c = getViewComponentParent (container);
+			IViewMembers files = getLinkedFilesFromView (container);
+			if (c != null && files.size() > 0)
+			{
+				c.selectComponentTab (files.getAt(0).getType());
+				c.selectItems (files);
+			}
 		}
 		public override String getID()
 		{

@@ -219,7 +219,7 @@ namespace com.elrevia.tormelin.gui.model.action
 						}
 					}
 					// Also shown when the list is empty.
-					m_context.showWarning (Res.formatKey (ResIDs.SEARCH_STRING_NOT_FOUND_MESSAGE, findStr));
+					m_context.showWarning (Res.formatKey (ResIDs.SEARCH_STRING_NOT_FOUND_MESSAGE, new Object[]{findStr}));
 				}
 			}
 			return false;
@@ -294,6 +294,23 @@ namespace com.elrevia.tormelin.gui.model.action
 				}
 			}
 			return pos;
+		}
+		/// <summary>
+		/// True when the text can occur in a number's text: at least one digit, and nothing but
+		/// digits, a decimal point or a minus sign.
+		/// </summary>
+		private bool isStringNumeric (String str)
+		{
+			bool digit = false;
+			for (int i = 0; i < str.Length; i++)
+			{
+				char ch = str[i];
+				if (Char.IsDigit (ch))
+					digit = true;
+				else if (ch != '.' && ch != '-')
+					return false;
+			}
+			return digit;
 		}
 	}
 }

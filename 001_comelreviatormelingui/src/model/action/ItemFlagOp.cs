@@ -1,7 +1,6 @@
 using com.tormelin;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
-using com.elrevia.tormelin.gui.component;
 using com.tormelin.util;
 using System;
 using System.Windows.Forms;

@@ -31,7 +31,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				}
 				else
 				{
-					com.tormelin.Item newItem = com.elrevia.tormelin.gui.model.action.SDKTypeUtils.createNewItem(folder, type);
+					com.tormelin.Item newItem = com.elrevia.tormelin.gui.model.SDKTypeUtils.createNewItem(folder, type);
 					if(newItem != null)
 					{
 						IViewMembers edited = new ViewMemberList(newItem);
@@ -60,7 +60,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				// Sent on every enabled path so each preHookItems has a matching postHookItems,
 				// even when nothing was created.
 				om.postHookItems(new PostItemsOpEvent(source, resultMembers, null, null, this));
-				com.elrevia.tormelin.gui.model.action.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(type.getDisplayName()).Append(" ").Append(folder.getDisplayName()).ToString());
+				com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(type.getDisplayName()).Append(" ").Append(folder.getDisplayName()).ToString());
 			}
 		}
 		/// <summary>

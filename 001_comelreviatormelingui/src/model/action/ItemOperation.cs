@@ -28,7 +28,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					// Logging is skipped when the container has no item type, since the message
 					// needs the type's display name.
 					if (((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType() != null)
-						com.elrevia.tormelin.gui.model.action.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
+						com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
 				}
 			}
 			finally
@@ -50,7 +50,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		{
 			if (view == null)
 				return true;
-			return com.elrevia.tormelin.gui.model.action.SDKTypeUtils.isViewRO(view);
+			return com.elrevia.tormelin.gui.model.SDKTypeUtils.isViewRO(view);
 		}
 	}
 }

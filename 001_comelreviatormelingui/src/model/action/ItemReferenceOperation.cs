@@ -26,7 +26,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					return ;
 				performItemReferencesAction(cont, h);
 				if (((com.elrevia.tormelin.gui.model.IReferenceContainer)context).getSourceItem() != null)
-					com.elrevia.tormelin.gui.model.action.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.IReferenceContainer)context).getSourceItem().getDisplayName()).ToString());
+					com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.IReferenceContainer)context).getSourceItem().getDisplayName()).ToString());
 			}
 		}
 		public abstract void performItemReferencesAction(com.elrevia.tormelin.gui.model.IReferenceContainer container, ErrorHandler h);

@@ -40,11 +40,11 @@ namespace com.elrevia.tormelin.gui.model.action
 				return ;
 			OperationListenerManager om = com.elrevia.tormelin.gui.model.action.OperationListenerManager.getManager();
 			om.preSubHookItems(new PreItemsOpEvent(container, items, this));
-			string title = m_folder?Res.getString(com.elrevia.tormelin.gui.model.ResIDs.FOLDER_REFERENCES_DIALOG_TITLE):Res.getString(com.elrevia.tormelin.gui.model.ResIDs.REFERENCES_TITLE);
+			string title = m_folder?Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.FOLDER_REFERENCES_DIALOG_TITLE):Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.REFERENCES_TITLE);
 			com.tormelin.ViewMember item = items.getAt(0);
 			if (item is com.tormelin.Item)
 			{
-				com.elrevia.tormelin.gui.model.action.ItemReferenceTree tree = new com.elrevia.tormelin.gui.model.action.ItemReferenceTree();
+				com.elrevia.tormelin.gui.ItemReferenceTree tree = new com.elrevia.tormelin.gui.ItemReferenceTree();
 				tree.setItem((com.tormelin.Item)item);
 				m_context.showOK(tree, container, title);
 				success.addAll(items);

@@ -41,7 +41,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		public override bool doBulkOperation(com.elrevia.tormelin.gui.model.ItemContainer container, IViewMembers validItems, ErrorHandler h)
 		{
 			IViewMembers selected = container.getSelectedItems();
-			com.elrevia.tormelin.gui.model.ReportsComponent comp = new com.elrevia.tormelin.gui.model.ReportsComponent();
+			com.elrevia.tormelin.gui.ReportsComponent comp = new com.elrevia.tormelin.gui.ReportsComponent();
 			if (container is com.elrevia.tormelin.gui.model.IFilteredItems)
 			{
 				com.elrevia.tormelin.gui.model.GroupNode[] nodes = ((com.elrevia.tormelin.gui.model.IFilteredItems)container).getCurrentGrouping();
@@ -51,7 +51,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				comp.setAllItems(container.getAllItems());
 				comp.setSelectedItems(selected);
 				comp.setViewFromContainer(container);
-				bool ok = m_context.showOKCancel(comp, comp, container, com.elrevia.tormelin.gui.model.ReportsComponent.getDialogTitle(), comp);
+				bool ok = m_context.showOKCancel(comp, comp, container, com.elrevia.tormelin.gui.ReportsComponent.getDialogTitle(), comp);
 				return ok;
 			}
 			// A container that does not support filtering produces no report.
@@ -68,7 +68,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				com.elrevia.tormelin.gui.model.ItemContainer cont = (com.elrevia.tormelin.gui.model.ItemContainer)context;
 				performItemsAction(cont, h);
 				if (((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType() != null)
-					com.elrevia.tormelin.gui.model.action.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
+					com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
 			}
 		}
 		public override IViewMembers[] segregate(IViewMembers selection)

@@ -16,7 +16,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				com.elrevia.tormelin.gui.model.ItemContainer cont = (com.elrevia.tormelin.gui.model.ItemContainer)context;
 				performItemsAction(cont, h);
 				if (((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType() != null)
-					com.elrevia.tormelin.gui.model.action.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
+					com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
 			}
 		}
 		public override IViewMembers getValidItems(IViewMembers list, ViewMemberList skipped)

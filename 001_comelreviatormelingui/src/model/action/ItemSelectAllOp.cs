@@ -36,7 +36,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				container.selectAll();
 				om.postHookItems(new PostItemsOpEvent(context, items, null, null, this));
 				if (((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType() != null)
-					com.elrevia.tormelin.gui.model.action.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
+					com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
 			}
 			catch (System.Exception t)
 			{

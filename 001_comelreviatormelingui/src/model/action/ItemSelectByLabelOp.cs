@@ -20,7 +20,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			if (items == null || items.size() == 0)
 				return null;
 			com.tormelin.View view = items.getAt(0).getView();
-			com.elrevia.tormelin.gui.model.SelectByLabelComponent comp = new com.elrevia.tormelin.gui.model.SelectByLabelComponent();
+			com.elrevia.tormelin.gui.SelectByLabelComponent comp = new com.elrevia.tormelin.gui.SelectByLabelComponent();
 			comp.setView(view);
 			if (m_context.showOKCancel(comp, comp, container, comp.getDialogTitle(), comp))
 			{

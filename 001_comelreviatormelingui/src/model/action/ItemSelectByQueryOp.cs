@@ -14,7 +14,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			com.tormelin.Type type = container.getItemType();
 			if (type != null)
 			{
-				com.elrevia.tormelin.gui.model.SelectByQueryComponent comp = new com.elrevia.tormelin.gui.model.SelectByQueryComponent();
+				com.elrevia.tormelin.gui.SelectByQueryComponent comp = new com.elrevia.tormelin.gui.SelectByQueryComponent();
 				comp.setType(type);
 				if (m_context.showOKCancel(comp, comp, container, comp.getDialogTitle(), comp))
 				{

@@ -22,7 +22,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		}
 		public override string getSkippedMessage()
 		{
-			return Res.getString(com.elrevia.tormelin.gui.model.ResIDs.LOCK_SKIPPED_MESSAGE);
+			return Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.LOCK_SKIPPED_MESSAGE);
 		}
 		public override bool isItemEnabled(com.tormelin.ViewMember item)
 		{
@@ -30,7 +30,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				return false;
 			if (((com.tormelin.TypedResource)item).isNew())
 				return false;
-			if (com.elrevia.tormelin.gui.model.action.SDKTypeUtils.isRestrictedType(((com.tormelin.Item)item).getType()))
+			if (com.elrevia.tormelin.gui.model.SDKTypeUtils.isRestrictedType(((com.tormelin.Item)item).getType()))
 				return false;
 			return true;
 		}
@@ -51,7 +51,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				m_folder = DialogUtils.showShareItemWizard(c, selected.getAt(0).getView());
 				if (m_folder != null && !matches(m_folder, selected.toItemArray()) && !shareExists(m_folder, selected.toItemArray()))
 				{
-					string key = com.elrevia.tormelin.gui.model.ResIDs.ITEM_SHARE_CONFIRM_MSG;
+					string key = com.elrevia.tormelin.gui.model.action.ResIDs.ITEM_SHARE_CONFIRM_MSG;
 					object[] parms = new object[2];
 					parms[0] = ((com.tormelin.Item)selected.getAt(0)).getType().getDisplayName();
 					parms[1] = m_folder.getFolderHierarchy();
@@ -147,7 +147,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		}
 		public override string getOperationDisplayName()
 		{
-			return Res.getString(com.elrevia.tormelin.gui.model.ResIDs.SHARE_ITEM_OPERATION_NAME);
+			return Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.SHARE_ITEM_OPERATION_NAME);
 		}
 		public override void doItemAction(OperationControl progress, com.elrevia.tormelin.gui.model.ItemContainer container, ErrorHandler progressHandler, ErrorHandler defaultHandler)
 		{

@@ -12,20 +12,20 @@ namespace com.elrevia.tormelin.gui.model.action
 		{
 			return "tormelin.label.attach";
 		}
-		public override bool applyToItem()
+		internal override bool applyToItem()
 		{
 			return true;
 		}
-		public override bool allowWhenReadOnly()
+		internal override bool allowWhenReadOnly()
 		{
 			return false;
 		}
-		public override void doItemAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.ViewMember revision, ErrorHandler handler)
+		internal override void doItemAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.ViewMember revision, ErrorHandler handler)
 		{
 			if (revision != null)
 			{
 				bool a = revision is com.tormelin.Folder;
-				com.elrevia.tormelin.gui.model.ItemLabelComponent jc = new com.elrevia.tormelin.gui.model.ItemLabelComponent();
+				com.elrevia.tormelin.gui.ItemLabelComponent jc = new com.elrevia.tormelin.gui.ItemLabelComponent();
 				jc.setView(revision.getView());
 				jc.setShowFolderScope(a);
 				jc.setShowLabelsOnly(!a);
@@ -42,11 +42,11 @@ namespace com.elrevia.tormelin.gui.model.action
 				// platforms the attach runs afterwards, after any custom trigger.
 				if (com.tormelin.util.Platform.isDotNET())
 				{
-					m_context.showOKCancel(jc, labelComponent, Res.getString(com.elrevia.tormelin.gui.model.ResIDs.ATTACH_A_LABEL_TITLE), iv);
+					m_context.showOKCancel(jc, labelComponent, Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.ATTACH_A_LABEL_TITLE), iv);
 				}
 				else
 				{
-					m_context.showOKCancel(jc, labelComponent, Res.getString(com.elrevia.tormelin.gui.model.ResIDs.ATTACH_A_LABEL_TITLE), null);
+					m_context.showOKCancel(jc, labelComponent, Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.ATTACH_A_LABEL_TITLE), null);
 					if (revision is com.tormelin.File)
 					{
 						try
@@ -64,7 +64,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				}
 			}
 		}
-		public override void doLabelAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.Label lbl, ErrorHandler handler)
+		internal override void doLabelAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.Label lbl, ErrorHandler handler)
 		{
 		}
 		/// <summary>
@@ -74,9 +74,9 @@ namespace com.elrevia.tormelin.gui.model.action
 		public class AttachLabelValidator : InputValidator
 		{
 			public readonly bool m_isFolder;
-			public readonly com.elrevia.tormelin.gui.model.ItemLabelComponent m_component;
+			public readonly com.elrevia.tormelin.gui.ItemLabelComponent m_component;
 			public readonly com.elrevia.tormelin.gui.model.IItemLabels m_labels;
-			public AttachLabelValidator(bool isFolder, com.elrevia.tormelin.gui.model.ItemLabelComponent component, com.elrevia.tormelin.gui.model.IItemLabels labels)
+			public AttachLabelValidator(bool isFolder, com.elrevia.tormelin.gui.ItemLabelComponent component, com.elrevia.tormelin.gui.model.IItemLabels labels)
 			{
 				m_isFolder = isFolder;
 				m_component = component;

@@ -35,17 +35,17 @@ namespace com.elrevia.tormelin.gui.model.action
             return false;
         }
         
-        internal override void doItemAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.ViewMember revision, com.tormelin.ErrorHandler handler)
+        internal override void doItemAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.ViewMember revision, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
         }
         
-        internal override void doLabelAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.Label lbl, com.tormelin.ErrorHandler handler)
+        internal override void doLabelAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.Label lbl, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
             if (lbl != null)
             {
                 com.tormelin.ViewMember revision = labelComponent.getItem();
                 bool folder = revision is Folder;
-                com.elrevia.tormelin.gui.model.DetachLabelComponent usercp = new com.elrevia.tormelin.gui.model.DetachLabelComponent();
+                com.elrevia.tormelin.gui.DetachLabelComponent usercp = new com.elrevia.tormelin.gui.DetachLabelComponent();
                 usercp.setLabel(lbl);
                 usercp.setIsFolder(folder);
                 if (folder)
@@ -59,7 +59,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 com.elrevia.tormelin.gui.model.action.LabelDetachOp.AnonymousInputValidator inputValidator = new com.elrevia.tormelin.gui.model.action.LabelDetachOp.AnonymousInputValidator(this, folder, usercp, labelComponent);
                 // The dialog gets a null validator, so it only collects OK or Cancel. The detach
                 // itself runs below, after any file trigger.
-                if (m_context.showOKCancel(usercp, labelComponent, com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.DETACH_A_LABEL_TITLE), null))
+                if (m_context.showOKCancel(usercp, labelComponent, com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.DETACH_A_LABEL_TITLE), null))
                 {
                     // Only files go through the custom trigger. Folders and other items detach
                     // directly.
@@ -69,7 +69,7 @@ namespace com.elrevia.tormelin.gui.model.action
                         {
                             // A non-empty trigger result is shown to the user but does not stop
                             // the detach.
-                            String result = com.elrevia.tormelin.gui.model.CustomTriggerUtil.invokeCustomTrigger(this, m_context, (File)revision, lbl, File.Operation.DETACH_LABEL, null, handler);
+                            String result = com.elrevia.tormelin.gui.model.action.CustomTriggerUtil.invokeCustomTrigger(this, m_context, (File)revision, lbl, File.Operation.DETACH_LABEL, null, handler);
                             if ((result != null) && (result.Length != 0))
                             {
                                 m_context.showInformation(result);
@@ -105,7 +105,7 @@ namespace com.elrevia.tormelin.gui.model.action
         /// This replaces the base check. It adds the locked-label test and uses the view's
         /// canModifyDesignData instead of ItemLabelOp.canChangeItemLabels.
         /// </summary>
-        public override bool isEnabled(Object source, com.tormelin.ErrorHandler handler)
+        public override bool isEnabled(Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
             if (source is com.elrevia.tormelin.gui.model.IItemLabels)
             {
@@ -113,7 +113,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 int count = 0;
                 if (applyToItem())
                 {
-                    com.tormelin.IViewMembers si = labelComponent.getSelectedRevisions();
+                    com.elrevia.tormelin.gui.model.IViewMembers si = labelComponent.getSelectedRevisions();
                     count = si.size();
                 }
                 else
@@ -160,7 +160,7 @@ namespace com.elrevia.tormelin.gui.model.action
         /// </summary>
         private class AnonymousInputValidator : com.elrevia.tormelin.gui.model.InputValidator
         {
-            public AnonymousInputValidator(LabelDetachOp enclosingInstance, bool folder, com.elrevia.tormelin.gui.model.DetachLabelComponent usercp, com.elrevia.tormelin.gui.model.IItemLabels labelComponent)
+            public AnonymousInputValidator(LabelDetachOp enclosingInstance, bool folder, com.elrevia.tormelin.gui.DetachLabelComponent usercp, com.elrevia.tormelin.gui.model.IItemLabels labelComponent)
             {
                 InitBlock(enclosingInstance);
                 this.folder = folder;
@@ -173,7 +173,7 @@ namespace com.elrevia.tormelin.gui.model.action
             }
             private LabelDetachOp enclosingInstance;
             internal bool folder;
-            internal com.elrevia.tormelin.gui.model.DetachLabelComponent usercp;
+            internal com.elrevia.tormelin.gui.DetachLabelComponent usercp;
             internal com.elrevia.tormelin.gui.model.IItemLabels labelComponent;
             public virtual bool isValidInput()
             {

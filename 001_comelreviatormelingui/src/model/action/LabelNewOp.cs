@@ -25,10 +25,10 @@ namespace com.elrevia.tormelin.gui.model.action
         /// <summary>
         /// Receives only the first selected revision. isEnabled allows exactly one.
         /// </summary>
-        internal override void doItemAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.ViewMember revision, com.tormelin.ErrorHandler handler)
+        internal override void doItemAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.ViewMember revision, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
             com.tormelin.View view = revision.getView();
-            com.elrevia.tormelin.gui.model.NewLabelComponent usercp = new com.elrevia.tormelin.gui.model.NewLabelComponent();
+            com.elrevia.tormelin.gui.NewLabelComponent usercp = new com.elrevia.tormelin.gui.NewLabelComponent();
             bool folder = revision is com.tormelin.Folder;
             // setView comes first because the new label is created in the revision's view.
             usercp.setView(view);
@@ -41,7 +41,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 usercp.setItem(revision);
             }
             usercp.setIsFolder(folder);
-            String title = com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.ATTACH_A_NEW_REVISION_LABEL_TITLE);
+            String title = com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.ATTACH_A_NEW_REVISION_LABEL_TITLE);
             com.elrevia.tormelin.gui.model.action.LabelNewOp.AnonymousInputValidator validator = new com.elrevia.tormelin.gui.model.action.LabelNewOp.AnonymousInputValidator(this, folder, usercp);
             // This validator is passed to the dialog, so the attach runs from the dialog when OK
             // is pressed. The tree refreshes only after OK.
@@ -54,7 +54,7 @@ namespace com.elrevia.tormelin.gui.model.action
             }
         }
         
-        internal override void doLabelAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.Label label, com.tormelin.ErrorHandler handler)
+        internal override void doLabelAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.Label label, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
         }
         
@@ -69,7 +69,7 @@ namespace com.elrevia.tormelin.gui.model.action
         /// </summary>
         private class AnonymousInputValidator : com.elrevia.tormelin.gui.model.InputValidator
         {
-            public AnonymousInputValidator(LabelNewOp enclosingInstance, bool folder, com.elrevia.tormelin.gui.model.NewLabelComponent usercp)
+            public AnonymousInputValidator(LabelNewOp enclosingInstance, bool folder, com.elrevia.tormelin.gui.NewLabelComponent usercp)
             {
                 InitBlock(enclosingInstance);
                 this.folder = folder;
@@ -81,7 +81,7 @@ namespace com.elrevia.tormelin.gui.model.action
             }
             private LabelNewOp enclosingInstance;
             internal bool folder;
-            internal com.elrevia.tormelin.gui.model.NewLabelComponent usercp;
+            internal com.elrevia.tormelin.gui.NewLabelComponent usercp;
             public virtual bool isValidInput()
             {
                 if (folder)

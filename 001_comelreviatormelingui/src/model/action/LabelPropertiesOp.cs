@@ -30,11 +30,11 @@ namespace com.elrevia.tormelin.gui.model.action
             return true;
         }
         
-        internal override void doItemAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.ViewMember revision, com.tormelin.ErrorHandler handler)
+        internal override void doItemAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.ViewMember revision, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
         }
         
-        internal override void doLabelAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.Label lbl, com.tormelin.ErrorHandler handler)
+        internal override void doLabelAction(com.elrevia.tormelin.gui.model.IItemLabels labelComponent, com.tormelin.Label lbl, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
             if (lbl != null)
             {
@@ -47,7 +47,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 Object[] arg0 = new Object[1];
                 // The title names the label's type as shown in the label table.
                 arg0[0] = com.elrevia.tormelin.gui.model.LabelTableModel.getLabelTypeDisplayName(lbl);
-                title = com.elrevia.tormelin.gui.model.Res.formatKey(com.elrevia.tormelin.gui.model.ResIDs.LABEL_READ_ONLY_TITLE, arg0);
+                title = com.elrevia.tormelin.gui.model.action.Res.formatKey(com.elrevia.tormelin.gui.model.action.ResIDs.LABEL_READ_ONLY_TITLE, arg0);
                 m_context.showOK(usercp, labelComponent, title);
             }
             else

@@ -17,7 +17,7 @@ namespace com.elrevia.tormelin.gui.model.action
             return (m_delegate != null) ? m_delegate.getID() : "";
         }
         
-        public override void  performAction(System.Object source, com.tormelin.ErrorHandler handler, com.elrevia.tormelin.gui.model.action.OperationLoggingContext context)
+        public override void  performAction(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler, com.elrevia.tormelin.gui.model.action.OperationLoggingContext context)
         {
             setDelegate(source);
             if (m_delegate != null)
@@ -51,7 +51,7 @@ namespace com.elrevia.tormelin.gui.model.action
             // selected items gets item editing.
             if (source is com.elrevia.tormelin.gui.model.ItemContainer)
             {
-                com.tormelin.IViewMembers selection = ((com.elrevia.tormelin.gui.model.ItemContainer)source).getSelectedItems();
+                com.elrevia.tormelin.gui.model.IViewMembers selection = ((com.elrevia.tormelin.gui.model.ItemContainer)source).getSelectedItems();
                 if ((selection != null) && (selection.size() > 0))
                 {
                     m_delegate = m_itemprops;
@@ -65,13 +65,13 @@ namespace com.elrevia.tormelin.gui.model.action
             }
         }
         
-        public override void  performAction(System.Object source, com.tormelin.ErrorHandler handler)
+        public override void  performAction(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
             // Only the overload that takes a logging context is supported. This one always throws.
             throw new java.lang.RuntimeException("Shouldn't get here");
         }
         
-        public override bool isEnabled(System.Object source, com.tormelin.ErrorHandler handler)
+        public override bool isEnabled(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
             setDelegate(source);
             if (m_delegate != null)

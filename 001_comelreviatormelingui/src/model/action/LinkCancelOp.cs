@@ -37,7 +37,7 @@ namespace com.elrevia.tormelin.gui.model.action
             return false;
         }
         
-        internal override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer container, com.tormelin.ErrorHandler h)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             return canCancelLink(container);
         }
@@ -45,17 +45,17 @@ namespace com.elrevia.tormelin.gui.model.action
         /// <summary>
         /// Every selected item is accepted. The selection does not affect cancelling.
         /// </summary>
-        internal override com.tormelin.IViewMembers getValidItems(com.tormelin.IViewMembers list, com.tormelin.ViewMemberList skipped)
+        public override com.elrevia.tormelin.gui.model.IViewMembers getValidItems(com.elrevia.tormelin.gui.model.IViewMembers list, com.elrevia.tormelin.gui.model.ViewMemberList skipped)
         {
             return list;
         }
         
-        internal override bool isEnabled(com.tormelin.IViewMembers list)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.IViewMembers list)
         {
             return true;
         }
         
-        internal override bool doBulkOperation(com.elrevia.tormelin.gui.model.ItemContainer container, com.tormelin.IViewMembers validItems, com.tormelin.ErrorHandler h)
+        public override bool doBulkOperation(com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.IViewMembers validItems, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             // Checked again because the link state can change between enabling and running.
             if (!canCancelLink(container))
@@ -66,7 +66,7 @@ namespace com.elrevia.tormelin.gui.model.action
             {
             }
             com.elrevia.tormelin.gui.model.ILinkSupport lsu = (com.elrevia.tormelin.gui.model.ILinkSupport)container;
-            com.tormelin.LinkSupport ls = lsu.getLinkSupport();
+            com.elrevia.tormelin.gui.model.LinkSupport ls = lsu.getLinkSupport();
             ls.cancelLinks();
             return true;
         }
@@ -74,9 +74,9 @@ namespace com.elrevia.tormelin.gui.model.action
         /// <summary>
         /// Returns one group holding the whole selection.
         /// </summary>
-        internal override com.tormelin.IViewMembers[] segregate(com.tormelin.IViewMembers selection)
+        public override com.elrevia.tormelin.gui.model.IViewMembers[] segregate(com.elrevia.tormelin.gui.model.IViewMembers selection)
         {
-            com.tormelin.IViewMembers[] return_filter = new com.tormelin.IViewMembers[1];
+            com.elrevia.tormelin.gui.model.IViewMembers[] return_filter = new com.elrevia.tormelin.gui.model.IViewMembers[1];
             return_filter[0] = selection;
             return return_filter;
         }

@@ -34,7 +34,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 if (lsu.getLinkSupport() != null && lsu.getLinkSupport().isLinkStarted() && source is com.elrevia.tormelin.gui.model.ItemContainer)
                 {
                     com.elrevia.tormelin.gui.model.ItemContainer ic = (com.elrevia.tormelin.gui.model.ItemContainer)source;
-                    com.tormelin.IViewMembers selection = ic.getSelectedItems();
+                    com.elrevia.tormelin.gui.model.IViewMembers selection = ic.getSelectedItems();
                     if (selection.size() == 0)
                     {
                         return false;
@@ -64,22 +64,22 @@ namespace com.elrevia.tormelin.gui.model.action
             return false;
         }
         
-        internal override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer container, com.tormelin.ErrorHandler h)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             return canCompleteLink(container);
         }
         
-        internal override com.tormelin.IViewMembers getValidItems(com.tormelin.IViewMembers list, com.tormelin.ViewMemberList skipped)
+        public override com.elrevia.tormelin.gui.model.IViewMembers getValidItems(com.elrevia.tormelin.gui.model.IViewMembers list, com.elrevia.tormelin.gui.model.ViewMemberList skipped)
         {
             return list;
         }
         
-        internal override bool isEnabled(com.tormelin.IViewMembers list)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.IViewMembers list)
         {
             return true;
         }
         
-        internal override bool doBulkOperation(com.elrevia.tormelin.gui.model.ItemContainer container, com.tormelin.IViewMembers validItems, com.tormelin.ErrorHandler h)
+        public override bool doBulkOperation(com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.IViewMembers validItems, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             if (!canCompleteLink(container))
             {
@@ -89,8 +89,8 @@ namespace com.elrevia.tormelin.gui.model.action
             {
             }
             com.elrevia.tormelin.gui.model.ILinkSupport lsu = (com.elrevia.tormelin.gui.model.ILinkSupport)container;
-            com.tormelin.LinkSupport ls = lsu.getLinkSupport();
-            com.tormelin.IViewMembers toItems = container.getSelectedItems();
+            com.elrevia.tormelin.gui.model.LinkSupport ls = lsu.getLinkSupport();
+            com.elrevia.tormelin.gui.model.IViewMembers toItems = container.getSelectedItems();
             // The first start item and the first target decide which servers are compared, but the
             // whole selection is linked.
             com.tormelin.ViewMember fromItem = ((com.tormelin.ViewMember)((com.tormelin.TormeLinCollection)ls.getStartLinks()).get(0));
@@ -139,7 +139,7 @@ namespace com.elrevia.tormelin.gui.model.action
             // Across repositories, a trace server on exactly one side is rejected.
             if (differentRepository && (ftsOnFrom ^ ftsOnTo))
             {
-                m_context.showError(new com.tormelin.BasicClientException(com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.FTS_INVALID_CONFIG_SINGLE_FTS_SERVER)));
+                m_context.showError(new com.elrevia.tormelin.gui.model.BasicClientException(com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.FTS_INVALID_CONFIG_SINGLE_FTS_SERVER)));
                 return false;
             }
             else
@@ -154,7 +154,7 @@ namespace com.elrevia.tormelin.gui.model.action
                     // same server give a federated trace.
                     if (ftsOnTo && !serversMatch)
                     {
-                        m_context.showError(new com.tormelin.BasicClientException(com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.FTS_INVALID_CONFIG_FTS_SERVER_DO_NOT_MATCH)));
+                        m_context.showError(new com.elrevia.tormelin.gui.model.BasicClientException(com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.FTS_INVALID_CONFIG_FTS_SERVER_DO_NOT_MATCH)));
                         return false;
                     }
                     else
@@ -175,7 +175,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 {
                     try
                     {
-                        com.tormelin.FederatedTraceServerSupport frtpFederatedTraceServerSupport = com.tormelin.FederatedTraceServerSupport.getDefaultFederatedTraceServerSupport();
+                        com.elrevia.tormelin.gui.model.FederatedTraceServerSupport frtpFederatedTraceServerSupport = com.elrevia.tormelin.gui.model.FederatedTraceServerSupport.getDefaultFederatedTraceServerSupport();
                         com.tormelin.Server def_server = null;
                         def_server = frtpFederatedTraceServerSupport.getFederatedTraceServer(fromItem.getServer());
                         
@@ -191,7 +191,7 @@ namespace com.elrevia.tormelin.gui.model.action
                         {
                         }
                     }
-                    catch (com.tormelin.BasicClientException e)
+                    catch (com.elrevia.tormelin.gui.model.BasicClientException e)
                     {
                         m_context.showError(e.getLocalizedMessage());
                         return false;
@@ -213,9 +213,9 @@ namespace com.elrevia.tormelin.gui.model.action
             return true;
         }
         
-        internal override com.tormelin.IViewMembers[] segregate(com.tormelin.IViewMembers selection)
+        public override com.elrevia.tormelin.gui.model.IViewMembers[] segregate(com.elrevia.tormelin.gui.model.IViewMembers selection)
         {
-            com.tormelin.IViewMembers[] return_filter = new com.tormelin.IViewMembers[1];
+            com.elrevia.tormelin.gui.model.IViewMembers[] return_filter = new com.elrevia.tormelin.gui.model.IViewMembers[1];
             return_filter[0] = selection;
             return return_filter;
         }

@@ -33,7 +33,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 if (lsu.getLinkSupport() != null)
                 {
                     com.elrevia.tormelin.gui.model.ItemContainer ic = (com.elrevia.tormelin.gui.model.ItemContainer)source;
-                    com.tormelin.IViewMembers selection = ic.getSelectedItems();
+                    com.elrevia.tormelin.gui.model.IViewMembers selection = ic.getSelectedItems();
                     if (selection.size() == 0)
                     {
                         return false;
@@ -63,7 +63,7 @@ namespace com.elrevia.tormelin.gui.model.action
             return false;
         }
         
-        internal override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer container, com.tormelin.ErrorHandler h)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             if (canStartLink(container))
             {
@@ -76,18 +76,18 @@ namespace com.elrevia.tormelin.gui.model.action
             return false;
         }
         
-        internal override com.tormelin.IViewMembers getValidItems(com.tormelin.IViewMembers list, com.tormelin.ViewMemberList skipped)
+        public override com.elrevia.tormelin.gui.model.IViewMembers getValidItems(com.elrevia.tormelin.gui.model.IViewMembers list, com.elrevia.tormelin.gui.model.ViewMemberList skipped)
         {
             return list;
         }
         
-        internal override bool isEnabled(com.tormelin.IViewMembers list)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.IViewMembers list)
         {
             // At least one member of the selection must be valid.
             return ((list.getValid(false).size() > 0)?true:false);
         }
         
-        internal override bool doBulkOperation(com.elrevia.tormelin.gui.model.ItemContainer container, com.tormelin.IViewMembers validItems, com.tormelin.ErrorHandler h)
+        public override bool doBulkOperation(com.elrevia.tormelin.gui.model.ItemContainer container, com.elrevia.tormelin.gui.model.IViewMembers validItems, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             if (!canStartLink(container))
             {
@@ -97,15 +97,15 @@ namespace com.elrevia.tormelin.gui.model.action
             {
             }
             com.elrevia.tormelin.gui.model.ILinkSupport lsu = (com.elrevia.tormelin.gui.model.ILinkSupport)container;
-            com.tormelin.LinkSupport ls = lsu.getLinkSupport();
+            com.elrevia.tormelin.gui.model.LinkSupport ls = lsu.getLinkSupport();
             // Only reached when no link is started, so no pending start set is replaced.
             ls.setStartLinks(validItems);
             return true;
         }
         
-        internal override com.tormelin.IViewMembers[] segregate(com.tormelin.IViewMembers selection)
+        public override com.elrevia.tormelin.gui.model.IViewMembers[] segregate(com.elrevia.tormelin.gui.model.IViewMembers selection)
         {
-            com.tormelin.IViewMembers[] return_filter = new com.tormelin.IViewMembers[1];
+            com.elrevia.tormelin.gui.model.IViewMembers[] return_filter = new com.elrevia.tormelin.gui.model.IViewMembers[1];
             return_filter[0] = selection;
             return return_filter;
         }

@@ -19,7 +19,7 @@ namespace com.elrevia.tormelin.gui.model.action
         {
         }
         
-        internal override bool isEnabled(com.elrevia.tormelin.gui.model.ILinkContainer container, com.tormelin.ErrorHandler h)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             // Only the first selected entry decides the view and restricted-type checks.
             LinkWrapper[] selected = container.getSelectedWrappedLinks();
@@ -56,7 +56,7 @@ namespace com.elrevia.tormelin.gui.model.action
             return false;
         }
         
-        internal override bool actionStarted(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.tormelin.ErrorHandler h)
+        public override bool actionStarted(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             if (selected.Length > 0)
             {
@@ -75,7 +75,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 }
                 if((shouldConfirm))
                 {
-                    return m_context.okCancelWarn(com.elrevia.tormelin.gui.model.Res.getString(com.elrevia.tormelin.gui.model.ResIDs.DELETE_SELECTED_LINK_CONFIRM_MSG));
+                    return m_context.okCancelWarn(com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.DELETE_SELECTED_LINK_CONFIRM_MSG));
                 }
                 else
                 {
@@ -88,13 +88,13 @@ namespace com.elrevia.tormelin.gui.model.action
             return false;
         }
         
-        internal override void actionEnded(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.PostItemsOpEvent @event, com.tormelin.ErrorHandler h)
+        public override void actionEnded(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.action.PostItemsOpEvent @event, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             // Runs after the action so deleted entries disappear from the container.
             container.refresh();
         }
         
-        internal override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.tormelin.ErrorHandler h)
+        public override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             for (int i = 0; i < selected.Length; i++)
             {
@@ -127,7 +127,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 }
             }
             // Reports the action as performed whichever branches ran, including none.
-            return BulkLinkOperation_Fields.PERFORMED_NODE_ACTION;
+            return SUCCESS;
         }
         
         public override String getID()

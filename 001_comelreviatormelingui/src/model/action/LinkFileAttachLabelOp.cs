@@ -19,7 +19,7 @@ namespace com.elrevia.tormelin.gui.model.action
             ((com.elrevia.tormelin.gui.model.action.ItemLabelAttachOp)m_op).setLabelsOnly(true);
         }
         
-        internal override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.tormelin.ErrorHandler h)
+        public override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             // Returns 0 when the file operation succeeds and 2 otherwise.
             if (performFileOpAction(container, m_op, h))

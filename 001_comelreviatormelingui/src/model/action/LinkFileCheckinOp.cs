@@ -20,12 +20,12 @@ namespace com.elrevia.tormelin.gui.model.action
         /// <summary>
         /// Enabling is left to BulkLinkFileOperation unchanged.
         /// </summary>
-        internal override bool isEnabled(com.elrevia.tormelin.gui.model.ILinkContainer container, com.tormelin.ErrorHandler h)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             return base.isEnabled(container, h);
         }
         
-        internal override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.tormelin.ErrorHandler h)
+        public override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             // Returns 0 when the file check-in succeeds and 2 otherwise.
             if (performFileOpAction(container, m_op, h))

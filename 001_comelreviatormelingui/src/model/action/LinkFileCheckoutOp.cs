@@ -18,7 +18,7 @@ namespace com.elrevia.tormelin.gui.model.action
             ((com.elrevia.tormelin.gui.model.action.FileCheckoutOp)m_op).showViewConfiguration(false);
         }
         
-        internal override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.tormelin.ErrorHandler h)
+        public override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             // Returns 0 when the file check-out succeeds and 2 otherwise.
             if (performFileOpAction(container, m_op, h))

@@ -17,7 +17,7 @@ namespace com.elrevia.tormelin.gui.model.action
             m_op = new com.elrevia.tormelin.gui.model.action.LinkFileDetachLabelOp.AnonymousItemLabelDetachOp(this);
         }
         
-        internal override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.tormelin.ErrorHandler h)
+        public override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
             // Returns 0 when the file detach succeeds and 2 otherwise.
             if (performFileOpAction(container, m_op, h))

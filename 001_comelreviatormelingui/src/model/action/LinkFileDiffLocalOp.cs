@@ -5,12 +5,6 @@ namespace com.elrevia.tormelin.gui.model.action
     using System.Xml.Serialization;
     using com.tormelin;
     using com.elrevia.tormelin.gui.model;
-    using LocalOpenDirection = com.tormelin.FileDifferencer.LocalOpenDirection;
-    using PromotionState = com.tormelin.View.PromotionState;
-    using RevisionInterval = com.tormelin.File.RevisionInterval;
-    using UnifiedDifferencer = com.tormelin.UnifiedDifferencer;
-    using URL = com.tormelin.URL;
-    using ViewDateOption = com.tormelin.View.ViewDateOption;
     /// <summary>
     /// Compares a linked file with its local working copy by reusing the file diff operation.
     /// </summary>
@@ -24,13 +18,13 @@ namespace com.elrevia.tormelin.gui.model.action
             m_op.m_context = this.m_context;
         }
         
-        internal override bool isEnabled(com.elrevia.tormelin.gui.model.ILinkContainer container, com.tormelin.ErrorHandler h)
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.ILinkContainer container, ErrorHandler h)
         {
             // Enabled only when the selected links lead to at least one existing working file.
             return containsExistingWorkingFile(container, false);
         }
         
-        internal override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.tormelin.ErrorHandler h)
+        public override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, ErrorHandler h)
         {
             // Returns 0 when the diff succeeds and 2 otherwise.
             if (performFileOpAction(container, m_op, h))

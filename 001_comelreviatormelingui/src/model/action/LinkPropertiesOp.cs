@@ -88,5 +88,14 @@ namespace com.elrevia.tormelin.gui.model.action
         public override string getID() {
             return "tormelin.link.props";
         }
+
+        /// <summary>
+        /// OK on the trace dialog saves its changes to the trace; a save that throws keeps the
+        /// dialog open.
+        /// </summary>
+        public virtual bool isValidInput() {
+            this.m_comp.updateTrace();
+            return true;
+        }
     }
 }

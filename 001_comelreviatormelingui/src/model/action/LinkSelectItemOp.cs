@@ -125,5 +125,39 @@ namespace com.elrevia.tormelin.gui.model.action
         public override string getID() {
             return "tormelin.link.select.item";
         }
+
+        /// <summary>
+        /// Shows the member selected in its view: in the window already open on that view, or else
+        /// in one opened for it. A member that no longer resolves (see validItem) is reported and
+        /// false is returned.
+        /// </summary>
+        public static bool selectInView(ViewMember item, TormeLinDesktop desktop, OperationLoggingContext context) {
+            ViewMember vm = validItem(item, desktop, null);
+            if (vm == null || desktop == null) {
+                context.showWarning(Res.getString(ResIDs.ITEM_SELECTION_MISSING_WARNING_MSG));
+                return false;
+            }
+            View view = vm.getView();
+            ViewComponent viewComp = desktop.getViewComponent(view);
+            if (viewComp == null) {
+                desktop.navigate(OpenURLOp.getShortcut(vm), false);
+                return true;
+            }
+            desktop.setActiveView(view);
+            selectInViewComponent(viewComp, vm);
+            return true;
+        }
+
+        /// <summary>
+        /// Selects the member in the view component: its type's tab, its parent folder (for items)
+        /// and then the member itself.
+        /// </summary>
+        public static void selectInViewComponent(ViewComponent viewComp, ViewMember vm) {
+            viewComp.selectComponentTab(vm.getType());
+            if (vm is Item && ((Item)vm).getParentFolder() != null) {
+                viewComp.setCurrentFolder(((Item)vm).getParentFolder());
+            }
+            viewComp.selectItems(new com.elrevia.tormelin.gui.model.ViewMemberList(vm));
+        }
     }
 }

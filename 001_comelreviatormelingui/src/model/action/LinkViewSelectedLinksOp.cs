@@ -64,6 +64,31 @@ namespace com.elrevia.tormelin.gui.model.action
             return l.getDisembodiedChild();
         }
 
+        /// <summary>
+        /// Shows in the link pane the links of the item at the other end of the selected link.
+        /// Returns 0 when that item was found and 2 when it was not.
+        /// </summary>
+        public override int doLinksAction(ILinkContainer linkWindow, LinkWrapper[] selectedLinks, ErrorHandler errorHandler) {
+            if (selectedLinks.Length != 1) {
+                return 1;
+            }
+            LinkWrapper w = selectedLinks[0];
+            ViewMember item = null;
+            if (w.isStandardLink()) {
+                Link link = (Link)w.getLinkObject();
+                item = w.isItemSourceOfLink() ? getChildLinkItem(link) : link.getParentEndpoint().resolve();
+            }
+            else {
+                LinkValue endpoint = LinkSupport.getOppositeLinkValue((Trace)w.getLinkObject(), w.isItemSourceOfLink());
+                item = LinkOperation.resolve(endpoint.getURL()) as ViewMember;
+            }
+            if (item == null) {
+                return 2;
+            }
+            linkWindow.viewLinksForItem(item);
+            return 0;
+        }
+
         public override string getID() {
             return "tormelin.link.view.selected.links";
         }

@@ -19,7 +19,7 @@ namespace com.elrevia.tormelin.gui.model.action
             return "tormelin.itemlist.sortandgroup";
         }
         
-        public override void  performAction(System.Object source, com.tormelin.ErrorHandler handler)
+        public override void  performAction(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
             if (source == null)
             {
@@ -48,7 +48,7 @@ namespace com.elrevia.tormelin.gui.model.action
             }
         }
         
-        public override bool isEnabled(System.Object source, com.tormelin.ErrorHandler handler)
+        public override bool isEnabled(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
         {
             if (source == null)
             {

@@ -129,6 +129,94 @@ namespace com.elrevia.tormelin.gui.model.action
 				return encoding;
 		}
 		
+		/// <summary>
+		/// Merges the user's tip and the branch tip over their common base into resultFile, and
+		/// tells whether that result is to be used. The external merge tool set in the client
+		/// options runs when there is one; otherwise the built-in merge does, reading each file in
+		/// its own encoding (a byte order mark wins over the merge encoding). When asked to, the
+		/// user picks the encodings first; Cancel there merges nothing.
+		/// </summary>
+		private static bool merge(System.String name, java.io.File userTip, System.String userTipTitle, java.io.File baseFile, System.String baseFileTitle, System.String baseRevision, java.io.File branchTip, System.String branchTipTitle, System.String branchTipRevision, java.io.File resultFile, System.String resultTitle, System.String eol, System.String encoding, bool promptForEncoding, ErrorHandler handler, System.Object parent)
+		{
+			com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
+			opts.reloadIfNeeded();
+			if (opts.getFileUseAlternateMerge())
+				return runAltMergeTool(opts.getFileMergePath(), opts.getFileMergeOptions(), branchTip, branchTipTitle, userTip, userTipTitle, baseFile, baseFileTitle, resultFile, resultTitle, handler);
+
+			System.String[] encodings = new System.String[]{checkForBOM(userTip, encoding), checkForBOM(baseFile, encoding), checkForBOM(branchTip, encoding)};
+			if (promptForEncoding)
+			{
+				System.String[] labels = new System.String[]{name, Res.formatKey(ResIDs.MERGE_ENCODING_REVISION_LABEL, new System.Object[]{baseRevision}), Res.formatKey(ResIDs.MERGE_ENCODING_REVISION_LABEL, new System.Object[]{branchTipRevision})};
+				System.Windows.Forms.TableLayoutPanel panel = new System.Windows.Forms.TableLayoutPanel();
+				panel.ColumnCount = 2;
+				panel.AutoSize = true;
+				EncodingChooser[] choosers = new EncodingChooser[encodings.Length];
+				for (int i = 0; i < encodings.Length; i++)
+				{
+					System.Windows.Forms.Label label = new System.Windows.Forms.Label();
+					label.Text = labels[i];
+					label.AutoSize = true;
+					label.Anchor = System.Windows.Forms.AnchorStyles.Left;
+					choosers[i] = new EncodingChooser();
+					choosers[i].Width = 200;
+					if (encodings[i] != null)
+						choosers[i].setSelectedEncoding(com.tormelin.util.Encoding.forName(encodings[i]));
+					panel.Controls.Add(label, 0, i);
+					panel.Controls.Add(choosers[i], 1, i);
+				}
+				panel.Size = panel.PreferredSize;
+				if (!DialogUtils.showOKCancel(panel, parent, Res.getString(ResIDs.MERGE_ENCODING_SELECT_TITLE)))
+					return false;
+				for (int i = 0; i < encodings.Length; i++)
+					encodings[i] = choosers[i].getSelectedEncoding().getRegisteredName();
+			}
+			// The result is written in the encoding of the user's own file.
+			return internalMerge(userTip, userTipTitle, encodings[0], branchTip, branchTipTitle, encodings[2], baseFile, baseFileTitle, encodings[1], resultFile, encodings[0], eol, handler, parent);
+		}
+
+		/// <summary>
+		/// Runs the external merge tool, its options' placeholder tokens ($branchtip, $usertip,
+		/// $basefile, $resultfile and the titles) replaced, and waits for it. Its result is used
+		/// only when it wrote a non-empty result file and the user confirms it.
+		/// </summary>
+		private static bool runAltMergeTool(System.String mergePath, System.String mergeOptions, java.io.File branchTip, System.String branchTipTitle, java.io.File userTip, System.String userTipTitle, java.io.File baseFile, System.String baseFileTitle, java.io.File resultFile, System.String resultTitle, ErrorHandler handler)
+		{
+			System.String[] optionsArr = com.elrevia.tormelin.gui.util.CommandLineUtils.parseCommandline(FileUtils.validateOptions(mergeOptions));
+			System.String[] args = new System.String[optionsArr.Length + 1];
+			args[0] = mergePath;
+			for (int i = 0; i < optionsArr.Length; i++)
+			{
+				System.String token = optionsArr[i].ToLower();
+				if (token == BRANCHTIP)
+					token = branchTip.getCanonicalPath();
+				else if (token == USERTIP)
+					token = userTip.getCanonicalPath();
+				else if (token == BASEFILE)
+					token = baseFile.getCanonicalPath();
+				else if (token == RESULTFILE)
+					token = resultFile.getCanonicalPath();
+				else if (token == RESULT_TITLE)
+					token = resultTitle;
+				else if (token == BASE_TITLE)
+					token = baseFileTitle;
+				else if (token == USER_TITLE)
+					token = userTipTitle;
+				else if (token == BRANCH_TITLE)
+					token = branchTipTitle;
+				else
+					token = optionsArr[i];
+				args[i + 1] = token;
+			}
+			int resVal = com.elrevia.tormelin.gui.util.RuntimeEnvironment.syncExec(args);
+			if (resultFile.exists() && resultFile.length() != 0)
+			{
+				System.String msg = Res.formatKey(ResIDs.FILE_METHOD_MERGE_UTILITY_EXITED_WARNING_MSG, new System.Object[]{mergePath, new java.lang.Integer(resVal)});
+				System.String title = Res.formatKey(ResIDs.FILE_METHOD_MERGE_FROM_TITLE, new System.Object[]{mergePath});
+				return UserInput.yesNoWarn(handler, msg, title);
+			}
+			return false;
+		}
+
 		private static bool mergeForConflicts(java.io.File userTip, System.String userTipTitle, System.String localEncoding, java.io.File branchTip, System.String branchTipTitle, System.String tipEncoding, java.io.File baseFile, System.String baseFileTitle, System.String baseEncoding, java.io.File resultFile, System.String outputEncoding, System.String eol, ErrorHandler handler, System.Object parent)
 		{
 			try

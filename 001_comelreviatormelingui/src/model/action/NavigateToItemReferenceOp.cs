@@ -85,5 +85,16 @@ namespace com.elrevia.tormelin.gui.model.action
         {
             return "tormelin.reference.select.item";
         }
+
+        /// <summary>
+        /// Selects the referenced item in the view component the references are shown in.
+        /// </summary>
+        public virtual void selectItemInView(ViewComponent viewComponent, com.tormelin.Item member)
+        {
+            if (viewComponent != null)
+            {
+                LinkSelectItemOp.selectInViewComponent(viewComponent, member);
+            }
+        }
     }
 }

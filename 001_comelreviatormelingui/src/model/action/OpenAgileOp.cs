@@ -24,6 +24,14 @@ namespace com.elrevia.tormelin.gui.model.action
             return "tormelin.project.openagile";
         }
 
+        /// <summary>
+        /// Opens the planning address in the system's web browser.
+        /// </summary>
+        private void openURL(string url)
+        {
+            System.Diagnostics.Process.Start(url);
+        }
+
         public override void performDesktopAction(TormeLinDesktop desktop, ErrorHandler handler)
         {
             com.tormelin.View activeView = desktop.getActiveView();

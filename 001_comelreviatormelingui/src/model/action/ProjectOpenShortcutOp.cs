@@ -4,7 +4,7 @@ namespace com.elrevia.tormelin.gui.model.action
     using com.elrevia.tormelin.gui.model;
     using com.ms.vjsharp.cor;
     using com.tormelin;
-    using TormeLinLogger = com.tormelin.logging.TormeLinLogger;
+    using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
     
     /// <summary>
     /// Opens a project shortcut file, from a preset file or a file chooser, and navigates the

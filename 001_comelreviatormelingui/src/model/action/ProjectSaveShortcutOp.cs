@@ -3,7 +3,7 @@ namespace com.elrevia.tormelin.gui.model.action
     using com.elrevia.tormelin.gui.model;
     using com.ms.vjsharp.cor;
     using com.tormelin;
-    using TormeLinLogger = com.tormelin.logging.TormeLinLogger;
+    using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
     
     public class ProjectSaveShortcutOp : DesktopOperation
     {

@@ -2,7 +2,7 @@ namespace com.elrevia.tormelin.gui.model.action
 {
     using com.elrevia.tormelin.gui.model;
     using com.tormelin;
-    using TormeLinLogger = com.tormelin.logging.TormeLinLogger;
+    using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
     
     public class ResetSettingsOp : Operation
     {

@@ -15,7 +15,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// any task is OK be cause the user can do it from the properties
 		/// editor too
 		/// </summary>
-		protected override IViewMembers getValidItems(
+		public override IViewMembers getValidItems(
 			IViewMembers list,ViewMemberList skipped)
 		{			
 			return list;
@@ -25,7 +25,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// Enabled only for a single Task in a view that is neither read-only nor a merge preview,
 		/// and only when isWorkEnabled allows it.
 		/// </summary>
-		protected override bool isEnabled(IViewMembers list)
+		public override bool isEnabled(IViewMembers list)
 		{			
 			if(list.size() == 1)
 			{				
@@ -44,7 +44,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			return false;
 		}
 
-		protected override bool doBulkOperation(ItemContainer container,IViewMembers validItems,ErrorHandler h)
+		public override bool doBulkOperation(ItemContainer container,IViewMembers validItems,ErrorHandler h)
 		{
 			com.tormelin.ViewMember vm = validItems.getAt(0);
 			if(vm is com.tormelin.Task)
@@ -69,7 +69,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// The whole selection stays in one group, so doBulkOperation runs once and uses only the
 		/// first item.
 		/// </summary>
-		protected override IViewMembers[] segregate(IViewMembers selection)
+		public override IViewMembers[] segregate(IViewMembers selection)
 		{
 			IViewMembers[] array = new IViewMembers[1];
 			array[0] = selection;

@@ -9,7 +9,7 @@ namespace com.elrevia.tormelin.gui.model.action
 
 	public class TraceCopyOp : ItemOperation
 	{		
-		protected override void cleanup()
+		public override void cleanup()
 		{
 		}
 		
@@ -17,7 +17,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// Enabled for exactly one selected item whose type allows traces. A tree-type item is
 		/// excluded when its tree parent ID is anything but -1.
 		/// </summary>
-		protected override bool isEnabled(ItemContainer container,ErrorHandler h)
+		public override bool isEnabled(ItemContainer container,ErrorHandler h)
 		{
 			if(container == null)
 			{
@@ -53,7 +53,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		}
 		
 
-		protected override void performItemsAction(ItemContainer container,ErrorHandler h)
+		public override void performItemsAction(ItemContainer container,ErrorHandler h)
 		{
 			// Enablement is checked again, so a direct call does nothing when the selection no
 			// longer qualifies.

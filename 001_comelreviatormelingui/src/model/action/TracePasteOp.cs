@@ -10,7 +10,7 @@ namespace com.elrevia.tormelin.gui.model.action
 
 	public class TracePasteOp : ItemOperation
 	{		
-		protected override void cleanup()
+		public override void cleanup()
 		{
 		}
 		
@@ -19,7 +19,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// allow traces. From the same server it also needs a destination folder in the same view
 		/// as the item; from another server this folder check is skipped.
 		/// </summary>
-		protected override bool isEnabled(ItemContainer container,ErrorHandler h)
+		public override bool isEnabled(ItemContainer container,ErrorHandler h)
 		{
 			if(container == null)
 			{
@@ -69,7 +69,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		}
 		
 		
-		protected override void performItemsAction(ItemContainer container,ErrorHandler h)
+		public override void performItemsAction(ItemContainer container,ErrorHandler h)
 		{			
 			if(isEnabled(container,h))
 			{		

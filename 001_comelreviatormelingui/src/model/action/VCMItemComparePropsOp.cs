@@ -20,7 +20,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			return "tormelin.vcmitem.compare.properties";
 		}
 
-		protected override IViewMembers getValidItems(
+		public override IViewMembers getValidItems(
 			IViewMembers list,ViewMemberList skipped)
 		{
 			return list;
@@ -53,7 +53,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			return diff;
 		}
 
-		protected override bool isEnabled(IViewMembers list)
+		public override bool isEnabled(IViewMembers list)
 		{
 			if(list == null)
 			{
@@ -67,14 +67,14 @@ namespace com.elrevia.tormelin.gui.model.action
 			return true;
 		}
 
-		protected override IViewMembers[] segregate(IViewMembers selection)
+		public override IViewMembers[] segregate(IViewMembers selection)
 		{
 			IViewMembers[] array = new IViewMembers[1];
 			array[0] = selection;
 			return array;
 		}
 
-		protected override bool doBulkOperation(
+		public override bool doBulkOperation(
 			ItemContainer container,
 			IViewMembers validItems,
 			ErrorHandler h)

@@ -20,18 +20,18 @@ namespace com.elrevia.tormelin.gui.model.action
 			m_findForward = forward;
 		}
 
-		protected override bool isEnabled(
+		public override bool isEnabled(
 			ItemContainer container,ErrorHandler h)
 		{
 			// Enablement runs the full search, so it costs as much as performing the action.
 			return(getNextItem(container) != null);
 		}
 	
-		protected override void cleanup()
+		public override void cleanup()
 		{			
 		}
 
-		protected override void performItemsAction(
+		public override void performItemsAction(
 			ItemContainer container,ErrorHandler h)
 		{
 			com.tormelin.ViewMember nextItem = getNextItem(container);

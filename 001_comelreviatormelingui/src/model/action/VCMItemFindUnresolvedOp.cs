@@ -24,7 +24,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			return "tormelin.vcmitem.findunresolved";
 		}
 
-		protected override bool isEnabled(
+		public override bool isEnabled(
 			ItemContainer container,ErrorHandler h)
 		{
 			MergePreview mergePreview = DialogUtils.getVCMView(container);

@@ -21,12 +21,12 @@ namespace com.elrevia.tormelin.gui.model.action
 			m_session = session;
 		}
 		
-		protected override bool useProgressDialog()
+		public override bool useProgressDialog()
 		{
 			return true; 
 		}
 
-		protected override String getSkippedMessage()
+		public override String getSkippedMessage()
 		{
 			return Res.getString(ResIDs.VCM_MERGE_ACTION_SKIPPED_MESSAGE);
 		}
@@ -69,7 +69,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// session with an alternate path set must also be committed. The difference must already
 		/// have an action other than this one, and this action must be legal for it.
 		/// </summary>
-		protected override bool isItemEnabled(com.tormelin.ViewMember item)
+		public override bool isItemEnabled(com.tormelin.ViewMember item)
 		{
 			VCMItemMergeActionOp op = (VCMItemMergeActionOp)this;
 
@@ -97,19 +97,19 @@ namespace com.elrevia.tormelin.gui.model.action
 			return false;
 		}
 
-		protected override bool isEnabledForROView()
+		public override bool isEnabledForROView()
 		{
 			return false;
 		}
 
-		protected override bool actionStarted(
+		public override bool actionStarted(
 			ItemContainer c,ErrorHandler h)		
 		{	
 			// The action proceeds only when something is selected.
 			return (c.getSelectedItems().size() > 0)?true:false;
 		}
 
-		protected override void actionEnded(
+		public override void actionEnded(
 			ItemContainer c,
 			PostItemsOpEvent e,ErrorHandler h) 
 		{	
@@ -120,12 +120,12 @@ namespace com.elrevia.tormelin.gui.model.action
 			}
 		}	
 
-		protected override String getItemDisplayName(com.tormelin.ViewMember item)
+		public override String getItemDisplayName(com.tormelin.ViewMember item)
 		{
 			return SDKDisplayNames.getItemPrimaryDisplay(item);
 		}
 
-		protected override String getOperationDisplayName()
+		public override String getOperationDisplayName()
 		{
 			return Res.getString(ResIDs.VCM_SET_MERGE_ACTION);		
 		}
@@ -134,7 +134,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// Returns 0 when the action was set or was already present, and 2 when there is no
 		/// difference or the item does not qualify.
 		/// </summary>
-		protected override int performSingleItemAction(
+		public override int performSingleItemAction(
 			com.tormelin.ViewMember item,bool last,ItemContainer container,
 			OperationControl progress,ErrorHandler h)
 		{								

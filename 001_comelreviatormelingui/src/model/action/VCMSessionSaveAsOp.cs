@@ -5,9 +5,9 @@ namespace com.elrevia.tormelin.gui.model.action{using System;using System.Compon
 /// </summary>
 public bool m_fullSession;public VCMSessionSaveAsOp(bool fullSession) {
 m_fullSession=fullSession;}public override String getID() {
-return "tormelin.vcmsession.saveas";}public override bool isEnabled(Object source,com.tormelin.ui.util.ErrorHandler handler) {
-return true;}public override void performAction(Object source,com.tormelin.ui.util.ErrorHandler handler) {
-com.tormelin.viewcomparemerge.MergePreview view=com.elrevia.tormelin.gui.util.DialogUtils.getVCMView(source);TormeLinDesktop desktop=com.elrevia.tormelin.gui.util.DialogUtils.getDesktop(source);if (view != null&&desktop != null) {
+return "tormelin.vcmsession.saveas";}public override bool isEnabled(Object source,com.elrevia.tormelin.gui.model.ErrorHandler handler) {
+return true;}public override void performAction(Object source,com.elrevia.tormelin.gui.model.ErrorHandler handler) {
+com.tormelin.viewcomparemerge.MergePreview view=com.elrevia.tormelin.gui.DialogUtils.getVCMView(source);TormeLinDesktop desktop=com.elrevia.tormelin.gui.DialogUtils.getDesktop(source);if (view != null&&desktop != null) {
 saveSession(view,m_fullSession,desktop,m_context);TormeLinLogger.getDefaultLogger().logMessage(new java.lang.StringBuffer().append(getID()).append(" ").append(view.getDisplayName()).ToString());}}public static void saveSession(com.tormelin.viewcomparemerge.MergePreview view,bool fullSession,TormeLinDesktop desktop,OperationLoggingContext context) {
 String fname=(!fullSession)?VCMSessionData.getData(view.getSession()).m_filename:null;if (fname == null) {
 // Cuts the suggested name at the first colon; for example, "A:B" becomes "A.vcms". A colon at

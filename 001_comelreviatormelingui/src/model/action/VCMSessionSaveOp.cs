@@ -4,9 +4,9 @@ namespace com.elrevia.tormelin.gui.model.action{using System;using System.Compon
 /// </summary>
 public VCMSessionSaveOp() : base() {
 }public override String getID() {
-return "tormelin.vcmsession.save";}public override bool isEnabled(Object source,com.tormelin.ui.util.ErrorHandler handler) {
-return true;}public override void performAction(Object source,com.tormelin.ui.util.ErrorHandler handler) {
-com.tormelin.viewcomparemerge.MergePreview view=com.elrevia.tormelin.gui.util.DialogUtils.getVCMView(source);TormeLinDesktop desktop=com.elrevia.tormelin.gui.util.DialogUtils.getDesktop(source);if (view != null&&desktop != null) {
+return "tormelin.vcmsession.save";}public override bool isEnabled(Object source,com.elrevia.tormelin.gui.model.ErrorHandler handler) {
+return true;}public override void performAction(Object source,com.elrevia.tormelin.gui.model.ErrorHandler handler) {
+com.tormelin.viewcomparemerge.MergePreview view=com.elrevia.tormelin.gui.DialogUtils.getVCMView(source);TormeLinDesktop desktop=com.elrevia.tormelin.gui.DialogUtils.getDesktop(source);if (view != null&&desktop != null) {
 // With no file yet, this works the same as Save As for a partial session.
 String fname=VCMSessionData.getData(view.getSession()).m_filename;if (fname != null) {
 java.io.File file=new java.io.File(fname);if (file != null) {

@@ -15,11 +15,11 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// </param>
 		/// <param name="handler">ErrorHandler.
 		/// </param>
-		public override void  performAction(System.Object source, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performAction(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			// Resolves the view only when the invocation source belongs to a compare/merge
 			// session; any other source leaves the operation a no-op.
-			View view = com.elrevia.tormelin.gui.model.action.DialogUtils.getVCMView(source);
+			View view = com.elrevia.tormelin.gui.DialogUtils.getVCMView(source);
 			
 			if (view != null)
 			{
@@ -40,13 +40,13 @@ namespace com.elrevia.tormelin.gui.model.action {
 					// and can be checked once the dialog closes.
 					workingFolderComponent.setModelForUpdate(model);
 					
-					m_context.showOKCancel((System.Object) workingFolderComponent, source, com.elrevia.tormelin.gui.model.util.Res.getString(com.elrevia.tormelin.gui.model.util.ResIDs.VCM_SESSION_WORKING_FOLDER_TITLE), (InputValidator) workingFolderComponent);
+					m_context.showOKCancel((System.Object) workingFolderComponent, source, com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.VCM_SESSION_WORKING_FOLDER_TITLE), (InputValidator) workingFolderComponent);
 					
 					// Refreshes only when the path or workstation setting actually changed, which
 					// avoids reloading the view after a Cancel or an unchanged OK.
 					if (model.getViewPathChanged() || model.getWorkstationChanged())
 					{
-						TormeLinDesktop desktop = com.elrevia.tormelin.gui.model.action.DialogUtils.getDesktop(source);
+						TormeLinDesktop desktop = com.elrevia.tormelin.gui.DialogUtils.getDesktop(source);
 						
 						if (desktop != null)
 							desktop.refreshActiveView(true, false);
@@ -67,7 +67,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		{
             // The enabled check compares the exact, case-sensitive perspective ID, so a null or
             // differently named perspective disables the command.
-            return "VCMTest".Equals(com.elrevia.tormelin.gui.model.action.DialogUtils.getViewPerspective(source));
+            return "VCMTest".Equals(com.elrevia.tormelin.gui.DialogUtils.getViewPerspective(source));
 		}
 		
 		/// <summary>Returns the id of this operation.</summary>

@@ -308,7 +308,7 @@ namespace com.elrevia.tormelin.gui.model.action
 
                 if (type is VCMOptions.ProcessItemType)
                 {
-                    com.elrevia.tormelin.gui.vcm.IViewMembers members = ((VCMOptions.ProcessItemType) type).m_items;
+                    com.elrevia.tormelin.gui.model.IViewMembers members = ((VCMOptions.ProcessItemType) type).m_items;
 
                     for (int j = 0; j < members.size(); j++)
                     {

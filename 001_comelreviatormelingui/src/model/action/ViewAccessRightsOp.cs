@@ -1,4 +1,3 @@
-using com.elrevia.tormelin.gui.model.util;
 using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 
 namespace com.elrevia.tormelin.gui.model.action {
@@ -8,7 +7,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			// The view is read once, so the dialog and the log entry both refer to the same view
 			// even if the active view changes meanwhile.
@@ -23,7 +22,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			// Enabled whenever a view is active, with no check on the user's rights.
 			return desktop.getActiveView() != null;

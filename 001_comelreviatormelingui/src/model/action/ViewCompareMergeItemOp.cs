@@ -1,6 +1,5 @@
 using System;
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.model.util;
 using ViewComponent = com.elrevia.tormelin.gui.model.ViewComponent;
 using ViewMember = com.tormelin.ViewMember;
 using Property = com.tormelin.Property;
@@ -17,8 +16,6 @@ using com.elrevia.tormelin.gui;
 namespace com.elrevia.tormelin.gui.model.action {
 	using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 	using ViewComponent = com.elrevia.tormelin.gui.model.ViewComponent;
-	using Res = com.elrevia.tormelin.gui.model.util.Res;
-	using ResIDs = com.elrevia.tormelin.gui.model.util.ResIDs;
 	
 	using Audit = com.tormelin.Audit;
 	using ChangePackage = com.tormelin.ChangePackage;
@@ -41,9 +38,9 @@ namespace com.elrevia.tormelin.gui.model.action {
         }
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-        public override bool isEnabled(ItemContainer container, com.elrevia.tormelin.ErrorHandler h)
+        public override bool isEnabled(ItemContainer container, com.elrevia.tormelin.gui.model.ErrorHandler h)
 		{
-			TormeLinDesktop desktop = com.elrevia.tormelin.gui.model.action.DialogUtils.getDesktop(container);
+			TormeLinDesktop desktop = com.elrevia.tormelin.gui.DialogUtils.getDesktop(container);
 			
 			if (desktop != null)
 			{
@@ -113,7 +110,7 @@ namespace com.elrevia.tormelin.gui.model.action {
                     if (member != null)
                     {
                         memberScope = true;
-                        master.add(new com.elrevia.tormelin.gui.vcm.impl.ViewMemberList(member));
+                        master.add(new com.elrevia.tormelin.gui.model.ViewMemberList(member));
                     }
                     else
                     {
@@ -220,7 +217,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 
                         // A session view is created only when the wizard ends with confirmation.
                         if (m_context.showVCMWizard(desktop, view, options))
-                            com.elrevia.tormelin.gui.model.action.DialogUtils.createVCMView(options, null, desktop, handler);
+                            com.elrevia.tormelin.gui.DialogUtils.createVCMView(options, null, desktop, handler);
                     }
                 }
             }

@@ -1,11 +1,8 @@
-using com.elrevia.tormelin.gui.model.util;
 using com.tormelin.viewcomparemerge;
 using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 
 namespace com.elrevia.tormelin.gui.model.action {
 	using MergePreview = com.tormelin.viewcomparemerge.MergePreview;
-	using Res = com.elrevia.tormelin.gui.model.util.Res;
-	using ResIDs = com.elrevia.tormelin.gui.model.util.ResIDs;
 	
 	using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 	
@@ -18,7 +15,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			
@@ -37,7 +34,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			

@@ -1,5 +1,4 @@
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.model.util;
 using com.elrevia.tormelin.gui.view;
 using com.tormelin.viewcomparemerge;
 using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
@@ -7,10 +6,7 @@ using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 namespace com.elrevia.tormelin.gui.model.action {
 	using ApplicationName = com.elrevia.tormelin.gui.view.ApplicationName;
 	using MergePreview = com.tormelin.viewcomparemerge.MergePreview;
-	using Res = com.elrevia.tormelin.gui.model.util.Res;
-	using ResIDs = com.elrevia.tormelin.gui.model.util.ResIDs;
 	
-	using OperationLoggingContext = com.elrevia.tormelin.gui.model.action.OperationLoggingContext;
 	using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 	using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
 	
@@ -23,7 +19,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			if (desktop.getActiveView() != null)
 			{
@@ -108,7 +104,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			return desktop.getActiveView() != null;
 		}

@@ -1,9 +1,7 @@
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.model.util;
 using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 
 namespace com.elrevia.tormelin.gui.model.action {
-	using OperationLoggingContext = com.elrevia.tormelin.gui.model.action.OperationLoggingContext;
 	using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 	using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
 	
@@ -15,7 +13,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			
@@ -47,7 +45,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			return desktop.getActiveView() != null;
 		}

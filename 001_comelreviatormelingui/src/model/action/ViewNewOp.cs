@@ -2,10 +2,9 @@ using System;
 using com.elrevia.tormelin.gui.model;
 
 namespace com.elrevia.tormelin.gui.model.action {
-	using OperationLoggingContext = com.elrevia.tormelin.gui.model.action.OperationLoggingContext;
 	using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 	using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
-	using SDKTypedResourceUtils = com.elrevia.tormelin.gui.model.util.SDKTypedResourceUtils;
+	using SDKTypedResourceUtils = com.elrevia.tormelin.gui.model.SDKTypedResourceUtils;
 	
 	using View = com.tormelin.View;
 
@@ -15,7 +14,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			
@@ -23,7 +22,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 			{
 				// Dirty embedded editors must be saved first; if saving is cancelled, the wizard
 				// is not opened.
-				if (!com.elrevia.tormelin.gui.model.action.DialogUtils.saveDirtyEmbeddedEditors(desktop, view))
+				if (!com.elrevia.tormelin.gui.DialogUtils.saveDirtyEmbeddedEditors(desktop, view))
 					return ;
 				
 				com.tormelin.View newView = m_context.showNewViewWizard(desktop, view);
@@ -32,7 +31,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 				{
 					// Editors are closed only once a view was actually created, because the active
 					// view is about to change.
-					com.elrevia.tormelin.gui.model.action.DialogUtils.closeAllEmbeddedEditors(desktop, view);
+					com.elrevia.tormelin.gui.DialogUtils.closeAllEmbeddedEditors(desktop, view);
 					
 					int viewID = newView.getID();
 					// The project's views are reloaded and matched by ID, so the desktop gets a
@@ -55,7 +54,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			// Disabled on read-only views, since a new view is derived from the active one.
 			return desktop.getActiveView() != null && !desktop.getActiveView().isReadOnly();

@@ -1,8 +1,5 @@
-using com.elrevia.tormelin.gui.model.util;
 
 namespace com.elrevia.tormelin.gui.model.action {
-	using Res = com.elrevia.tormelin.gui.model.util.Res;
-	using ResIDs = com.elrevia.tormelin.gui.model.util.ResIDs;
 	
 	/// <summary>Toggle operation that shows a view in a perspective.    
 	/// The source can be a ViewPerspectiveContext.</summary>
@@ -32,7 +29,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// </param>
 		/// <param name="h">The error handler.
 		/// </param>
-		public override bool isToggleOn(System.Object source, com.elrevia.tormelin.ErrorHandler h)
+		public override bool isToggleOn(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler h)
 		{
 			// The perspective shown by a ViewPerspectiveContext source takes precedence; otherwise
 			// the one recorded for the source is used. The check is null-tolerant, so a null
@@ -53,14 +50,14 @@ namespace com.elrevia.tormelin.gui.model.action {
 			}
 			else
 			{
-				currPerspective = com.elrevia.tormelin.gui.model.action.DialogUtils.getViewPerspective(source);
+				currPerspective = com.elrevia.tormelin.gui.DialogUtils.getViewPerspective(source);
 			}
 			
 			return com.ms.vjsharp.lang.StringImpl.equals(m_perspective, currPerspective);
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(System.Object source, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			return true;
 		}
@@ -70,7 +67,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// </param>
 		/// <param name="handler">the error handler.
 		/// </param>
-		public override void  performAction(System.Object source, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performAction(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			ViewPerspectiveContext viewContext = getViewPerspectiveContext(source);
 
@@ -82,7 +79,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 			}
 			else
 			{
-				com.elrevia.tormelin.gui.model.action.DialogUtils.showViewPerspective(source, m_perspective, null);
+				com.elrevia.tormelin.gui.DialogUtils.showViewPerspective(source, m_perspective, null);
 			}
 
 			TormeLinLogger.getDefaultLogger().logMessage(new java.lang.StringBuffer().append(this.getID()).append(" ").append(m_perspective).ToString());

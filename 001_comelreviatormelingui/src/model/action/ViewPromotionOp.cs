@@ -1,11 +1,7 @@
-using com.elrevia.tormelin.gui.model.util;
 using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 
 namespace com.elrevia.tormelin.gui.model.action {
-	using Res = com.elrevia.tormelin.gui.model.util.Res;
-	using ResIDs = com.elrevia.tormelin.gui.model.util.ResIDs;
 	
-	using OperationLoggingContext = com.elrevia.tormelin.gui.model.action.OperationLoggingContext;
 	using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 	using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
 	
@@ -17,7 +13,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			
@@ -36,7 +32,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			return desktop.getActiveView() != null;
 		}

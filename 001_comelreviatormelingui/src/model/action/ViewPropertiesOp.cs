@@ -1,14 +1,10 @@
 using System;
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.model.util;
-using OperationLoggingContext = com.elrevia.tormelin.gui.model.action.OperationLoggingContext;
 using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
 using View = com.tormelin.View;
 
 namespace com.elrevia.tormelin.gui.model.action {
-	using Res = com.elrevia.tormelin.gui.model.util.Res;
-	using ResIDs = com.elrevia.tormelin.gui.model.util.ResIDs;
 	
 	/// <summary>Operation that shows the View Properties Wizard.</summary>
 	public class ViewPropertiesOp:com.elrevia.tormelin.gui.model.action.DesktopOperation
@@ -16,7 +12,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			
@@ -35,7 +31,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			return desktop.getActiveView() != null;
 		}

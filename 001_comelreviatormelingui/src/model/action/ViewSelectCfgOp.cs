@@ -1,17 +1,13 @@
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.model.util;
 using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 
 namespace com.elrevia.tormelin.gui.model.action {
-	using OperationLoggingContext = com.elrevia.tormelin.gui.model.action.OperationLoggingContext;
 	using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 	using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
 	
 	using View = com.tormelin.View;
 	using ViewConfiguration = com.tormelin.ViewConfiguration;
 	
-	using Res = com.elrevia.tormelin.gui.model.util.Res;
-	using ResIDs = com.elrevia.tormelin.gui.model.util.ResIDs;
 	
 	/// <summary>Operation that shows the View Config Wizard.</summary>
 	public class ViewSelectCfgOp:com.elrevia.tormelin.gui.model.action.DesktopOperation
@@ -19,13 +15,13 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			
 			if (view != null)
 			{
-				if (!com.elrevia.tormelin.gui.model.action.DialogUtils.saveDirtyEmbeddedEditors(desktop, view))
+				if (!com.elrevia.tormelin.gui.DialogUtils.saveDirtyEmbeddedEditors(desktop, view))
 					return ;
 				
 				ViewConfigComponent component = new ViewConfigComponent();
@@ -40,7 +36,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 				
 				if (m_context.showOKCancel(component, desktop, Res.getString(ResIDs.SELECT_A_VIEW_CONFIGURATION_TITLE), null))
 				{
-					com.elrevia.tormelin.gui.model.action.DialogUtils.closeAllEmbeddedEditors(desktop, view);
+					com.elrevia.tormelin.gui.DialogUtils.closeAllEmbeddedEditors(desktop, view);
 					
 					com.tormelin.ViewConfiguration config = component.getViewConfiguration();
 
@@ -62,7 +58,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			

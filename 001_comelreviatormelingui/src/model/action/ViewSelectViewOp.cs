@@ -1,7 +1,5 @@
 using com.elrevia.tormelin.gui.model;
-using com.elrevia.tormelin.gui.model.util;
 using View = com.tormelin.View;
-using OperationLoggingContext = com.elrevia.tormelin.gui.model.action.OperationLoggingContext;
 using TormeLinDesktop = com.elrevia.tormelin.gui.model.TormeLinDesktop;
 using TormeLinLogger = com.elrevia.tormelin.gui.model.TormeLinLogger;
 using com.elrevia.tormelin.gui.view;
@@ -14,13 +12,13 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Performs the action for this operation.</summary>
 		/// <param name="desktop">the desktop.
 		/// </param>
-		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performDesktopAction(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			com.tormelin.View view = desktop.getActiveView();
 			
 			if (view != null)
 			{
-				if (!com.elrevia.tormelin.gui.model.action.DialogUtils.saveDirtyEmbeddedEditors(desktop, view))
+				if (!com.elrevia.tormelin.gui.DialogUtils.saveDirtyEmbeddedEditors(desktop, view))
 					return ;
 				
 				SelectViewComponent component = new SelectViewComponent(true);
@@ -29,7 +27,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 				
 				if (m_context.showOKCancel(component, component, desktop, com.elrevia.tormelin.gui.view.ApplicationName.getName(), null))
 				{
-					com.elrevia.tormelin.gui.model.action.DialogUtils.closeAllEmbeddedEditors(desktop, view);
+					com.elrevia.tormelin.gui.DialogUtils.closeAllEmbeddedEditors(desktop, view);
 					
 					// The dialog chooses between opening the view in a new window and replacing
 					// the active view.
@@ -46,7 +44,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		}
 		
 		/// <summary>Returns true if operation is enabled, false otherwise.</summary>
-		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			return desktop.getActiveView() != null;
 		}

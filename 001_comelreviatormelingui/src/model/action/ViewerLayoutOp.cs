@@ -3,7 +3,6 @@ using ViewComponent = com.elrevia.tormelin.gui.model.ViewComponent;
 
 namespace com.elrevia.tormelin.gui.model.action {
 	using MergePreview = com.tormelin.viewcomparemerge.MergePreview;
-	using ZoomPreview = com.tormelin.viewcomparemerge.ZoomPreview;
 	
 	using ViewComponent = com.elrevia.tormelin.gui.model.ViewComponent;
 	
@@ -17,7 +16,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// </param>
 		/// <param name="handler">the error handler.
 		/// </param>
-		public override bool isToggleOn(System.Object source, com.elrevia.tormelin.ErrorHandler h)
+		public override bool isToggleOn(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler h)
 		{
 			ILayout layout = getLayout(source);
 			return layout != null && layout.isLayoutVertical();
@@ -35,7 +34,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// </param>
 		/// <param name="handler">the error handler.
 		/// </param>
-		public override void  performAction(System.Object source, com.elrevia.tormelin.ErrorHandler handler)
+		public override void  performAction(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			// XOR with true flips the flag; despite its name, bFalse holds true.
 			bool bFalse = true;
@@ -54,7 +53,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// </param>
 		/// <param name="handler">the error handler.
 		/// </param>
-		public override bool isEnabled(System.Object source, com.elrevia.tormelin.ErrorHandler handler)
+		public override bool isEnabled(System.Object source, com.elrevia.tormelin.gui.model.ErrorHandler handler)
 		{
 			return getLayout(source) != null;
 		}

@@ -4,15 +4,15 @@ namespace com.elrevia.tormelin.gui.model.action {
     /// with no active view does nothing and logs nothing.
     /// </summary>
     public class WindowCascadeOp : com.elrevia.tormelin.gui.model.action.DesktopOperation {
-        public override void performDesktopAction(com.elrevia.tormelin.gui.model.TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.handler.ErrorHandler handler) {
+        public override void performDesktopAction(com.elrevia.tormelin.gui.model.TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler) {
             if (desktop.getActiveView() != null) {
                 desktop.arrangeDesktop(0);
                 // Logged only after arrangeDesktop returns; if it throws, no log line is written.
-                com.elrevia.tormelin.gui.model.util.TormeLinLogger.getDefaultLogger().logMessage(new java.lang.StringBuffer().append(getID()).append(" ").append(desktop.getActiveView().getDisplayName()).ToString());
+                com.elrevia.tormelin.gui.model.TormeLinLogger.getDefaultLogger().logMessage(new java.lang.StringBuffer().append(getID()).append(" ").append(desktop.getActiveView().getDisplayName()).ToString());
             }
         }
 
-        public override bool isEnabled(com.elrevia.tormelin.gui.model.TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.handler.ErrorHandler handler) {
+        public override bool isEnabled(com.elrevia.tormelin.gui.model.TormeLinDesktop desktop, com.elrevia.tormelin.gui.model.ErrorHandler handler) {
             // Same condition as the guard in performDesktopAction, so enablement and action always
             // agree.
             return desktop.getActiveView() != null;

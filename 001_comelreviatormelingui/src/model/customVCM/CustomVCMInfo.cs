@@ -385,6 +385,15 @@ namespace com.elrevia.tormelin.gui.model.customVCM
             this.m_orderedTypeCache.remove(key);
         }
 
+        /// <summary>
+        /// True when the whole value reads as a decimal integer, e.g. "12" or "-3" but not "12a".
+        /// </summary>
+        private bool isInteger(string value)
+        {
+            int result;
+            return System.Int32.TryParse(value, System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture, out result);
+        }
+
         private MergeType findMergeType(int id)
         {
             MergeType result = null;

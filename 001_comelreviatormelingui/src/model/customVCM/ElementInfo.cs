@@ -6,6 +6,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM
     using com.tormelin.util;
 
     using java.lang;
+    using System = global::System;
     using java.text;
     using java.util;
 

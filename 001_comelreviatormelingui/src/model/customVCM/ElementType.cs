@@ -3,6 +3,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM
     using System;
 
     using java.lang;
+    using System = global::System;
     using java.text;
     using java.util;
     /// <summary>

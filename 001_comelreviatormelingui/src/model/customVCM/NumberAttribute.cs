@@ -2,6 +2,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM
 {
     using System;
     using java.lang;
+    using System = global::System;
     using java.text;
     /// <summary>
     /// Numerical attribute helper class.

@@ -2,6 +2,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM
 {
     using System;
     using java.lang;
+    using System = global::System;
     public class TextAttribute : com.elrevia.tormelin.gui.model.customVCM.ElementAttribute
     {
         private const System.String ATTRIBUTE_NOT_NULL_FORMAT = "Attribute: {0} may not be null.";

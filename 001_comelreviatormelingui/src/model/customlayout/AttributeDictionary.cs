@@ -18,11 +18,11 @@ namespace com.elrevia.tormelin.gui.model.customlayout
 
 		private const string BAD_ELEMENT = "Bad element type";
 
-		public static com.elrevia.tormelin.gui.util.Hashtable m_AttribsByTags;
+		public static com.elrevia.tormelin.gui.util.Hashtable m_AttribsByTags = new com.elrevia.tormelin.gui.util.Hashtable();
 
-		public static com.elrevia.tormelin.gui.util.Hashtable m_TypesByTags;
+		public static com.elrevia.tormelin.gui.util.Hashtable m_TypesByTags = new com.elrevia.tormelin.gui.util.Hashtable();
 
-		public static com.elrevia.tormelin.gui.util.Hashtable m_AttribsByTypes;
+		public static com.elrevia.tormelin.gui.util.Hashtable m_AttribsByTypes = new com.elrevia.tormelin.gui.util.Hashtable();
 
 		/// <summary>
 		/// Set only after every map has been filled. Each public lookup checks it before reading

@@ -73,6 +73,27 @@ namespace com.elrevia.tormelin.gui.model.customlayout {
     }
 
     /// <summary>
+    /// Finds the layout the extensions project holds for the item's type, or null when there is
+    /// none. A layout file that cannot be loaded gives the generic layout instead.
+    /// </summary>
+    public static ElementInfo findRendererInfo(ViewMember item) {
+      Folder extensionsFolder = getExtensionsProjectsFolder(item.getServer());
+      if (extensionsFolder == null) {
+        return null;
+      }
+      refreshFolder(extensionsFolder);
+      File layoutFile = locateLayoutFile(extensionsFolder, item.getType());
+      if (layoutFile == null) {
+        return null;
+      }
+      ElementInfo info = loadRendererFile(layoutFile);
+      if (info == null) {
+        info = loadGenericRendererFile(item.getType().getName());
+      }
+      return info;
+    }
+
+    /// <summary>
     /// Returns all the icons related to viewType. They are stored in files or projects/extension/projects - viewType + ".gif"
     /// </summary>
     /// <param name="type">The type of the objects the icon will be rendered for.</param>

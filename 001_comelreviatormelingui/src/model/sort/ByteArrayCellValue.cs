@@ -7,6 +7,7 @@ namespace com.elrevia.tormelin.gui.model.sort
     using com.tormelin;
 
     using java.lang;
+    using System = global::System;
     public class ByteArrayCellValue : com.elrevia.tormelin.gui.model.sort.CellValue
     {
         public ByteArrayCellValue(sbyte[] val, System.String display):base(val, display)

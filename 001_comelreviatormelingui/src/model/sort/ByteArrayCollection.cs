@@ -5,10 +5,41 @@ namespace com.elrevia.tormelin.gui.model.sort
 
     using com.tormelin;
     using java.lang;
+    using System = global::System;
     public class ByteArrayCollection : com.elrevia.tormelin.gui.model.sort.PropertySortCollection
     {
         private sbyte[][] m_dest;
         private bool m_ascending;
+
+        /// <summary>
+        /// A missing value, or one that cannot be read, is kept as an empty array.
+        /// </summary>
+        public ByteArrayCollection(ViewMemberList list, com.tormelin.Filter.Grouping info, Property prop) : base(list, info, prop)
+        {
+            m_ascending = info.isAscending();
+            int len = list.size();
+            m_dest = new sbyte[len][];
+            for (int i = 0; i < len; i++)
+            {
+                sbyte[] val = null;
+                try
+                {
+                    val = ((TypedResource) list.getAt(i)).getByteArrayValue(prop);
+                }
+                catch (System.Exception)
+                {
+                }
+                m_dest[i] = (val == null) ? new sbyte[0] : val;
+            }
+        }
+
+        public override void  reorder(Integer[] map)
+        {
+            sbyte[][] new_dest = new sbyte[map.Length][];
+            for (int i = 0; i < map.Length; i++)
+                new_dest[i] = m_dest[map[i].intValue()];
+            m_dest = new_dest;
+        }
 
         public override int compareDest(int x, int y)
         {

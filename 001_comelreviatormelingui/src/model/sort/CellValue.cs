@@ -7,6 +7,7 @@ namespace com.elrevia.tormelin.gui.model.sort
     using com.tormelin;
 
     using java.lang;
+    using System = global::System;
     /// <summary>
     /// This class wraps around objects with a display string.
     /// Its purpose is to be an 'exterior' sort value.

@@ -7,6 +7,7 @@ namespace com.elrevia.tormelin.gui.model.sort
     using com.tormelin;
     using com.tormelin.util;
     using java.lang;
+    using System = global::System;
     public class DoubleCollection : com.elrevia.tormelin.gui.model.sort.PropertySortCollection
     {
         private double[] m_dest;

@@ -8,6 +8,7 @@ namespace com.elrevia.tormelin.gui.model.sort
     using com.tormelin.util;
 
     using java.lang;
+    using System = global::System;
     /// <summary>
     /// Computes one int sort key per list row at construction. compareDest then compares those keys
     /// by row index.

@@ -43,7 +43,7 @@ namespace com.elrevia.gantry.gui.model {
 
     [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
     [JavaFlags(4227077)]
-    public override object MemberwiseClone() {
+    public virtual object MemberwiseClone() {
       ms.vjsharp.lang.ObjectImpl.clone(this);
       return base.MemberwiseClone();
     }

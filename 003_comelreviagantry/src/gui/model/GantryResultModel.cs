@@ -13,7 +13,7 @@ namespace com.elrevia.gantry.gui.model
 		private const string EMPTY = "";
 		
 		// Static fields
-		private static string URL_PREFIX;
+		private static string URL_PREFIX = "http://";
 		
 		private const string HASH = "#";
 		private const string TORMELIN = "TormeLin";

@@ -142,10 +142,10 @@ namespace com.elrevia.gantry.gui.model {
         /// <summary>
         /// Returns the first element with this name, or null when there is none.
         /// </summary>
-        private com.elrevia.tormelin.xml.XMLElement getTagInList(string tagname, com.elrevia.tormelin.xml.XMLElement[] list) {
+        private com.tormelin.xml.XMLElement getTagInList(string tagname, com.tormelin.xml.XMLElement[] list) {
             if (list.Length > 0) {
                 for (int i = 0; i < list.Length; i++) {
-                    com.elrevia.tormelin.xml.XMLElement element = list[i];
+                    com.tormelin.xml.XMLElement element = list[i];
                     if (com.ms.vjsharp.lang.StringImpl.equals(element.getName(), tagname)) {
                         return element;
                     }

@@ -5,6 +5,11 @@ namespace java.io
     {
         private readonly System.Text.StringBuilder m_buffer = new System.Text.StringBuilder();
 
+        public override void write(char[] cbuf, int off, int len)
+        {
+            m_buffer.Append(cbuf, off, len);
+        }
+
         public override void write(string s)
         {
             m_buffer.Append(s);

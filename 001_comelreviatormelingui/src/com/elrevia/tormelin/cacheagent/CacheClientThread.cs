@@ -90,5 +90,61 @@ namespace com.elrevia.tormelin.cacheagent
 		{
 			m_bStopping = true;
 		}
+		/// <summary>
+		/// Hands this thread a list of MD5s to fetch with the given connection; the thread
+		/// reports it is fetching until the list is done.
+		/// </summary>
+		public virtual void  startMD5Fetch(string serverGUID, CacheRequestList requestList, CacheClientCallback clientCallback, HTTPClient httpClient, string publicMD5List)
+		{
+			lock (m_requestLock)
+			{
+				m_serverGUID = serverGUID;
+				m_requestList = requestList;
+				m_clientCallback = clientCallback;
+				m_httpClient = httpClient;
+				m_publicMD5List = publicMD5List;
+				m_bFetching = true;
+				m_bHaveFetchRequest = true;
+				System.Threading.Monitor.PulseAll(m_requestLock);
+			}
+		}
+		/// <summary>
+		/// Signals start() that the thread runs, then serves fetch requests until stopThread;
+		/// the CacheClient waiting on the fetches is woken as each one ends.
+		/// </summary>
+		public override void  run()
+		{
+			lock (m_startLock)
+			{
+				m_bRunning = true;
+				System.Threading.Monitor.PulseAll(m_startLock);
+			}
+			while (!m_bStopping)
+			{
+				lock (m_requestLock)
+				{
+					if (!m_bHaveFetchRequest)
+						System.Threading.Monitor.Wait(m_requestLock, (int) SLEEP_WAIT_MILLI);
+					if (!m_bHaveFetchRequest)
+						continue;
+					m_bHaveFetchRequest = false;
+				}
+				m_bFetchStarted = true;
+				try
+				{
+					m_httpClient.fetchMD5List(m_serverGUID, m_requestList, m_clientCallback, m_publicMD5List);
+				}
+				finally
+				{
+					m_bFetchStarted = false;
+					lock (m_cacheClient)
+					{
+						m_bFetching = false;
+						System.Threading.Monitor.PulseAll(m_cacheClient);
+					}
+				}
+			}
+			m_bRunning = false;
+		}
 	}
 }

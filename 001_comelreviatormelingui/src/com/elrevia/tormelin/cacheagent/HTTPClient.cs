@@ -286,6 +286,106 @@ namespace com.elrevia.tormelin.cacheagent
 			return respCode;
 		}
 
+		/// <summary>
+		/// Reads the status line, e.g. "HTTP/1.1 200 OK", and returns its code; -1 at end of
+		/// stream or when the line is not a status line.
+		/// </summary>
+		private int readResponseLine()
+		{
+			System.String line = readLine();
+			if (m_bEOF)
+				return - 1;
+			System.String[] parts = com.ms.vjsharp.lang.StringImpl.trim(line).Split(' ');
+			if (parts.Length < 2 || !parts[0].StartsWith("HTTP/"))
+				return - 1;
+			try
+			{
+				return java.lang.Integer.parseInt(parts[1]);
+			}
+			catch (System.Exception)
+			{
+				return - 1;
+			}
+		}
+
+		private long getContentLength(Hashtable fields)
+		{
+			System.String value_Renamed = (System.String) fields.get(CONTENT_LENGTH);
+			try
+			{
+				return (value_Renamed == null) ? 0 : System.Int64.Parse(value_Renamed);
+			}
+			catch (System.Exception)
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// Asks the cache agent who it is; returns the fields of its answer, or null when it does
+		/// not answer.
+		/// </summary>
+		public virtual Hashtable pingCacheAgent()
+		{
+			Hashtable respHeaders = new Hashtable();
+			int respCode = sendRequest("/ping", "", "", respHeaders);
+			if (respCode != 200)
+			{
+				closeConnection();
+				return null;
+			}
+			m_contentLength = getContentLength(respHeaders);
+			Hashtable agentInfo = new Hashtable();
+			readBodyFields(agentInfo);
+			return agentInfo;
+		}
+
+		/// <summary>
+		/// Fetches the files of the public MD5s in the list (one per line) from the cache agent
+		/// for the server. The answer holds one part per file, each with its MD5, length and
+		/// compression fields before the content, which goes to the requests' receivers.
+		/// Requests left without content are marked failed.
+		/// </summary>
+		public virtual void  fetchMD5List(System.String serverGUID, CacheRequestList requestList, CacheClientCallback clientCallback, System.String publicMD5List)
+		{
+			m_serverGUID = serverGUID;
+			m_requestList = requestList;
+			m_clientCallback = clientCallback;
+			m_publicMD5List = publicMD5List;
+			Hashtable respHeaders = new Hashtable();
+			int respCode = sendRequest("/fetch?server=" + serverGUID, CONTENT_TYPE + ": text/plain\r\n", publicMD5List, respHeaders);
+			if (respCode != 200)
+			{
+				markAllFailed(CacheRequest.FailIOError);
+				return ;
+			}
+			int count = com.ms.vjsharp.lang.StringImpl.length(publicMD5List) / 34;
+			Hashtable partFields = new Hashtable();
+			for (int idx = 0; idx < count && !m_bEOF; idx++)
+			{
+				if (m_requestStopper != null && m_requestStopper.isRequestCancelled())
+				{
+					markAllFailed(CacheRequest.FailOther);
+					return ;
+				}
+				if (readEnvelopeFields(partFields))
+					break;
+				System.String publicMD5 = (System.String) partFields.get(CONTENT_MD5);
+				long length = getContentLength(partFields);
+				System.String compression = (System.String) partFields.get(COMPRESSION);
+				if (publicMD5 == null)
+					break;
+				if (length <= 0)
+				{
+					markMD5Failed(publicMD5, CacheRequest.FailNoSuchMD5);
+					continue;
+				}
+				storeMD5FromResponse(length, publicMD5, (compression == null || compression.Equals("0")) ? 0 : 1);
+			}
+			// Whatever the answer did not deliver has failed.
+			markAllFailed(CacheRequest.FailIOError);
+		}
+
 		private void  storeMD5FromResponse(long contentLength, System.String publicMD5, int compression)
 		{
 			java.util.Vector vector = m_requestList.getPublicMD5Vector(publicMD5);

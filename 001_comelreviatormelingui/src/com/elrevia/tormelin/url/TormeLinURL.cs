@@ -101,7 +101,7 @@ public class TormeLinURL
 
 	private URI m_uri = null;
 	private const bool DEFAULT_COMPRESSION = true;
-	private static Resolver ROOT_RESOLVER;
+	private static Resolver ROOT_RESOLVER = new RootResolver();
 
 	/// <summary> Allocate a tormelin URL based on the input string description.
 	/// </summary>

@@ -6,9 +6,9 @@ namespace com.elrevia.tormelin.url
 {
     public class TypeResolver : AbstractResolver
     {
-        private static Resolver PROPERTY_RESOLVER;
-        private static Resolver FILTER_RESOLVER;
-        private static Resolver QUERY_RESOLVER;
+        private static Resolver PROPERTY_RESOLVER = new PropertyResolver();
+        private static Resolver FILTER_RESOLVER = new FilterResolver();
+        private static Resolver QUERY_RESOLVER = new QueryResolver();
 
         public TypeResolver()
         {

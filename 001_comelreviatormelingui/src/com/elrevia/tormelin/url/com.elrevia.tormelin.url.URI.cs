@@ -288,9 +288,9 @@ namespace com.elrevia.tormelin.url
     [com.ms.vjsharp.cor.JavaInterfaces("1;com/elrevia/tormelin/url/Resolver;")]
     public class ViewResolver : Resolver
     {
-        private static Resolver ITEM_RESOLVER;
-        private static Resolver LABEL_RESOLVER;
-        private static Resolver PROMOTIONSTATE_RESOLVER;
+        private static Resolver ITEM_RESOLVER = new ItemResolver();
+        private static Resolver LABEL_RESOLVER = new LabelResolver();
+        private static Resolver PROMOTIONSTATE_RESOLVER = new PromotionStateResolver();
         
         public ViewResolver()
         {

@@ -1,0 +1,12 @@
+// Stand-in for the J# runtime (vjslib): com.ms.vjsharp.cor.JavaInterfacesAttribute, the marker the J#
+// compiler leaves on converted members; nothing reads it back.
+namespace com.ms.vjsharp.cor
+{
+    [System.AttributeUsage(System.AttributeTargets.All, AllowMultiple = false, Inherited = false)]
+    public sealed class JavaInterfacesAttribute : System.Attribute
+    {
+        public JavaInterfacesAttribute() { }
+
+        public JavaInterfacesAttribute(string interfaces) { }
+    }
+}

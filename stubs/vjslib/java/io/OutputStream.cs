@@ -1,0 +1,24 @@
+// Stand-in for the J# runtime (vjslib): java.io.OutputStream, bytes as J#'s signed bytes.
+namespace java.io
+{
+    public abstract class OutputStream
+    {
+        /// <summary>Writes the low eight bits of b.</summary>
+        public abstract void write(int b);
+
+        public virtual void write(sbyte[] b)
+        {
+            write(b, 0, b.Length);
+        }
+
+        public virtual void write(sbyte[] b, int off, int len)
+        {
+            for (int i = 0; i < len; i++)
+                write(b[off + i]);
+        }
+
+        public virtual void flush() { }
+
+        public virtual void close() { }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the J# runtime (vjslib): java.lang.Runnable.
+namespace java.lang
+{
+    public interface Runnable
+    {
+        void run();
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the J# runtime (vjslib): java.util.List.
+namespace java.util
+{
+    public interface List : Collection
+    {
+        object get(int index);
+
+        object set(int index, object element);
+
+        void add(int index, object element);
+
+        object remove(int index);
+
+        int indexOf(object o);
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the J# runtime (vjslib): java.util.Set.
+namespace java.util
+{
+    public interface Set : Collection
+    {
+    }
+}
