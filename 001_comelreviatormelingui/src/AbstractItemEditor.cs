@@ -310,7 +310,8 @@ namespace com.elrevia.tormelin.gui
       {
         // Get the collection of items contained in the panel
         int len = Controls.Count;
-        for (int i = 0; i < len; i++)
+        // Disposing a control removes it from Controls, so the loop runs from the last one down.
+        for (int i = len - 1; i >= 0; i--)
           {
             System.Windows.Forms.Control c = Controls[i];
             c.Dispose();

@@ -10,6 +10,7 @@ namespace com.elrevia.tormelin.gui
     using com.ms.vjsharp.cor;
     using com.ms.vjsharp.lang;
     using com.tormelin;
+    using ProcessItem = com.elrevia.tormelin.gui.model.ProcessItem;
     
     /// <summary>
     /// A component for displaying only the model options found in a CheckinFileModel.

@@ -42,7 +42,7 @@ namespace com.elrevia.tormelin.gui
 			replaced = Res.formatKey(source, temp_object_array);
 
 		    m_textBox.setAlwaysWrap(true);
-			m_textBox.set_Text(replaced);
+			m_textBox.Text = replaced;
 			if (!com.elrevia.tormelin.gui.model.LinkSupport.supportsTraces(((com.tormelin.TypedResource)m_item).getServer()))
 			{
 				m_linkItems.Visible = false;

@@ -7,6 +7,7 @@ namespace com.elrevia.tormelin.gui {
     using com.ms.vjsharp.cor;
     
     using System.Windows.Forms;
+    using Label = System.Windows.Forms.Label;
     using System.Drawing;
     
     // * CustomStaticControl is the model for a TormeLinLabel. The tag

@@ -4,6 +4,7 @@ namespace com.elrevia.tormelin.gui {
     using com.tormelin;
     
     using com.tormelin.util;
+    using BasicClientException = com.elrevia.tormelin.gui.model.BasicClientException;
     
     using java.text;
     

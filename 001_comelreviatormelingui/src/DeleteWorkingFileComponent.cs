@@ -36,7 +36,7 @@ namespace com.elrevia.tormelin.gui
 			
 			System.String msg = m_model.getConfirmationMessage(m_item, m_localOnly);
 			m_textBox.setAlwaysWrap(true);
-			m_textBox.set_Text(msg);
+			m_textBox.Text = msg;
 			
 			if (!m_model.showDeleteLocalConfirmation(m_item) || m_localOnly == true)
 				enclosingInstance.deleteWorkingFile.Visible = false;

@@ -622,6 +622,26 @@ namespace com.elrevia.tormelin.gui
       return;
 		}
 
+
+		/// <summary>
+		/// Extensions name the SDK release they were built with; they run only when its major and
+		/// minor numbers are those of the SDK this client runs with.
+		/// </summary>
+		public static bool canRunExtensions(string sdkVersion)
+		{
+			if (sdkVersion == null)
+				return false;
+			return getMajorMinor(sdkVersion).Equals(getMajorMinor(com.tormelin.BuildNumber.getBuildString()));
+		}
+
+		/// <summary>
+		/// "9.0.123" gives "9.0"; a version without a minor number is returned whole.
+		/// </summary>
+		private static string getMajorMinor(string version)
+		{
+			string[] parts = version.Trim().Split('.');
+			return (parts.Length < 2) ? parts[0] : parts[0] + "." + parts[1];
+		}
 		
 		/*
 		* This method returns a single item found on the system clipboard
@@ -659,7 +679,7 @@ namespace com.elrevia.tormelin.gui
 			{
 				// The conversion uses the whole list, so firstItemIndex is expected to index into
 				// that converted array.
-				Item[] items = list.toQuavaVioItems();
+				com.quavavio.tormelin.Items items = list.toQuavaVioItems();
 				return APEUtils.editItems(items, firstItemIndex, forceReadOnly);
 			}
 			

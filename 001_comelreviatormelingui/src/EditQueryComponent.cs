@@ -8,6 +8,7 @@ namespace com.elrevia.tormelin.gui
     using com.elrevia.tormelin.gui.model;
     using com.tormelin;
     using com.tormelin.util;
+    using Label = System.Windows.Forms.Label;
 
     public partial class EditQueryComponent : FormLayoutPanel, InputValidator, IButtonExtension
     {

@@ -80,9 +80,9 @@ namespace com.elrevia.tormelin.gui
 				messageLbl.Name = "message";
 				messageLbl.setAlwaysWrap(true);
 				if (message is System.String)
-					messageLbl.set_Text((System.String) message);
+					messageLbl.Text = (System.String) message;
 				else
-					messageLbl.set_Text(message.ToString());
+					messageLbl.Text = message.ToString();
 				ctrl=messageLbl;
 			}
 
@@ -203,7 +203,7 @@ namespace com.elrevia.tormelin.gui
 			
 			TextArea messageLabel = new TextArea();
 			messageLabel.setAlwaysWrap(true);
-			messageLabel.set_Text(message);
+			messageLabel.Text = message;
 			messageLabel.Name = "box";
 			
 			System.Windows.Forms.Control ctrl = messageLabel;

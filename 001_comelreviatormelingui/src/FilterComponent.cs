@@ -40,7 +40,7 @@ namespace com.elrevia.tormelin.gui
         private Filter m_copy = null;
         private com.tormelin.View m_view = null;
         private FilterAndQueryManager m_manager = null;
-        private ErrorHandler m_handler = null;
+        private ErrorHandlerImpl m_handler = null;
         /// <summary>
         /// Guards rowChanged while the list is rebuilt or reselected from code. While it is set, a
         /// row change does not write the previous filter's edits back through updateFilter. Every

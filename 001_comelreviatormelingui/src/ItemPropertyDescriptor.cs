@@ -14,6 +14,16 @@ namespace com.elrevia.tormelin.gui
         private Property m_prop;
         private Filter.Grouping m_info;
 
+        /// <summary>
+        /// The column is named by the property's display name, which the grid shows as its header.
+        /// </summary>
+        public ItemPropertyDescriptor(Property prop, Filter.Grouping info)
+            : base(prop == null ? "" : prop.getDisplayName(), null)
+        {
+            m_prop = prop;
+            m_info = info;
+        }
+
         public override bool CanResetValue(System.Object o)
         {
             return false;

@@ -108,6 +108,23 @@ namespace com.elrevia.tormelin.gui
 		}
 
 		/* ------------------------------------------------------------------
+		 * registerControl(c: Control): void	
+		 * @param c
+		 * @return void
+		 * ------------------------------------------------------------------*/
+		public virtual void registerControl(System.Windows.Forms.Control c)
+		{
+			// A control is hooked once, however often it is registered, so removeControl
+			// unhooks it fully.
+			if (!m_registered.contains(c))
+			{
+				m_registered.addElement(c);
+				c.KeyDown += m_keyEventHandler;
+				c.KeyPress += m_keyPressHandler;
+			}
+		}
+
+		/* ------------------------------------------------------------------
 		 * removeControl(c: Control): void	
 		 * @param c
 		 * @return void

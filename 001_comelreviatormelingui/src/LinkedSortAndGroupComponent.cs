@@ -31,7 +31,7 @@ namespace com.elrevia.tormelin.gui
 				com.tormelin.Property prop = sortInfo.getProperty();
 				// A property missing from the list falls back to index 0, the blank entry at the
 				// top of the combo; found properties are shifted by one past it.
-				int propIndex = m_props.indexOf(prop);
+				int propIndex = m_props.IndexOf(prop);
 				if (propIndex >= 0)
 					this.m_sortBy[i].SelectedIndex = propIndex + 1;
 				else
@@ -64,7 +64,7 @@ namespace com.elrevia.tormelin.gui
 				int propIndex = this.m_sortBy[i].SelectedIndex;
 				// Minus one undoes the blank first entry; a non-zero index never goes below zero
 				// here.
-				com.tormelin.Property prop = (com.tormelin.Property) m_props.elementAt(propIndex - 1);
+				com.tormelin.Property prop = (com.tormelin.Property) m_props[propIndex - 1];
 				int propID = prop.getID();
 				bool isGroup = this.m_groupBy[i].Checked;
 				bool isAscending = this.m_asc[i].Checked;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.ComponentModel;
 using com.tormelin;
 using System.Windows.Forms;
+using Label = System.Windows.Forms.Label;
 using System.Runtime;
 using com.ms.vjsharp.lang;
 using System.Runtime.CompilerServices;

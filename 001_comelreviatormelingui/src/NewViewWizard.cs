@@ -271,7 +271,7 @@ namespace com.elrevia.tormelin.gui
             catch (Exception cause)
             {
                 ErrorHandler handler = new ErrorHandlerImpl(this);
-                UserInput.showError(handler, cause);
+                UserInput.showError(handler, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(cause));
                 return false;
             }
         }

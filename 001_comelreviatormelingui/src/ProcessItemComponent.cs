@@ -331,19 +331,19 @@ namespace com.elrevia.tormelin.gui
 					{
 						m_handler.handleMessage(null,
 							com.elrevia.tormelin.gui.model.ProcessItem.getProcessItemErrorMsg(),
-							null, 0, 0, MessageBoxButtons.OKCancel);
+							null, 0, 0, (int) MessageBoxButtons.OKCancel);
 					}
 				}
 				else
 				{
 					m_handler.handleMessage(null, Res.getString(ResIDs.SELECT_PROCESS_ITEM_WARNING_MESSAGE),
-						null, 0, 0, MessageBoxButtons.OKCancel);
+						null, 0, 0, (int) MessageBoxButtons.OKCancel);
 				}
 			}
 			else
 			{
 				m_handler.handleMessage(null, Res.getString(ResIDs.NO_VALID_TYPES_WARNING_MESSAGE),
-					null, 0, 0,	MessageBoxButtons.OKCancel);
+					null, 0, 0,	(int) MessageBoxButtons.OKCancel);
 			}
 			return false;
 		}

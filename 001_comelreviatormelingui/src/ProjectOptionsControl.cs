@@ -5,6 +5,7 @@ using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
 using com.tormelin;
+using Label = System.Windows.Forms.Label;
 
 namespace com.elrevia.tormelin.gui
 {

@@ -309,7 +309,7 @@ namespace com.elrevia.tormelin.gui
 				if (removedObj != null)
 				{
 					com.elrevia.tormelin.gui.model.ErrorHandlerOption[] options = new com.elrevia.tormelin.gui.model.ErrorHandlerOption[]{com.elrevia.tormelin.gui.model.ErrorHandlerOption.YES, com.elrevia.tormelin.gui.model.ErrorHandlerOption.NO};
-					com.elrevia.tormelin.gui.model.ErrorHandlerOption option = m_handler.handleMessage(null, Res.formatKey(ResIDs.DELETE_ENUM_VALUE_CONFIRM_MSG, new System.Object[]{removedObj.ToString()}), options, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.DIALOG_TYPE_CONFIRM, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.SEVERITY_MINOR, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.ICON_TYPE_INFO);
+					com.elrevia.tormelin.gui.model.ErrorHandlerOption option = m_handler.handleMessage(null, Res.formatKey(ResIDs.DELETE_ENUM_VALUE_CONFIRM_MSG, new System.Object[]{removedObj.ToString()}), options, 1, 1, com.elrevia.tormelin.gui.model.ErrorHandler.INFORMATION);
 					if (option == com.elrevia.tormelin.gui.model.ErrorHandlerOption.YES)
 					{
 						// fixDefaultCombo follows the removal, so a deleted default falls back to
@@ -338,11 +338,11 @@ namespace com.elrevia.tormelin.gui
 					// changes.
 					if (disabledObj.Equals(m_defaultBox.SelectedItem))
 					{
-						m_handler.handleMessage(null, Res.formatKey(ResIDs.DEFAULT_ENUM_DISABLED_ERROR_MSG, new System.Object[]{disabledObj.ToString()}), null, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.DIALOG_TYPE_ALERT, 0, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.ICON_TYPE_ERROR);
+						m_handler.handleMessage(null, Res.formatKey(ResIDs.DEFAULT_ENUM_DISABLED_ERROR_MSG, new System.Object[]{disabledObj.ToString()}), null, 0, 0, com.elrevia.tormelin.gui.model.ErrorHandler.ERROR);
 						return ;
 					}
 					com.elrevia.tormelin.gui.model.ErrorHandlerOption[] options = new com.elrevia.tormelin.gui.model.ErrorHandlerOption[]{com.elrevia.tormelin.gui.model.ErrorHandlerOption.YES, com.elrevia.tormelin.gui.model.ErrorHandlerOption.NO};
-					com.elrevia.tormelin.gui.model.ErrorHandlerOption option = m_handler.handleMessage(null, Res.formatKey(ResIDs.DISABLE_ENUM_CONFIRM_MSG, new System.Object[]{disabledObj.ToString()}), options, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.DIALOG_TYPE_ALERT, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.SEVERITY_MINOR, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.ICON_TYPE_WARNING);
+					com.elrevia.tormelin.gui.model.ErrorHandlerOption option = m_handler.handleMessage(null, Res.formatKey(ResIDs.DISABLE_ENUM_CONFIRM_MSG, new System.Object[]{disabledObj.ToString()}), options, 1, 1, com.elrevia.tormelin.gui.model.ErrorHandler.WARNING);
 					if (option == com.elrevia.tormelin.gui.model.ErrorHandlerOption.YES)
 					{
 						((com.tormelin.EnumeratedValue) disabledObj).setEnabled(false);
@@ -368,7 +368,7 @@ namespace com.elrevia.tormelin.gui
 				if (enabledObj != null)
 				{
 					com.elrevia.tormelin.gui.model.ErrorHandlerOption[] options = new com.elrevia.tormelin.gui.model.ErrorHandlerOption[]{com.elrevia.tormelin.gui.model.ErrorHandlerOption.YES, com.elrevia.tormelin.gui.model.ErrorHandlerOption.NO};
-					com.elrevia.tormelin.gui.model.ErrorHandlerOption option = m_handler.handleMessage(null, Res.formatKey(ResIDs.ENABLE_ENUM_CONFIRM_MSG, new System.Object[]{enabledObj.ToString()}), options, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.DIALOG_TYPE_ALERT, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.SEVERITY_MINOR, com.elrevia.tormelin.gui.model.ErrorHandler.__Fields.ICON_TYPE_WARNING);
+					com.elrevia.tormelin.gui.model.ErrorHandlerOption option = m_handler.handleMessage(null, Res.formatKey(ResIDs.ENABLE_ENUM_CONFIRM_MSG, new System.Object[]{enabledObj.ToString()}), options, 1, 1, com.elrevia.tormelin.gui.model.ErrorHandler.WARNING);
 					if (option == com.elrevia.tormelin.gui.model.ErrorHandlerOption.YES)
 					{
 						((com.tormelin.EnumeratedValue) enabledObj).setEnabled(true);

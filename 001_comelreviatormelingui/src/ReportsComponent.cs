@@ -345,7 +345,7 @@ namespace com.elrevia.tormelin.gui
 				// Clearing launch makes isValidInput return false. The error is already reported
 				// here, so the caller shows no second message.
 				launch = false;
-				m_handler.handleError(null, null, e, null, null, com.elrevia.tormelin.gui.model.ErrorHandler.FATAL_WAIT);
+				m_handler.handleError(null, null, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e), null, null, 0, 0, com.elrevia.tormelin.gui.model.ErrorHandler.ERROR);
 		    }
 		}
 
@@ -359,14 +359,14 @@ namespace com.elrevia.tormelin.gui
 		{
 			if (reportsList.SelectedItem == null)
 			{
-				m_handler.handleMessage(null, Res.getString(ResIDs.NO_TEMPLATE_SELECTED_ERROR_MSG), null, com.elrevia.tormelin.gui.model.ErrorHandler.NO_ERROR, com.elrevia.tormelin.gui.model.ErrorHandler.NO_WAIT);
+				m_handler.handleMessage(null, Res.getString(ResIDs.NO_TEMPLATE_SELECTED_ERROR_MSG), null, 0, 0, com.elrevia.tormelin.gui.model.ErrorHandler.WARNING);
 				return false;
 			}
 			// The placeholder entry shown when no templates exist is itself selectable, so it must
 			// be rejected like an empty selection.
 			if (reportsList.SelectedItem.Equals(Res.getString(ResIDs.NO_REPORTS_AVAILABLE_TEXT)))
 			{
-				m_handler.handleMessage(null, Res.getString(ResIDs.NO_REPORTS_AVAILABLE_ERROR_MSG), null, com.elrevia.tormelin.gui.model.ErrorHandler.NO_ERROR, com.elrevia.tormelin.gui.model.ErrorHandler.NO_WAIT);
+				m_handler.handleMessage(null, Res.getString(ResIDs.NO_REPORTS_AVAILABLE_ERROR_MSG), null, 0, 0, com.elrevia.tormelin.gui.model.ErrorHandler.WARNING);
 				return false;
 			}
 			// Input counts as valid only if generation leaves launch set. Only then is the output
@@ -383,7 +383,7 @@ namespace com.elrevia.tormelin.gui
 		    }
 		    catch (Exception e)
 		    {
-				m_handler.handleError(null, null, e, null, null, com.elrevia.tormelin.gui.model.ErrorHandler.FATAL_WAIT);
+				m_handler.handleError(null, null, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e), null, null, 0, 0, com.elrevia.tormelin.gui.model.ErrorHandler.ERROR);
 		    }
 		    return false;
 		}

@@ -130,12 +130,12 @@ namespace com.elrevia.tormelin.gui
             m_area = new TextArea();
             if (m_tree.canExpand())
             {
-                m_area.set_Text(Res.getString(ResIDs.SELECT_PROJECT_TO_OPEN_NOTE));
+                m_area.Text = Res.getString(ResIDs.SELECT_PROJECT_TO_OPEN_NOTE);
                 isCreateProjectOperation = false;
             }
             else
             {
-                m_area.set_Text(Res.getString(ResIDs.SELECT_SERVER_TO_STORE_NOTE));
+                m_area.Text = Res.getString(ResIDs.SELECT_SERVER_TO_STORE_NOTE);
                 isCreateProjectOperation = true;
             }
             m_area.Name = "m_area";
@@ -474,7 +474,7 @@ namespace com.elrevia.tormelin.gui
         /// </summary>
         public virtual void disconnectServers(Server[] servers)
         {
-            ServerTreeNode rootNode = m_tree.getRootNode();
+            System.Windows.Forms.TreeNode rootNode = (System.Windows.Forms.TreeNode) m_tree.getRootNode();
             int count = rootNode.Nodes.Count;
             for (int i = 0; i < count; i++)
             {

@@ -313,7 +313,7 @@ public class SortAndGroupComponent : FormLayoutControl
 		return;
 	}
 
-	public void setSelectedInfo( com.tormelin.Filter.Grouping[] info )
+	public virtual void setSelectedInfo( com.tormelin.Filter.Grouping[] info )
 	{
 		bool asc = true;
 		for (int i = 0; i < info.Length; ++i)
@@ -341,7 +341,7 @@ public class SortAndGroupComponent : FormLayoutControl
 		return;
 	}
 
-	public com.tormelin.Filter.Grouping[] getSelectedInfo()
+	public virtual com.tormelin.Filter.Grouping[] getSelectedInfo()
 	{
 		// Only the leading run of filled levels is exported. The first "none" ends the list, so
 		// zero filled levels gives an empty array.

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 #region using directives
 
 using com.tormelin;
+using Label = System.Windows.Forms.Label;
 using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;

@@ -110,7 +110,8 @@ namespace com.elrevia.tormelin.gui
 			keyActionManager.registerControl(this);
 			this.KeyPreview = true;
 
-			this.showSplashScreen() ;
+			if (!this.m_options.hasOption(NOSPLASH_OPTION))
+				this.showSplashScreen() ;
 
 			this.InitializeComponent() ;
 

@@ -34,7 +34,7 @@ namespace com.elrevia.tormelin.gui
 			m_engine = new FormLayoutEngine();			
 		}
 
-		public PasswordAuthentication getPasswordAuthentication(PasswordAuthenticatorContext context)
+		public virtual PasswordAuthentication getPasswordAuthentication(PasswordAuthenticatorContext context)
 		{										
 			// Controls are recreated on each call, so handlers added below never pile up on an
 			// earlier combo.

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using com.tormelin;
+using Label = System.Windows.Forms.Label;
 using com.elrevia.tormelin.gui.model;
 
 namespace com.elrevia.tormelin.gui

@@ -73,7 +73,7 @@ namespace com.elrevia.tormelin.gui
 			
 			// The password boxes start 6 pixels right of whichever label is wider, so both boxes
 			// line up after the longer caption.
-			System.String textAlignment = com.elrevia.tormelin.gui.model.UIUtils.
+			System.String textAlignment = com.elrevia.tormelin.gui.UIUtils.
 				largestLength(new System.Windows.Forms.Control[] {lblPassword, lblConfirm});
 			
 			thisObj.layoutControl(chooserControl,

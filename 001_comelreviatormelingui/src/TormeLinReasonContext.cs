@@ -36,7 +36,7 @@ namespace com.elrevia.tormelin.gui
 			TormeLinReasonContext thisObj = this;
 			this.m_handler = new ErrorHandlerImpl(this);
 			
-			this.m_owner = com.elrevia.tormelin.gui.model.UIUtils.findControlWindow(parent);
+			this.m_owner = com.elrevia.tormelin.gui.UIUtils.findControlWindow(parent);
 			
 			InitializeComponent();
 			

@@ -535,7 +535,7 @@ namespace com.elrevia.tormelin.gui
             public virtual bool isValidInput()
             {
                 // The name need not differ from the other labels' names.
-                if (!fLec.trySave(false))
+                if (!fLec.save())
                     return false;
                 saveOccurred[0] = true;
                 return true;
@@ -559,7 +559,7 @@ namespace com.elrevia.tormelin.gui
 
             public virtual bool isValidInput()
             {
-                if (!fLec.trySave(false))
+                if (!fLec.save())
                     return false;
                 int[] labelIDs = _Enclosing.getSelectedIDs();
                 _Enclosing.refreshLabels();

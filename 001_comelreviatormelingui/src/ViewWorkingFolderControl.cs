@@ -7,6 +7,7 @@ using com.elrevia.tormelin.gui.model.action;
 using com.elrevia.tormelin.gui.view;
 using com.elrevia.tormelin.gui;
 using com.tormelin;
+using Label = System.Windows.Forms.Label;
 
 namespace com.elrevia.tormelin.gui
 {

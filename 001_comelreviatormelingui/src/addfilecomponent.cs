@@ -9,6 +9,7 @@ namespace com.elrevia.tormelin.gui
 	using com.elrevia.tormelin;
 	using com.elrevia.tormelin.gui.model;
 	using com.elrevia.tormelin.gui.model.action;
+	using ProcessItem = com.elrevia.tormelin.gui.model.ProcessItem;
 	
 	//<summary>
 	//class AddFileComponent

@@ -39,13 +39,23 @@ namespace tests.plugin
 			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + standIn() + "\" -port " + port);
 			start.UseShellExecute = false;
 			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
 			start.EnvironmentVariables["TORMELIN_SERVER_HOME"] = home;
 			m_service = Process.Start(start);
-			Assert.StartsWith("Listening", m_service.StandardOutput.ReadLine() ?? "exited");
-
-			m_searcher = new FullTextSearcher();
-			m_searcher.setURL("127.0.0.1:" + port);
-			Assert.True(m_searcher.validateCredentials("Administrator", "Administrator"));
+			m_service.BeginErrorReadLine();
+			try
+			{
+				Assert.StartsWith("Listening", m_service.StandardOutput.ReadLine() ?? "exited");
+				m_searcher = new FullTextSearcher();
+				m_searcher.setURL("127.0.0.1:" + port);
+				Assert.True(m_searcher.validateCredentials("Administrator", "Administrator"));
+			}
+			catch (Exception)
+			{
+				// xunit does not dispose a class whose constructor failed.
+				Dispose();
+				throw;
+			}
 		}
 
 		public void Dispose()
@@ -63,7 +73,7 @@ namespace tests.plugin
 
 		private static string standIn([CallerFilePath] string source = null)
 		{
-			return Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "fulltext", "bin", "Debug", "net48", "fulltext-search.exe");
+			return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "fulltext", "bin", "Debug", "net48", "fulltext-search.exe"));
 		}
 
 		/// <summary>A project whose root folder holds a.txt and b.txt with these contents.</summary>

@@ -47,6 +47,16 @@ namespace com.elrevia.tormelin.gui.model
             m_prop = (com.tormelin.EnumeratedProperty) prop;
         }
         
+        /// <summary> Basic constructor for a single initial value.</summary>
+        public EnumPropertyEditorModel(com.tormelin.Property prop, int initialValue):this(prop, new int[]{initialValue}, false)
+        {
+        }
+
+        /// <summary> Single initial value, sorting the enumerated values if asked.</summary>
+        public EnumPropertyEditorModel(com.tormelin.Property prop, int initialValue, bool sort):this(prop, new int[]{initialValue}, sort)
+        {
+        }
+
         /// <summary> Constructor that lets you specify whether to sort the enumerated values.
         /// 
         /// </summary>

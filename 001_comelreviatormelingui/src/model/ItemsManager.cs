@@ -6,7 +6,6 @@ namespace com.elrevia.tormelin.gui.model
 	using Audit = com.tormelin.Audit;
 	using Filter = com.tormelin.Filter;
 	using Item = com.tormelin.Item;
-	using NotesFolder = com.tormelin.NotesFolder;
 	using ObjectProperty = com.tormelin.ObjectProperty;
 	using Property = com.tormelin.Property;
 	using PropertyCollection = com.tormelin.PropertyCollection;

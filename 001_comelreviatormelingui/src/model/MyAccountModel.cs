@@ -3,7 +3,6 @@ using System;
 namespace com.elrevia.tormelin.gui.model
 {
     using Group = com.tormelin.Group;
-    using PropertyNames = com.tormelin.PropertyNames;
     using User = com.tormelin.User;
     using QuickSort = com.tormelin.util.QuickSort;
     using SortCompare = com.tormelin.util.SortCompare;

@@ -4,10 +4,6 @@ namespace com.elrevia.tormelin.gui.model
 {
 	
 	using IEnumeratedValue = com.tormelin.IEnumeratedValue;
-	using ITypedResource = com.tormelin.ITypedResource;
-	using NoSuchItemException = com.tormelin.NoSuchItemException;
-	using ObjectNotFoundException = com.tormelin.ObjectNotFoundException;
-	using ResNames = com.tormelin.ResNames;
 	using Task = com.tormelin.Task;
 	using TaskDependency = com.tormelin.TaskDependency;
 	using IconInfo = com.elrevia.tormelin.gui.view.IconInfo;

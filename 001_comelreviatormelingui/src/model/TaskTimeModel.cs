@@ -2,7 +2,6 @@ using System;
 
 namespace com.elrevia.tormelin.gui.model
 {
-	using ResNames = com.tormelin.ResNames;
 	using Task = com.tormelin.Task;
 	using DateTime = com.tormelin.util.DateTime;
 

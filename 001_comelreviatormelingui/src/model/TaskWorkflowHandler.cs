@@ -4,10 +4,7 @@ using System.Windows.Forms;
 namespace com.elrevia.tormelin.gui.model
 {
 	using IEnumeratedValue = com.tormelin.IEnumeratedValue;
-	using IPropertyCollection = com.tormelin.IPropertyCollection;
-	using ITypedResource = com.tormelin.ITypedResource;
 	using EnumeratedProperty = com.tormelin.EnumeratedProperty;
-	using ResNames = com.tormelin.ResNames;
 	using Task = com.tormelin.Task;
 	using EnumeratedValue = com.tormelin.EnumeratedValue;
 	using Type = com.tormelin.Type;

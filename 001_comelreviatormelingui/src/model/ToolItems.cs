@@ -76,6 +76,14 @@ namespace com.elrevia.tormelin.gui.model
 		/// IViewMember.getHistory.viewOfThorough.
 		/// </summary>
 		public const int SAME_TIP = 4;
+		/// <summary> A representation constant: the items come from a local (working
+		/// folder) query, so a single file is compared with its working file.
+		/// </summary>
+		public const int WORKING = 5;
+		/// <summary> A representation constant: the items come from a repository query,
+		/// so of two files the second one's working file is the one compared.
+		/// </summary>
+		public const int REMOTE = 6;
 		
 		/// <summary>
 		/// A list of the items to be displayed in HistoryTable.
@@ -116,9 +124,9 @@ namespace com.elrevia.tormelin.gui.model
 			if (items == null)
 				throw new java.lang.IllegalArgumentException("no items");
 			
-			// Only 0..4 (UNRELATED through SAME_TIP) are accepted. A new constant above SAME_TIP
+			// Only 0..6 (UNRELATED through REMOTE) are accepted. A new constant above REMOTE
 			// needs this bound raised.
-			if (sourceType < UNRELATED || sourceType > SAME_TIP)
+			if (sourceType < UNRELATED || sourceType > REMOTE)
 				throw new java.lang.IllegalArgumentException("unknown sourceType");
 			
 			m_items = items;

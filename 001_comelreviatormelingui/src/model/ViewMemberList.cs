@@ -61,6 +61,19 @@ namespace com.elrevia.tormelin.gui.model
 			base.setReadOnly(true);
 		}
 
+		/// <summary>
+		/// The index of the member itself (not an equal one), or -1 if it is not in the list.
+		/// </summary>
+		public virtual int positionOf(object vm)
+		{
+			for (int i = 0; i < size(); i++)
+			{
+				if (@get(i) == vm)
+					return i;
+			}
+			return -1;
+		}
+
 		public virtual bool addValid(object obj)
 		{
 		    // Only ViewMember instances are added; any other object, or a failed add, returns

@@ -5,10 +5,7 @@ using com.elrevia.tormelin.gui.view;
 
 namespace com.elrevia.tormelin.gui.model
 {
-	using ObjectCollection = com.tormelin.ObjectCollection;
 
-	using Chronicle = com.tormelin.Chronicle;
-	using Event = com.tormelin.Event;
 	using Folder = com.tormelin.Folder;
 	using File = com.tormelin.File;
 

@@ -107,6 +107,10 @@ namespace com.tormelin
 		partial void fileCheckedIn(File file, bool added);
 		/// <summary>For sdk-process: the manager committed (change package and the like).</summary>
 		partial void committed();
+		/// <summary>For sdk-process: one queued operation ("move", "share", "remove") was done on
+		/// commit; <paramref name="result"/> is the item it produced (the share, the moved item)
+		/// or null for a removal.</summary>
+		partial void itemCommitted(string verb, Item item, Item result, Folder target);
 
 		internal CheckinManager(View view)
 		{
@@ -354,6 +358,7 @@ namespace com.tormelin
 				Item item = (Item) op[1];
 				Folder target = (Folder) op[2];
 				bool local = (bool) op[3];
+				Item result = null;
 				switch ((string) op[0])
 				{
 					case "move":
@@ -366,9 +371,10 @@ namespace com.tormelin
 							if (!System.IO.File.Exists(newPath))
 								System.IO.File.Move(oldPath, newPath);
 						}
+						result = item;
 						break;
 					case "share":
-						item.shareTo(target);
+						result = item.shareTo(target);
 						break;
 					case "remove":
 						if (local && item is File)
@@ -376,6 +382,7 @@ namespace com.tormelin
 						item.remove();
 						break;
 				}
+				itemCommitted((string) op[0], item, result, target);
 			}
 			m_queued.Clear();
 			committed();

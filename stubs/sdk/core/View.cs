@@ -130,7 +130,11 @@ namespace com.tormelin
 					return View.revisionAt(obj, m_time);
 				case LABEL:
 				case STATE:
-					Record label = repo.get(m_kind == LABEL ? m_id : repo.get(m_id) == null ? 0 : repo.get(m_id).num("Label"));
+					Record state = m_kind == STATE ? repo.get(m_id) : null;
+					// A promotion state with no label stands for the current revisions.
+					if (state != null && state.num("Label") == 0)
+						return obj.values;
+					Record label = repo.get(m_kind == LABEL ? m_id : state == null ? 0 : state.num("Label"));
 					if (label == null)
 						return null;
 					int rev = Labels.attachedRevision(label, obj.id);

@@ -693,6 +693,12 @@ namespace com.tormelin
 			return getID();
 		}
 
+		/// <summary>The item's type (an item type).</summary>
+		public new virtual Item.Type getType()
+		{
+			return (Item.Type) base.getType();
+		}
+
 		public virtual Folder getParentFolder()
 		{
 			if (m_record == null)
@@ -811,23 +817,34 @@ namespace com.tormelin
 			return "ParentID";
 		}
 
-		/// <summary>The item id of the parent item, -1 for a top-level one.</summary>
+		/// <summary>The object id of the parent item, -1 for a top-level one.</summary>
 		public virtual int getParentID()
 		{
 			object v = raw(parentProperty());
 			return v == null ? -1 : System.Convert.ToInt32(v);
 		}
 
-		/// <summary>Makes the item a child of another item of its type (stored now).</summary>
+		/// <summary>Makes the item a child of another item of its type (stored now). Parents are
+		/// named by object id.</summary>
 		public virtual void moveTo(TreeItem parent)
 		{
-			if (parent != null && parent.getID() == getID())
-				throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "An item can't be its own parent.");
-			for (TreeItem p = parent; p != null; p = p.getParentID() == -1 ? null : getView().findViewMember(getType(), p.getParentID()) as TreeItem)
-				if (p.getID() == getID())
-					throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "An item can't be moved below one of its own children.");
-			stage(parentProperty(), parent == null ? -1 : parent.getID());
+			for (TreeItem p = parent; p != null; p = p.parentItem())
+				if (p.getObjectID() == getObjectID())
+					throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "An item can't be moved below itself or one of its own children.");
+			stage(parentProperty(), parent == null ? -1 : parent.getObjectID());
 			update();
+		}
+
+		/// <summary>The parent item in this item's view, or null.</summary>
+		internal TreeItem parentItem()
+		{
+			int parent = getParentID();
+			if (parent <= 0 || m_record == null)
+				return null;
+			foreach (Record m in repo().find(KIND, "Object", parent))
+				if (m.num("View") == m_record.num("View") && !m.flag("Deleted"))
+					return getView().wrapMember(m) as TreeItem;
+			return null;
 		}
 
 		public virtual TreeItem[] getChildren()
@@ -838,8 +855,8 @@ namespace com.tormelin
 				{
 					if (m.type != m_record.type || m.flag("Deleted"))
 						continue;
-					TreeItem child = m_server.wrap(m) as TreeItem;
-					if (child != null && child.getParentID() == getID())
+					TreeItem child = getView().wrapMember(m) as TreeItem;
+					if (child != null && child.getParentID() == getObjectID())
 						list.Add(child);
 				}
 			return (TreeItem[]) list.ToArray(typeof(TreeItem));

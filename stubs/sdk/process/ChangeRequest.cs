@@ -91,30 +91,14 @@ namespace com.tormelin
 			ProcessSchema.applyDefaults(this);
 		}
 
-		public virtual int getNumber()
-		{
-			return intValue("ChangeNumber");
-		}
-
 		public virtual string getSynopsis()
 		{
 			return stringValue("Synopsis") ?? "";
 		}
 
-		public virtual void setSynopsis(string synopsis)
-		{
-			stage("Synopsis", synopsis);
-		}
-
 		public virtual void setStatus(Status status)
 		{
 			stage("Status", status.getCode());
-		}
-
-		public virtual User getResponsibility()
-		{
-			object id = raw("Responsibility");
-			return id == null ? null : m_server.findUser(System.Convert.ToInt32(id));
 		}
 
 		public virtual void setResponsibility(User user)

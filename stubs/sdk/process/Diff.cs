@@ -40,7 +40,7 @@ namespace com.tormelin.diff
 	/// One changed block: source elements [m_sourceStart, m_sourceStart + m_sourceLength) become
 	/// target elements [m_targetStart, m_targetStart + m_targetLength); positions are 0-based here.
 	/// </summary>
-	public class Edit
+	internal class Edit
 	{
 		internal int m_sourceStart;
 		internal int m_sourceLength;

@@ -278,7 +278,7 @@ namespace com.tormelin.store
 			Schema.defineProperty(repo, "ChangePackage", "CommittedTime", "Committed Time", Schema.DATETIME, "Calculated", "server", "UserModifiable", false);
 			Schema.defineProperty(repo, "ChangePackage", "ChangeCount", "Change Count", Schema.INTEGER, "Calculated", "server", "UserModifiable", false);
 
-			Schema.defineProperty(repo, "Change", "ChangePackageID", "Change Package", Schema.INTEGER, "UserModifiable", false);
+			Schema.defineProperty(repo, "Change", "ChangePackageID", "Change Package", Schema.OBJECT, "TypeOfValue", "ChangePackage", "UserModifiable", false);
 			Schema.defineProperty(repo, "Change", "ChangeType", "Change Type", Schema.INTEGER, "UserModifiable", false);
 			Schema.defineProperty(repo, "Change", "ItemType", "Item Type", Schema.TEXT, "UserModifiable", false);
 			Schema.defineProperty(repo, "Change", "CreatedTime", "Created Time", Schema.DATETIME, "UserModifiable", false);

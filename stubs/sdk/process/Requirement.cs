@@ -8,15 +8,15 @@ namespace com.tormelin
 	{
 		public sealed partial class Status : EnumeratedValue, IEnumeratedValue
 		{
-			public static readonly Status SUBMITTED = new Status(0, "Submitted", false);
-			public static readonly Status PENDING = new Status(1, "Pending", false);
-			public static readonly Status ACCEPTED = new Status(2, "Accepted", false);
-			public static readonly Status DRAFT = new Status(3, "Draft", false);
-			public static readonly Status DEFERRED = new Status(4, "Deferred", true);
-			public static readonly Status REVIEW = new Status(5, "Review", false);
+			internal static readonly Status SUBMITTED = new Status(0, "Submitted", false);
+			internal static readonly Status PENDING = new Status(1, "Pending", false);
+			internal static readonly Status ACCEPTED = new Status(2, "Accepted", false);
+			internal static readonly Status DRAFT = new Status(3, "Draft", false);
+			internal static readonly Status DEFERRED = new Status(4, "Deferred", true);
+			internal static readonly Status REVIEW = new Status(5, "Review", false);
 			public static readonly Status COMPLETE = new Status(6, "Complete", true);
-			public static readonly Status READY_FOR_CCB = new Status(7, "Ready for CCB", false);
-			public static readonly Status REJECTED = new Status(8, "Rejected", true);
+			internal static readonly Status READY_FOR_CCB = new Status(7, "Ready for CCB", false);
+			internal static readonly Status REJECTED = new Status(8, "Rejected", true);
 			public static readonly Status APPROVED = new Status(9, "Approved", false);
 
 			internal static readonly Status[] ALL = new Status[] { SUBMITTED, PENDING, ACCEPTED, DRAFT, DEFERRED, REVIEW, COMPLETE, READY_FOR_CCB, REJECTED, APPROVED };

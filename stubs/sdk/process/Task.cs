@@ -111,6 +111,11 @@ namespace com.tormelin
 			return base.computed(name, out found);
 		}
 
+		public new virtual Task.Type getType()
+		{
+			return (Task.Type) base.getType();
+		}
+
 		public virtual Properties getProperties()
 		{
 			return new Properties(getType().getProperties());
@@ -318,7 +323,7 @@ namespace com.tormelin
 	{
 		internal const string KIND = "workrecord";
 
-		public new partial class Type : com.tormelin.Type
+		public partial class Type : com.tormelin.Type
 		{
 			internal Type(Server server, Record record) : base(server, record)
 			{

@@ -6,6 +6,7 @@ namespace com.elrevia.tormelin.gui.model.action {
     using com.tormelin;
     using com.tormelin.events;
     using com.elrevia.tormelin.gui.model;
+    using ProcessItem = com.elrevia.tormelin.gui.model.ProcessItem;
     using System.Runtime.CompilerServices;
     using com.tormelin.exceptions;
     using com.elrevia.tormelin.gui.view;

@@ -93,6 +93,13 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         return false;
     }
     
+    /// <summary>
+    /// Files qualify, new ones too (they are added); files shown in a merge preview do not.
+    /// </summary>
+    public override bool isItemEnabled(com.tormelin.ViewMember item) {
+        return (item is com.tormelin.File) && !(item.getView() is com.tormelin.viewcomparemerge.MergePreview);
+    }
+    
     public override bool useProgressDialog() {
         return true;
     }

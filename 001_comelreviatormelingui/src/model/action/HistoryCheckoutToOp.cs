@@ -121,6 +121,44 @@ public class HistoryCheckoutToOp: MultiItemsOperation
     {
         return EMPTY;
     }
+
+    /// <summary>
+    /// Writes the selected revision to the path chosen in the dialog, with the line endings
+    /// chosen there (none: as stored). The working file's recorded status is not touched.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaFlagsAttribute(4)]
+    public override int performSingleItemAction(ViewMember item, bool last, ItemContainer container, OperationControl progress, ErrorHandler h)
+    {
+        if (item == null || !(item is com.tormelin.File) || m_checkout == null)
+            return 1;
+        try
+        {
+            com.tormelin.File theItem = (com.tormelin.File)item;
+            java.io.File target = new java.io.File(m_checkout.getPath());
+            String eol = m_checkout.getEOL();
+            CheckoutOptions options = new CheckoutOptions(theItem.getView());
+            options.setLockType(ViewMember.LockType.UNCHANGED);
+            options.setTimeStampNow(FileUtils.getClientTimestampNow());
+            options.setEOLFormat(eol == null ? null : com.tormelin.File.EOLFormat.PLATFORM);
+            FileUtils.setCheckoutEOLChars(options, eol);
+            options.setUpdateStatus(false);
+            // Force writes over a file already at that path.
+            options.setForceCheckout(true);
+            CheckoutManager cm = theItem.getView().createCheckoutManager();
+            cm.setOptions(options);
+            cm.checkoutTo(theItem, target);
+            cm.commit();
+            com.elrevia.tormelin.gui.view.ItemPropertyIcons.folderStates.clear();
+            SDKDisplayNames.clearHistoryClientProperties();
+            return OperationComponent.END;
+        }
+        catch (java.io.IOException io)
+        {
+            if (h != null)
+                m_context.showError(io);
+            return 1;
+        }
+    }
 }
 
 

@@ -61,7 +61,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				return result;
 
 			//resolve the item
-			ProcessItem pi = new ProcessItem (item);
+			com.tormelin.ProcessItem pi = new com.tormelin.ProcessItem (item);
 			
 			// Resolving the process item yields all its linked members; only files are kept below.
 			ViewMemberCollection resolvedItems = pi.resolveEx ();

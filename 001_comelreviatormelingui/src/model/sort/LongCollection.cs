@@ -1,6 +1,6 @@
 using System;
 using com.tormelin;
-using com.tormelin.Filter;
+using static com.tormelin.Filter;
 using com.tormelin.util;
 
 namespace com.elrevia.tormelin.gui.model.sort

@@ -2,7 +2,7 @@ using System;
 using java.text;
 using java.util;
 using com.tormelin;
-using com.tormelin.Filter;
+using static com.tormelin.Filter;
 using com.tormelin.util;
 
 namespace com.elrevia.tormelin.gui.model.sort

@@ -1,7 +1,7 @@
 using System;
 using java.util;
 using com.tormelin;
-using com.tormelin.Filter;
+using static com.tormelin.Filter;
 using com.tormelin.util;
 
 namespace com.elrevia.tormelin.gui.model.sort
@@ -71,7 +71,7 @@ namespace com.elrevia.tormelin.gui.model.sort
 			if (diff > - 2.0 && diff < 2.0) {
 				tc.createCalendar();
 				m_compareDate = new com.tormelin.util.DateTime(x);
-				Date d = m_compareDate.toJavaDate();
+				java.util.Date d = m_compareDate.toJavaDate();
 				m_cal.setTime(d);
 				int dayOfYear1 = m_cal.get(Calendar.DAY_OF_YEAR);
 				int year1 = m_cal.get(Calendar.YEAR);

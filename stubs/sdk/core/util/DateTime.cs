@@ -55,6 +55,11 @@ namespace com.tormelin.util
 			return new DateTime(m_value.AddTicks(span.m_ticks));
 		}
 
+		public virtual DateTime subtract(TimeSpan span)
+		{
+			return new DateTime(m_value.AddTicks(-span.m_ticks));
+		}
+
 		public virtual int compareTo(DateTime other)
 		{
 			return m_value.CompareTo(other.m_value);
