@@ -34,6 +34,12 @@ namespace com.elrevia.tormelin.gui {
             Debug.m_level = priority;
         }
         
+        // * Registers a resource ID with its default pattern; returns the ID, the key Res looks up.
+        // *-
+        public static string register(string key, string defaultPattern) {
+            return key;
+        }
+        
         // fatal
         public static void fatal(object message) {
             report(FATAL, message, ((java.lang.Throwable) null));

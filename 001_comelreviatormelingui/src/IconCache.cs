@@ -13,8 +13,8 @@ namespace com.elrevia.tormelin.gui
 	/// </summary>
 	public class IconCache
 	{
-		private static IconCache m_singleton;
-		private static System.Collections.Hashtable m_icons;
+		private static IconCache m_singleton = new IconCache();
+		private static System.Collections.Hashtable m_icons = new System.Collections.Hashtable();
 		
 		private IconCache()
 		{

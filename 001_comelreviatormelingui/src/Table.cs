@@ -20,6 +20,27 @@ namespace com.elrevia.tormelin.gui
 	
 	abstract public class Table : System.Windows.Forms.UserControl
 	{
+		/// <summary>
+		/// The grid shows the model's rows through a ColumnSizingGridView; clicks, keys, the
+		/// header menu, cell drawing and selection changes reach the handlers below.
+		/// </summary>
+		public Table()
+		{
+			InitializeComponent();
+			GridView gv = new ColumnSizingGridView(this);
+			gv.OptionsBehavior.Editable = false;
+			gv.OptionsView.ShowGroupPanel = false;
+			gv.ShowGridMenu += new GridMenuEventHandler(doHeaderClick);
+			gv.CustomDrawCell += new RowCellCustomDrawEventHandler(my_CustomDrawCell);
+			gv.SelectionChanged += new DevExpress.XtraGrid.SelectionChangedEventHandler(gv_SelectionChanged);
+			gv.FocusedRowChanged += new FocusedRowChangedEventHandler(gv_FocusChanged);
+			gv.DoubleClick += new EventHandler(doDoubleClick);
+			gv.KeyPress += new KeyPressEventHandler(myKeyPressed);
+			DevExpress.XtraGrid.Views.Base.BaseView baseView = m_grid.MainView;
+			m_grid.MainView = gv;
+			baseView.Dispose();
+		}
+
 		public abstract void startSelection();
 		public abstract void gatherSelection(object o);
 		public abstract void endSelection();

@@ -52,7 +52,9 @@ namespace com.elrevia.tormelin.gui
 		/// </summary>
 		private void  cacheColumns()
 		{
-			bool bDirty = false;
+			// No collection has been built yet, so the first call always builds one, even for a
+			// model without columns.
+			bool bDirty = (m_props == null);
 			
 			if (m_model != null)
 			{

@@ -39,21 +39,22 @@ namespace com.elrevia.tormelin.gui
 		}
 
 		/// <summary>
-		/// A sizable component gives its own preferred size. Labels and check boxes are sized to
-		/// their text, buttons to their text but not smaller than they are; any other control keeps
-		/// its current size.
+		/// A sizable component gives its own preferred size and a label is sized to its text.
+		/// Buttons, check boxes and radio buttons fit their text with room for the frame or box,
+		/// but are never made smaller than they are; any other control keeps its current size.
 		/// </summary>
 		public static Size getPreferredSize(Control control)
 		{
 			if (control is SizableComponent)
 				return ((SizableComponent)control).getPreferredSize();
-			if (control is Button)
-			{
-				Size pref = control.GetPreferredSize(Size.Empty);
-				return new Size(Math.Max(pref.Width, control.Width), Math.Max(pref.Height, control.Height));
-			}
-			if (control is Label || control is ButtonBase)
+			if (control is Label)
 				return control.GetPreferredSize(Size.Empty);
+			if (control is ButtonBase)
+			{
+				Size text = TextRenderer.MeasureText(control.Text, control.Font);
+				int margin = (control is Button) ? 16 : 24;
+				return new Size(Math.Max(control.Width, text.Width + margin), Math.Max(control.Height, text.Height + 8));
+			}
 			return control.Size;
 		}
 

@@ -55,7 +55,7 @@ namespace com.elrevia.gantry.gui
 			setCredentialsChk.Size = new Size(240, 16);
 			
 			ServerConnectionsModel scModel = ServerConnectionsModel.getDefault();
-			setCredentialsChk.Visible = scModel.isToolbarInstalled();
+			setCredentialsChk.Visible = ServerConnectionsModel.isToolbarInstalled();
 			
 			FormLayoutControl panel = new FormLayoutControl();
 			panel.Controls.Add(userField);
