@@ -19,6 +19,25 @@ namespace com.elrevia.tormelin.gui
 		{
 		}
 		
+		static ButtonFactory()
+		{
+			// Both tables map every Shortcut to its keys, read off its name ("ctrl+shift+f1");
+			// a stroke the menu Shortcut enumeration has no member for (alt+enter, escape) maps to
+			// None there.
+			table = new Hashtable();
+			strokeTable = new Hashtable();
+			foreach (System.Reflection.FieldInfo f in typeof(Shortcut).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+			{
+				Shortcut s = (Shortcut) f.GetValue(null);
+				System.Windows.Forms.Keys keys = System.Windows.Forms.Keys.None;
+				foreach (System.String part in s.getName().Split('+'))
+					keys |= part == "ctrl" ? System.Windows.Forms.Keys.Control : part == "bksp" ? System.Windows.Forms.Keys.Back : part == "del" ? System.Windows.Forms.Keys.Delete : part == "ins" ? System.Windows.Forms.Keys.Insert
+						: System.Char.IsDigit(part[0]) ? System.Windows.Forms.Keys.D0 + (part[0] - '0') : (System.Windows.Forms.Keys) System.Enum.Parse(typeof(System.Windows.Forms.Keys), part, true);
+				table.put(s, System.Enum.IsDefined(typeof(System.Windows.Forms.Shortcut), (int) keys) ? (System.Windows.Forms.Shortcut) (int) keys : System.Windows.Forms.Shortcut.None);
+				strokeTable.put(s, new KeyStroke(keys & System.Windows.Forms.Keys.Modifiers, keys & System.Windows.Forms.Keys.KeyCode));
+			}
+		}
+		
 		public static void  configureLabel(System.Windows.Forms.Label label, ActionInfo info, System.Object[] keys)
 		{
 			// With keys the action text is a MessageFormat pattern whose placeholders are filled

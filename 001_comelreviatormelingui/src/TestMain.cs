@@ -1536,8 +1536,11 @@ namespace com.elrevia.tormelin.gui
 				catch (System.Exception e)
 				{
 				}
+				// The form belongs to the UI thread, so it is hidden and disposed there.
+				this.splashScreen.BeginInvoke((System.Windows.Forms.MethodInvoker) delegate {
 				this.splashScreen.Visible = false;
 				this.splashScreen.Dispose();
+				});
 			}
 
 			public SplashScreenCloser(TestMain owner, SplashScreen splashScreen) : base()

@@ -68,7 +68,17 @@ namespace com.elrevia.tormelin.gui.model
 
 		private const string COL_TARGET_ITEM_COMMENT = "target item comment";
 
-		private static readonly string[][] m_column_names;
+		/// <summary>
+		/// Every column the viewer knows: its ID and the resource key of its display name.
+		/// </summary>
+		private static readonly string[][] m_column_names = new string[][]{
+			new string[]{COL_CREATED_BY, ResIDs.LINKS_COMPONENT_CREATED_BY_COLUMN_NAME}, new string[]{COL_CREATED_ON, ResIDs.LINKS_COMPONENT_CREATED_ON_COLUMN_NAME},
+			new string[]{COL_VIEW, ResIDs.LINKS_COMPONENT_VIEW_COLUMN_NAME}, new string[]{COL_ITEM_TYPE, ResIDs.LINKS_COMPONENT_ITEM_TYPE_COLUMN_NAME},
+			new string[]{COL_SOURCE_DESCR, ResIDs.CHANGE_VIEWER_SOURCE_DESCRIPTION_COLUMN_NAME}, new string[]{COL_TARGET_DESCR, ResIDs.CHANGE_VIEWER_TARGET_DESCRIPTION_COLUMN_NAME},
+			new string[]{COL_SOURCE_REV, ResIDs.CHANGE_VIEWER_SOURCE_REVISION_COLUMN_NAME}, new string[]{COL_TARGET_REV, ResIDs.CHANGE_VIEWER_TARGET_REVISION_COLUMN_NAME},
+			new string[]{COL_CHANGE_TYPE, ResIDs.CHANGE_VIEWER_CHANGE_TYPE_COLUMN_NAME}, new string[]{COL_ACTION, ResIDs.CHANGE_VIEWER_ACTION_COLUMN_NAME},
+			new string[]{COL_ENABLED, ResIDs.CHANGE_VIEWER_ENABLED_COLUMN_NAME}, new string[]{COL_SOURCE_FOLDER_PATH, ResIDs.CHANGE_VIEWER_SOURCE_FOLDER_PATH_COLUMN_NAME},
+			new string[]{COL_TARGET_FOLDER_PATH, ResIDs.CHANGE_VIEWER_TARGET_FOLDER_PATH__COLUMN_NAME}, new string[]{COL_TARGET_ITEM_COMMENT, ResIDs.CHANGE_VIEWER_TARGET_ITEM_COMMENT_COLUMN_NAME}};
 
 
 

@@ -20,7 +20,7 @@ namespace com.elrevia.tormelin.gui.model
 	
 	public partial class ItemsManager
 	{
-		private static System.String FILE_TYPE;
+		private static System.String FILE_TYPE = "Status";
 		private ItemsManagerContext m_context;
 		private ViewMemberList m_items;
 

@@ -548,6 +548,6 @@ public class SBToolbarIF
     private bool m_bEOF;
     private System.String m_launchCmd;
     private int m_port;
-    private static SBToolbarIF s_toolbar;
+    private static SBToolbarIF s_toolbar = new SBToolbarIF();
 }
 }

@@ -1643,7 +1643,7 @@ namespace com.elrevia.tormelin.gui.model
 		private bool m_ignoreLocked;
 		private bool m_modeSetSuccessfully;
 		private int m_keepAliveInterval;
-		private static com.tormelin.events.MPXStatusListener m_mpxlistener;
+		private static com.tormelin.events.MPXStatusListener m_mpxlistener = new MPXListener();
 
 		public virtual System.Object MemberwiseClone()
 		{

@@ -129,8 +129,9 @@ namespace com.tormelin
 		public virtual void setOptions(CheckinOptions options) { m_options = options; }
 		public virtual void setName(string name) { m_name = name; }
 		public virtual void setCanceled() { m_canceled = true; }
-		/// <summary>How many files the manager has checked in.</summary>
-		public virtual int size() { return m_count; }
+		/// <summary>How many files the manager has checked in, with the moves, shares and
+		/// removals queued for commit.</summary>
+		public virtual int size() { return m_count + m_queued.Count; }
 
 		public virtual void addCheckinListener(events.CheckinListener l)
 		{
@@ -237,7 +238,7 @@ namespace com.tormelin
 			lock (Repository.sync)
 			{
 				Record obj = file.branchIfNeeded();
-				Hashtable changes = contentValues(file.m_server.repo(), data);
+				Hashtable changes = contentValues(file, data);
 				if (file.m_pending != null)
 					foreach (DictionaryEntry e in file.m_pending)
 						if (!changes.ContainsKey(e.Key))
@@ -255,7 +256,7 @@ namespace com.tormelin
 		private void add(File file, string path)
 		{
 			byte[] data = System.IO.File.ReadAllBytes(path);
-			Hashtable extra = contentValues(file.m_server.repo(), data);
+			Hashtable extra = contentValues(file, data);
 			if (!extra.ContainsKey("Charset") && file.raw("Charset") == null)
 				extra["Charset"] = isBinary(data) ? File.CharacterSet.BINARY.getID() : File.CharacterSet.ASCII.getID();
 			if (!extra.ContainsKey("EOL") && file.raw("EOL") == null)
@@ -287,15 +288,16 @@ namespace com.tormelin
 			return false;
 		}
 
-		/// <summary>The stored values for a revision's content: its key, MD5, size and the
-		/// character set and EOL format asked for.</summary>
-		private Hashtable contentValues(Repository repo, byte[] data)
+		/// <summary>The stored values for a revision's content: its key, content version (one up
+		/// on each check-in), MD5, size and the character set and EOL format asked for.</summary>
+		private Hashtable contentValues(File file, byte[] data)
 		{
 			Hashtable v = new Hashtable();
-			v["Content"] = repo.storeContent(data);
+			v["Content"] = file.m_server.repo().storeContent(data);
+			v["ContentVersion"] = file.isNew() ? 1 : file.intValue("ContentVersion") + 1;
 			v["MD5"] = (byte[]) (System.Array) util.MD5.ofBytes(data).getData();
-			v["Size"] = (long) data.Length;
-			v["ContentModificationTime"] = System.DateTime.UtcNow;
+			v["FileSize"] = (long) data.Length;
+			v["Modified"] = System.DateTime.UtcNow;
 			if (m_options.m_charset != null)
 				v["Charset"] = m_options.m_charset.getID();
 			if (m_options.m_eol != null)

@@ -304,12 +304,17 @@ namespace com.tormelin
 				case "Status":
 					return getStatus().getCode();
 				case "LocalPath":
+				case "Path":
 					return getFullName();
-				case "WorkingFileSize":
+				case "LocalFileExists":
+					return System.IO.File.Exists(getFullName());
+				case "LocalSize":
 					return getWorkingFileSize();
-				case "WorkingFileModifiedTime":
+				case "LocalTimeStamp":
 					util.DateTime t = getWorkingFileModifiedTime();
 					return t == null ? null : (object) t.toSystem();
+				case "WorkingFileExecutable":
+					return util.Platform.isExecutable(getFullName());
 			}
 			return base.computed(name, out found);
 		}
@@ -323,7 +328,7 @@ namespace com.tormelin
 
 		internal long contentSize()
 		{
-			object v = raw("Size");
+			object v = raw("FileSize");
 			return v == null ? 0 : System.Convert.ToInt64(v);
 		}
 

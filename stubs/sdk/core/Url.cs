@@ -238,14 +238,14 @@ namespace com.tormelin
 				return sb.ToString();
 			sb.Append('/');
 			if (idBased)
-				sb.Append(project.getID()).Append(";ns=Project;scheme=id");
+				sb.Append(project.getID()).Append(";scheme=id;ns=Project");
 			else
 				sb.Append(System.Uri.EscapeDataString(project.getName()));
 			if (view == null)
 				return sb.ToString();
 			sb.Append('/');
 			if (idBased)
-				sb.Append(view.getID()).Append(";ns=View;scheme=id");
+				sb.Append(view.getID()).Append(";scheme=id;ns=View");
 			else
 			{
 				ArrayList names = new ArrayList();
@@ -258,7 +258,7 @@ namespace com.tormelin
 			ViewMember m = (ViewMember) o;
 			if (idBased)
 			{
-				sb.Append('/').Append(m.getID()).Append(";ns=").Append(m.getType().getName()).Append(";scheme=id");
+				sb.Append('/').Append(m.getID()).Append(";scheme=id;ns=").Append(m.getType().getName());
 				return sb.ToString();
 			}
 			Item item = m as Item;

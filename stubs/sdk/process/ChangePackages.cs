@@ -421,7 +421,10 @@ namespace com.tormelin
 			ViewMember item = m == null ? null : (ViewMember) m_server.wrap(m);
 			if (item == null)
 				return null;
-			return (item.getFromHistory(intValue(end + "Revision")) ?? item) as Item;
+			int revision = intValue(end + "Revision");
+			if (revision == item.getRevisionNumber())
+				return item as Item;
+			return (item.getFromHistory(revision) ?? item) as Item;
 		}
 
 		/// <summary>The item's revision before the change, or null for an added item.</summary>
@@ -586,6 +589,19 @@ namespace com.tormelin
 				else
 					o.m_revisionLabel.moveItem(file);
 			}
+		}
+
+		/// <summary>A queued move, share or removal done on commit is a change of the package.</summary>
+		partial void itemCommitted(string verb, Item item, Item result, Folder target)
+		{
+			if (m_changes == null)
+				m_changes = new ArrayList();
+			if (verb == "move")
+				m_changes.Add(Change.describe(Change.ChangeType.MOVE, item, result));
+			else if (verb == "share")
+				m_changes.Add(Change.describe(Change.ChangeType.SHARE, item, result));
+			else
+				m_changes.Add(Change.describe(Change.ChangeType.DELETE, item, null));
 		}
 
 		partial void committed()

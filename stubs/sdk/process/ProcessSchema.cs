@@ -234,6 +234,7 @@ namespace com.tormelin.store
 			enums(repo, Schema.defineProperty(repo, T, "Type", "Type", Schema.ENUMERATED), 0, "Functional", 1, "Performance", 2, "Usability", 3, "Interface", 4, "Other");
 			Schema.defineProperty(repo, T, "Owner", "Owner", Schema.OBJECT, "TypeOfValue", "User");
 			Schema.defineProperty(repo, T, "ParentRequirementID", "Parent Requirement", Schema.INTEGER, "Default", -1);
+			Schema.defineProperty(repo, T, "Disabled", "Disabled", Schema.INTEGER, "Default", 0);
 			Schema.defineProperty(repo, T, "ExternalReference", "External Reference", Schema.TEXT, "MaxLength", 254);
 			Schema.defineProperty(repo, T, "Description", "Description", Schema.TEXT, "MaxLength", 20000);
 			Schema.defineProperty(repo, T, "ResponsibleIDs", "Responsible", Schema.OBJECT_ARRAY, "TypeOfValue", "User");

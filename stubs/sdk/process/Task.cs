@@ -89,7 +89,7 @@ namespace com.tormelin
 		/// <summary>A new sub-task of a task, in the parent's folder.</summary>
 		public Task(Task parent) : this(parent.getType(), parent.getParentFolder(), parent.getView())
 		{
-			stage("StTaskParentID", parent.getID());
+			stage("StTaskParentID", parent.getObjectID());
 		}
 
 		internal override string parentProperty()

@@ -52,7 +52,7 @@ namespace com.tormelin
 		/// <summary>A new response to a topic, in the topic's folder, titled after it.</summary>
 		public Topic(Topic parent) : this(parent.getType(), parent.getParentFolder(), parent.getView())
 		{
-			stage("ParentTopicID", parent.getID());
+			stage("ParentTopicID", parent.getObjectID());
 			stage("Title", parent.getTitle());
 		}
 
@@ -81,7 +81,7 @@ namespace com.tormelin
 			return stringValue("Title") ?? "";
 		}
 
-		/// <summary>The item id of the topic this one responds to, -1 for a thread's first topic.</summary>
+		/// <summary>The object id of the topic this one responds to, -1 for a thread's first topic.</summary>
 		public virtual int getParentTopic()
 		{
 			return getParentID();

@@ -50,7 +50,7 @@ public class DefaultMenus {
     /// <summary>
     /// The menu index array
     /// </summary>
-    private static int[] menuIndex;
+    private static int[] menuIndex = new int[DIFFERENCE + 1];
     /// <summary>
     /// The actual menu count
     /// </summary>

@@ -17,6 +17,13 @@ namespace com.elrevia.tormelin.gui.model.action
 
 		private static object m_sync = new object();
 
+		static DefaultOperationLoggingContext()
+		{
+			// The listener that hands server commands to the running context is registered once.
+			m_eventStack = new java.util.Stack();
+			com.tormelin.NetMonitor.addServerCommandListener(new ServerCommandListenerImpl());
+		}
+
 		/**
 		 * Forward the events on to any context that's currently running.
 		 */

@@ -260,12 +260,17 @@ namespace com.tormelin.store
 			defineEnum(repo, charset, 1, "Unicode");
 			defineEnum(repo, charset, 2, "Binary");
 			defineProperty(repo, "File", "UseKeywords", "Keyword Expansion", BOOLEAN);
+			defineProperty(repo, "File", "Executable", "Executable", BOOLEAN);
+			defineProperty(repo, "File", "ContentVersion", "Content Version", INTEGER, "Calculated", "server", "UserModifiable", false);
 			defineProperty(repo, "File", "MD5", "MD5", BINARY, "Calculated", "server", "UserModifiable", false);
-			defineProperty(repo, "File", "Size", "Size", LONG, "Calculated", "server", "UserModifiable", false);
-			defineProperty(repo, "File", "ContentModificationTime", "Content Modification Time", DATETIME, "Calculated", "server", "UserModifiable", false);
+			defineProperty(repo, "File", "FileSize", "Size", LONG, "Calculated", "server", "UserModifiable", false);
+			defineProperty(repo, "File", "Modified", "Time Stamp", DATETIME, "Calculated", "server", "UserModifiable", false);
 			defineProperty(repo, "File", "LocalPath", "Working File", TEXT, "Calculated", "client", "UserModifiable", false);
-			defineProperty(repo, "File", "WorkingFileSize", "Working File Size", LONG, "Calculated", "client", "UserModifiable", false);
-			defineProperty(repo, "File", "WorkingFileModifiedTime", "Working File Time", DATETIME, "Calculated", "client", "UserModifiable", false);
+			defineProperty(repo, "File", "Path", "Working File Path", TEXT, "Calculated", "client", "UserModifiable", false);
+			defineProperty(repo, "File", "LocalFileExists", "Working File Exists", BOOLEAN, "Calculated", "client", "UserModifiable", false);
+			defineProperty(repo, "File", "LocalSize", "Working File Size", LONG, "Calculated", "client", "UserModifiable", false);
+			defineProperty(repo, "File", "LocalTimeStamp", "Working File Time Stamp", DATETIME, "Calculated", "client", "UserModifiable", false);
+			defineProperty(repo, "File", "WorkingFileExecutable", "Working File Executable", BOOLEAN, "Calculated", "client", "UserModifiable", false);
 
 			// The process-item types the client handles; sdk-process adds their properties
 			// (Repository.Created / Opened).

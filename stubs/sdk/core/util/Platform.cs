@@ -94,6 +94,21 @@ namespace com.tormelin.util
 			}
 		}
 
+		[System.Runtime.InteropServices.DllImport("libc")]
+		private static extern int access(string path, int mode);
+
+		/// <summary>Whether a local file can be run: its execute permission on Unix, its
+		/// extension (PATHEXT) on Windows.</summary>
+		internal static bool isExecutable(string path)
+		{
+			if (!System.IO.File.Exists(path))
+				return false;
+			if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+				return access(path, 1) == 0;
+			string exts = System.Environment.GetEnvironmentVariable("PATHEXT") ?? ".COM;.EXE;.BAT;.CMD";
+			return System.Array.IndexOf(exts.ToUpperInvariant().Split(';'), Path.GetExtension(path).ToUpperInvariant()) >= 0;
+		}
+
 		public static void setFileWritable(java.io.File file, bool writable)
 		{
 			setFileWritable(file.getPath(), writable);

@@ -340,19 +340,23 @@ namespace com.tormelin.util
 			if (array == null || array.Length < 2)
 				return;
 			// A stable merge keeps equal elements in their order.
-			ArrayList list = new ArrayList(array);
-			object[] sorted = mergeSort(list, new Adapter(compare));
+			object[] sorted = mergeSort(array, 0, array.Length, new Adapter(compare));
 			System.Array.Copy(sorted, array, array.Length);
 		}
 
-		private static object[] mergeSort(ArrayList list, IComparer c)
+		/// <summary>The elements from..to-1 of the array, sorted (a new array).</summary>
+		private static object[] mergeSort(object[] array, int from, int to, IComparer c)
 		{
-			if (list.Count < 2)
-				return list.ToArray();
-			int mid = list.Count / 2;
-			object[] a = mergeSort(list.GetRange(0, mid), c);
-			object[] b = mergeSort(list.GetRange(mid, list.Count - mid), c);
-			object[] r = new object[list.Count];
+			if (to - from < 2)
+			{
+				object[] one = new object[to - from];
+				System.Array.Copy(array, from, one, 0, to - from);
+				return one;
+			}
+			int mid = from + (to - from) / 2;
+			object[] a = mergeSort(array, from, mid, c);
+			object[] b = mergeSort(array, mid, to, c);
+			object[] r = new object[to - from];
 			int i = 0, j = 0, k = 0;
 			while (i < a.Length && j < b.Length)
 				r[k++] = c.Compare(b[j], a[i]) < 0 ? b[j++] : a[i++];
