@@ -4,8 +4,8 @@ namespace com.elrevia.tormelin.gui
 {
     public class Build
     {
-        private static String RELEASE;
-        private static String BUILD_VERSION;
+        private static String RELEASE = UNKNOWN_RELEASE;
+        private static String BUILD_VERSION = UNKNOWN_BUILD;
         private const String UNKNOWN_BUILD = "?";
         private const String UNKNOWN_RELEASE = "?.?.?";
         private const String PERIOD = ".";

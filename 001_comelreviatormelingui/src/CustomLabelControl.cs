@@ -14,7 +14,7 @@ namespace com.elrevia.tormelin.gui {
 	/// </summary>
 	public class CustomLabelControl : CustomControl {
 		public string m_controlName;
-		static String EMPTY;
+		static String EMPTY = "";
 
 		public CustomLabelControl() {
 			m_controlName = EMPTY;

@@ -15,7 +15,7 @@ namespace com.elrevia.tormelin.gui {
 		private bool m_initSelected;
 		private Property m_currentProp;
 
-		static String EMPTY;
+		static String EMPTY = "";
 		
 		public CustomRadioControl() {
 			m_value = EMPTY;

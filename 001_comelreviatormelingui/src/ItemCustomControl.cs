@@ -15,7 +15,7 @@ namespace com.elrevia.tormelin.gui
 		/// EMPTY is also the argument to the EditCustomDialog base constructor, which is how that
 		/// dialog picks its property-edit constructor.
 		/// </summary>
-		private static System.String EMPTY;
+		private static System.String EMPTY = "";
 		private com.tormelin.ViewMember m_item = null;
 		private java.util.Vector m_customLayedOutProperties = null;
 		private ErrorHandlerImpl m_handle = null;

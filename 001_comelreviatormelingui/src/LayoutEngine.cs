@@ -33,18 +33,20 @@ public abstract class LayoutEngine : Component
 	}
 
 	/// <summary>
-	/// Enabling lays the container out at once, so its children are placed before it is shown.
+	/// Enabling lays the container out at once, so its children are placed before it is shown;
+	/// enabling again lays it out anew, with constraints set since (TormeLinToolbar relies on it).
 	/// </summary>
 	public virtual void SetEnabled(Control control, bool value)
 	{
 		ContainerProperties properties = GetContainerProperties(control);
-		if (properties.enabled == value)
-			return;
-		properties.enabled = value;
-		if (value)
-			control.Layout += new LayoutEventHandler(OnLayout);
-		else
-			control.Layout -= new LayoutEventHandler(OnLayout);
+		if (properties.enabled != value)
+		{
+			properties.enabled = value;
+			if (value)
+				control.Layout += new LayoutEventHandler(OnLayout);
+			else
+				control.Layout -= new LayoutEventHandler(OnLayout);
+		}
 		control.PerformLayout();
 	}
 

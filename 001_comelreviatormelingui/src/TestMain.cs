@@ -412,7 +412,7 @@ namespace com.elrevia.tormelin.gui
 		{
 			if(form != null)
 			{
-				ViewComponent comp = (ViewComponent)form.Controls[0] ;
+				ViewComponent comp = (ViewComponent)form.Tag ;
 				View view = comp.getView();
 				this.m_nman.disposeView(view);
 				com.elrevia.tormelin.gui.model.ServerConnectionsModel servers = com.elrevia.tormelin.gui.model.ServerConnectionsModel.getDefault();
@@ -430,6 +430,9 @@ namespace com.elrevia.tormelin.gui
 		{
 			// Closing the main window runs the project exit operation for the whole desktop.
 			new com.elrevia.tormelin.gui.model.action.ProjectExitOp().performDesktopAction(this, new ErrorHandlerImpl(this));
+			// Reached only when the exit was declined: the window still closes, and the refresh
+			// thread must not keep the process alive after it.
+			this.m_autoRefresh.shutdown();
 		}
 
 		public virtual void showStatusBar(bool show)
@@ -904,6 +907,9 @@ namespace com.elrevia.tormelin.gui
 			form.Name = viewTitle;
 			form.Text = viewTitle ;
 			ViewComponent vc = new ViewComponent() ;
+			// Mono disposes a closed MDI child, emptying its controls, before Closed runs
+			// cleanupForm, so the form also keeps its component here.
+			form.Tag = vc;
 			vc.setView(view) ;
 			vc.setProcessItemContext(this) ;
 			vc.addDesktopOperationListener(new TestMain.DesktopOperationHandler(this));

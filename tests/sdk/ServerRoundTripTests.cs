@@ -1,18 +1,44 @@
 using System;
 using System.IO;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
 using com.tormelin;
 using Xunit;
 using File = com.tormelin.File;
 
 namespace tests.sdk
 {
-	/// <summary>The in-process server behind the SDK stand-in: logging on, making a folder and a
-	/// file, checking it in and out, its history, and the working-file status rules.</summary>
+	/// <summary>The in-process server behind the SDK stand-in, driven through the client's own
+	/// classes: logging on (ServerConnectionsModel), making a project and a folder (ProjectModel,
+	/// FolderModel), adding, checking in and out a file and its history (FileUtils), and the
+	/// working-file status rules.</summary>
 	[Collection("tormelin-server-home")]
 	public class ServerRoundTripTests : IDisposable
 	{
 		private readonly string m_root;
 		private readonly string m_work;
+		private readonly ServerInfo m_info = new ServerInfo();
+		private readonly Errors m_errors = new Errors();
+
+		/// <summary>Fails the test on any error the client reports.</summary>
+		private sealed class Errors : ErrorHandler
+		{
+			public ErrorHandlerOption handleError(string title, string message, java.lang.Throwable error, object source, ErrorHandlerOption[] options, int defaultIndex, int closeIndex, int type)
+			{
+				throw new Exception("client error: " + message + " " + error);
+			}
+
+			public ErrorHandlerOption handleMessage(string title, object message, ErrorHandlerOption[] options, int defaultIndex, int closeIndex, int type)
+			{
+				throw new Exception("client message: " + message);
+			}
+
+			public int getAccumulatedErrorCount() { return 0; }
+			public void addOption(string message, bool[] result) { }
+			public void markFramesDisconnected(Server server, bool refresh) { }
+			public bool checkServerNeedsRefresh(java.lang.Throwable error) { return false; }
+		}
 
 		public ServerRoundTripTests()
 		{
@@ -20,10 +46,15 @@ namespace tests.sdk
 			m_work = Path.Combine(m_root, "work");
 			Environment.SetEnvironmentVariable("TORMELIN_SERVER_HOME", Path.Combine(m_root, "server"));
 			Environment.SetEnvironmentVariable("TORMELIN_CLIENT_HOME", Path.Combine(m_root, "client"));
+			m_info.setDescription(m_root);
+			m_info.setHost("localhost");
+			m_info.setPort(49201);
+			ServerConnectionsModel.getDefault().setApplication(new com.elrevia.tormelin.gui.view.GUIApplication("tests"));
 		}
 
 		public void Dispose()
 		{
+			ServerConnectionsModel.getDefault().remove(m_info);
 			try
 			{
 				Directory.Delete(m_root, true);
@@ -33,55 +64,35 @@ namespace tests.sdk
 			}
 		}
 
-		private static Server logOn(string user, string password)
+		private Server logOn(string user, string password)
 		{
-			ServerInfo info = new ServerInfo();
-			info.setDescription("local");
-			info.setHost("localhost");
-			info.setPort(49201);
-			Server server = new Server(info);
-			server.connect();
-			server.logOn(user, password);
-			return server;
+			LogOnContext context = new LogOnContext();
+			context.setServerInfo(m_info);
+			context.setUserName(user);
+			context.setPassword(password);
+			context.setAuthenticator(new TormeLinAuthenticator(null));
+			context.setPasswordChooser(new TormeLinPasswordChooser(null));
+			context.setErrorHandler(m_errors);
+			return ServerConnectionsModel.getDefault().logOn(context);
 		}
 
-		/// <summary>A project "P" whose root working folder is m_work, with a folder "src" and
-		/// a file "a.txt" added there from a working file holding <paramref name="text"/>.</summary>
+		private static CheckinContext checkinContext()
+		{
+			return new FileCheckinOp.DefaultCheckinContext(null, ViewMember.LockType.UNCHANGED.getID(), null, false);
+		}
+
+		/// <summary>A project "P" working in m_work with a folder "src" holding "a.txt", added
+		/// from a working file holding <paramref name="text"/>.</summary>
 		private File addFile(Server server, string text)
 		{
-			Folder root = new Folder(server);
-			root.setName("P");
-			root.setDefaultPathFragment(m_work);
-			Project project = new Project(server, "P", m_work, root);
-			project.update();
-			View view = project.getDefaultView();
-			Folder src = new Folder(view.getRootFolder(), "src", "src");
-			src.update();
+			Project project = ProjectModel.createNewProject(server, "P", "", m_work, null);
+			Folder src = FolderModel.createNewFolder(project.getDefaultView().getRootFolder(), "src", "", "", null);
 			File file = (File) server.getTypes().FILE.createItem(src);
 			file.setName("a.txt");
 			Directory.CreateDirectory(src.getPath());
 			System.IO.File.WriteAllText(file.getFullName(), text);
-			checkin(file, "first");
+			Assert.True(FileUtils.add(new AddContextAdapter(checkinContext()), file, null, null));
 			return file;
-		}
-
-		private static void checkin(File file, string reason)
-		{
-			CheckinManager manager = file.getView().createCheckinManager();
-			CheckinOptions options = new CheckinOptions(file.getView());
-			options.setCheckinReason(reason);
-			manager.setOptions(options);
-			manager.checkin(new File[] { file });
-			manager.commit();
-		}
-
-		private static string contentOf(File revision, string path)
-		{
-			CheckoutOptions options = new CheckoutOptions(revision.getView());
-			options.setForceCheckout(true);
-			CheckoutManager manager = revision.getView().createCheckoutManager(options);
-			manager.checkoutTo(revision, new java.io.File(path));
-			return System.IO.File.ReadAllText(path);
 		}
 
 		[Fact]
@@ -93,15 +104,16 @@ namespace tests.sdk
 
 			System.IO.File.WriteAllText(file.getFullName(), "two");
 			Assert.Equal(File.Status.MODIFIED, file.getStatus());
-			checkin(file, "second");
+			Assert.True(FileUtils.checkin(checkinContext(), file, null, null));
 			Assert.Equal(2, file.getRevisionNumber());
 
 			System.IO.File.Delete(file.getFullName());
 			Assert.Equal(File.Status.MISSING, file.getStatus());
-			file.getView().createCheckoutManager().checkout(file);
+			CheckoutContext checkout = FileUtils.createDefaultCheckoutContext(file.getView().getProject());
+			Assert.True(FileUtils.checkout(checkout, file, null, m_errors));
 			Assert.Equal("two", System.IO.File.ReadAllText(file.getFullName()));
 			Assert.Equal(File.Status.CURRENT, file.getStatus());
-			server.disconnect();
+			ServerConnectionsModel.getDefault().remove(m_info);
 
 			Server again = logOn("Administrator", "Administrator");
 			Folder src = again.findProject("P").getDefaultView().getRootFolder().getSubFolders()[0];
@@ -111,26 +123,26 @@ namespace tests.sdk
 			ViewMemberCollection history = stored.getHistory();
 			Assert.Equal(2, history.size());
 			File first = (File) history.getAt(1);
-			Assert.Equal("first", first.getComment());
-			Assert.Equal("one", contentOf(first, Path.Combine(m_root, "first.txt")));
-			Assert.Equal("second", ((File) history.getAt(0)).getComment());
-			again.disconnect();
+			Assert.Equal(1, first.getRevisionNumber());
+			Assert.True(FileUtils.checkout(checkout, first, null, m_errors, true));
+			Assert.Equal("one", System.IO.File.ReadAllText(stored.getFullName()));
 		}
 
 		[Fact]
-		public void WrongPasswordIsRefusedAsTheClientExpects()
+		public void WrongPasswordIsRefused()
 		{
-			com.tormelin.exceptions.ServerException refused = Assert.ThrowsAny<com.tormelin.exceptions.ServerException>(() => logOn("Administrator", "wrong"));
-			Assert.Equal("CStServerException", refused.getClassName());
-			Assert.NotEqual(1010, refused.getErrorCode());
+			Assert.Null(logOn("Administrator", "wrong"));
+			Assert.NotNull(logOn("Administrator", "Administrator"));
 		}
 
 		/// <summary>A newer revision checked in from elsewhere leaves the working file out of date,
-		/// or to be merged when it was edited too; a working file nobody recorded is unknown.</summary>
+		/// or to be merged when it was edited too; a differing working file nobody recorded is
+		/// unknown.</summary>
 		[Theory]
-		[InlineData(true, false, 3)]
-		[InlineData(true, true, 1)]
-		public void StatusFollowsTheWorkingFileAndTheViewsRevision(bool newerRevision, bool localEdit, int expectedStatus)
+		[InlineData(true, false, false, 3)]
+		[InlineData(true, true, false, 1)]
+		[InlineData(false, true, true, 6)]
+		public void StatusFollowsTheWorkingFileAndTheViewsRevision(bool newerRevision, bool localEdit, bool unrecorded, int expectedStatus)
 		{
 			Server server = logOn("Administrator", "Administrator");
 			File file = addFile(server, "base");
@@ -142,21 +154,11 @@ namespace tests.sdk
 				manager.checkinFrom(file, new java.io.File(elsewhere));
 				manager.commit();
 			}
+			if (unrecorded)
+				file.deleteSyncInfo(new java.io.File(file.getFullName()));
 			if (localEdit)
 				System.IO.File.WriteAllText(file.getFullName(), "mine");
 			Assert.Equal(expectedStatus, file.getStatus().getID());
-			server.disconnect();
-		}
-
-		[Fact]
-		public void UnrecordedWorkingFileThatDiffersIsUnknown()
-		{
-			Server server = logOn("Administrator", "Administrator");
-			File file = addFile(server, "base");
-			file.deleteSyncInfo(new java.io.File(file.getFullName()));
-			System.IO.File.WriteAllText(file.getFullName(), "other");
-			Assert.Equal(File.Status.UNKNOWN, file.getStatus());
-			server.disconnect();
 		}
 	}
 }

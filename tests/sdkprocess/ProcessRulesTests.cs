@@ -1,14 +1,16 @@
 using System;
 using System.IO;
 using com.tormelin;
+using com.elrevia.tormelin.gui.model;
 using com.tormelin.diff;
 using Xunit;
 
 namespace tests.sdkprocess
 {
 	/// <summary>Rules of the SDK stand-in's process half the client's jobs rest on: queries
-	/// select items by their property values (item lists, select by query, check-out all), and
-	/// the three-way merge of a checkout into a modified working file.</summary>
+	/// select items by their property values (item lists, select by query, check-out all), child
+	/// items sit under their parents, a queued share becomes a change of the committed package,
+	/// and the three-way merge of a checkout into a modified working file.</summary>
 	[Collection("tormelin-server-home")]
 	public class ProcessRulesTests : IDisposable
 	{
@@ -46,11 +48,7 @@ namespace tests.sdkprocess
 		[Fact]
 		public void StoredQuerySelectsItemsByTheirValues()
 		{
-			ServerInfo info = new ServerInfo();
-			info.setHost("localhost");
-			info.setPort(49201);
-			Server server = new Server(info);
-			server.logOn("Administrator", "Administrator");
+			Server server = logOn();
 			Project project = new Project(server, "P", Path.Combine(m_root, "work"), null);
 			project.update();
 			Folder root = project.getDefaultView().getRootFolder();
@@ -77,6 +75,66 @@ namespace tests.sdkprocess
 			Assert.False(stored.evaluate(null, openOther));
 			Assert.False(stored.evaluate(null, fixedCrash));
 			Assert.True(stored.evaluate(null, working));
+		}
+
+		private static Server logOn()
+		{
+			ServerInfo info = new ServerInfo();
+			info.setHost("localhost");
+			info.setPort(49201);
+			Server server = new Server(info);
+			server.logOn("Administrator", "Administrator");
+			return server;
+		}
+
+		/// <summary>A child made the way the client makes one (New Child Requirement, New Sub-task,
+		/// Respond) is found under its parent by the client's tree helpers and by the item.</summary>
+		[Theory]
+		[InlineData("Requirement", "Name")]
+		[InlineData("Task", "StTaskName")]
+		[InlineData("Topic", "Title")]
+		public void ChildItemsSitUnderTheirParent(string typeName, string nameProperty)
+		{
+			Server server = logOn();
+			Project project = new Project(server, "P", Path.Combine(m_root, "work"), null);
+			project.update();
+			Folder root = project.getDefaultView().getRootFolder();
+			com.tormelin.Type type = server.getTypes().find(typeName);
+			Item parent = SDKTypeUtils.createNewItem(root, type);
+			parent.setValue(type.getProperties().find(nameProperty), "parent");
+			parent.update();
+			Item child = SDKTypeUtils.createNewChildItem(parent);
+			child.setValue(type.getProperties().find(nameProperty), "child");
+			child.update();
+
+			IViewMembers children = SDKTreeItemUtils.getChildrenOnlyTree(parent);
+			Assert.Equal(1, children.size());
+			Assert.Equal(child.getID(), children.getAt(0).getID());
+			Assert.Equal(child.getID(), ((TreeItem) parent).getChildren()[0].getID());
+		}
+
+		/// <summary>A share queued on a check-in manager becomes the change of the package its
+		/// commit makes, whose target is the new share (what drag and drop reads back).</summary>
+		[Fact]
+		public void QueuedShareIsTheChangeOfTheCommittedPackage()
+		{
+			Server server = logOn();
+			Project project = new Project(server, "P", Path.Combine(m_root, "work"), null);
+			project.update();
+			View view = project.getDefaultView();
+			Folder target = new Folder(view.getRootFolder(), "docs", "docs");
+			target.update();
+			ChangeRequest cr = newCR(server, view.getRootFolder(), "shared", ChangeRequest.Status.OPEN);
+
+			CheckinManager manager = view.createCheckinManager();
+			manager.shareTo(cr, target);
+			Assert.Equal(1, manager.size());
+			manager.commit();
+
+			Item share = ((Change) manager.getChangePackage().getChanges().get(0)).getTargetItem();
+			Assert.Equal(target.getID(), share.getParentFolder().getID());
+			Assert.Equal(cr.getObjectID(), share.getObjectID());
+			Assert.NotEqual(cr.getID(), share.getID());
 		}
 
 		/// <summary>Changes made on one side only are taken; the same block changed differently on

@@ -9,10 +9,9 @@ namespace com{
 					public partial class AutoRefresh
 					{
 						/// <summary>
-						/// FILE_TYPE is never assigned here, so the lookup that uses it relies on
-						/// whatever value it holds when getPopulateProps runs.
+						/// The same file property ItemsManager caches for file lists.
 						/// </summary>
-						private static string FILE_TYPE;
+						private static string FILE_TYPE = "Status";
 						private string WS_OPTION_VALUE_60; // = "60"
 						private string WS_OPTION_VALUE_30; // = "30"
 						private string WS_OPTION_VALUE_10; // = "10"

@@ -2472,6 +2472,15 @@ namespace com.elrevia.tormelin.gui.model
 				FILE_STATUS_DELETED_REMOTELY = -3;
 				FILE_STATUS_DELETED_LOCALLY = -4;
 				FILE_STATUS_IGNORE = -5;
+				// Times show in the local zone; the UTC patterns are written in GMT. OLE time zero
+				// (1899-12-30) stands for "no date" in Java milliseconds.
+				LOCAL_FORMAT = new com.tormelin.util.DateTimeFormat();
+				SHORT_DATE_FORMAT = new com.tormelin.util.DateTimeFormat();
+				UTC_FORMAT = new java.text.SimpleDateFormat(UTC_PATTERN);
+				UTC_FORMAT.setTimeZone(new java.util.SimpleTimeZone(0, GMT_TIMEZONE));
+				FILE_UTC_FORMAT = new java.text.SimpleDateFormat(FILE_UTC_PATTERN);
+				FILE_UTC_FORMAT.setTimeZone(new java.util.SimpleTimeZone(0, GMT_TIMEZONE));
+				OLEDATE_ZERO = new com.tormelin.util.DateTime(0.0).toJavaMsec();
 			}
 		}
 	}

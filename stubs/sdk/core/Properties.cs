@@ -533,7 +533,7 @@ namespace com.tormelin
 			int id = System.Convert.ToInt32(raw);
 			if (id <= 0)
 				return null;
-			return m_server.wrap(m_server.repo().get(id));
+			return m_server.wrap(m_server.repo().getReferenced(id));
 		}
 
 		internal override object toRaw(object value)
@@ -565,7 +565,7 @@ namespace com.tormelin
 			System.Type element = typeof(TypedResource);
 			foreach (int id in ids)
 			{
-				TypedResource o = m_server.wrap(m_server.repo().get(id));
+				TypedResource o = m_server.wrap(m_server.repo().getReferenced(id));
 				if (o != null)
 				{
 					list.Add(o);

@@ -420,14 +420,15 @@ namespace com.tormelin
 			return m_record == null ? m_fixedID : m_record.id;
 		}
 
-		public virtual string getName() { return stringValue("Name"); }
-		public virtual string getLogOnName() { return stringValue("LogOnName"); }
-		public virtual string getEmailAddress() { return stringValue("EmailAddress"); }
-		public virtual string getPhoneNumber() { return stringValue("PhoneNumber"); }
-		public virtual string getFaxNumber() { return stringValue("FaxNumber"); }
-		public virtual string getPagerNumber() { return stringValue("PagerNumber"); }
-		public virtual string getVoiceMailNumber() { return stringValue("VoiceMailNumber"); }
-		public virtual string getPostalAddress() { return stringValue("PostalAddress"); }
+		/// <summary>Account texts; one never set reads as an empty string.</summary>
+		public virtual string getName() { return stringValue("Name") ?? ""; }
+		public virtual string getLogOnName() { return stringValue("LogOnName") ?? ""; }
+		public virtual string getEmailAddress() { return stringValue("EmailAddress") ?? ""; }
+		public virtual string getPhoneNumber() { return stringValue("PhoneNumber") ?? ""; }
+		public virtual string getFaxNumber() { return stringValue("FaxNumber") ?? ""; }
+		public virtual string getPagerNumber() { return stringValue("PagerNumber") ?? ""; }
+		public virtual string getVoiceMailNumber() { return stringValue("VoiceMailNumber") ?? ""; }
+		public virtual string getPostalAddress() { return stringValue("PostalAddress") ?? ""; }
 		public virtual void setName(string v) { stage("Name", v); }
 		public virtual void setEmailAddress(string v) { stage("EmailAddress", v); }
 		public virtual void setPhoneNumber(string v) { stage("PhoneNumber", v); }

@@ -298,7 +298,7 @@ namespace com.tormelin
 
 		public virtual Folder getRootFolder()
 		{
-			return (Folder) wrapMember(repo().get(m_record.num("RootFolder")));
+			return (Folder) wrapMember(repo().get(m_record.num("RootFolder"), ViewMember.KIND));
 		}
 
 		public virtual bool isRoot() { return m_record != null && m_record.num("Parent") == 0; }
@@ -682,7 +682,7 @@ namespace com.tormelin
 					root = copy;
 				foreach (Record child in r.find(ViewMember.KIND, "Parent", m.id))
 				{
-					if (child.flag("Deleted") || child.num("View") != parent.getID())
+					if (child.flag("Deleted") || child.num("View") != parent.getID() || child.type == "Audit")
 						continue;
 					bool isFolder = Schema.isA(r, child.type, "Folder");
 					if (isFolder || m_newTypes == null || m_newTypes.find(child.type) != null)

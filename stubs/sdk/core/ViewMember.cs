@@ -558,6 +558,7 @@ namespace com.tormelin
 			Repository r = repo();
 			r.addRevision(obj, m_server.userID(), comment);
 			m_record.set("ReadBy", new int[] { m_server.userID() });
+			Audit.record(this, obj.revisions.Count == 1 ? "Added" : "Modified", null);
 		}
 
 		/// <summary>In a branching view, a change to an object the view still shares with its
@@ -607,7 +608,7 @@ namespace com.tormelin
 				if (extra != null)
 					foreach (DictionaryEntry e in extra)
 						obj.set((string) e.Key, e.Value);
-				Record member = r.create(KIND, type);
+				Record member = r.createMember(type, obj);
 				member.set("View", view.getID());
 				member.set("Parent", parent == null ? 0 : parent.getID());
 				member.set("Object", obj.id);
@@ -629,6 +630,7 @@ namespace com.tormelin
 			lock (Repository.sync)
 			{
 				markDeleted(m_record);
+				Audit.record(this, "Deleted", null);
 				m_server.changed(typeName(), "deleted", getView().getID());
 			}
 		}
@@ -704,7 +706,7 @@ namespace com.tormelin
 			if (m_record == null)
 				return m_newParent;
 			int parent = m_record.num("Parent");
-			return parent == 0 ? null : (Folder) getView().wrapMember(repo().get(parent));
+			return parent == 0 ? null : (Folder) getView().wrapMember(repo().get(parent, KIND));
 		}
 
 		public virtual string getParentFolderName()
@@ -752,6 +754,7 @@ namespace com.tormelin
 					m_record = share;
 					m_server.adopt(share, this);
 				}
+				Audit.record(this, "Moved", target);
 				m_server.changed(typeName(), "moved", getView().getID());
 			}
 		}
@@ -763,6 +766,7 @@ namespace com.tormelin
 			lock (Repository.sync)
 			{
 				Record share = shareRecord(target);
+				Audit.record((Item) m_server.wrap(share), "Shared", target);
 				m_server.changed(typeName(), "shared", target.getView().getID());
 				return (Item) m_server.wrap(share);
 			}

@@ -247,7 +247,7 @@ namespace com.tormelin
 				}
 				else
 				{
-					Security.demand(m_server, repo().get(intValue("ParentMember")), Permission.ITEM_MODIFY_LINKS);
+					Security.demand(m_server, repo().get(intValue("ParentMember"), ViewMember.KIND), Permission.ITEM_MODIFY_LINKS);
 					commitPending(m_record);
 				}
 				m_server.changed("Link", "modified", intValue("View"));
@@ -260,7 +260,7 @@ namespace com.tormelin
 				return;
 			lock (Repository.sync)
 			{
-				Security.demand(m_server, repo().get(intValue("ParentMember")), Permission.ITEM_DELETE_LINKS);
+				Security.demand(m_server, repo().get(intValue("ParentMember"), ViewMember.KIND), Permission.ITEM_DELETE_LINKS);
 				repo().remove(m_record);
 				m_server.forget(m_record);
 				m_server.changed("Link", "deleted", intValue("View"));

@@ -501,7 +501,7 @@ namespace com.tormelin.viewcomparemerge
 				if (!view.isVisible(m))
 					continue;
 				Item item = m_server.wrap(m) as Item;
-				if (item != null)
+				if (item != null && !(item is Audit))
 					map[item.getRootObjectID()] = item;
 			}
 			return map;

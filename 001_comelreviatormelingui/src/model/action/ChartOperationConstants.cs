@@ -20,6 +20,19 @@ namespace com.elrevia.tormelin.gui.model.action
         {
         }
 
+		static ChartOperationConstants()
+		{
+			m_table = new com.elrevia.tormelin.gui.util.Hashtable();
+			m_table.put(new java.lang.Integer(SAVE_CHART_OP), SAVE_CHART_OP_NAME);
+			m_table.put(new java.lang.Integer(TOGGLE_3D_OP), TOGGLE_3D_OP_NAME);
+			m_table.put(new java.lang.Integer(TOGGLE_LEGEND_OP), TOGGLE_LEGEND_OP_NAME);
+			m_table.put(new java.lang.Integer(TOGGLE_VERTICAL_LINES_OP), TOGGLE_VERTICAL_LINES_OP_NAME);
+			m_table.put(new java.lang.Integer(TOGGLE_HORIZONTAL_LINES_OP), TOGGLE_HORIZONTAL_LINES_OP_NAME);
+			m_table.put(new java.lang.Integer(EDIT_TITLES_OP), EDIT_TITLES_OP_NAME);
+			m_table.put(new java.lang.Integer(TOGGLE_TABLE_OP), TOGGLE_TABLE_OP_NAME);
+			m_table.put(new java.lang.Integer(EDIT_COLORS_OP), EDIT_COLORS_OP_NAME);
+		}
+
         public static string getOperationName(int chartOp)
 		{
 			// Codes are boxed as java Integer keys; a code with no entry in the table gives null.

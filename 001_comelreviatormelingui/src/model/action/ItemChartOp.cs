@@ -9,10 +9,10 @@ namespace com.elrevia.tormelin.gui.model.action
 	public class ItemChartOp : BulkItemsOperation
 	{
 		private const string EMPTY = "";
-		public static int SIMPLE_CHART;
-		public static int DISTRIBUTION_CHART;
-		public static int CORRELATION_CHART;
-		public static int TIME_SERIES_CHART;
+		public static int SIMPLE_CHART = 0;
+		public static int DISTRIBUTION_CHART = 1;
+		public static int CORRELATION_CHART = 2;
+		public static int TIME_SERIES_CHART = 3;
 		private int m_chartType;
 
 		public ItemChartOp(int chartType)

@@ -116,6 +116,9 @@ namespace com.tormelin.store
 
 		private readonly string m_home;
 		private readonly Hashtable m_records = new Hashtable();
+		/// <summary>View members, apart: a new item's member has the id of its object (its
+		/// item id is its object id in the view it was made in).</summary>
+		private readonly Hashtable m_members = new Hashtable();
 		private int m_nextId = 1;
 		private Guid m_guid;
 		private bool m_loading;
@@ -224,30 +227,65 @@ namespace com.tormelin.store
 			lock (sync)
 			{
 				Record r = new Record(m_nextId++, kind, type);
-				m_records[r.id] = r;
+				table(kind)[r.id] = r;
 				return r;
 			}
 		}
 
+		/// <summary>A new view member with the id of the object it is the first member of.</summary>
+		public Record createMember(string type, Record obj)
+		{
+			lock (sync)
+			{
+				if (m_members.ContainsKey(obj.id))
+					return create(MEMBER, type);
+				Record r = new Record(obj.id, MEMBER, type);
+				m_members[r.id] = r;
+				return r;
+			}
+		}
+
+		private const string MEMBER = "member";
+
+		private Hashtable table(string kind)
+		{
+			return kind == MEMBER ? m_members : m_records;
+		}
+
+		/// <summary>The record with that id; a view member only when no other record has it
+		/// (ask for members by kind).</summary>
 		public Record get(int id)
 		{
 			lock (sync)
 			{
-				return (Record) m_records[id];
+				return (Record) (m_records[id] ?? m_members[id]);
 			}
 		}
 
 		public Record get(int id, string kind)
 		{
-			Record r = get(id);
+			Record r;
+			lock (sync)
+				r = (Record) table(kind)[id];
 			return r != null && r.kind == kind ? r : null;
+		}
+
+		/// <summary>The record an object reference (a property value, an ACL entry) names: the
+		/// view member when the id is an item's, else the record of that id.</summary>
+		public Record getReferenced(int id)
+		{
+			lock (sync)
+			{
+				Record r = (Record) m_records[id];
+				return r == null || r.kind == "object" ? (Record) m_members[id] ?? r : r;
+			}
 		}
 
 		public void remove(Record r)
 		{
 			lock (sync)
 			{
-				m_records.Remove(r.id);
+				table(r.kind).Remove(r.id);
 			}
 		}
 
@@ -257,7 +295,7 @@ namespace com.tormelin.store
 			lock (sync)
 			{
 				ArrayList result = new ArrayList();
-				foreach (Record r in m_records.Values)
+				foreach (Record r in table(kind).Values)
 					if (r.kind == kind)
 						result.Add(r);
 				result.Sort(new IdOrder());
@@ -399,6 +437,7 @@ namespace com.tormelin.store
 				root.SetAttribute("next", m_nextId.ToString());
 				doc.AppendChild(root);
 				ArrayList all = new ArrayList(m_records.Values);
+				all.AddRange(m_members.Values);
 				all.Sort(new IdOrder());
 				foreach (Record r in all)
 				{
@@ -448,7 +487,7 @@ namespace com.tormelin.store
 						readValues((XmlElement) c, rev);
 						r.revisions.Add(rev);
 					}
-				m_records[r.id] = r;
+				table(r.kind)[r.id] = r;
 			}
 		}
 

@@ -282,6 +282,16 @@ namespace com.tormelin.store
 				new string[] { "TestRun", "Test Run" }, new string[] { "Concept", "Concept" },
 				new string[] { "Whiteboard", "Whiteboard" }, new string[] { "Audit", "Audit" } })
 				defineType(repo, t[0], t[1], "Item", true);
+			Record audit = type(repo, "Audit");
+			audit.set("PrimaryDescriptor", "Event");
+			audit.set("SecondaryDescriptor", "Item");
+			defineProperty(repo, "Audit", "Event", "Event", TEXT, "Calculated", "server", "UserModifiable", false, "PrimaryDescriptor", true, "Descriptor", true);
+			foreach (string n in new string[] { "", "2", "3" })
+			{
+				defineProperty(repo, "Audit", n.Length == 0 ? "Item" : "Item " + n, n.Length == 0 ? "Item" : "Item " + n, TEXT, "Calculated", "server", "UserModifiable", false, "Descriptor", n.Length == 0);
+				defineProperty(repo, "Audit", "ObjectID" + n, "Object ID" + (n.Length == 0 ? "" : " " + n), INTEGER, "Calculated", "server", "UserModifiable", false);
+				defineProperty(repo, "Audit", "ClassName" + n, "Class Name" + (n.Length == 0 ? "" : " " + n), TEXT, "Calculated", "server", "UserModifiable", false);
+			}
 			defineType(repo, "ChangePackage", "Change Package", "ViewMember", true);
 			defineType(repo, "Change", "Change", null, false);
 			defineType(repo, "Trace", "Trace", "ViewMember", true);

@@ -34,9 +34,11 @@ namespace java.io
             }
         }
 
+        /// <summary>As in Java, flushing a stream that is already closed does nothing.</summary>
         public override void flush()
         {
-            m_stream.Flush();
+            if (m_stream.CanWrite)
+                m_stream.Flush();
         }
 
         public override void close()
