@@ -87,6 +87,26 @@ namespace com.elrevia.tormelin.gui
 			}
 			base.Dispose(disposing);
 		}
+
+		/// <summary>
+		/// Mono answers SelectedNode without a handle (a closed dialog's tree) with the node set
+		/// before the first handle, and selects that node again on a new handle: keep the node
+		/// selected when the handle goes, for both.
+		/// </summary>
+		private TreeNode m_selectedOnDestroy = null;
+
+		protected override void WndProc(ref System.Windows.Forms.Message m)
+		{
+			if (m.Msg == 0x0002) m_selectedOnDestroy = this.SelectedNode;
+			base.WndProc(ref m);
+			if (m.Msg == 0x0002 && !this.IsHandleCreated) this.SelectedNode = m_selectedOnDestroy;
+		}
+
+		protected override void CreateHandle()
+		{
+			if (m_selectedOnDestroy != null && m_selectedOnDestroy.TreeView == this) this.SelectedNode = m_selectedOnDestroy;
+			base.CreateHandle();
+		}
         
 		/// <summary>
 		/// Required method for Designer support - do not modify the contents of this method with the code editor.

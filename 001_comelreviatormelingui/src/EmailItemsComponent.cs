@@ -19,6 +19,7 @@ namespace com.elrevia.tormelin.gui
 			// Starts without attachments, so the first redisplayComponents call hides
 			// attachmentsChk and htmlChk.
 			m_supportsAttachments = false;
+			m_users = allValidUsers;
 			// Empty arrays, not null, so the getters and Length checks work before any recipient
 			// is picked.
 			this.m_to = new com.tormelin.User[0];
@@ -60,6 +61,7 @@ namespace com.elrevia.tormelin.gui
 		public virtual void  addOkEnablerListener(com.elrevia.tormelin.gui.model.OkEnablerListener l)
 		{
 			m_listeners.Add(l);
+			fixEnablement();
 		}
 		
 		/// <summary> Remove OkEnabler listener.</summary>
@@ -223,6 +225,7 @@ namespace com.elrevia.tormelin.gui
 				sb.Append(list[i].getName());
 			}
 			field.Text = sb.ToString();
+			fixEnablement();
 		}
 		
 		/// <summary> Clean up any resources being used.</summary>

@@ -26,6 +26,8 @@ namespace com.elrevia.tormelin.gui
             DevExpress.XtraGrid.Views.Grid.GridView gv = (DevExpress.XtraGrid.Views.Grid.GridView) this.m_grid.MainView;
             // Sorting is turned off here because the row order comes from the history model.
             gv.OptionsCustomization.AllowSort = false;
+            // Two revisions are picked together to compare them.
+            setMultiSelect(getAllowsMultiSelect());
             gv.DragObjectDrop += new DevExpress.XtraGrid.Views.Base.DragObjectDropEventHandler(this.gv_ColumnDrop);
             m_columnHeaderMenu = createColumnHeaderMenu();
             // Column header menu requests are replaced with this component's own menu.

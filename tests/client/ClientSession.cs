@@ -66,6 +66,7 @@ namespace tests.client
 
 		public void Dispose()
 		{
+			ServerConnectionsModel.getDefault().disconnectAllServers();
 			Main.Dispose();
 			try
 			{
@@ -74,6 +75,46 @@ namespace tests.client
 			catch (IOException)
 			{
 			}
+		}
+
+		/// <summary>Answers the next modal dialogs the client opens (progress meters close by
+		/// themselves and are left alone), one answer each in order: the answer fills the dialog and says whether to press its AcceptButton (true) or its
+		/// CancelButton (false). Call it before the code that opens them.</summary>
+		public static void AnswerDialogs(params Func<System.Windows.Forms.Form, bool>[] answers)
+		{
+			System.Collections.Generic.Queue<Func<System.Windows.Forms.Form, bool>> queue = new System.Collections.Generic.Queue<Func<System.Windows.Forms.Form, bool>>(answers);
+			System.Collections.Generic.List<System.Windows.Forms.Form> answered = new System.Collections.Generic.List<System.Windows.Forms.Form>();
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+				{
+					if (!form.Modal || !form.Visible || form is ProgressMeter || answered.Contains(form))
+						continue;
+					answered.Add(form);
+					System.Windows.Forms.IButtonControl button = queue.Dequeue()(form) ? form.AcceptButton : form.CancelButton;
+					if (queue.Count == 0)
+						timer.Dispose();
+					button.PerformClick();
+					return;
+				}
+			};
+			timer.Start();
+		}
+
+		/// <summary>The first control of type T in the control, depth first.</summary>
+		public static T Find<T>(System.Windows.Forms.Control control) where T : System.Windows.Forms.Control
+		{
+			if (control is T)
+				return (T) control;
+			foreach (System.Windows.Forms.Control child in control.Controls)
+			{
+				T found = Find<T>(child);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 	}
 }

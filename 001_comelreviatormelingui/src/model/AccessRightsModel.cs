@@ -63,7 +63,7 @@ public abstract class AccessRightsModel
 	 */
 	public AccessRightsModel()
 	{
-		m_names = new Hashtable();
+		m_names = new java.util.HashMap();
 		m_permissions = new Hashtable();
 	}
 
@@ -122,7 +122,7 @@ public abstract class AccessRightsModel
 		return ai;
 	}
 
-	public Hashtable	m_names;
+	public java.util.HashMap	m_names;
 	public Hashtable	m_permissions;
 }
 

@@ -139,14 +139,16 @@ namespace com.elrevia.tormelin.gui.model
 				m_initialized.removeAllElements();
 				m_details.setItem(null);
 
+				// The tree first, while no tab is shown: its selection events must not reach a
+				// list that has no type yet.
+				com.tormelin.Folder root = view.getRootFolder();
+				m_folderTree.setRootFolder(root, ExtraPersonalOptions.getShowNIVFolders(view));
+				m_folderTree.setSelectedFolder(root);
+
 				com.tormelin.Type[] types = ComponentOrderModel.getComponentOrder(view.getServer());
 				for (int i = 0; i < types.Length; i++)
 					addComponentTab(types[i]);
 				m_componentTabs.SelectedIndexChanged += new System.EventHandler(this.tab_Changed);
-
-				com.tormelin.Folder root = view.getRootFolder();
-				m_folderTree.setRootFolder(root, ExtraPersonalOptions.getShowNIVFolders(view));
-				m_folderTree.setSelectedFolder(root);
 			}
 			finally
 			{

@@ -233,7 +233,7 @@ namespace com.elrevia.tormelin.gui.util
 	 **/
 	public static void  copyToClipboard(com.elrevia.tormelin.gui.model.TransferableObject to)
 	{
-		System.Windows.Forms.Clipboard.SetDataObject(to);
+		System.Windows.Forms.Clipboard.SetDataObject(new com.elrevia.tormelin.gui.TransferableDataObject(to));
 		
 		// Keeps the source object in memory as well; pasteFromClipboard reads only this copy,
 		// never the system clipboard.

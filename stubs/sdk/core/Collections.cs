@@ -69,12 +69,14 @@ namespace com.tormelin
 			add(index, o);
 		}
 
+		/// <summary>Adds each element through add (as a Java list does), so subclasses that
+		/// override add see every element.</summary>
 		public virtual bool addAll(object[] items)
 		{
 			if (items == null)
 				return false;
-			writable();
-			m_list.AddRange(items);
+			foreach (object o in items)
+				add(o);
 			return items.Length > 0;
 		}
 

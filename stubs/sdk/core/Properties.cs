@@ -268,6 +268,8 @@ namespace com.tormelin
 		}
 	}
 
+	/// <summary>A yes/no property: getValue gives java.lang.Integer 1 or 0 (an unset value is the
+	/// property's default), as the client's check boxes and project pages read it.</summary>
 	public partial class BooleanProperty : Property
 	{
 		internal BooleanProperty(Server server, Record record) : base(server, record)
@@ -276,7 +278,15 @@ namespace com.tormelin
 
 		internal override object toValue(TypedResource owner, object raw)
 		{
-			return raw == null ? null : new java.lang.Boolean(System.Convert.ToBoolean(raw));
+			bool value = raw == null ? getDefaultValue() : System.Convert.ToBoolean(raw);
+			return new java.lang.Integer(value ? 1 : 0);
+		}
+
+		public override string getDisplayValue(object value)
+		{
+			if (value is java.lang.Number)
+				return ((java.lang.Number) value).intValue() != 0 ? "true" : "false";
+			return base.getDisplayValue(value);
 		}
 
 		internal override object toRaw(object value)

@@ -226,10 +226,11 @@ namespace com.tormelin
 			stage(p.getName(), value);
 		}
 
+		/// <summary>The date-time value; an unset one is the OLE automation zero (toOATime() 0).</summary>
 		public virtual util.DateTime getDateTimeValue(Property p)
 		{
 			object v = raw(p.getName());
-			return v is System.DateTime ? new util.DateTime((System.DateTime) v) : null;
+			return v is System.DateTime ? new util.DateTime((System.DateTime) v) : new util.DateTime(0.0);
 		}
 
 		public virtual void setDateTimeValue(Property p, util.DateTime value)

@@ -258,7 +258,7 @@ namespace com.tormelin
 			ViewMember m = (ViewMember) o;
 			if (idBased)
 			{
-				sb.Append('/').Append(m.getID()).Append(";scheme=id;ns=").Append(m.getType().getName());
+				sb.Append('/').Append(m.getID()).Append(";scheme=id;ns=").Append(m.getType().getName()).Append(";scope=full");
 				return sb.ToString();
 			}
 			Item item = m as Item;

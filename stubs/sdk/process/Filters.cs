@@ -805,6 +805,12 @@ namespace com.tormelin
 			if (raw is int && !(m_property is BooleanProperty))
 				have = (double) (int) raw;
 			object want = plain(m_value);
+			if (m_property is BooleanProperty)
+			{
+				have = (double) ((java.lang.Integer) m_property.toValue(item, raw)).intValue();
+				if (want is bool)
+					want = (bool) want ? 1.0 : 0.0;
+			}
 			if (m_relation == Relation.DATE_WITHIN_LAST_DAYS || m_relation == Relation.DATE_WITHIN_LAST_WEEKS)
 				return have is System.DateTime && (System.DateTime) have >= System.DateTime.UtcNow - span();
 			if (m_relation == Relation.DATE_OLDER_THAN_DAYS || m_relation == Relation.DATE_OLDER_THAN_WEEKS)

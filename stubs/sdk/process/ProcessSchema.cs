@@ -179,6 +179,7 @@ namespace com.tormelin.store
 			Schema.defineProperty(repo, T, "StTaskConstraintDate", "Constraint Date", Schema.DATETIME);
 			Schema.defineProperty(repo, T, "StTaskMSProjectFileName", "Project File", Schema.TEXT, "MaxLength", 254, "UserModifiable", false);
 			Schema.defineProperty(repo, T, "StTaskUniqueID", "Unique ID", Schema.INTEGER, "UserModifiable", false);
+			Schema.defineProperty(repo, T, "Is Replicated", "Is Replicated", Schema.BOOLEAN, "Calculated", "server", "UserModifiable", false);
 			Schema.defineProperty(repo, T, "StTaskMSProjectLastUpdate", "Project Last Update", Schema.DATETIME, "UserModifiable", false);
 			Schema.defineProperty(repo, T, "StTaskEstimatedStart", "Estimated Start", Schema.DATETIME);
 			Schema.defineProperty(repo, T, "StTaskEstimatedFinish", "Estimated Finish", Schema.DATETIME);

@@ -107,6 +107,9 @@ namespace com.tormelin
 				case "StTaskResourceCount":
 					found = true;
 					return EnumeratedProperty.codes(raw("StTaskResourceIDs")).Length;
+				case "Is Replicated":
+					found = true;
+					return isReplicated();
 			}
 			return base.computed(name, out found);
 		}

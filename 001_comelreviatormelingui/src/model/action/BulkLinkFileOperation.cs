@@ -97,12 +97,13 @@ namespace com.elrevia.tormelin.gui.model.action
 		
 		/// <summary>
 		/// Runs op on the files the selected links lead to, as if those files were selected; false
-		/// when op is not enabled for them. Their cached local file properties are then cleared, so
-		/// their status is read anew.
+		/// when op is not enabled for them. op runs in this operation's context. Their cached local
+		/// file properties are then cleared, so their status is read anew.
 		/// </summary>
 		public virtual bool performFileOpAction(ILinkContainer container, ItemOperation op, ErrorHandler h)
 		{
 			ItemContainer files = getItemContainerHelper(container, h);
+			op.m_context = m_context;
 			if (!op.isEnabled(files, h))
 				return false;
 			op.performItemsAction(files, h);

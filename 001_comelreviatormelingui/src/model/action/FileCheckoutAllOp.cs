@@ -324,7 +324,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				return 1;
 			try
 			{
-				return FileUtils.checkout(m_checkoutContext, (File) item, m_origFile, getProgressMeter(), h, true) ? 0 : 2;
+				return FileUtils.checkout(m_checkoutContext, (File) item, m_origFile, getProgressMeter(), h, false) ? 0 : 2;
 			}
 			catch (java.io.IOException e)
 			{

@@ -595,9 +595,9 @@ namespace com.elrevia.tormelin.gui.model.action
             try
             {
                 // The boolean result of FileUtils.checkout becomes 0 for success and 2 for
-                // failure.
+                // failure. The configuration chosen in the dialog picks the revision.
                 return FileUtils.checkout(m_checkoutContext, (com.tormelin.File) item,
-                                           m_origFile, getProgressMeter(), h, true) ? 0
+                                           m_origFile, getProgressMeter(), h, false) ? 0
                                        : 2;
             }
             catch (java.io.IOException e)

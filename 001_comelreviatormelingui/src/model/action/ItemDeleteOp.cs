@@ -11,10 +11,10 @@ namespace com.elrevia.tormelin.gui.model.action
 {
 	public class ItemDeleteOp : MultiItemsOperation
 	{
-		private static string NIV_FILE_KEY;
-		private static string IV_FILE_KEY;
-		private static string MODIFIED_FILE_KEY;
-		private static string ITEM_KEY;
+		private static string NIV_FILE_KEY = "NIV";
+		private static string IV_FILE_KEY = "IV";
+		private static string MODIFIED_FILE_KEY = "MODIFIED";
+		private static string ITEM_KEY = "ITEM";
 		private bool m_confirmDelete;
 
 		private Hashtable m_ignoreKeys;
