@@ -456,6 +456,7 @@ namespace com.elrevia.tormelin.gui
 							DevExpress.Data.ColumnSortOrder sortOrder = info.Order;
 							com.tormelin.Property p = iid.getProperty();
 							newGrouping[0] = new Filter.Grouping(p, false);
+							newGrouping[0].setAscending(sortOrder != DevExpress.Data.ColumnSortOrder.Descending);
 							++sortCount;
 						}
 					}

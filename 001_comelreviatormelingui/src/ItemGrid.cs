@@ -572,6 +572,7 @@ public class ItemGrid : UserControl
             // grouped columns are among the filter's own columns.
             Filter.Column fcol = colsArray[gvinx];
             filterGroupingArray[i] = new Filter.Grouping(fcol.getProperty(), true);
+            filterGroupingArray[i].setAscending(gvcol.SortOrder != DevExpress.Data.ColumnSortOrder.Descending);
         }
         // Sort-only entries are placed after the group entries.
         int gsindex = groupcount;
@@ -591,6 +592,7 @@ public class ItemGrid : UserControl
                 // The slot index is checked by neither loop, so it must stay within the 4-entry
                 // cap.
                 filterGroupingArray[gsindex] = new Filter.Grouping(fcol.getProperty(), false);
+                filterGroupingArray[gsindex].setAscending(gvcol.SortOrder != DevExpress.Data.ColumnSortOrder.Descending);
                 gsindex++;
             }
             else
@@ -606,6 +608,7 @@ public class ItemGrid : UserControl
                         if (offset == count)
                         {
                             filterGroupingArray[gsindex] = new Filter.Grouping(gsi.getProperty(), false);
+                            filterGroupingArray[gsindex].setAscending(gvcol.SortOrder != DevExpress.Data.ColumnSortOrder.Descending);
                             gsindex++;
                             break;
                         }

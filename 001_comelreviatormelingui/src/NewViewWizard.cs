@@ -32,7 +32,7 @@ namespace com.elrevia.tormelin.gui
         public NewViewWizard(object owner, View current) : base("", null)
         {
             m_newView = null;
-            UIUtils.findControlWindow(owner);
+            m_owner = UIUtils.findControlWindow(owner);
             this.Text = Res.getString(ResIDs.NEW_VIEW_WIZARD_TITLE);
 
             if (current != null)

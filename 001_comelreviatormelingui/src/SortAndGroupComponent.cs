@@ -361,6 +361,7 @@ public class SortAndGroupComponent : FormLayoutControl
 			bool group = m_groupBy[i].Checked;
 			bool asc = m_asc[i].Checked;
 			info[i] = new com.tormelin.Filter.Grouping( prop, group );
+			info[i].setAscending( asc );
 			info[i].setByTextValue( m_sortOpts[i].getIsText() );
 			info[i].setCaseSensitive( m_sortOpts[i].getIsCase() );
 		}

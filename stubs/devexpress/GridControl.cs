@@ -47,15 +47,24 @@ namespace DevExpress.XtraGrid
 			}
 		}
 
-		/// <summary>The rows to show: an IList, described by IXtraList when it implements it.</summary>
+		/// <summary>The rows to show: an IList, described by IXtraList when it implements it.
+		/// Another source starts with no row focused or selected (both events are raised).</summary>
 		public object DataSource
 		{
 			get { return m_dataSource; }
 			set
 			{
+				bool changed = value != m_dataSource;
 				m_dataSource = value;
 				if (view != null)
+				{
 					view.dataSourceChanged();
+					if (changed)
+					{
+						view.ClearSelection();
+						view.FocusedRowHandle = GridView.InvalidRowHandle;
+					}
+				}
 			}
 		}
 

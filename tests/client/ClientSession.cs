@@ -57,6 +57,9 @@ namespace tests.client
 		/// its default view in a project window.</summary>
 		public ViewComponent OpenNewProject()
 		{
+			// A server cached by an earlier client in this process belongs to that client's
+			// application, which this one's URL resolving does not see.
+			ServerConnectionsModel.getDefault().remove(Info);
 			Server server = ServerConnectionsModel.getDefault().logOn(Context);
 			Project project = ProjectModel.createNewProject(server, "Demo", "", Path.Combine(Root, "work"), null);
 			View view = SDKTypedResourceUtils.getRefreshedDefaultView(project);
@@ -97,6 +100,10 @@ namespace tests.client
 					if (queue.Count == 0)
 						timer.Dispose();
 					button.PerformClick();
+					// A dialog that refuses the answer (OK disabled, input rejected) is closed, so
+					// the test fails instead of waiting.
+					if (form.Visible)
+						form.Close();
 					return;
 				}
 			};

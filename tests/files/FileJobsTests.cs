@@ -239,7 +239,6 @@ namespace tests.files
 				Table links = (Table) FilesWindow.field(w.DetailsTab("Link", "linkComponent"), "m_linkTable");
 				links.selectRow(0);
 				FilesWindow.Run(links, typeof(LinkFileDiffOp));
-				Assert.Equal("", w.Unexpected());
 				Assert.Equal(new string[] { "a1", "a2" }, FilesWindow.ToolLog(log));
 				w.Done();
 			}

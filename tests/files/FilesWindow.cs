@@ -45,7 +45,14 @@ namespace tests.files
 				Quick(new FileAddOp(false), files);
 		}
 
-		static string types(Control c) { string s = c.GetType().Name + "("; foreach (Control k in c.Controls) s += types(k); return s + ")"; }
+		/// <summary>The control's type and those inside it, to tell an unexpected dialog.</summary>
+		static string types(Control c)
+		{
+			string s = c.GetType().Name + "(";
+			foreach (Control child in c.Controls)
+				s += types(child);
+			return s + ")";
+		}
 
 		void answer()
 		{
@@ -58,7 +65,7 @@ namespace tests.files
 					m_answers.Dequeue()(form);
 				else
 				{
-					m_unexpected.Add(form.GetType().Name + " " + form.Text + " " + types(form) + Environment.StackTrace); System.IO.File.AppendAllText("/tmp/jobs-files/unexpected.log", m_unexpected[m_unexpected.Count - 1] + "\n=====\n");
+					m_unexpected.Add(form.GetType().Name + " " + form.Text + " " + types(form));
 					form.Close();
 				}
 				return;
@@ -248,11 +255,7 @@ namespace tests.files
 		{
 			Assert.Empty(m_unexpected);
 			Assert.Empty(m_answers);
-		}
 
-		public string Unexpected()
-		{
-			return string.Join("; ", m_unexpected.ToArray());
 		}
 
 		public void Dispose()

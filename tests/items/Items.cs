@@ -17,7 +17,8 @@ namespace tests.items
 	{
 		public readonly ClientSession Client = new ClientSession();
 		public readonly ViewComponent Window;
-		/// <summary>Dialogs that came up with no answer left (they were closed).</summary>
+		/// <summary>Dialogs that came up with no answer left or stayed open after theirs (they
+		/// were closed).</summary>
 		public readonly List<string> Unanswered = new List<string>();
 		private readonly Queue<Func<Form, bool>> m_answers = new Queue<Func<Form, bool>>();
 		private readonly List<Form> m_seen = new List<Form>();
@@ -38,10 +39,11 @@ namespace tests.items
 					// Answered outside the tick, so dialogs the answer opens get answered too.
 					form.BeginInvoke((MethodInvoker) delegate
 					{
-						if (answer == null)
+						if (answer == null || !answer(form) || form.Visible)
+						{
 							Unanswered.Add(form.GetType().Name);
-						if (answer == null || !answer(form))
 							form.Close();
+						}
 					});
 					return;
 				}
@@ -50,7 +52,7 @@ namespace tests.items
 		}
 
 		/// <summary>Answers the next dialogs in order; an answer returns false to close its
-		/// dialog unanswered.</summary>
+		/// dialog instead.</summary>
 		public void Answer(params Func<Form, bool>[] answers)
 		{
 			foreach (Func<Form, bool> a in answers)

@@ -143,13 +143,14 @@ namespace tests.itemtools
 				ClientSession.AnswerDialogs(f =>
 				{
 					okAtFirst = ((Button) f.AcceptButton).Enabled;
+					Tools.Answer(picker =>
+					{
+						ListBox all = Tools.Named<ListBox>(picker, "m_allList");
+						all.SetSelected(all.Items.Count - 1, true);
+						Tools.Named<Button>(picker, "m_addBtn").PerformClick();
+						return true;
+					});
 					Tools.Named<Button>(f, "toBtn").PerformClick();
-					return true;
-				}, picker =>
-				{
-					ListBox all = Tools.Named<ListBox>(picker, "m_allList");
-					all.SetSelected(all.Items.Count - 1, true);
-					Tools.Named<Button>(picker, "m_addBtn").PerformClick();
 					return true;
 				});
 				Tools.Run(new ItemEmailOp(), pane, client.Errors);

@@ -62,6 +62,28 @@ namespace tests.itemtools
 			op.performAction(source, handler, new DefaultOperationLoggingContext());
 		}
 
+		/// <summary>Answers the next modal dialog on top (a dialog opened from another one too):
+		/// the answer fills it and says whether to press its AcceptButton or its CancelButton.</summary>
+		public static void Answer(Func<Form, bool> answer)
+		{
+			Form below = null;
+			foreach (Form form in System.Windows.Forms.Application.OpenForms)
+				if (form.Modal && form.Visible)
+					below = form;
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				FormCollection forms = System.Windows.Forms.Application.OpenForms;
+				Form top = forms.Count == 0 ? null : forms[forms.Count - 1];
+				if (top == null || top == below || !top.Modal || !top.Visible || top is ProgressMeter)
+					return;
+				timer.Dispose();
+				(answer(top) ? top.AcceptButton : top.CancelButton).PerformClick();
+			};
+			timer.Start();
+		}
+
 		public static T Named<T>(Control control, string name) where T : Control
 		{
 			if (control is T && control.Name == name)

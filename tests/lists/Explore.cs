@@ -203,7 +203,7 @@ namespace tests.lists
 				o.WriteLine("after by query " + Ids(pane.getSelectedItems()) + " all " + Ids(pane.getAllItems()));
 				com.tormelin.Label label = vc.getView().createRevisionLabel("L1", "", false);
 				label.attachTo(pane.getAllItems().getAt(2));
-				ClientSession.AnswerDialogs(f => { LabelTable t = ClientSession.Find<LabelTable>(f); o.WriteLine("labels " + t.getRowCount()); t.selectRow(0); return true; });
+				ClientSession.AnswerDialogs(f => { LabelTable t = ClientSession.Find<LabelTable>(f); o.WriteLine("labels " + t.getRowCount()); t.selectRow(0); typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(t, new object[] { EventArgs.Empty }); return true; });
 				Run(new ItemSelectByLabelOp(), pane);
 				o.WriteLine("after by label " + Ids(pane.getSelectedItems()));
 				// parent folder
@@ -220,6 +220,198 @@ namespace tests.lists
 				o.WriteLine("parent enabled " + new SelectParentFolderOp().isEnabled(pane, client.Errors) + " sel " + Ids(pane.getSelectedItems()));
 				Run(new SelectParentFolderOp(), pane);
 				o.WriteLine("after parent: folder " + vc.getCurrentFolder().getName() + " sel " + Ids(pane.getSelectedItems()) + " all " + Ids(pane.getAllItems()) + " scope " + pane.isFullScope());
+			}
+		}
+
+
+		static string Cols(ItemsPane pane) { string s = ""; foreach (Filter.Column c in pane.getFilter().getColumns()) s += c.getProperty().getName() + ","; return s; }
+		static string Syn(ItemsPane pane) { string s = ""; Property p = pane.getType().getProperties().find("Synopsis"); IViewMembers l = pane.getAllItems(); for (int i = 0; i < l.size(); i++) s += l.getAt(i).getValue(p) + ","; return s; }
+
+		[Fact]
+		public void Fields()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				ItemsPane pane = CrPane(vc, 3);
+				Property syn = pane.getType().getProperties().find("Synopsis");
+				o.WriteLine("filter " + pane.getFilter().getName() + " cols " + Cols(pane));
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(syn); return true; });
+				Run(new ShowFieldsOp(), pane);
+				o.WriteLine("after show fields cols " + Cols(pane) + " items " + Syn(pane));
+				DataGridView grid = ClientSession.Find<DataGridView>(pane);
+				System.Reflection.MethodInfo click = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				click.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(1, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+				o.WriteLine("after header click: " + Syn(pane) + " asc " + pane.getFilter().getGroupings()[0].isAscending() + " prop " + pane.getFilter().getGroupings()[0].getProperty().getName() + " cols " + grid.Columns.Count + " " + grid.Columns[0].HeaderText + "/" + grid.Columns[1].HeaderText);
+				click.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(1, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+				o.WriteLine("after 2nd header click: " + Syn(pane) + " asc " + pane.getFilter().getGroupings()[0].isAscending());
+				ClientSession.AnswerDialogs(f => { SortAndGroupComponent c = ClientSession.Find<SortAndGroupComponent>(f); c.m_sortBy[0].SelectedIndex = c.m_props.IndexOf(syn) + 1; c.m_desc[0].Checked = true; return true; });
+				Run(new SortAndGroupOp(), pane);
+				o.WriteLine("after sort groupings " + pane.getFilter().getGroupings().Length + " asc " + pane.getFilter().getGroupings()[0].isAscending() + " items " + Syn(pane));
+				ClientSession.AnswerDialogs(f => { SortAndGroupComponent c = ClientSession.Find<SortAndGroupComponent>(f); c.m_groupBy[0].Checked = true; return true; });
+				Run(new SortAndGroupOp(), pane);
+				o.WriteLine("after group: group " + pane.getFilter().getGroupings()[0].isGroup() + " canExpand " + new ExpandAllOp().isEnabled(pane, client.Errors) + " grouping " + (pane.getCurrentGrouping() == null ? -1 : pane.getCurrentGrouping().Length));
+				Run(new ExpandAllOp(), pane);
+				Run(new CollapseAllOp(), pane);
+				o.WriteLine("scope toggle on " + new ChangeScopeOp().isToggleOn(pane, client.Errors));
+			}
+		}
+
+		[Fact]
+		public void Filters()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				ItemsPane pane = CrPane(vc, 3);
+				Item.Type crType = (Item.Type) pane.getType();
+				Property syn = crType.getProperties().find("Synopsis");
+				Filter mine = new Filter(crType, "Mine", Filter.Context.SERVER, false);
+				mine.appendColumn(crType.getPrimaryDescriptor(), 80);
+				mine.appendColumn(syn, 200);
+				mine.update();
+				QueryNode node = new QueryNode(QueryNode.Operator.AND);
+				node.setQueryParts(new QueryPart[] { new QueryPart(syn, QueryPart.Relation.STRING_CONTAINS_TEXT, "cr1") });
+				new Query(crType, false, "has cr1", node).update();
+				pane.refresh(false, false);
+				o.WriteLine("filter " + pane.getFilter().getName() + " filters " + pane.getFilterAndQueryManager().getFilters().Length + " chooser items " + pane.getFilterChooser().Items.Count);
+				ClientSession.AnswerDialogs(f => { com.elrevia.tormelin.gui.List l = ClientSession.Find<com.elrevia.tormelin.gui.List>(f); o.WriteLine("filters listed " + l.getModel().getRowCount()); for (int i = 0; i < l.getModel().getRowCount(); i++) if (((Filter) l.getModel().getRowObject(i)).getName() == "Mine") l.selectRow(i); return true; });
+				Run(new EditFiltersOp(), pane);
+				o.WriteLine("after edit filters: " + pane.getFilter().getName() + " cols " + Cols(pane));
+				ClientSession.AnswerDialogs(f => { com.elrevia.tormelin.gui.List l = ClientSession.Find<com.elrevia.tormelin.gui.List>(f); o.WriteLine("queries listed " + l.getModel().getRowCount()); l.selectRow(0); return true; });
+				Run(new EditQueriesOp(), pane);
+				o.WriteLine("after edit queries: " + pane.getFilter().getName() + " query " + pane.getFilter().getQuery() + " items " + Syn(pane));
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<FilterNameComponent>(f).setName("Saved"); return true; });
+				Run(new SaveSettingsOp(), pane);
+				pane.getFilterAndQueryManager().refresh();
+				string names = ""; foreach (Filter fl in pane.getFilterAndQueryManager().getFilters()) names += fl.getName() + ",";
+				o.WriteLine("after save: filters " + names + " current " + pane.getFilter().getName());
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().removeFromSelection(syn); return true; });
+				Run(new ShowFieldsOp(), pane);
+				o.WriteLine("before reset cols " + Cols(pane) + " dirty " + pane.getFilter().isDirty());
+				Answering a = new Answering();
+				Run(new ResetSettingsOp(), pane, a);
+				o.WriteLine("after reset cols " + Cols(pane) + " msgs " + a.Messages);
+			}
+		}
+
+		[Fact]
+		public void Display()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				ItemsPane pane = CrPane(vc, 2);
+				com.tormelin.Type taskType = vc.getView().getServer().getTypes().find("Topic");
+				o.WriteLine("topic tree type " + SDKTypeUtils.isTreeType(taskType));
+				Item.Type tt = (Item.Type) taskType;
+				Item top = tt.createItem(vc.getCurrentFolder()); top.setValue(tt.getProperties().find(tt.getSecondaryDescriptor().getName()), "top"); top.update();
+				Item child = new Topic((Topic) top); child.setValue(tt.getProperties().find(tt.getSecondaryDescriptor().getName()), "child"); child.update();
+				vc.selectComponentTab(taskType);
+				ItemsPane tp = vc.getSelectedTypeViewer();
+				tp.refresh(false, false);
+				o.WriteLine("topic view type " + tp.getViewType() + " items " + tp.getAllItems().size() + " list on " + new ChangeListViewOp().isToggleOn(tp, client.Errors) + " tree on " + new ChangeTreeViewOp().isToggleOn(tp, client.Errors));
+				Run(new ChangeListViewOp(), tp);
+				o.WriteLine("after list: " + tp.getViewType() + " list on " + new ChangeListViewOp().isToggleOn(tp, client.Errors) + " items " + tp.getAllItems().size());
+				Run(new ChangeTreeViewOp(), tp);
+				o.WriteLine("after tree: " + tp.getViewType() + " tree on " + new ChangeTreeViewOp().isToggleOn(tp, client.Errors));
+				ItemTree tree = ClientSession.Find<ItemTree>(tp);
+				Run(new ExpandAllOp(), tp);
+				o.WriteLine("after expand: nodes " + tree.Nodes.Count + " first expanded " + (tree.Nodes.Count > 0 && tree.Nodes[0].IsExpanded));
+				Run(new CollapseAllOp(), tp);
+				o.WriteLine("after collapse: first expanded " + (tree.Nodes.Count > 0 && tree.Nodes[0].IsExpanded));
+				o.WriteLine("details enabled " + new ChangeDetailsViewOp().isEnabled(tp, client.Errors) + " embedded " + new ChangeEmbeddedEditorsViewOp().isEnabled(tp, client.Errors) + " use " + new UseDialogOrEmbeddedEditorOp().isEnabled(tp, client.Errors));
+			}
+		}
+
+
+		[Fact]
+		public void LinkedGrid()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				ItemsPane pane = CrPane(vc, 3);
+				Property syn = pane.getType().getProperties().find("Synopsis");
+				for (int i = 0; i < 3; i++) { Item cr = (Item) pane.getAllItems().getAt(i); cr.setValue(pane.getType().getProperties().find("Responsibility"), vc.getView().getServer().getLoggedInUser()); cr.update(); }
+				ProcessItemComponent pic = new ProcessItemComponent();
+				pic.setAllowLinkItems(false);
+				pic.setProject(vc.getView().getProject());
+				pic.setItems(new ViewMemberList());
+				pic.setView(vc.getView());
+				pic.setFolder(vc.getCurrentFolder());
+				Form host = new Form();
+				pic.Dock = DockStyle.Fill;
+				host.Controls.Add(pic);
+				host.Show();
+				LinkedItemGrid grid = ClientSession.Find<LinkedItemGrid>(pic);
+				o.WriteLine("grid filter " + grid.getFilter() + " items " + grid.getItems().size() + " type " + grid.getFilter().getType().getName());
+				string cols = ""; foreach (Filter.Column c in grid.getFilter().getColumns()) cols += c.getProperty().getName() + ","; o.WriteLine("cols " + cols);
+				ClientSession.AnswerDialogs(f => { PropertyChooserModel m = ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel(); m.addToSelection(syn); return true; });
+				Run(new ShowLinkedItemFieldsOp(), grid);
+				cols = ""; foreach (Filter.Column c in grid.getFilter().getColumns()) cols += c.getProperty().getName() + ","; o.WriteLine("after fields cols " + cols + " grid columns " + ClientSession.Find<DataGridView>(grid).Columns.Count);
+				ClientSession.AnswerDialogs(f => { SortAndGroupComponent c = ClientSession.Find<SortAndGroupComponent>(f); c.m_sortBy[0].SelectedIndex = c.m_props.IndexOf(syn) + 1; c.m_desc[0].Checked = true; return true; });
+				Run(new LinkedItemSortAndGroupOp(), grid);
+				string order = ""; System.Collections.IList rows = (System.Collections.IList) ClientSession.Find<DevExpress.XtraGrid.GridControl>(grid).DataSource; for (int i = 0; i < rows.Count; i++) order += (rows[i] is ViewMember ? ((ViewMember) rows[i]).getValue(syn) : rows[i]) + ","; o.WriteLine("after sort rows " + order + " info " + ((com.elrevia.tormelin.gui.model.LinkedGroupSortInfo[]) typeof(LinkedItemGrid).GetField("m_gridItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(grid).GetType().GetMethod("getGroupSortInfo").Invoke(typeof(LinkedItemGrid).GetField("m_gridItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(grid), null)).Length);
+				host.Dispose();
+			}
+		}
+
+
+		[Fact]
+		public void HistoryFields()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				ItemsPane pane = CrPane(vc, 1);
+				Select(pane, 0);
+				vc.setSelectedDetailsPane("History");
+				HistoryComponent h = ClientSession.Find<HistoryComponent>(vc);
+				o.WriteLine("h " + h + " tab " + vc.getSelectedDetailsPane());
+				o.WriteLine("item " + h.getItem());
+				o.WriteLine("showing " + (h.getShowingColumns() == null ? "null" : "" + h.getShowingColumns().Length));
+				o.WriteLine("all " + (h.getAllPossibleColumns() == null ? "null" : "" + h.getAllPossibleColumns().Length));
+				o.WriteLine("history item " + h.getItem() + " showing " + h.getShowingColumns().Length + " all " + h.getAllPossibleColumns().Length + " enabled " + new ShowHistoryFieldsOp().isEnabled(h, client.Errors) + " grid cols " + ClientSession.Find<DataGridView>(h).Columns.Count);
+				ClientSession.AnswerDialogs(f => { ListPickerComponent c = ClientSession.Find<ListPickerComponent>(f); c.getModel().removeFromSelection(c.getModel().getSelectedElementAt(0)); return true; });
+				Run(new ShowHistoryFieldsOp(), h);
+				o.WriteLine("after: showing " + h.getShowingColumns().Length + " grid cols " + ClientSession.Find<DataGridView>(h).Columns.Count);
+				HistoryComponent h2 = new HistoryComponent();
+				h2.setItem(pane.getAllItems().getAt(0));
+				o.WriteLine("new component showing " + h2.getShowingColumns().Length);
+			}
+		}
+
+
+		[Fact]
+		public void Refresh()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				ItemsPane pane = CrPane(vc, 1);
+				Cr(vc, "behind");
+				o.WriteLine("before " + pane.getAllItems().size());
+				Run(new WindowComponentCollapseOp(false), client.Main);
+				o.WriteLine("after component refresh " + pane.getAllItems().size());
+				Cr(vc, "behind2");
+				Run(new WindowComponentCollapseOp(true), client.Main);
+				o.WriteLine("after collapse refresh " + pane.getAllItems().size());
+				new Folder(vc.getCurrentFolder(), "sub", null).update();
+				Cr(vc, "behind3");
+				Run(new WindowFullRefreshOp(), client.Main);
+				o.WriteLine("after full refresh " + pane.getAllItems().size() + " tree children " + vc.getFolderTree().Nodes[0].Nodes.Count + " title " + client.Main.ActiveMdiChild.Text);
+				Cr(vc, "behind4");
+				TormeLinAutoRefresh auto = new TormeLinAutoRefresh(client.Main);
+				auto.executeRefresh(true);
+				o.WriteLine("after auto component refresh " + pane.getAllItems().size());
+				com.tormelin.Server server = vc.getView().getServer();
+				o.WriteLine("mpx enabled " + server.isMPXEnabled() + " responding " + server.isMPXResponding());
+				Cr(vc, "behind5");
+				DateTime end = DateTime.Now.AddSeconds(13);
+				while (DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+				o.WriteLine("after waiting for push refresh " + pane.getAllItems().size());
+				o.WriteLine("status bar refresh type field: " + typeof(TestMain).GetField("m_autoRefresh", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client.Main).GetType().GetField("m_mpxEnabled").GetValue(typeof(TestMain).GetField("m_autoRefresh", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client.Main)));
 			}
 		}
 

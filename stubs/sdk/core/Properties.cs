@@ -218,6 +218,12 @@ namespace com.tormelin
 		{
 			return m_record.num("Default");
 		}
+
+		/// <summary>An unset integer reads as the property's default (0 when none).</summary>
+		internal override int toInt(TypedResource owner, object raw)
+		{
+			return raw == null ? getDefaultValue() : base.toInt(owner, raw);
+		}
 	}
 
 	public partial class LongIntegerProperty : Property

@@ -333,6 +333,7 @@ namespace com.tormelin
 				Hashtable rev = m_snapshot != null ? obj.revision(System.Convert.ToInt32(m_snapshot[Repository.REVISION])) : obj.lastRevision();
 				if (rev != null)
 					rev[Repository.COMMENT] = comment;
+				obj.touch();
 				if (rev == obj.lastRevision())
 					obj.set(Repository.COMMENT, comment);
 				m_server.changed(typeName(), "modified", getView().getID());

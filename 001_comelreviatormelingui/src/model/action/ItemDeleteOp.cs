@@ -451,7 +451,7 @@ namespace com.elrevia.tormelin.gui.model.action
 							// Local-only deletes touch just the working copy; the other case here,
 							// new items or no check-in manager, deletes on the server side.
 							bool serverSideOnly = !(_enclosing.isDeleteLocalOnly(item));
-							removed = SDKTypedResourceUtils.deleteItem(item, serverSideOnly, deleteWorkingFile, h);
+							removed = SDKTypedResourceUtils.deleteItem(item, serverSideOnly, deleteWorkingFile || !serverSideOnly, h);
 						}
 					}
 					ret = removed ? SUCCESS : SKIPPED;

@@ -21,11 +21,21 @@ namespace com.tormelin.store
 		public Hashtable values = new Hashtable();
 		public ArrayList revisions;
 
+		/// <summary>When the record last changed (a process-wide clock, for refresh questions).</summary>
+		public long stamp;
+		private static long s_clock;
+
 		public Record(int id, string kind, string type)
 		{
 			this.id = id;
 			this.kind = kind;
 			this.type = type;
+			touch();
+		}
+
+		public void touch()
+		{
+			stamp = System.Threading.Interlocked.Increment(ref s_clock);
 		}
 
 		public object get(string name)
@@ -39,6 +49,7 @@ namespace com.tormelin.store
 				values.Remove(name);
 			else
 				values[name] = value;
+			touch();
 		}
 
 		public string str(string name)
