@@ -30,8 +30,8 @@ namespace tests.items
 				ViewMember item = type == "File" ? s.AddFile("a.txt") : s.New(type, type == "Folder" ? "Name" : property, "before");
 				s.Answer(Items.Press("okBtn", field, "after"));
 				s.Run(new ItemEditOp(), s.Select(type, item));
-				Assert.Equal("after", Items.Value(s.Fresh(item), property));
 				Assert.Empty(s.Unanswered);
+				Assert.Equal("after", Items.Value(s.Fresh(item), property));
 			}
 		}
 
@@ -157,9 +157,10 @@ namespace tests.items
 				reply.update();
 				Item other = s.New("Topic", "Title", "other");
 
-				ItemsPane pane = s.Select("Topic", a, reply, other);
-				s.Run(new ItemMarkUnReadOp(), pane);
-				Assert.True(s.Fresh(a).isUnread() && s.Fresh(reply).isUnread() && s.Fresh(other).isUnread());
+				s.Run(new ItemMarkThreadReadOp(false), s.Select("Topic", a));
+				Assert.True(s.Fresh(a).isUnread() && s.Fresh(reply).isUnread());
+				Assert.False(s.Fresh(other).isUnread());
+				s.Run(new ItemMarkUnReadOp(), s.Select("Topic", other));
 				s.Run(new ItemMarkThreadReadOp(true), s.Select("Topic", reply));
 				Assert.False(s.Fresh(a).isUnread() || s.Fresh(reply).isUnread());
 				Assert.True(s.Fresh(other).isUnread());

@@ -17,8 +17,8 @@ namespace tests.items
 	{
 		public readonly ClientSession Client = new ClientSession();
 		public readonly ViewComponent Window;
-		/// <summary>Dialogs that came up with no answer left or stayed open after theirs (they
-		/// were closed).</summary>
+		/// <summary>Dialogs that came up with no answer left, or stayed open after theirs or
+		/// whose answer threw (they were closed).</summary>
 		public readonly List<string> Unanswered = new List<string>();
 		private readonly Queue<Func<Form, bool>> m_answers = new Queue<Func<Form, bool>>();
 		private readonly List<Form> m_seen = new List<Form>();
@@ -39,11 +39,17 @@ namespace tests.items
 					// Answered outside the tick, so dialogs the answer opens get answered too.
 					form.BeginInvoke((MethodInvoker) delegate
 					{
-						if (answer == null || !answer(form) || form.Visible)
+						try
 						{
+							if (answer != null && answer(form) && (!form.Visible || form.DialogResult != DialogResult.None))
+								return;
 							Unanswered.Add(form.GetType().Name);
-							form.Close();
 						}
+						catch (Exception e)
+						{
+							Unanswered.Add(form.GetType().Name + ": " + e);
+						}
+						form.Close();
 					});
 					return;
 				}
@@ -58,6 +64,9 @@ namespace tests.items
 			foreach (Func<Form, bool> a in answers)
 				m_answers.Enqueue(a);
 		}
+
+		/// <summary>Answers not used yet.</summary>
+		public int Pending { get { return m_answers.Count; } }
 
 		/// <summary>Sets the named fields, then presses the named button.</summary>
 		public static Func<Form, bool> Press(string button, params string[] fieldValues)

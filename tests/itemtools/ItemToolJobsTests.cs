@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
@@ -28,7 +29,7 @@ namespace tests.itemtools
 				File file = Tools.AddFile(vc, "a.txt", "one");
 				LinkSupport.createTrace(cr, file, Trace.TraceType.MANUAL);
 				ItemsPane pane = Tools.Pane(vc, cr);
-				ClientSession.AnswerDialogs(f => { Tools.Named<Control>(f, "m_nameTxt").Text = "R1"; return true; });
+				Tools.Answer(f => { Tools.Named<Control>(f, "m_nameTxt").Text = "R1"; return true; });
 				Tools.Run(new ItemLabelNewOp(), pane, client.Errors);
 				Label label = cr.getAttachedLabels()[0];
 				Assert.Equal("R1", label.getName());
@@ -36,11 +37,11 @@ namespace tests.itemtools
 				vc.setSelectedDetailsPane("Link");
 				Table links = Tools.Named<Table>(vc, "linkTable");
 				links.selectRow(0);
-				ClientSession.AnswerDialogs(f => { ClientSession.Find<LabelTable>(f).selectLabel(label.getID()); return true; });
+				Tools.Answer(f => { ClientSession.Find<LabelTable>(f).selectLabel(label.getID()); return true; });
 				Tools.Run(new LinkFileAttachLabelOp(), links, client.Errors);
 				Assert.Equal("R1", file.getAttachedLabels()[0].getName());
 
-				ClientSession.AnswerDialogs(f => { ClientSession.Find<LabelTable>(f).selectLabel(label.getID()); return true; });
+				Tools.Answer(f => { ClientSession.Find<LabelTable>(f).selectLabel(label.getID()); return true; });
 				Tools.Run(new ItemLabelDetachOp(), Tools.Pane(vc, cr), client.Errors);
 				Assert.Empty(cr.getAttachedLabels());
 			}
@@ -57,7 +58,7 @@ namespace tests.itemtools
 				vc.setSelectedDetailsPane("History");
 				HistoryComponent history = ClientSession.Find<HistoryComponent>(vc);
 				history.selectRow(0);
-				ClientSession.AnswerDialogs(f => { Tools.Named<Control>(f, "m_text").Text = "why it changed"; return true; });
+				Tools.Answer(f => { Tools.Named<Control>(f, "m_text").Text = "why it changed"; return true; });
 				Tools.Run(new HistoryEditCommentOp(), history, client.Errors);
 				Assert.Equal("why it changed", cr.getComment());
 			}
@@ -140,7 +141,7 @@ namespace tests.itemtools
 				me.update();
 				ItemsPane pane = Tools.Pane(vc, Tools.Cr(vc, "mail me"));
 				bool okAtFirst = true;
-				ClientSession.AnswerDialogs(f =>
+				Tools.Answer(f =>
 				{
 					okAtFirst = ((Button) f.AcceptButton).Enabled;
 					Tools.Answer(picker =>
@@ -188,12 +189,104 @@ namespace tests.itemtools
 				Tools.Run(new TraceCopyOp(), pane, handler);
 				Assert.False(new TracePasteOp().isEnabled(Tools.Pane(vc, vc.getView().getServer().getTypes().find("Task")), handler));
 				pane = Tools.Pane(vc, cr);
-				ClientSession.AnswerDialogs(question => true, editor => true);
+				Tools.Answer(question => { Tools.Answer(editor => true); return true; });
 				Tools.Run(new TracePasteOp(), pane, handler);
 				Trace trace = (Trace) Assert.Single(vc.getView().getTraces().toArray(new Trace[0]));
 				Assert.Equal(Trace.TraceType.COPY.getCode(), trace.getTraceType().getCode());
 				Assert.Equal(cr.getID(), trace.getSource().getVMID());
 				Assert.Equal(2, Tools.Pane(vc, cr).getAllItems().size());
+			}
+		}
+
+		[Fact]
+		public void SelectedItemIsExportedWithFieldNamesQuotedAndLineBreaksAsSpaces()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				Item first = Tools.Cr(vc, "say \"hi\"\r\nagain");
+				Tools.Cr(vc, "second");
+				ItemsPane pane = Tools.Pane(vc, first);
+				Tools.Filter(pane, null, "ChangeNumber", "Synopsis");
+				pane.selectItems(new ViewMemberList(first));
+				string output = System.IO.Path.Combine(client.Root, "export.txt");
+				Tools.Answer(f =>
+				{
+					Tools.Named<Control>(f, "m_outputField").Text = output;
+					Tools.Named<CheckBox>(f, "m_exportFieldNames").Checked = true;
+					Tools.Named<CheckBox>(f, "m_replaceCarriage").Checked = true;
+					return true;
+				});
+				Tools.Run(new ItemExportOp(), pane, client.Errors);
+				Assert.Equal(new[] { "\"Number\",\"Synopsis\"", "\"1\",\"say \"\"hi\"\" again\"" }, System.IO.File.ReadAllLines(output));
+			}
+		}
+
+		/// <summary>Each kind of chart (ItemChartOp: simple, distribution of the grouping,
+		/// correlation, time series) opens a window whose chart draws the list's items.</summary>
+		[Theory]
+		[InlineData(0, "ChangeRequest", null, new[] { "ChangeNumber" })]
+		[InlineData(1, "ChangeRequest", "Status", new[] { "ChangeNumber" })]
+		[InlineData(2, "Task", null, new[] { "StTaskNumber", "StTaskPercentComplete" })]
+		[InlineData(3, "ChangeRequest", null, new[] { "EnteredOn" })]
+		public void ChartWindowDrawsTheItems(int kind, string type, string group, string[] columns)
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				string descriptor = type == "Task" ? "StTaskName" : "Synopsis";
+				Item a = Tools.Item(vc, type, descriptor, "a"), b = Tools.Item(vc, type, descriptor, "b");
+				ItemsPane pane = Tools.Pane(vc, a, b);
+				Tools.Filter(pane, group, columns);
+				Tools.Answer(f =>
+				{
+					foreach (ListBox list in new[] { "m_seriesList", "m_xlist", "m_ylist" }.Select(n => Tools.Named<ListBox>(f, n)).Where(l => l != null))
+						list.SetSelected(list.Name == "m_xlist" ? 0 : list.Items.Count - 1, true);
+					return true;
+				});
+				Tools.Run(new ItemChartOp(kind), pane, client.Errors);
+				Form window = System.Windows.Forms.Application.OpenForms.Cast<Form>().Single(f => ClientSession.Find<ChartComponent>(f) != null);
+				string image = System.IO.Path.Combine(client.Root, "chart.png");
+				ClientSession.Find<Infragistics.Win.UltraWinChart.UltraChart>(window).SaveTo(image, System.Drawing.Imaging.ImageFormat.Png);
+				window.Close();
+				using (System.Drawing.Bitmap drawn = new System.Drawing.Bitmap(image))
+				{
+					int marks = 0;
+					for (int x = 0; x < drawn.Width; x++)
+						for (int y = 0; y < drawn.Height; y++)
+							if (drawn.GetPixel(x, y) != drawn.GetPixel(0, 0))
+								marks++;
+					Assert.True(marks > 2000, "chart drew " + marks + " pixels");
+				}
+			}
+		}
+
+		[Fact]
+		public void ItemAccessRightsDenyAUser()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				Item cr = Tools.Cr(vc, "secret");
+				Tools.Answer(f =>
+				{
+					Tools.Answer(add =>
+					{
+						ListBox users = ClientSession.Find<ListBox>(Tools.Named<Control>(add, "m_userList"));
+						users.SelectedIndex = users.Items.Count - 1;
+						Tools.Named<RadioButton>(add, "deny").Checked = true;
+						return true;
+					});
+					Tools.Named<Button>(f, "m_add").PerformClick();
+					Tools.Named<Button>(f, "m_selectAll").PerformClick();
+					Tools.Answer(confirm => true);
+					return true;
+				});
+				Tools.Run(new ItemAccessRightsOp(), Tools.Pane(vc, cr), client.Errors);
+				ACE entry = Assert.Single(((ViewMember) vc.getView().findItem((Item.Type) cr.getType(), cr.getID())).getRights());
+				Assert.False(entry.isGranted());
+				Assert.Equal("Administrator", ((User) entry.getPrincipal()).getName());
+				Assert.True(entry.hasPermission(Permission.GENERIC_MODIFY_OBJECT));
 			}
 		}
 	}

@@ -56,14 +56,43 @@ namespace tests.itemtools
 			return Pane(vc, selected[0].getType(), selected);
 		}
 
-		public static void Run(Operation op, object source, ErrorHandler handler)
+		/// <summary>Shows the pane's items with a new public filter of these columns (and a grouping).</summary>
+		public static void Filter(ItemsPane pane, string group, params string[] columns)
 		{
-			Assert.True(op.isEnabled(source, handler), op.GetType().Name + " is disabled");
-			op.performAction(source, handler, new DefaultOperationLoggingContext());
+			com.tormelin.Type type = pane.getType();
+			Filter.Column[] cols = new Filter.Column[columns.Length];
+			for (int i = 0; i < cols.Length; i++)
+				cols[i] = new Filter.Column(type.getProperties().find(columns[i]), 80);
+			Filter filter = new Filter((ViewMember.Type) type, "Tools", com.tormelin.Filter.Context.BOTH, true);
+			filter.setColumns(cols);
+			if (group != null)
+				filter.appendGrouping(type.getProperties().find(group), true);
+			filter.update();
+			pane.refreshFiltersList();
+			pane.setFilter(filter);
+			pane.refresh(false, false);
 		}
 
+		public static void Run(Operation op, object source, ErrorHandler handler)
+		{
+			try
+			{
+				Assert.True(op.isEnabled(source, handler), op.GetType().Name + " is disabled");
+				op.performAction(source, handler, new DefaultOperationLoggingContext());
+			}
+			finally
+			{
+				foreach (Timer timer in s_answers)
+					timer.Dispose();
+				s_answers.Clear();
+			}
+		}
+
+		private static readonly System.Collections.Generic.List<Timer> s_answers = new System.Collections.Generic.List<Timer>();
+
 		/// <summary>Answers the next modal dialog on top (a dialog opened from another one too):
-		/// the answer fills it and says whether to press its AcceptButton or its CancelButton.</summary>
+		/// the answer fills it and says whether to press its AcceptButton or its CancelButton.
+		/// Answers not used by the end of the next Run are dropped.</summary>
 		public static void Answer(Func<Form, bool> answer)
 		{
 			Form below = null;
@@ -79,8 +108,18 @@ namespace tests.itemtools
 				if (top == null || top == below || !top.Modal || !top.Visible || top is ProgressMeter)
 					return;
 				timer.Dispose();
-				(answer(top) ? top.AcceptButton : top.CancelButton).PerformClick();
+				s_answers.Remove(timer);
+				bool accept = false;
+				try
+				{
+					accept = answer(top);
+				}
+				finally
+				{
+					(accept ? top.AcceptButton : top.CancelButton).PerformClick();
+				}
 			};
+			s_answers.Add(timer);
 			timer.Start();
 		}
 

@@ -135,6 +135,28 @@ namespace tests.sdk
 			Assert.NotNull(logOn("Administrator", "Administrator"));
 		}
 
+		/// <summary>The automatic refresh's question: an item another connection adds or changes
+		/// asks for a refresh of the folder's list until the list is read again.</summary>
+		[Fact]
+		public void ChangesFromAnotherConnectionAskForARefreshUntilRead()
+		{
+			Server mine = logOn("Administrator", "Administrator");
+			Folder root = ProjectModel.createNewProject(mine, "P", "", m_work, null).getDefaultView().getRootFolder();
+			Item.Type type = mine.getTypes().CHANGE_REQUEST;
+			root.refreshItems(type, null, -1);
+			Server other = new Server(m_info);
+			other.logOn("Administrator", "Administrator");
+			ChangeRequest cr = (ChangeRequest) other.getTypes().CHANGE_REQUEST.createItem(other.findProject("P").getDefaultView().getRootFolder());
+			cr.update();
+			Assert.True(root.isRefreshItemsRequired(type, null, -1));
+			root.refreshItems(type, null, -1);
+			Assert.False(root.isRefreshItemsRequired(type, null, -1));
+			cr.setValue(cr.getType().getProperties().find("Synopsis"), "changed");
+			cr.update();
+			Assert.True(root.isRefreshItemsRequired(type, null, -1));
+			other.disconnect();
+		}
+
 		/// <summary>A newer revision checked in from elsewhere leaves the working file out of date,
 		/// or to be merged when it was edited too; a differing working file nobody recorded is
 		/// unknown.</summary>

@@ -238,9 +238,10 @@ namespace com.tormelin
 				addAll(members.toArray());
 		}
 
+		/// <summary>The member at that index, or null past either end.</summary>
 		public virtual ViewMember getAt(int index)
 		{
-			return (ViewMember) m_list[index];
+			return index < 0 || index >= m_list.Count ? null : (ViewMember) m_list[index];
 		}
 
 		/// <summary>The member with that id, or null.</summary>

@@ -288,6 +288,7 @@ namespace com.tormelin
 			foreach (Record m in repo().find(KIND, "Parent", getID()))
 				if (Schema.isA(repo(), m.type, name) && view.isVisible(m) && Security.allowed(m_server, m, Permission.GENERIC_SEE_OBJECT))
 					result.add(view.wrapMember(m));
+			markItemsRead(type, 0);
 			m_server.endCommand(e, null);
 			return result;
 		}
@@ -306,19 +307,24 @@ namespace com.tormelin
 
 		public virtual void populate(Item.Type type, PropertyCollection properties, int depth)
 		{
+			markItemsRead(type, depth);
 		}
 
 		public virtual void populate(Item.Type type, int depth)
 		{
+			markItemsRead(type, depth);
 		}
 
+		/// <summary>Whether an item of the type below this folder (to the depth) was added,
+		/// changed, moved or removed since this connection last read them.</summary>
 		public virtual bool isRefreshItemsRequired(Item.Type type, PropertyCollection properties, int depth)
 		{
-			return false;
+			return m_record != null && m_server.changedSince(itemsKey(type, depth), Server.signature(repo(), itemRecords(type, depth)));
 		}
 
 		public virtual void refreshItems(Item.Type type, PropertyCollection properties, int depth)
 		{
+			markItemsRead(type, depth);
 		}
 
 		/// <summary>Forgets the items this folder has fetched (nothing is held in-process).</summary>

@@ -188,13 +188,25 @@ namespace com.tormelin
 			return null;
 		}
 
+		/// <summary>Whether a type, property or enumerated value changed since this connection
+		/// last read the schema.</summary>
 		public virtual bool isRefreshRequired()
 		{
-			return false;
+			return m_server.changedSince("types", schemaSignature());
 		}
 
 		public virtual void refresh()
 		{
+			m_server.markRead("types", schemaSignature());
+		}
+
+		private long schemaSignature()
+		{
+			Repository repo = m_server.repo();
+			ArrayList records = repo.find(Schema.TYPE);
+			records.AddRange(repo.find(Schema.PROPERTY));
+			records.AddRange(repo.find(Schema.ENUM));
+			return Server.signature(repo, records);
 		}
 	}
 

@@ -579,10 +579,27 @@ namespace com.tormelin
 
 		// ---- refresh ----
 
-		public virtual bool isRefreshRequired() { return false; }
-		public virtual bool isRefreshFoldersRequired() { return false; }
-		public virtual void refresh() { }
-		public virtual void refreshFolders() { }
+		/// <summary>Whether the view itself changed since this connection last read it.</summary>
+		public virtual bool isRefreshRequired() { return m_server.changedSince("view:" + m_record.id, viewSignature()); }
+		/// <summary>Whether a folder of the view was added, changed, moved or removed since the
+		/// folders were last read.</summary>
+		public virtual bool isRefreshFoldersRequired() { return m_server.changedSince("folders:" + m_record.id, foldersSignature()); }
+		public virtual void refresh() { m_server.markRead("view:" + m_record.id, viewSignature()); refreshFolders(); }
+		public virtual void refreshFolders() { m_server.markRead("folders:" + m_record.id, foldersSignature()); }
+
+		private long viewSignature()
+		{
+			return Server.signature(repo(), new Record[] { m_record });
+		}
+
+		private long foldersSignature()
+		{
+			ArrayList folders = new ArrayList();
+			foreach (Record m in repo().find(ViewMember.KIND, "View", m_record.id))
+				if (Schema.isA(repo(), m.type, "Folder"))
+					folders.Add(m);
+			return Server.signature(repo(), folders);
+		}
 
 		// ---- child views ----
 
@@ -791,9 +808,22 @@ namespace com.tormelin
 			return null;
 		}
 
-		public virtual void refresh() { }
-		public virtual void refreshViews() { }
-		public virtual bool isRefreshRequired() { return false; }
+		public virtual void refresh()
+		{
+			if (m_record != null)
+				m_server.markRead("project:" + m_record.id, projectSignature());
+		}
+		public virtual void refreshViews() { refresh(); }
+		/// <summary>Whether the project or the list of its views changed since this connection
+		/// last read them.</summary>
+		public virtual bool isRefreshRequired() { return m_record != null && m_server.changedSince("project:" + m_record.id, projectSignature()); }
+
+		private long projectSignature()
+		{
+			ArrayList records = repo().find(View.KIND, "Project", m_record.id);
+			records.Insert(0, m_record);
+			return Server.signature(repo(), records);
+		}
 
 		public virtual void discard()
 		{

@@ -948,14 +948,25 @@ namespace com.tormelin
 			return getQuery(id) != null;
 		}
 
-		/// <summary>Filters and queries are read from the server each time they are asked for.</summary>
+		/// <summary>Filters and queries are read from the server each time they are asked for;
+		/// this records them as read.</summary>
 		public virtual void refreshFiltersAndQueries()
 		{
+			m_server.markRead("fq:" + getName(), filtersSignature());
 		}
 
+		/// <summary>Whether a filter or query of this type was added, changed or removed since
+		/// this connection last refreshed them.</summary>
 		public virtual bool isRefreshFiltersAndQueriesRequired()
 		{
-			return false;
+			return m_server.changedSince("fq:" + getName(), filtersSignature());
+		}
+
+		private long filtersSignature()
+		{
+			ArrayList records = repo().find(Filter.KIND, "Type", getName());
+			records.AddRange(repo().find(Query.KIND, "Type", getName()));
+			return Server.signature(repo(), records);
 		}
 	}
 

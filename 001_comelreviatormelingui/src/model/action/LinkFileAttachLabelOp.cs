@@ -21,7 +21,6 @@ namespace com.elrevia.tormelin.gui.model.action
         
         public override int doLinksAction(com.elrevia.tormelin.gui.model.ILinkContainer container, com.elrevia.tormelin.gui.model.LinkWrapper[] selected, com.elrevia.tormelin.gui.model.ErrorHandler h)
         {
-            m_op.m_context = m_context;
             // Returns 0 when the file operation succeeds and 2 otherwise.
             if (performFileOpAction(container, m_op, h))
             {

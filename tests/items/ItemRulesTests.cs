@@ -1,0 +1,181 @@
+using System.Windows.Forms;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
+using com.tormelin;
+using Xunit;
+using File = com.tormelin.File;
+
+namespace tests.items
+{
+	/// <summary>The rules the item jobs rest on: the properties dialog's buttons (Apply, Cancel,
+	/// Next, history read-only), the task rules checked on save, the work hours check, a
+	/// cancelled new item, and the delete prompt's "Yes to all" grouping by item status.</summary>
+	[Collection("tormelin-server-home")]
+	public class ItemRulesTests
+	{
+		[Fact]
+		public void ApplySavesAndCancelDropsOnlyTheLaterChanges()
+		{
+			using (Items s = new Items())
+			{
+				Item cr = s.New("ChangeRequest", "Synopsis", "stored");
+				s.Answer(form =>
+				{
+					Items.Find(form, "synopsisTextBox").Text = "applied";
+					((Button) Items.Find(form, "m_apply")).PerformClick();
+					Items.Find(form, "synopsisTextBox").Text = "dropped";
+					((Button) Items.Find(form, "cancelBtn")).PerformClick();
+					return true;
+				});
+				s.Run(new ItemEditOp(), s.Select("ChangeRequest", cr));
+				Assert.Equal("applied", Items.Value(s.Fresh(cr), "Synopsis"));
+				Assert.Empty(s.Unanswered);
+			}
+		}
+
+		/// <summary>With several items selected the dialog pages through them; Next saves the
+		/// item it leaves.</summary>
+		[Fact]
+		public void NextSavesTheItemAndShowsTheNextSelected()
+		{
+			using (Items s = new Items())
+			{
+				Item a = s.New("ChangeRequest", "Synopsis", "a");
+				Item b = s.New("ChangeRequest", "Synopsis", "b");
+				string shown = null;
+				s.Answer(form =>
+				{
+					Items.Find(form, "synopsisTextBox").Text = "a2";
+					((Button) Items.Find(form, "m_next")).PerformClick();
+					shown = Items.Find(form, "synopsisTextBox").Text;
+					Items.Find(form, "synopsisTextBox").Text = "b2";
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					return true;
+				});
+				s.Run(new ItemEditOp(), s.Select("ChangeRequest", a, b));
+				Assert.Equal("b", shown);
+				Assert.Equal("a2", Items.Value(s.Fresh(a), "Synopsis"));
+				Assert.Equal("b2", Items.Value(s.Fresh(b), "Synopsis"));
+			}
+		}
+
+		/// <summary>History ▸ Properties shows the revisions read-only, oldest first from the
+		/// selected one.</summary>
+		[Fact]
+		public void HistoryRevisionsOpenReadOnlyInTimeOrder()
+		{
+			using (Items s = new Items())
+			{
+				Item cr = s.New("ChangeRequest", "Synopsis", "one");
+				foreach (string text in new string[] { "two", "three" })
+				{
+					Item next = s.Fresh(cr);
+					next.setValue(next.getType().getProperties().find("Synopsis"), text);
+					next.update();
+				}
+				s.Select("ChangeRequest", cr);
+				s.Window.setSelectedDetailsPane("History");
+				HistoryComponent history = tests.client.ClientSession.Find<HistoryComponent>(s.Window);
+				history.setSelectedItems(new ViewMemberList(history.getAllItems().getAt(1)));
+				string shown = null, next2 = null;
+				bool ok = true;
+				s.Answer(form =>
+				{
+					shown = Items.Find(form, "synopsisTextBox").Text;
+					ok = Items.Find(form, "okBtn").Enabled;
+					((Button) Items.Find(form, "m_next")).PerformClick();
+					next2 = Items.Find(form, "synopsisTextBox").Text;
+					((Button) Items.Find(form, "cancelBtn")).PerformClick();
+					return true;
+				});
+				s.Run(new HistoryItemEditOp(), history);
+				Assert.Equal("two", shown);
+				Assert.Equal("three", next2);
+				Assert.False(ok);
+			}
+		}
+
+		/// <summary>Percent complete outside 0..100 and a negative duration are refused with a
+		/// message when the task is saved, and the dialog stays open.</summary>
+		[Theory]
+		[InlineData("completeTextBox", "101")]
+		[InlineData("durationTextBox", "-1")]
+		public void TaskValuesOutsideTheTaskRulesAreNotSaved(string field, string value)
+		{
+			using (Items s = new Items())
+			{
+				Item task = s.New("Task", "StTaskName", "kept");
+				bool open = false;
+				s.Answer(form =>
+				{
+					Items.Find(form, "nameTextBox").Text = "changed";
+					Items.Find(form, field).Text = value;
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					open = form.Visible;
+					((Button) Items.Find(form, "cancelBtn")).PerformClick();
+					return true;
+				}, form => false);
+				s.Run(new ItemEditOp(), s.Select("Task", task));
+				Assert.True(open);
+				Assert.Equal(new string[] { "MessageComponent" }, s.Unanswered.ToArray());
+				Assert.Equal("kept", Items.Value(s.Fresh(task), "StTaskName"));
+			}
+		}
+
+		/// <summary>Work and remaining hours must be numbers of zero or more: anything else is
+		/// refused with a warning, and the task is not started.</summary>
+		[Theory]
+		[InlineData("m_workField", "some")]
+		[InlineData("m_remainingField", "-1")]
+		public void WorkHoursThatAreNoHoursAreRefused(string field, string value)
+		{
+			using (Items s = new Items())
+			{
+				Item task = s.New("Task", "StTaskName", "worked on");
+				s.Answer(form =>
+				{
+					Items.Find(form, field).Text = value;
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					((Button) Items.Find(form, "cancelBtn")).PerformClick();
+					return true;
+				}, form => false);
+				s.Run(new TaskAddWorkOp(), s.Select("Task", task));
+				Assert.Equal(new string[] { "MessageComponent" }, s.Unanswered.ToArray());
+				Assert.Equal(Task.Status.PENDING.getID(), ((Task) s.Fresh(task)).getStatus().getID());
+			}
+		}
+
+		[Fact]
+		public void CancelledNewItemIsNotCreated()
+		{
+			using (Items s = new Items())
+			{
+				ItemsPane pane = s.Select("ChangeRequest");
+				s.Answer(Items.Press("cancelBtn", "synopsisTextBox", "never"));
+				s.Run(new ItemNewOp(), pane);
+				pane.refresh(false, false);
+				Assert.Equal(0, pane.getAllItems().size());
+			}
+		}
+
+		/// <summary>"Yes to all" answers for the later files of the same type and status only; a
+		/// file of another status is asked about again.</summary>
+		[Fact]
+		public void YesToAllAnswersOnlyForFilesOfTheSameStatus()
+		{
+			using (Items s = new Items())
+			{
+				File modified = s.AddFile("a.txt"), current = s.AddFile("b.txt"), modified2 = s.AddFile("c.txt");
+				System.IO.File.WriteAllText(modified.getFullName(), "changed");
+				System.IO.File.WriteAllText(modified2.getFullName(), "changed too");
+				s.Answer(Items.Press("b1"), Items.Press("b0"));
+				s.Run(new ItemDeleteOp(), s.Select("File", modified, current, modified2));
+				Assert.Null(s.Fresh(current));
+				Assert.Null(s.Fresh(modified2));
+				Assert.Equal(0, s.Pending);
+				Assert.Empty(s.Unanswered);
+			}
+		}
+	}
+}

@@ -1,0 +1,132 @@
+using System.IO;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
+using com.tormelin;
+using tests.client;
+using Xunit;
+using static tests.lists.ListsWindow;
+
+namespace tests.lists
+{
+	/// <summary>Links between items (jobs 61-63): made from the item menu, managed in the Links
+	/// tab, and the files they lead to checked out and in.</summary>
+	[Collection("tormelin-server-home")]
+	public class LinkJobsTests
+	{
+		[Fact]
+		public void LinkStartedOnOneItemIsCompletedToEachSelectedItem()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b", "c");
+				Select(crs, 0);
+				Assert.False(new LinkCompleteOp().isEnabled(crs, null));
+				Run(new LinkCreateOp(), crs);
+				Select(crs, 1, 2);
+				Assert.True(new LinkCompleteOp().isEnabled(crs, null));
+				Run(new LinkCompleteOp(), crs);
+
+				Assert.False(crs.getLinkSupport().isLinkStarted());
+				Assert.Equal(2, crs.getAllItems().getAt(0).getTraces(true).size());
+			}
+		}
+
+		[Fact]
+		public void CancelledLinkLinksNothing()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				Select(crs, 0);
+				Run(new LinkCreateOp(), crs);
+				Run(new LinkCancelOp(), crs);
+				Select(crs, 1);
+
+				Assert.False(crs.getLinkSupport().isLinkStarted());
+				Assert.False(new LinkCompleteOp().isEnabled(crs, null));
+				Assert.Equal(0, crs.getAllItems().getAt(0).getTraces(true).size());
+			}
+		}
+
+		/// <summary>The Links tab menu acts on the row selected for the item it shows, also after
+		/// it was moved on to the linked item (View Selected Links).</summary>
+		[Fact]
+		public void LinksTabPinsFloatsFollowsSelectsAndDeletesTheSelectedLink()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				Link(crs, 0, crs, 1);
+				LinksComponent.LinkComponent links = w.Links(crs, 0);
+				links.selectRow(0);
+				Run(new LinkPinOp(false, true), links);
+				links.selectRow(0);
+				Assert.False(((Trace) links.getSelectedWrappedLinks()[0].getLinkObject()).getTarget().isFloating());
+				Run(new LinkFloatOp(false, true), links);
+				links.selectRow(0);
+				Assert.True(((Trace) links.getSelectedWrappedLinks()[0].getLinkObject()).getTarget().isFloating());
+				ClientSession.AnswerDialogs(f => true);
+				Run(new LinkPropertiesOp(), links);
+
+				links.selectRow(0);
+				Run(new LinkViewSelectedLinksOp(), links);
+				Assert.Equal(crs.getAllItems().getAt(1).getID(), links.getItem().getID());
+				links.selectRow(0);
+				Run(new LinkSelectItemOp(), links);
+				Assert.Equal("a,", Values(crs.getSelectedItems(), w.Synopsis));
+
+				Answering answers = new Answering();
+				links.selectRow(0);
+				Run(new LinkDeleteOp(), links, answers);
+				Assert.Equal(1, answers.Messages);
+				Assert.Equal(0, links.getModel().getRowCount());
+				Assert.Equal(0, crs.getAllItems().getAt(0).getTraces(true).size());
+			}
+		}
+
+		[Fact]
+		public void FilesLinkedToAnItemAreCheckedOutAndInFromTheItemAndFromItsLinksTab()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				string path = Path.Combine(w.Window.getView().getRootFolder().getPath(), "a.txt");
+				Directory.CreateDirectory(Path.GetDirectoryName(path));
+				System.IO.File.WriteAllText(path, "one");
+				com.tormelin.File file = (com.tormelin.File) w.Type("File").createItem(w.Window.getView().getRootFolder());
+				file.setName("a.txt");
+				w.Window.getView().createCheckinManager().checkin(file);
+				ItemsPane crs = w.Crs("a");
+				ItemsPane files = w.Pane("File");
+				Link(crs, 0, files, 0);
+				w.Window.selectComponentTab(crs.getType());
+				Answering answers = new Answering();
+
+				System.IO.File.WriteAllText(path, "changed");
+				ClientSession.AnswerDialogs(f => true);
+				Run(new ItemFileLinkCheckoutAllOp(), crs, answers);
+				Assert.Equal("one", System.IO.File.ReadAllText(path));
+				System.IO.File.WriteAllText(path, "two");
+				ClientSession.AnswerDialogs(f => true);
+				Run(new ItemFileLinkCheckinAllOp(), crs, answers);
+
+				LinksComponent.LinkComponent links = w.Links(crs, 0);
+				links.selectRow(0);
+				System.IO.File.WriteAllText(path, "changed");
+				ClientSession.AnswerDialogs(f => true);
+				Run(new LinkFileCheckoutOp(), links, answers);
+				Assert.Equal("two", System.IO.File.ReadAllText(path));
+				System.IO.File.WriteAllText(path, "three");
+				links.selectRow(0);
+				ClientSession.AnswerDialogs(f => true);
+				Run(new LinkFileCheckinOp(), links, answers);
+				files.refresh(false, false);
+				Assert.Equal(3, files.getAllItems().getAt(0).getRevisionNumber());
+
+				Run(new ItemFileLinkSelectAllOp(), crs);
+				Assert.Equal("File", w.Window.getSelectedType().getName());
+				Assert.Equal(1, files.getSelectedItems().size());
+			}
+		}
+	}
+}

@@ -1,0 +1,303 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
+using com.tormelin;
+using tests.client;
+using Xunit;
+using static tests.lists.ListsWindow;
+
+namespace tests.lists
+{
+	/// <summary>The item list (jobs 64-69): finding and selecting items, its fields, sorting,
+	/// filters and queries, and how it is shown.</summary>
+	[Collection("tormelin-server-home")]
+	public class ListJobsTests
+	{
+		/// <summary>Find searches the list's columns (here the number) from the top, Next and
+		/// Previous from the selection.</summary>
+		[Fact]
+		public void FindNextAndPreviousSelectTheMatchingItems()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b", "c", "d", "e", "f", "g", "h", "i", "j", "k", "l");
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<FindComponent>(f).setFindText("1"); return true; });
+				Run(new ItemFindOp(), crs);
+				Assert.Equal("a,", Values(crs.getSelectedItems(), w.Synopsis));
+				Run(new ItemFindOp(true), crs);
+				Assert.Equal("j,", Values(crs.getSelectedItems(), w.Synopsis));
+				Run(new ItemFindOp(false), crs);
+				Assert.Equal("a,", Values(crs.getSelectedItems(), w.Synopsis));
+			}
+		}
+
+		/// <summary>Text that is not a number never matches a number column; a number that is in
+		/// no value is not found either: both are told and the selection stays.</summary>
+		[Theory]
+		[InlineData("a")]
+		[InlineData("7")]
+		public void FindTellsWhenNothingMatches(string text)
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				Select(crs, 1);
+				Answering answers = new Answering();
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<FindComponent>(f).setFindText(text); return true; });
+				Run(new ItemFindOp(), crs, answers);
+				Assert.Equal(1, answers.Messages);
+				Assert.Equal("b,", Values(crs.getSelectedItems(), w.Synopsis));
+			}
+		}
+
+		[Fact]
+		public void ItemsAreSelectedAllByQueryByLabelAndInTheirParentFolder()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b", "c");
+				Run(new ItemSelectAllOp(), crs);
+				Assert.Equal(3, crs.getSelectedItems().size());
+
+				QueryNode node = new QueryNode(QueryNode.Operator.AND);
+				node.setQueryParts(new QueryPart[] { new QueryPart(w.Synopsis, QueryPart.Relation.STRING_CONTAINS_TEXT, "b") });
+				new Query(w.Type("ChangeRequest"), false, "b", node).update();
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<List>(f).selectRow(0); return true; });
+				Run(new ItemSelectByQueryOp(), crs);
+				Assert.Equal("b,", Values(crs.getSelectedItems(), w.Synopsis));
+
+				w.Window.getView().createRevisionLabel("L", "", false).attachTo(crs.getAllItems().getAt(2));
+				ClientSession.AnswerDialogs(f =>
+				{
+					LabelTable labels = ClientSession.Find<LabelTable>(f);
+					labels.selectRow(0);
+					typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(labels, new object[] { EventArgs.Empty });
+					return true;
+				});
+				Run(new ItemSelectByLabelOp(), crs);
+				Assert.Equal("c,", Values(crs.getSelectedItems(), w.Synopsis));
+
+				Folder sub = new Folder(w.Window.getView().getRootFolder(), "sub", null);
+				sub.update();
+				w.Cr("in sub", sub);
+				w.Window.fullRefresh();
+				Run(new ChangeScopeOp(), crs);
+				Select(crs, 3);
+				Assert.True(new SelectParentFolderOp().isEnabled(crs, null));
+				Run(new SelectParentFolderOp(), crs);
+				Assert.Equal("sub", w.Window.getCurrentFolder().getName());
+				Assert.Equal("in sub,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.False(new SelectParentFolderOp().isEnabled(crs, null));
+			}
+		}
+
+		[Fact]
+		public void ChosenFieldsBecomeTheColumnsOfTheListHistoryAndLinkedItems()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a");
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(w.Synopsis); return true; });
+				Run(new ShowFieldsOp(), crs);
+				Assert.Equal(2, crs.getFilter().getColumns().Length);
+				Assert.Equal(2, ClientSession.Find<DataGridView>(crs).Columns.Count);
+
+				Select(crs, 0);
+				w.Window.setSelectedDetailsPane("History");
+				HistoryComponent history = ClientSession.Find<HistoryComponent>(w.Window);
+				int shown = history.getShowingColumns().Length;
+				ClientSession.AnswerDialogs(f => { ListPickerComponent c = ClientSession.Find<ListPickerComponent>(f); c.getModel().removeFromSelection(c.getModel().getSelectedElementAt(0)); return true; });
+				Run(new ShowHistoryFieldsOp(), history);
+				HistoryComponent later = new HistoryComponent();
+				later.setItem(crs.getAllItems().getAt(0));
+				Assert.Equal(shown - 1, later.getShowingColumns().Length);
+
+				using (LinkedItems linked = new LinkedItems(w))
+				{
+					ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(w.Synopsis); return true; });
+					Run(new ShowLinkedItemFieldsOp(), linked.Grid);
+					Assert.Equal(2, ClientSession.Find<DataGridView>(linked.Grid).Columns.Count);
+				}
+			}
+		}
+
+		/// <summary>The order chosen in Sort and Group, or by clicking a column header twice, is
+		/// the list's order; a grouping lets the list expand and collapse.</summary>
+		[Fact]
+		public void ListIsSortedDescendingByTheDialogOrAHeaderClickedTwice()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b", "c");
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(w.Synopsis); return true; });
+				Run(new ShowFieldsOp(), crs);
+				ClientSession.AnswerDialogs(f => SortDescending(f, w.Synopsis));
+				Run(new SortAndGroupOp(), crs);
+				Assert.Equal("c,b,a,", Values(crs.getAllItems(), w.Synopsis));
+
+				DataGridView grid = ClientSession.Find<DataGridView>(crs);
+				HeaderClick(grid, 1);
+				Assert.Equal("a,b,c,", Values(crs.getAllItems(), w.Synopsis));
+				HeaderClick(grid, 1);
+				Assert.Equal("c,b,a,", Values(crs.getAllItems(), w.Synopsis));
+
+				Assert.False(new ExpandAllOp().isEnabled(crs, null));
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<SortAndGroupComponent>(f).m_groupBy[0].Checked = true; return true; });
+				Run(new SortAndGroupOp(), crs);
+				Assert.True(new ExpandAllOp().isEnabled(crs, null));
+				Assert.Equal(3, crs.getCurrentGrouping().Length);
+
+				using (LinkedItems linked = new LinkedItems(w))
+				{
+					ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(w.Synopsis); return true; });
+					Run(new ShowLinkedItemFieldsOp(), linked.Grid);
+					ClientSession.AnswerDialogs(f => SortDescending(f, w.Synopsis));
+					Run(new LinkedItemSortAndGroupOp(), linked.Grid);
+					Assert.Equal("c,b,a,", linked.Rows(w.Synopsis));
+				}
+			}
+		}
+
+		[Fact]
+		public void FiltersAndQueriesArePickedSavedAndReset()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				Item.Type type = w.Type("ChangeRequest");
+				Filter mine = new Filter(type, "Mine", Filter.Context.SERVER, false);
+				mine.appendColumn(type.getPrimaryDescriptor(), 80);
+				mine.appendColumn(w.Synopsis, 200);
+				mine.update();
+				QueryNode node = new QueryNode(QueryNode.Operator.AND);
+				node.setQueryParts(new QueryPart[] { new QueryPart(w.Synopsis, QueryPart.Relation.STRING_CONTAINS_TEXT, "b") });
+				new Query(type, false, "b", node).update();
+				crs.refresh(false, false);
+				Assert.NotEqual("Mine", crs.getFilter().getName());
+
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<List>(f).selectRow(0); return true; });
+				Run(new EditFiltersOp(), crs);
+				Assert.Equal("Mine", crs.getFilter().getName());
+				Assert.Equal(2, crs.getFilter().getColumns().Length);
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<List>(f).selectRow(0); return true; });
+				Run(new EditQueriesOp(), crs);
+				Assert.Equal("b,", Values(crs.getAllItems(), w.Synopsis));
+
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<FilterNameComponent>(f).setName("Saved"); return true; });
+				Run(new SaveSettingsOp(), crs);
+				type.refreshFiltersAndQueries();
+				Assert.Contains(type.getFilters(), f => f.getName() == "Saved" && f.getQuery() != null);
+
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().removeFromSelection(w.Synopsis); return true; });
+				Run(new ShowFieldsOp(), crs);
+				Assert.Equal(1, crs.getFilter().getColumns().Length);
+				Answering answers = new Answering();
+				Run(new ResetSettingsOp(), crs, answers);
+				Assert.Equal(1, answers.Messages);
+				Assert.Equal(2, crs.getFilter().getColumns().Length);
+			}
+		}
+
+		/// <summary>A tree type shows as a tree or a list, expands and collapses; All Descendants
+		/// adds the items of the subfolders.</summary>
+		[Fact]
+		public void ListIsShownAsTreeOrListWithOrWithoutTheSubfolders()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				Item.Type type = w.Type("Topic");
+				Property name = type.getSecondaryDescriptor();
+				Item top = type.createItem(w.Window.getView().getRootFolder());
+				top.setValue(name, "top");
+				top.update();
+				Item child = new Topic((Topic) top);
+				child.setValue(name, "child");
+				child.update();
+				ItemsPane topics = w.Pane("Topic");
+				Assert.True(new ChangeTreeViewOp().isToggleOn(topics, null));
+				ItemTree tree = ClientSession.Find<ItemTree>(topics);
+				Run(new ExpandAllOp(), topics);
+				Assert.True(tree.Nodes[0].IsExpanded);
+				Run(new CollapseAllOp(), topics);
+				Assert.False(tree.Nodes[0].IsExpanded);
+				Run(new ChangeListViewOp(), topics);
+				Assert.True(new ChangeListViewOp().isToggleOn(topics, null));
+				Assert.Equal(2, topics.getAllItems().size());
+				Run(new ChangeTreeViewOp(), topics);
+				Assert.True(tree.Visible);
+
+				Folder sub = new Folder(w.Window.getView().getRootFolder(), "sub", null);
+				sub.update();
+				w.Cr("in sub", sub);
+				ItemsPane crs = w.Crs("a");
+				Assert.Equal("a,", Values(crs.getAllItems(), w.Synopsis));
+				Run(new ChangeScopeOp(), crs);
+				Assert.True(new ChangeScopeOp().isToggleOn(crs, null));
+				Assert.Equal(2, crs.getAllItems().size());
+				Run(new ChangeScopeOp(), crs);
+				Assert.Equal("a,", Values(crs.getAllItems(), w.Synopsis));
+			}
+		}
+
+		private static bool SortDescending(Form dialog, Property property)
+		{
+			SortAndGroupComponent sort = ClientSession.Find<SortAndGroupComponent>(dialog);
+			sort.m_sortBy[0].SelectedIndex = sort.m_props.IndexOf(property) + 1;
+			sort.m_desc[0].Checked = true;
+			return true;
+		}
+
+		private static void HeaderClick(DataGridView grid, int column)
+		{
+			typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(column, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+		}
+
+		/// <summary>The linked-item list of the process item chooser (as the check-in dialog
+		/// opens it) showing the change requests assigned to the user, in a window.</summary>
+		private sealed class LinkedItems : IDisposable
+		{
+			private readonly Form m_host = new Form();
+			public readonly LinkedItemGrid Grid;
+
+			public LinkedItems(ListsWindow w)
+			{
+				IViewMembers crs = w.Pane("ChangeRequest").getAllItems();
+				for (int i = 0; i < crs.size(); i++)
+				{
+					Item cr = (Item) crs.getAt(i);
+					cr.setValue(w.Type("ChangeRequest").getAssignableProperty(), w.Window.getView().getServer().getLoggedInUser());
+					cr.update();
+				}
+				ProcessItemComponent chooser = new ProcessItemComponent();
+				chooser.setAllowLinkItems(false);
+				chooser.setProject(w.Window.getView().getProject());
+				chooser.setItems(new ViewMemberList());
+				chooser.setView(w.Window.getView());
+				chooser.setFolder(w.Window.getView().getRootFolder());
+				chooser.Dock = DockStyle.Fill;
+				m_host.Controls.Add(chooser);
+				m_host.Show();
+				Grid = ClientSession.Find<LinkedItemGrid>(chooser);
+			}
+
+			/// <summary>The property's value of each row, in the grid's order.</summary>
+			public string Rows(Property property)
+			{
+				System.Collections.IList rows = (System.Collections.IList) ClientSession.Find<DevExpress.XtraGrid.GridControl>(Grid).DataSource;
+				string s = "";
+				foreach (object row in rows)
+					s += ((ViewMember) row).getValue(property) + ",";
+				return s;
+			}
+
+			public void Dispose()
+			{
+				m_host.Dispose();
+			}
+		}
+	}
+}

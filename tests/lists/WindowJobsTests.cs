@@ -1,0 +1,99 @@
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
+using com.tormelin;
+using Xunit;
+using static tests.lists.ListsWindow;
+
+namespace tests.lists
+{
+	/// <summary>The project windows (jobs 70-72): details pane or embedded editors, refreshing,
+	/// arranging the windows.</summary>
+	[Collection("tormelin-server-home")]
+	public class WindowJobsTests
+	{
+		/// <summary>No embedded item editors are hosted, so the item toolbar's Details, Embedded
+		/// Editors and Dialog-or-Editor toggles stay disabled and off, and do nothing.</summary>
+		[Fact]
+		public void EditorTogglesStayOffWithoutEmbeddedEditors()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a");
+				Select(crs, 0);
+				foreach (ToggleOperation op in new ToggleOperation[] { new ChangeDetailsViewOp(), new ChangeEmbeddedEditorsViewOp(), new UseDialogOrEmbeddedEditorOp() })
+				{
+					Run(op, crs);
+					Assert.False(op.isEnabled(crs, null));
+					Assert.False(op.isToggleOn(crs, null));
+				}
+				Assert.Equal("Detail", w.Window.getSelectedDetailsPane());
+			}
+		}
+
+		/// <summary>Refresh Component (with or without collapsing) reads the list again, Refresh the
+		/// whole view with its folders; automatic refresh does the same once a running task ends.</summary>
+		[Fact]
+		public void RefreshShowsWhatTheServerGainedBehindTheWindow()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a");
+				w.Cr("b");
+				Run(new WindowComponentCollapseOp(false), w.Client.Main);
+				Assert.Equal(2, crs.getAllItems().size());
+				w.Cr("c");
+				Run(new WindowComponentCollapseOp(true), w.Client.Main);
+				Assert.Equal(3, crs.getAllItems().size());
+
+				new Folder(w.Window.getView().getRootFolder(), "sub", null).update();
+				w.Cr("d");
+				Run(new WindowFullRefreshOp(), w.Client.Main);
+				Assert.Equal(4, crs.getAllItems().size());
+				Assert.Equal("sub", w.Window.getFolderTree().Nodes[0].Nodes[0].Text);
+
+				object auto = typeof(TestMain).GetField("m_autoRefresh", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w.Client.Main);
+				AutoRefreshContext context = ((AutoRefresh) auto).m_context;
+				context.queueRefresh();
+				MessageFilterImpl.setIsRunningTask(true);
+				w.Cr("e");
+				Assert.Equal(4, crs.getAllItems().size());
+				MessageFilterImpl.setIsRunningTask(false);
+				Assert.Equal(5, crs.getAllItems().size());
+				Assert.False(context.isRefreshQueued());
+			}
+		}
+
+		[Fact]
+		public void WindowsAreTiledCascadedAndTheirIconsArranged()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				TestMain main = w.Client.Main;
+				Project other = ProjectModel.createNewProject(w.Window.getView().getServer(), "Other", "", Path.Combine(w.Client.Root, "other"), null);
+				main.showView(SDKTypedResourceUtils.getRefreshedDefaultView(other));
+				Form[] windows = main.MdiChildren;
+				Assert.Equal(2, windows.Length);
+
+				Run(new WindowTileVerticallyOp(), main);
+				Assert.Equal(windows[0].Height, windows[1].Height);
+				Assert.NotEqual(windows[0].Left, windows[1].Left);
+				Run(new WindowTileHorizontallyOp(), main);
+				Assert.Equal(windows[0].Width, windows[1].Width);
+				Assert.NotEqual(windows[0].Top, windows[1].Top);
+				Run(new WindowCascadeOp(), main);
+				Assert.Equal(windows[0].Size, windows[1].Size);
+				Assert.NotEqual(windows[0].Location, windows[1].Location);
+
+				foreach (Form window in windows)
+					window.WindowState = FormWindowState.Minimized;
+				windows[0].Location = new System.Drawing.Point(300, 10);
+				Run(new WindowArrangeIconsOp(), main);
+				Assert.NotEqual(300, windows[0].Left);
+			}
+		}
+	}
+}
