@@ -49,13 +49,14 @@ namespace com.elrevia.tormelin.gui
         /// <c>OptionsManager</c>.
         /// </summary>
         /// <returns>
-        /// Always returns "ChangeRequest".
+        /// Always returns "Change".
         /// </returns>
         public override String getComponentOptionName()
         {
             // This literal is the key the options manager uses to find this component's settings,
-            // so it must match the name under which they are stored.
-            return "ChangeRequest";
+            // so it must match the name under which they are stored ("Change Component::...", as
+            // ExtraPersonalOptions names the change request keys).
+            return "Change";
         }
     }
 }

@@ -120,7 +120,7 @@ namespace com.elrevia.tormelin.gui
 		/// </summary>
 		private System.String createKey(System.String opt)
 		{
-			return (getComponentOptionName() + "::" + opt);
+			return (getComponentOptionName() + " Component::" + opt);
 		}
 
 		/// <summary>
@@ -140,7 +140,7 @@ namespace com.elrevia.tormelin.gui
 
 		public virtual System.String getComponentOptionName()
 		{
-			return "Folder Component";
+			return "Folder";
 		}
 		#endregion
 	}

@@ -43,7 +43,7 @@ namespace com.elrevia.tormelin.gui
 		public abstract System.String getTypeDisplayName();
 		
 		/// <summary>
-		/// Prefix for every option key on this page, e.g. "Task" gives "Task::Lock Item On Edit",
+		/// Prefix for every option key on this page, e.g. "Task" gives "Task Component::Lock Item On Edit",
 		/// so it must differ between subclasses.
 		/// </summary>
 		public abstract System.String getComponentOptionName();
@@ -227,9 +227,10 @@ namespace com.elrevia.tormelin.gui
 		
 		private System.String createKey(System.String opt)
 		{
-			// Joins prefix and option with "::", so "Topic" and "Selected Item Timer Interval"
-			// give "Topic::Selected Item Timer Interval".
-			return (new System.Text.StringBuilder()).Append(getComponentOptionName()).Append("::").Append(opt).ToString();
+			// Joins prefix and option with " Component::", so "Topic" and "Selected Item Timer
+			// Interval" give "Topic Component::Selected Item Timer Interval", the key
+			// ExtraPersonalOptions reads.
+			return (new System.Text.StringBuilder()).Append(getComponentOptionName()).Append(" Component::").Append(opt).ToString();
 		}
 		
 		private ActionInfo formatAction(ActionInfo info)

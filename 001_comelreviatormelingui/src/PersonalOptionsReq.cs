@@ -8,7 +8,7 @@ namespace com.elrevia.tormelin.gui
 {
 	
 	/// <summary>
-	/// Requirement settings; its option keys begin with "Requirement::".
+	/// Requirement settings; its option keys begin with "Requirement Component::".
 	/// </summary>
 	public class PersonalOptionsReq:PersonalOptionsItem
 	{

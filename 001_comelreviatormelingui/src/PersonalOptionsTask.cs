@@ -7,7 +7,7 @@ namespace com.elrevia.tormelin.gui
 {
 	
 	/// <summary>
-	/// Task settings; its option keys begin with "Task::".
+	/// Task settings; its option keys begin with "Task Component::".
 	/// </summary>
 	public class PersonalOptionsTask:PersonalOptionsItem
 	{

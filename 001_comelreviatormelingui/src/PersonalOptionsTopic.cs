@@ -8,7 +8,7 @@ namespace com.elrevia.tormelin.gui
 {
 	
 	/// <summary>
-	/// Topic settings; its option keys begin with "Topic::".
+	/// Topic settings; its option keys begin with "Topic Component::".
 	/// </summary>
 	public class PersonalOptionsTopic : PersonalOptionsItem
 	{

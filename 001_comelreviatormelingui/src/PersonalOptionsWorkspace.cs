@@ -139,11 +139,12 @@ namespace com.elrevia.tormelin.gui
             // The threshold is shown in milliseconds by msLbl. The upper bound 10000000 ms is
             // roughly 2.8 hours.
             logOptsDelayField = new PersonalOptionIntegerField("logOptsDelayField", "Workspace::Log Threshold", 0, 10000000, 0, 1);
-            // Both radio buttons bind the same option key and differ only in their last argument,
-            // so together they hold one stored value.
-            logSummaryBtn = new PersonalOptionRadioButton("logSummaryBtn", Res.getActionInfo(ResIDs.WORKSPACE_SUMMARY_RADIO_ACTION), "Workspace::Log Command Details", "true", "true");
+            // Both radio buttons bind the same option key with the same default and differ in their
+            // own value, so together they hold one stored value: "false" (summary) or "true"
+            // (details, as TormeLinLogger reads it).
+            logSummaryBtn = new PersonalOptionRadioButton("logSummaryBtn", Res.getActionInfo(ResIDs.WORKSPACE_SUMMARY_RADIO_ACTION), "Workspace::Log Command Details", "false", "false");
             // Gives the pair an initial value before any manager loads stored options.
-            logSummaryBtn.setOptionValue("true");
+            logSummaryBtn.setOptionValue("false");
             logDetailsBtn = new PersonalOptionRadioButton("logDetailsBtn", Res.getActionInfo(ResIDs.WORKSPACE_DETAILS_RADIO_ACTION), "Workspace::Log Command Details", "true", "false");
             logMPXBtn = new PersonalOptionCheckBox("logMPXBtn", Res.getActionInfo(ResIDs.WORKSPACE_LOG_MPX_EVENTS_CHECKBOX_ACTION), "Workspace::Log Events", false);
 

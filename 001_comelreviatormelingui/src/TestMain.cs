@@ -1020,6 +1020,10 @@ namespace com.elrevia.tormelin.gui
 				// at once.
 				form.MdiParent = null ;
 				form.Dispose() ;
+				// Mono raises no MdiChildActivate when the last child goes, so the menus and the
+				// status bar are brought up to date here.
+				if (this.ActiveMdiChild == null)
+					this.activeFormChanged();
 			}
 			this.ResumeLayout(true) ;
 		}
@@ -1055,6 +1059,9 @@ namespace com.elrevia.tormelin.gui
 							forms[i].Dispose() ;
 						}
 					}
+					// As in closeActiveView: no MdiChildActivate comes when the last child goes.
+					if (this.ActiveMdiChild == null)
+						this.activeFormChanged();
 					// Layout the form after child is disposed.
 					this.ResumeLayout(false) ;
 				}

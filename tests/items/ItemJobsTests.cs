@@ -140,7 +140,10 @@ namespace tests.items
 				string page = null;
 				foreach (string f in System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), "st-propCompare*.html"))
 					if (System.IO.File.GetLastWriteTime(f) >= start)
+					{
 						page = System.IO.File.ReadAllText(f);
+						System.IO.File.Delete(f);
+					}
 				Assert.Contains("<b>left one</b></td><td valign=top align=left><b>right one</b>", page);
 				Assert.Contains("<td valign=top align=left>Defect</td><td valign=top align=left>Defect</td>", page);
 			}

@@ -10,7 +10,8 @@ namespace tests.items
 {
 	/// <summary>The rules the item jobs rest on: the properties dialog's buttons (Apply, Cancel,
 	/// Next, history read-only), the task rules checked on save, the work hours check, a
-	/// cancelled new item, and the delete prompt's "Yes to all" grouping by item status.</summary>
+	/// cancelled new item, the delete prompt's "Yes to all" grouping by item status, and deleting
+	/// a folder.</summary>
 	[Collection("tormelin-server-home")]
 	public class ItemRulesTests
 	{
@@ -174,6 +175,33 @@ namespace tests.items
 				Assert.Null(s.Fresh(current));
 				Assert.Null(s.Fresh(modified2));
 				Assert.Equal(0, s.Pending);
+				Assert.Empty(s.Unanswered);
+			}
+		}
+
+		/// <summary>Folder ▸ Delete on a folder takes the items in it along, and with "delete
+		/// working files" its working folder.</summary>
+		[Fact]
+		public void DeletedFolderTakesItsItemsAndWorkingFolder()
+		{
+			using (Items s = new Items())
+			{
+				Folder sub = (Folder) s.New("Folder", "Name", "sub");
+				System.IO.Directory.CreateDirectory(sub.getPath());
+				System.IO.File.WriteAllText(System.IO.Path.Combine(sub.getPath(), "in.txt"), "x");
+				File file = (File) s.Type("File").createItem(sub);
+				file.setName("in.txt");
+				CheckinManager manager = s.View.createCheckinManager();
+				manager.checkin(file);
+				manager.commit();
+				FolderTree tree = s.Window.getFolderTree();
+				tree.refreshFolderHierarchy();
+				tree.setSelectedFolder(sub);
+				s.Answer(Items.Press("b0", "deleteWorkingFile", "1"));
+				s.Run(new ItemDeleteOp(), tree);
+				Assert.Null(s.Fresh(sub));
+				Assert.Null(s.Fresh(file));
+				Assert.False(System.IO.Directory.Exists(sub.getPath()));
 				Assert.Empty(s.Unanswered);
 			}
 		}

@@ -12,6 +12,13 @@ namespace com.elrevia.tormelin.gui.model {
 	/// set.
 	/// </summary>
 	public class NotificationModel : ITableModel {
+	  static NotificationModel() {
+		  // The component GUIDs of the four stock item types, the same on every server.
+		  CHANGEREQUEST = new GUID("{809AEC40-1917-4520-889D-D2F7C5A44253}");
+		  TASK = new GUID("{AA57FF56-B3EE-4268-ABAE-17180B4241A1}");
+		  TOPIC = new GUID("{D8522E0E-0976-4469-B6B6-B2A789440E30}");
+		  REQUIREMENT = new GUID("{40A91048-2086-41B7-B22C-248FA983BD95}");
+		}
 	  public NotificationModel() {
 		  m_titles = new com.elrevia.tormelin.gui.util.Hashtable();
 				  m_titles.put(CHANGEREQUEST, Res.getString(ResIDs.NOTIFICATION_FRAME_NEW_CHANGE_REQUESTS));
@@ -169,8 +176,7 @@ namespace com.elrevia.tormelin.gui.model {
 		}
 
 			/// <summary>
-			/// These keys are looked up in m_titles; while one is null, getDisplayTitle cannot
-			/// match that component type.
+			/// The keys of m_titles, set by the static constructor.
 			/// </summary>
 			private static readonly GUID CHANGEREQUEST;
 		private static readonly GUID TASK;

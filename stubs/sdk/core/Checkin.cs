@@ -364,7 +364,7 @@ namespace com.tormelin
 				switch ((string) op[0])
 				{
 					case "move":
-						string oldPath = item is File ? ((File) item).getFullName() : null;
+						string oldPath = item is File ? ((File) item).getFullName() : item is Folder ? ((Folder) item).getPath() : null;
 						item.moveTo(target);
 						if (local && oldPath != null && System.IO.File.Exists(oldPath))
 						{
@@ -372,6 +372,13 @@ namespace com.tormelin
 							System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(newPath));
 							if (!System.IO.File.Exists(newPath))
 								System.IO.File.Move(oldPath, newPath);
+						}
+						else if (local && oldPath != null && item is Folder && System.IO.Directory.Exists(oldPath))
+						{
+							string newPath = ((Folder) item).getPath();
+							System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(newPath)));
+							if (!System.IO.Directory.Exists(newPath))
+								System.IO.Directory.Move(oldPath, newPath);
 						}
 						result = item;
 						break;
@@ -381,6 +388,8 @@ namespace com.tormelin
 					case "remove":
 						if (local && item is File)
 							((File) item).deleteLocalFile(new java.io.File(((File) item).getFullName()));
+						else if (local && item is Folder && System.IO.Directory.Exists(((Folder) item).getPath()))
+							System.IO.Directory.Delete(((Folder) item).getPath(), true);
 						item.remove();
 						break;
 				}

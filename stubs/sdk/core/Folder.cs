@@ -436,11 +436,37 @@ namespace com.tormelin
 			return f.createTree((View) server.wrap(view), null);
 		}
 
+		/// <summary>Removes the folder with the items and folders in it.</summary>
 		public override void remove()
 		{
 			if (getParentFolder() == null)
 				throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "The root folder of a view can't be removed.");
+			lock (Repository.sync)
+				removeContents(m_record);
 			base.remove();
+		}
+
+		private void removeContents(Record folder)
+		{
+			foreach (Record m in repo().find(KIND, "Parent", folder.id))
+				if (!m.flag("Deleted") && m.num("View") == folder.num("View"))
+				{
+					if (Schema.isA(repo(), m.type, "Folder"))
+						removeContents(m);
+					markDeleted(m);
+				}
+		}
+
+		/// <summary>A folder never given exclude settings inherits its parent's, with no list of
+		/// its own.</summary>
+		internal override object raw(string name)
+		{
+			object v = base.raw(name);
+			if (v == null && name == "ExcludeFlags")
+				return ExcludeFlags.INHERIT.getID();
+			if (v == null && name == "ExcludeSpec")
+				return "";
+			return v;
 		}
 
 		public virtual string getDescription()

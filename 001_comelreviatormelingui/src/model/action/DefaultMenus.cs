@@ -18,7 +18,7 @@ public class DefaultMenus {
     /// <summary>
     /// Flag to turn of logoff operation in case of RAD
     /// </summary>
-    public static bool m_allowLogoff;
+    public static bool m_allowLogoff = true;
     /// <summary>
     /// Represents an empty place holder Operation
     /// </summary>
