@@ -382,6 +382,9 @@ namespace com.elrevia.tormelin.gui
 		{
 			if(sender != null && sender is System.Windows.Forms.Form)
 			this.cleanupForm((System.Windows.Forms.Form)sender);
+			// As in closeActiveView: no MdiChildActivate comes when the last child goes.
+			if (this.ActiveMdiChild == null)
+				this.activeFormChanged();
 		}
 
 		// save user settings on close

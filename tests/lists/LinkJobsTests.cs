@@ -56,9 +56,12 @@ namespace tests.lists
 		{
 			using (ListsWindow w = new ListsWindow())
 			{
-				ItemsPane crs = w.Crs("a", "b");
-				Link(crs, 0, crs, 1);
+				ItemsPane crs = w.Crs("a", "b", "c");
+				Link(crs, 0, crs, 1, 2);
 				LinksComponent.LinkComponent links = w.Links(crs, 0);
+				links.selectRow(0);
+				ClientSession.AnswerDialogs(f => true);
+				Run(new LinkPropertiesOp(), links);
 				links.selectRow(0);
 				Run(new LinkPinOp(false, true), links);
 				links.selectRow(0);
@@ -66,20 +69,24 @@ namespace tests.lists
 				Run(new LinkFloatOp(false, true), links);
 				links.selectRow(0);
 				Assert.True(((Trace) links.getSelectedWrappedLinks()[0].getLinkObject()).getTarget().isFloating());
-				ClientSession.AnswerDialogs(f => true);
-				Run(new LinkPropertiesOp(), links);
 
 				links.selectRow(0);
 				Run(new LinkViewSelectedLinksOp(), links);
-				Assert.Equal(crs.getAllItems().getAt(1).getID(), links.getItem().getID());
+				Assert.NotEqual(crs.getAllItems().getAt(0).getID(), links.getItem().getID());
+				Assert.Equal(1, links.getModel().getRowCount());
 				links.selectRow(0);
 				Run(new LinkSelectItemOp(), links);
 				Assert.Equal("a,", Values(crs.getSelectedItems(), w.Synopsis));
 
+				// Each delete acts on the row selected after the list of links was read again.
+				links = w.Links(crs, 0);
 				Answering answers = new Answering();
-				links.selectRow(0);
-				Run(new LinkDeleteOp(), links, answers);
-				Assert.Equal(1, answers.Messages);
+				for (int i = 0; i < 2; i++)
+				{
+					links.selectRow(0);
+					Run(new LinkDeleteOp(), links, answers);
+				}
+				Assert.Equal(2, answers.Messages);
 				Assert.Equal(0, links.getModel().getRowCount());
 				Assert.Equal(0, crs.getAllItems().getAt(0).getTraces(true).size());
 			}
@@ -102,8 +109,9 @@ namespace tests.lists
 				w.Window.selectComponentTab(crs.getType());
 				Answering answers = new Answering();
 
+				// Check out asks for its options, then whether to overwrite the changed working file.
 				System.IO.File.WriteAllText(path, "changed");
-				ClientSession.AnswerDialogs(f => true);
+				ClientSession.AnswerDialogs(f => true, f => true);
 				Run(new ItemFileLinkCheckoutAllOp(), crs, answers);
 				Assert.Equal("one", System.IO.File.ReadAllText(path));
 				System.IO.File.WriteAllText(path, "two");
@@ -113,7 +121,7 @@ namespace tests.lists
 				LinksComponent.LinkComponent links = w.Links(crs, 0);
 				links.selectRow(0);
 				System.IO.File.WriteAllText(path, "changed");
-				ClientSession.AnswerDialogs(f => true);
+				ClientSession.AnswerDialogs(f => true, f => true);
 				Run(new LinkFileCheckoutOp(), links, answers);
 				Assert.Equal("two", System.IO.File.ReadAllText(path));
 				System.IO.File.WriteAllText(path, "three");

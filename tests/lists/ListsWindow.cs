@@ -99,8 +99,8 @@ namespace tests.lists
 		/// <summary>Selects the row of the list and shows its links in the Links tab.</summary>
 		public LinksComponent.LinkComponent Links(ItemsPane pane, int row)
 		{
-			Select(pane, row);
 			Window.setSelectedDetailsPane("Link");
+			Select(pane, row);
 			return ClientSession.Find<LinksComponent.LinkComponent>(Window);
 		}
 

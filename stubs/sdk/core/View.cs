@@ -274,9 +274,15 @@ namespace com.tormelin
 			return name;
 		}
 
+		private Project m_project;
+
+		/// <summary>The view's project (kept, so a view read before its server disconnects still
+		/// gives it).</summary>
 		public virtual Project getProject()
 		{
-			return (Project) m_server.wrap(repo().get(m_record.num("Project")));
+			if (m_project == null || m_server.isConnected())
+				m_project = (Project) m_server.wrap(repo().get(m_record.num("Project")));
+			return m_project;
 		}
 
 		public virtual View getParentView()
@@ -507,22 +513,58 @@ namespace com.tormelin
 
 		/// <summary>Items of a type changed since the logged-on user last read them and naming him
 		/// in their notification list.</summary>
+		/// <summary>The unread items of a type whose notification list holds the user and that
+		/// were not yet handed out to the user at their current revision; each is handed out once
+		/// (recorded on its member as "Notified" user/revision pairs) until it changes again.</summary>
 		public virtual ViewMemberCollection getNewNotificationItems(com.tormelin.Type type)
 		{
-			ViewMemberCollection result = new ViewMemberCollection();
-			int me = m_server.userID();
-			foreach (ViewMember vm in getViewMembers(type).toList())
+			ViewMemberCollection result = newNotificationItems(type);
+			lock (Repository.sync)
 			{
-				object ids = vm.raw("NotificationIDs");
-				if (ViewMember.contains(EnumeratedProperty.codes(ids), me) && vm.isUnread())
-					result.add(vm);
+				int me = m_server.userID();
+				foreach (ViewMember vm in result.toList())
+				{
+					int[] pairs = vm.m_record.ints("Notified");
+					ArrayList kept = new ArrayList();
+					for (int i = 0; i + 1 < pairs.Length; i += 2)
+						if (pairs[i] != me)
+						{
+							kept.Add(pairs[i]);
+							kept.Add(pairs[i + 1]);
+						}
+					kept.Add(me);
+					kept.Add(vm.getRevisionNumber());
+					vm.m_record.set("Notified", (int[]) kept.ToArray(typeof(int)));
+				}
+				if (result.size() > 0)
+					repo().save();
 			}
 			return result;
 		}
 
 		public virtual bool hasNewNotificationItems(com.tormelin.Type type)
 		{
-			return getNewNotificationItems(type).size() > 0;
+			return newNotificationItems(type).size() > 0;
+		}
+
+		private ViewMemberCollection newNotificationItems(com.tormelin.Type type)
+		{
+			ViewMemberCollection result = new ViewMemberCollection();
+			int me = m_server.userID();
+			foreach (ViewMember vm in getViewMembers(type).toList())
+			{
+				object ids = vm.raw("NotificationIDs");
+				if (!ViewMember.contains(EnumeratedProperty.codes(ids), me) || !vm.isUnread())
+					continue;
+				int[] pairs = vm.m_record.ints("Notified");
+				bool handedOut = false;
+				for (int i = 0; i + 1 < pairs.Length; i += 2)
+					if (pairs[i] == me && pairs[i + 1] == vm.getRevisionNumber())
+						handedOut = true;
+				if (!handedOut)
+					result.add(vm);
+			}
+			return result;
 		}
 
 		public virtual CheckinManager createCheckinManager()

@@ -282,6 +282,12 @@ namespace com.tormelin.store
 				new string[] { "TestRun", "Test Run" }, new string[] { "Concept", "Concept" },
 				new string[] { "Whiteboard", "Whiteboard" }, new string[] { "Audit", "Audit" } })
 				defineType(repo, t[0], t[1], "Item", true);
+			// The stock process types have the same component GUIDs in every repository.
+			foreach (string[] g in new string[][] {
+				new string[] { "ChangeRequest", "{809AEC40-1917-4520-889D-D2F7C5A44253}" }, new string[] { "Task", "{AA57FF56-B3EE-4268-ABAE-17180B4241A1}" },
+				new string[] { "Topic", "{D8522E0E-0976-4469-B6B6-B2A789440E30}" }, new string[] { "Requirement", "{40A91048-2086-41B7-B22C-248FA983BD95}" } })
+				if (type(repo, g[0]).str("GUID") != g[1])
+					type(repo, g[0]).set("GUID", g[1]);
 			Record audit = type(repo, "Audit");
 			audit.set("PrimaryDescriptor", "Event");
 			audit.set("SecondaryDescriptor", "Item");
