@@ -40,6 +40,8 @@ namespace tests.client
 		{
 			Environment.SetEnvironmentVariable("TORMELIN_SERVER_HOME", Path.Combine(Root, "server"));
 			Environment.SetEnvironmentVariable("TORMELIN_CLIENT_HOME", Path.Combine(Root, "client"));
+			// The client's options are kept once per process: start from this home's (none yet).
+			TormeLinClientOptions.getDefault().loadDefault();
 			Main = new TestMain(new string[] { "-nosplash" });
 			Main.Show();
 			Info.setDescription("Local server");

@@ -14,38 +14,27 @@ namespace tests.lists
 	[Collection("tormelin-server-home")]
 	public class LinkJobsTests
 	{
+		/// <summary>A cancelled link links nothing; a link started again is completed to each
+		/// item selected then.</summary>
 		[Fact]
-		public void LinkStartedOnOneItemIsCompletedToEachSelectedItem()
+		public void LinkStartedOnOneItemIsCancelledOrCompletedToEachSelectedItem()
 		{
 			using (ListsWindow w = new ListsWindow())
 			{
 				ItemsPane crs = w.Crs("a", "b", "c");
 				Select(crs, 0);
+				Run(new LinkCreateOp(), crs);
+				Run(new LinkCancelOp(), crs);
+				Select(crs, 1, 2);
 				Assert.False(new LinkCompleteOp().isEnabled(crs, null));
+
+				Select(crs, 0);
 				Run(new LinkCreateOp(), crs);
 				Select(crs, 1, 2);
 				Assert.True(new LinkCompleteOp().isEnabled(crs, null));
 				Run(new LinkCompleteOp(), crs);
-
 				Assert.False(crs.getLinkSupport().isLinkStarted());
 				Assert.Equal(2, crs.getAllItems().getAt(0).getTraces(true).size());
-			}
-		}
-
-		[Fact]
-		public void CancelledLinkLinksNothing()
-		{
-			using (ListsWindow w = new ListsWindow())
-			{
-				ItemsPane crs = w.Crs("a", "b");
-				Select(crs, 0);
-				Run(new LinkCreateOp(), crs);
-				Run(new LinkCancelOp(), crs);
-				Select(crs, 1);
-
-				Assert.False(crs.getLinkSupport().isLinkStarted());
-				Assert.False(new LinkCompleteOp().isEnabled(crs, null));
-				Assert.Equal(0, crs.getAllItems().getAt(0).getTraces(true).size());
 			}
 		}
 
@@ -76,7 +65,7 @@ namespace tests.lists
 				Assert.Equal(1, links.getModel().getRowCount());
 				links.selectRow(0);
 				Run(new LinkSelectItemOp(), links);
-				Assert.Equal("a,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.Equal("a,", w.Syn(crs.getSelectedItems()));
 
 				// Each delete acts on the row selected after the list of links was read again.
 				links = w.Links(crs, 0);

@@ -26,11 +26,11 @@ namespace tests.lists
 				ItemsPane crs = w.Crs("a", "b", "c", "d", "e", "f", "g", "h", "i", "j", "k", "l");
 				ClientSession.AnswerDialogs(f => { ClientSession.Find<FindComponent>(f).setFindText("1"); return true; });
 				Run(new ItemFindOp(), crs);
-				Assert.Equal("a,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.Equal("a,", w.Syn(crs.getSelectedItems()));
 				Run(new ItemFindOp(true), crs);
-				Assert.Equal("j,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.Equal("j,", w.Syn(crs.getSelectedItems()));
 				Run(new ItemFindOp(false), crs);
-				Assert.Equal("a,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.Equal("a,", w.Syn(crs.getSelectedItems()));
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace tests.lists
 				ClientSession.AnswerDialogs(f => { ClientSession.Find<FindComponent>(f).setFindText(text); return true; });
 				Run(new ItemFindOp(), crs, answers);
 				Assert.Equal(1, answers.Messages);
-				Assert.Equal("b,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.Equal("b,", w.Syn(crs.getSelectedItems()));
 			}
 		}
 
@@ -62,12 +62,10 @@ namespace tests.lists
 				Run(new ItemSelectAllOp(), crs);
 				Assert.Equal(3, crs.getSelectedItems().size());
 
-				QueryNode node = new QueryNode(QueryNode.Operator.AND);
-				node.setQueryParts(new QueryPart[] { new QueryPart(w.Synopsis, QueryPart.Relation.STRING_CONTAINS_TEXT, "b") });
-				new Query(w.Type("ChangeRequest"), false, "b", node).update();
+				w.SynopsisQuery("b");
 				ClientSession.AnswerDialogs(f => { ClientSession.Find<List>(f).selectRow(0); return true; });
 				Run(new ItemSelectByQueryOp(), crs);
-				Assert.Equal("b,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.Equal("b,", w.Syn(crs.getSelectedItems()));
 
 				w.Window.getView().createRevisionLabel("L", "", false).attachTo(crs.getAllItems().getAt(2));
 				ClientSession.AnswerDialogs(f =>
@@ -78,29 +76,30 @@ namespace tests.lists
 					return true;
 				});
 				Run(new ItemSelectByLabelOp(), crs);
-				Assert.Equal("c,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.Equal("c,", w.Syn(crs.getSelectedItems()));
 
 				Folder sub = new Folder(w.Window.getView().getRootFolder(), "sub", null);
 				sub.update();
 				w.Cr("in sub", sub);
 				w.Window.fullRefresh();
 				Run(new ChangeScopeOp(), crs);
+				Assert.True(new ChangeScopeOp().isToggleOn(crs, null));
 				Select(crs, 3);
 				Assert.True(new SelectParentFolderOp().isEnabled(crs, null));
 				Run(new SelectParentFolderOp(), crs);
 				Assert.Equal("sub", w.Window.getCurrentFolder().getName());
-				Assert.Equal("in sub,", Values(crs.getSelectedItems(), w.Synopsis));
+				Assert.Equal("in sub,", w.Syn(crs.getSelectedItems()));
 				Assert.False(new SelectParentFolderOp().isEnabled(crs, null));
 			}
 		}
 
 		[Fact]
-		public void ChosenFieldsBecomeTheColumnsOfTheListHistoryAndLinkedItems()
+		public void ChosenFieldsBecomeTheColumnsOfTheListAndTheHistory()
 		{
 			using (ListsWindow w = new ListsWindow())
 			{
 				ItemsPane crs = w.Crs("a");
-				ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(w.Synopsis); return true; });
+				ClientSession.AnswerDialogs(f => Fields(f, w.Synopsis, true));
 				Run(new ShowFieldsOp(), crs);
 				Assert.Equal(2, crs.getFilter().getColumns().Length);
 				Assert.Equal(2, ClientSession.Find<DataGridView>(crs).Columns.Count);
@@ -114,35 +113,29 @@ namespace tests.lists
 				HistoryComponent later = new HistoryComponent();
 				later.setItem(crs.getAllItems().getAt(0));
 				Assert.Equal(shown - 1, later.getShowingColumns().Length);
-
-				using (LinkedItems linked = new LinkedItems(w))
-				{
-					ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(w.Synopsis); return true; });
-					Run(new ShowLinkedItemFieldsOp(), linked.Grid);
-					Assert.Equal(2, ClientSession.Find<DataGridView>(linked.Grid).Columns.Count);
-				}
 			}
 		}
 
 		/// <summary>The order chosen in Sort and Group, or by clicking a column header twice, is
-		/// the list's order; a grouping lets the list expand and collapse.</summary>
+		/// the list's order; a grouping lets the list expand and collapse. The linked-item list
+		/// (process item chooser) takes its fields and order the same way.</summary>
 		[Fact]
 		public void ListIsSortedDescendingByTheDialogOrAHeaderClickedTwice()
 		{
 			using (ListsWindow w = new ListsWindow())
 			{
 				ItemsPane crs = w.Crs("a", "b", "c");
-				ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(w.Synopsis); return true; });
+				ClientSession.AnswerDialogs(f => Fields(f, w.Synopsis, true));
 				Run(new ShowFieldsOp(), crs);
 				ClientSession.AnswerDialogs(f => SortDescending(f, w.Synopsis));
 				Run(new SortAndGroupOp(), crs);
-				Assert.Equal("c,b,a,", Values(crs.getAllItems(), w.Synopsis));
+				Assert.Equal("c,b,a,", w.Syn(crs.getAllItems()));
 
 				DataGridView grid = ClientSession.Find<DataGridView>(crs);
 				HeaderClick(grid, 1);
-				Assert.Equal("a,b,c,", Values(crs.getAllItems(), w.Synopsis));
+				Assert.Equal("a,b,c,", w.Syn(crs.getAllItems()));
 				HeaderClick(grid, 1);
-				Assert.Equal("c,b,a,", Values(crs.getAllItems(), w.Synopsis));
+				Assert.Equal("c,b,a,", w.Syn(crs.getAllItems()));
 
 				Assert.False(new ExpandAllOp().isEnabled(crs, null));
 				ClientSession.AnswerDialogs(f => { ClientSession.Find<SortAndGroupComponent>(f).m_groupBy[0].Checked = true; return true; });
@@ -150,14 +143,13 @@ namespace tests.lists
 				Assert.True(new ExpandAllOp().isEnabled(crs, null));
 				Assert.Equal(3, crs.getCurrentGrouping().Length);
 
-				using (LinkedItems linked = new LinkedItems(w))
-				{
-					ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().addToSelection(w.Synopsis); return true; });
-					Run(new ShowLinkedItemFieldsOp(), linked.Grid);
-					ClientSession.AnswerDialogs(f => SortDescending(f, w.Synopsis));
-					Run(new LinkedItemSortAndGroupOp(), linked.Grid);
-					Assert.Equal("c,b,a,", linked.Rows(w.Synopsis));
-				}
+				LinkedItemGrid linked = LinkedItems(w);
+				ClientSession.AnswerDialogs(f => Fields(f, w.Synopsis, true));
+				Run(new ShowLinkedItemFieldsOp(), linked);
+				Assert.Equal(2, ClientSession.Find<DataGridView>(linked).Columns.Count);
+				ClientSession.AnswerDialogs(f => SortDescending(f, w.Synopsis));
+				Run(new LinkedItemSortAndGroupOp(), linked);
+				Assert.Equal("c,b,a,", Rows(w, linked));
 			}
 		}
 
@@ -172,9 +164,7 @@ namespace tests.lists
 				mine.appendColumn(type.getPrimaryDescriptor(), 80);
 				mine.appendColumn(w.Synopsis, 200);
 				mine.update();
-				QueryNode node = new QueryNode(QueryNode.Operator.AND);
-				node.setQueryParts(new QueryPart[] { new QueryPart(w.Synopsis, QueryPart.Relation.STRING_CONTAINS_TEXT, "b") });
-				new Query(type, false, "b", node).update();
+				w.SynopsisQuery("b");
 				crs.refresh(false, false);
 				Assert.NotEqual("Mine", crs.getFilter().getName());
 
@@ -184,14 +174,14 @@ namespace tests.lists
 				Assert.Equal(2, crs.getFilter().getColumns().Length);
 				ClientSession.AnswerDialogs(f => { ClientSession.Find<List>(f).selectRow(0); return true; });
 				Run(new EditQueriesOp(), crs);
-				Assert.Equal("b,", Values(crs.getAllItems(), w.Synopsis));
+				Assert.Equal("b,", w.Syn(crs.getAllItems()));
 
 				ClientSession.AnswerDialogs(f => { ClientSession.Find<FilterNameComponent>(f).setName("Saved"); return true; });
 				Run(new SaveSettingsOp(), crs);
 				type.refreshFiltersAndQueries();
 				Assert.Contains(type.getFilters(), f => f.getName() == "Saved" && f.getQuery() != null);
 
-				ClientSession.AnswerDialogs(f => { ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel().removeFromSelection(w.Synopsis); return true; });
+				ClientSession.AnswerDialogs(f => Fields(f, w.Synopsis, false));
 				Run(new ShowFieldsOp(), crs);
 				Assert.Equal(1, crs.getFilter().getColumns().Length);
 				Answering answers = new Answering();
@@ -201,10 +191,10 @@ namespace tests.lists
 			}
 		}
 
-		/// <summary>A tree type shows as a tree or a list, expands and collapses; All Descendants
-		/// adds the items of the subfolders.</summary>
+		/// <summary>A tree type shows as a tree or a list, and expands and collapses. (All
+		/// Descendants: ItemsAreSelected...InTheirParentFolder.)</summary>
 		[Fact]
-		public void ListIsShownAsTreeOrListWithOrWithoutTheSubfolders()
+		public void ListIsShownAsTreeOrList()
 		{
 			using (ListsWindow w = new ListsWindow())
 			{
@@ -228,18 +218,18 @@ namespace tests.lists
 				Assert.Equal(2, topics.getAllItems().size());
 				Run(new ChangeTreeViewOp(), topics);
 				Assert.True(tree.Visible);
-
-				Folder sub = new Folder(w.Window.getView().getRootFolder(), "sub", null);
-				sub.update();
-				w.Cr("in sub", sub);
-				ItemsPane crs = w.Crs("a");
-				Assert.Equal("a,", Values(crs.getAllItems(), w.Synopsis));
-				Run(new ChangeScopeOp(), crs);
-				Assert.True(new ChangeScopeOp().isToggleOn(crs, null));
-				Assert.Equal(2, crs.getAllItems().size());
-				Run(new ChangeScopeOp(), crs);
-				Assert.Equal("a,", Values(crs.getAllItems(), w.Synopsis));
 			}
+		}
+
+		/// <summary>Shows (or hides) the property's field in the Show Fields dialog.</summary>
+		private static bool Fields(Form dialog, Property property, bool show)
+		{
+			PropertyChooserModel fields = ClientSession.Find<PropertyChooserComponent>(dialog).getPropertyChooserModel();
+			if (show)
+				fields.addToSelection(property);
+			else
+				fields.removeFromSelection(property);
+			return true;
 		}
 
 		private static bool SortDescending(Form dialog, Property property)
@@ -257,47 +247,35 @@ namespace tests.lists
 		}
 
 		/// <summary>The linked-item list of the process item chooser (as the check-in dialog
-		/// opens it) showing the change requests assigned to the user, in a window.</summary>
-		private sealed class LinkedItems : IDisposable
+		/// opens it), in a window of the client, showing the change requests assigned to the user.</summary>
+		private static LinkedItemGrid LinkedItems(ListsWindow w)
 		{
-			private readonly Form m_host = new Form();
-			public readonly LinkedItemGrid Grid;
-
-			public LinkedItems(ListsWindow w)
+			IViewMembers crs = w.Pane("ChangeRequest").getAllItems();
+			for (int i = 0; i < crs.size(); i++)
 			{
-				IViewMembers crs = w.Pane("ChangeRequest").getAllItems();
-				for (int i = 0; i < crs.size(); i++)
-				{
-					Item cr = (Item) crs.getAt(i);
-					cr.setValue(w.Type("ChangeRequest").getAssignableProperty(), w.Window.getView().getServer().getLoggedInUser());
-					cr.update();
-				}
-				ProcessItemComponent chooser = new ProcessItemComponent();
-				chooser.setAllowLinkItems(false);
-				chooser.setProject(w.Window.getView().getProject());
-				chooser.setItems(new ViewMemberList());
-				chooser.setView(w.Window.getView());
-				chooser.setFolder(w.Window.getView().getRootFolder());
-				chooser.Dock = DockStyle.Fill;
-				m_host.Controls.Add(chooser);
-				m_host.Show();
-				Grid = ClientSession.Find<LinkedItemGrid>(chooser);
+				crs.getAt(i).setValue(w.Type("ChangeRequest").getAssignableProperty(), w.Window.getView().getServer().getLoggedInUser());
+				crs.getAt(i).update();
 			}
+			ProcessItemComponent chooser = new ProcessItemComponent();
+			chooser.setAllowLinkItems(false);
+			chooser.setProject(w.Window.getView().getProject());
+			chooser.setItems(new ViewMemberList());
+			chooser.setView(w.Window.getView());
+			chooser.setFolder(w.Window.getView().getRootFolder());
+			Form host = new Form();
+			host.Owner = w.Client.Main;
+			host.Controls.Add(chooser);
+			host.Show();
+			return ClientSession.Find<LinkedItemGrid>(chooser);
+		}
 
-			/// <summary>The property's value of each row, in the grid's order.</summary>
-			public string Rows(Property property)
-			{
-				System.Collections.IList rows = (System.Collections.IList) ClientSession.Find<DevExpress.XtraGrid.GridControl>(Grid).DataSource;
-				string s = "";
-				foreach (object row in rows)
-					s += ((ViewMember) row).getValue(property) + ",";
-				return s;
-			}
-
-			public void Dispose()
-			{
-				m_host.Dispose();
-			}
+		/// <summary>The synopses of the grid's rows in their order.</summary>
+		private static string Rows(ListsWindow w, LinkedItemGrid grid)
+		{
+			ViewMemberList rows = new ViewMemberList();
+			foreach (ViewMember row in (System.Collections.IList) ClientSession.Find<DevExpress.XtraGrid.GridControl>(grid).DataSource)
+				rows.add(row);
+			return w.Syn(rows);
 		}
 	}
 }

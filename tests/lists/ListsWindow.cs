@@ -31,9 +31,8 @@ namespace tests.lists
 		public bool checkServerNeedsRefresh(java.lang.Throwable error) { return false; }
 	}
 
-	/// <summary>The project window of a started client (ClientSession) with change requests made
-	/// on the server, and what the list tests do in it: pick a type's list, select its rows,
-	/// open an item's Links tab and run an Operation as its menu does.</summary>
+	/// <summary>The project window of a started client (ClientSession) and what the list tests
+	/// do in it: make change requests, pick a list, select rows, run an Operation.</summary>
 	public sealed class ListsWindow : IDisposable
 	{
 		public readonly ClientSession Client = new ClientSession();
@@ -62,6 +61,14 @@ namespace tests.lists
 			return cr;
 		}
 
+		/// <summary>A private query "text" on the server: synopsis contains the text.</summary>
+		public void SynopsisQuery(string text)
+		{
+			QueryNode node = new QueryNode(QueryNode.Operator.AND);
+			node.setQueryParts(new QueryPart[] { new QueryPart(Synopsis, QueryPart.Relation.STRING_CONTAINS_TEXT, text) });
+			new Query(Type("ChangeRequest"), false, text, node).update();
+		}
+
 		/// <summary>Makes change requests with these synopses and shows their list.</summary>
 		public ItemsPane Crs(params string[] synopses)
 		{
@@ -87,12 +94,12 @@ namespace tests.lists
 			pane.setSelectedItems(items);
 		}
 
-		/// <summary>Each item's value of the property, in list order, e.g. "b,a,".</summary>
-		public static string Values(IViewMembers items, Property property)
+		/// <summary>The synopses of the change requests in list order, e.g. "b,a,".</summary>
+		public string Syn(IViewMembers items)
 		{
 			string s = "";
 			for (int i = 0; i < items.size(); i++)
-				s += items.getAt(i).getValue(property) + ",";
+				s += items.getAt(i).getValue(Synopsis) + ",";
 			return s;
 		}
 
@@ -109,8 +116,7 @@ namespace tests.lists
 			op.performAction(source, handler ?? new FailingErrorHandler(), new DefaultOperationLoggingContext());
 		}
 
-		/// <summary>Links the selected rows of one list to those of another, as Create Link and
-		/// Complete Link do.</summary>
+		/// <summary>Links a row of one list to rows of another (Create, then Complete Link).</summary>
 		public static void Link(ItemsPane from, int row, ItemsPane to, params int[] rows)
 		{
 			Select(from, row);

@@ -67,6 +67,37 @@ namespace tests.lists
 			}
 		}
 
+		/// <summary>With the server pushing changes (MPX), the window reads again by itself what
+		/// changed: the list an item was added to, the folder tree a folder was added to.</summary>
+		[Fact]
+		public void PushedChangesRefreshTheWindowByThemselves()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a");
+				TormeLinClientOptions options = TormeLinClientOptions.getDefault();
+				options.setOption("Workspace::Instant Refresh Min Time", "1");
+				options.save();
+				w.Client.Main.resetAutoRefresh();
+				w.Cr("b");
+				Assert.True(Until(() => crs.getAllItems().size() == 2));
+				new Folder(w.Window.getView().getRootFolder(), "sub", null).update();
+				Assert.True(Until(() => w.Window.getFolderTree().Nodes[0].Nodes.Count == 1));
+			}
+		}
+
+		/// <summary>Handles the window's events until the condition holds (true) or 5 s passed.</summary>
+		private static bool Until(System.Func<bool> condition)
+		{
+			System.DateTime end = System.DateTime.Now.AddSeconds(5);
+			while (!condition() && System.DateTime.Now < end)
+			{
+				System.Windows.Forms.Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return condition();
+		}
+
 		[Fact]
 		public void WindowsAreTiledCascadedAndTheirIconsArranged()
 		{
