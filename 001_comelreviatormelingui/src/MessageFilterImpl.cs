@@ -28,9 +28,10 @@ namespace com.elrevia.tormelin.gui
 		}
 
 		/// <summary>
-		/// Counts a task as started or ended. The first task started records its thread; the
-		/// listeners are told, when notify is set, as the first task starts and the last one
-		/// ends. Returns whether the running state changed.
+		/// Counts a task as started or ended. The first task started records its thread, which
+		/// is counted once however often it starts again; the listeners are told, when notify is
+		/// set, as the first task starts and the last one ends. Returns whether the running state
+		/// changed.
 		/// </summary>
 		public static bool setIsRunningTask(bool runningTask, bool notify)
 		{
@@ -39,6 +40,8 @@ namespace com.elrevia.tormelin.gui
 			{
 				if (runningTask)
 				{
+					if (m_runningCount > 0 && m_runningTaskThreadId.Equals(java.lang.Thread.currentThread().getName()))
+						return false;
 					if (m_runningCount == 0)
 						m_runningTaskThreadId = java.lang.Thread.currentThread().getName();
 					m_runningCount++;

@@ -17,20 +17,25 @@ namespace tests.tools
 	[Collection("tormelin-server-home")]
 	public class ToolJobsTests
 	{
-		private static Func<Form, IButtonControl> Check(string name, bool value)
-		{
-			return f => { Tools.Named<CheckBox>(f, name).Checked = value; return f.AcceptButton; };
-		}
-
-		[Fact]
-		public void PersonalOptionsApplyToTheWindowAndAreKept()
+		/// <summary>Personal Options apply to the window (status bar) and the operation log
+		/// (summary or details) and are kept.</summary>
+		[Theory]
+		[InlineData("logSummaryBtn", false)]
+		[InlineData("logDetailsBtn", true)]
+		public void PersonalOptionsApplyAndAreKept(string log, bool details)
 		{
 			using (ClientSession client = new ClientSession())
 			{
 				client.OpenNewProject();
-				using (Tools.Answer(Check("statusbarBtn", false)))
+				using (Tools.Answer(f =>
+				{
+					Tools.Named<CheckBox>(f, "statusbarBtn").Checked = false;
+					Tools.Named<RadioButton>(f, log).Checked = true;
+					return f.AcceptButton;
+				}))
 					Tools.Run(new ToolsPersonalOptionsOp(), client.Main, client.Errors);
 				Assert.Null(ClientSession.Find<TormeLinStatusBar>(client.Main));
+				Assert.Equal(details, TormeLinLogger.getDefaultLogger().logDetails());
 				TormeLinClientOptions options = TormeLinClientOptions.getDefault();
 				options.reloadIfNeeded();
 				Assert.Equal("0", options.getOption("Workspace::Show StatusBar", null));
@@ -57,21 +62,6 @@ namespace tests.tools
 				options.reloadIfNeeded();
 				foreach (string type in new string[] { "ChangeRequest", "Task", "Topic", "Requirement", "Folder" })
 					Assert.True(ExtraPersonalOptions.getLockItemOnEdit(type, server, options, false), type);
-			}
-		}
-
-		/// <summary>The summary and details choices of the operation log reach the log.</summary>
-		[Theory]
-		[InlineData("logSummaryBtn", false)]
-		[InlineData("logDetailsBtn", true)]
-		public void LogDetailChoiceReachesTheLog(string button, bool details)
-		{
-			using (ClientSession client = new ClientSession())
-			{
-				client.OpenNewProject();
-				using (Tools.Answer(f => { Tools.Named<RadioButton>(f, button).Checked = true; return f.AcceptButton; }))
-					Tools.Run(new ToolsPersonalOptionsOp(), client.Main, client.Errors);
-				Assert.Equal(details, TormeLinLogger.getDefaultLogger().logDetails());
 			}
 		}
 
@@ -144,18 +134,12 @@ namespace tests.tools
 					System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(help, "LaunchHelp.bat")).WaitForExit();
 				}
 				java.lang.System.setProperty("tormelin.help.dir", help);
-				Recorder reports = new Recorder();
-				try
-				{
-					Tools.Run(new HelpTopicsOp(), client.Main, reports);
-				}
-				finally
-				{
-					java.lang.System.getProperties().remove("tormelin.help.dir");
-				}
+				using (Tools.Answer(Tools.Ok))
+					Tools.Run(new HelpTopicsOp(), client.Main, new ErrorHandlerImpl(client.Main));
+				java.lang.System.getProperties().remove("tormelin.help.dir");
 				Tools.Pump(500);
 				Assert.Equal(launcher, File.Exists(started));
-				Assert.Equal(launcher ? 0 : 1, reports.Reports.Count);
+				Assert.Equal(launcher ? 0 : 1, Tools.Seen.Count);
 			}
 		}
 
@@ -195,12 +179,11 @@ namespace tests.tools
 			}
 		}
 
-		private const string ITEM_TOOL = "public class ItemTool : com.elrevia.tormelin.gui.model.action.Plugin {"
-			+ " public override void initialize() { putValue(ACTION_INFO_KEY, new com.elrevia.tormelin.gui.model.action.ActionInfo(\"Count\", null)); putValue(PLUGIN_TYPE_KEY, ITEM_PLUGIN_TYPE); }"
-			+ " public override string getID() { return \"count\"; }"
-			+ " public override bool isEnabled(object source, com.elrevia.tormelin.gui.model.ErrorHandler h) { return true; }"
-			+ " public override void performAction(object source, com.elrevia.tormelin.gui.model.ErrorHandler h) {"
-			+ " System.Environment.SetEnvironmentVariable(\"ITEM_TOOL\", ((com.elrevia.tormelin.gui.model.ItemContainer) source).getItemType().getName()); } }";
+		private const string ITEM_TOOL = "using com.elrevia.tormelin.gui.model; using com.elrevia.tormelin.gui.model.action;"
+			+ " public class ItemTool : Plugin { public override void initialize() { putValue(ACTION_INFO_KEY, new ActionInfo(\"Count\", null));"
+			+ " putValue(PLUGIN_TYPE_KEY, ITEM_PLUGIN_TYPE); } public override string getID() { return \"count\"; }"
+			+ " public override bool isEnabled(object s, ErrorHandler h) { return true; } public override void performAction(object s, ErrorHandler h) {"
+			+ " System.Environment.SetEnvironmentVariable(\"ITEM_TOOL\", ((ItemContainer) s).getItemType().getName()); } }";
 
 		/// <summary>An item plug-in (a dll one folder below the plug-in folder) is offered at the
 		/// bottom of the item menu while the custom tools option is "1", and runs on the item list.</summary>
@@ -275,7 +258,7 @@ namespace tests.tools
 			}
 		}
 
-		/// <summary>The search window opens from the Tools menu (the plug-in found beside the
+		/// <summary>The search window opens from the Tools menu (the plug-in is found beside the
 		/// tests through tormelin.plugins.search.dir); with the full-text service (stubs/fulltext)
 		/// set in the options, a word one file holds lists that file, and a double-click on it opens
 		/// the file in the client's item editor.</summary>
@@ -286,12 +269,12 @@ namespace tests.tools
 			{
 				View view = client.OpenNewProject().getView();
 				Directory.CreateDirectory(Path.Combine(client.Root, "work"));
-				foreach (string[] f in new string[][] { new string[] { "a.txt", "the quick brown fox" }, new string[] { "b.txt", "nothing here" } })
+				foreach (string name in new string[] { "a", "b" })
 				{
-					string path = Path.Combine(client.Root, "work", f[0]);
-					File.WriteAllText(path, f[1]);
+					string path = Path.Combine(client.Root, "work", name + ".txt");
+					File.WriteAllText(path, name == "a" ? "the quick brown fox" : "nothing here");
 					com.tormelin.File file = (com.tormelin.File) view.getServer().getTypes().FILE.createItem(view.getRootFolder());
-					file.setName(f[0]);
+					file.setName(name + ".txt");
 					view.createCheckinManager().checkinFrom(file, new java.io.File(path));
 				}
 				System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -310,12 +293,11 @@ namespace tests.tools
 					Assert.StartsWith("Listening", service.StandardOutput.ReadLine());
 					TormeLinClientOptions options = TormeLinClientOptions.getDefault();
 					options.setOption("Gantry Component::Server Name", "127.0.0.1:" + port);
-					options.setOption("Gantry Component::User Name", "Administrator");
 					options.save();
 					ToolManager.reloadPlugins();
 					client.Main.reconfigureMenus();
 					Menu tools = client.Main.Menu.MenuItems[DefaultMenus.getMenuIndex(DefaultMenus.TOOLS)];
-					using (Tools.Answer(f => { Tools.Named<TextBox>(f, "pwdField").Text = "Administrator"; return f.AcceptButton; }, Tools.Cancel))
+					using (Tools.Answer(f => { Tools.Named<TextBox>(f, "userField").Text = "Administrator"; Tools.Named<TextBox>(f, "pwdField").Text = "Administrator"; return f.AcceptButton; }, Tools.Cancel))
 					{
 						tools.MenuItems[tools.MenuItems.Count - 1].PerformClick();
 						foreach (Form f in System.Windows.Forms.Application.OpenForms)
@@ -334,7 +316,8 @@ namespace tests.tools
 						Invoke(grid, "OnMouseUp", click);
 						Invoke(grid, "OnDoubleClick", EventArgs.Empty);
 					}
-					Assert.Equal("ItemEditorDialog", Tools.Seen[1].Split(' ')[0]);
+					Assert.StartsWith("ItemEditorDialog", Tools.Seen[1]);
+					Assert.Contains("a.txt", Tools.Seen[1]);
 				}
 				finally
 				{
@@ -347,9 +330,10 @@ namespace tests.tools
 			}
 		}
 
+		/// <summary>Raises a mouse event as the user's mouse does.</summary>
 		private static void Invoke(Control control, string method, EventArgs e)
 		{
-			typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] { e is MouseEventArgs ? typeof(MouseEventArgs) : typeof(EventArgs) }, null).Invoke(control, new object[] { e });
+			typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new System.Type[] { e.GetType() }, null).Invoke(control, new object[] { e });
 		}
 
 		private static string FullTextService([System.Runtime.CompilerServices.CallerFilePath] string source = null)

@@ -10,7 +10,8 @@ namespace tests.tools
 	/// <summary>Runs operations as the menus do and answers the modal dialogs they open.</summary>
 	public static class Tools
 	{
-		/// <summary>Names of the dialogs answered since the last Answer call, in order.</summary>
+		/// <summary>The dialogs answered since the last Answer call, in order: type name and the
+		/// texts of their controls.</summary>
 		public static readonly List<string> Seen = new List<string>();
 
 		/// <summary>Runs the operation as OpMenuItem does.</summary>
@@ -41,9 +42,16 @@ namespace tests.tools
 					Seen.Add((answer == null ? "extra " : "") + form.GetType().Name + " " + string.Join("|", All<Control>(form).ConvertAll(c => c.Text)));
 					form.BeginInvoke((MethodInvoker) delegate
 					{
-						IButtonControl button = answer == null ? form.CancelButton : answer(form);
-						if (button != null)
-							button.PerformClick();
+						try
+						{
+							IButtonControl button = answer == null ? form.CancelButton : answer(form);
+							if (button != null)
+								button.PerformClick();
+						}
+						catch (Exception e)
+						{
+							Seen.Add("failed " + e.Message);
+						}
 						if (form.Visible && !form.IsDisposed)
 							form.Close();
 					});
@@ -99,29 +107,5 @@ namespace tests.tools
 				System.Threading.Thread.Sleep(20);
 			}
 		}
-	}
-
-	/// <summary>Records what the client reports instead of showing it; messages answer with
-	/// their first option (yes).</summary>
-	public sealed class Recorder : ErrorHandler
-	{
-		public readonly List<string> Reports = new List<string>();
-
-		public ErrorHandlerOption handleError(string title, string message, java.lang.Throwable error, object source, ErrorHandlerOption[] options, int defaultIndex, int closeIndex, int type)
-		{
-			Reports.Add("error " + message + " " + error);
-			return null;
-		}
-
-		public ErrorHandlerOption handleMessage(string title, object message, ErrorHandlerOption[] options, int defaultIndex, int closeIndex, int type)
-		{
-			Reports.Add("message " + message);
-			return options != null && options.Length > 0 ? options[0] : null;
-		}
-
-		public int getAccumulatedErrorCount() { return Reports.Count; }
-		public void addOption(string message, bool[] result) { }
-		public void markFramesDisconnected(com.tormelin.Server server, bool refresh) { }
-		public bool checkServerNeedsRefresh(java.lang.Throwable error) { return false; }
 	}
 }
