@@ -61,6 +61,9 @@ namespace tests.lists
 
 				links.selectRow(0);
 				Run(new LinkViewSelectedLinksOp(), links);
+				// Moving on leaves no task running: the next one is the first again.
+				Assert.True(MessageFilterImpl.setIsRunningTask(true, false));
+				MessageFilterImpl.setIsRunningTask(false, false);
 				Assert.NotEqual(crs.getAllItems().getAt(0).getID(), links.getItem().getID());
 				Assert.Equal(1, links.getModel().getRowCount());
 				links.selectRow(0);
