@@ -339,6 +339,7 @@ namespace com.elrevia.tormelin.gui
 		{
 		    try
 		    {
+				launch = m_model.generateReport(this, m_handler, true);
 		    }
 		    catch (Exception e)
 		    {
@@ -495,7 +496,7 @@ namespace com.elrevia.tormelin.gui
 			if (value != null)
 			{
 				m_type = m_filter.getType();
-				String[] reportTemplates = new String[0];
+				String[] reportTemplates = m_model.getLegacyReportTemplates(m_type, m_groupNodes != null);
 				if (reportTemplates == null || reportTemplates.Length == 0)
 				{
 					reportTemplates = new String[] {Res.getString(ResIDs.NO_REPORTS_AVAILABLE_TEXT)};

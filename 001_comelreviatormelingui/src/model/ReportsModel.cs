@@ -306,7 +306,8 @@ namespace com.elrevia.tormelin.gui.model
 		{
 			ReportsModel _reportsmodel = this;
 			string templateName = context.getTemplateName();
-			string[] files = m_location.getTemplateFileNames(reportTypeName, templateName);
+			// A type with no template name of its own (null) takes the generic templates.
+			string[] files = reportTypeName == null ? null : m_location.getTemplateFileNames(reportTypeName, templateName);
 			string processTypeName = reportTypeName;
 			if (files == null || files.Length == 0)
 			{
