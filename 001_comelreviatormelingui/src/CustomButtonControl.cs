@@ -104,15 +104,15 @@ namespace com.elrevia.tormelin.gui
             {
                 com.tormelin.Property prop = getPropertyOrNull(m_currentItem.getType(), this.m_propertyName);
                 System.String filePath = null;
-                if (m_currentValue != null && (m_currentValue is System.String))
-                    filePath = (System.String) m_currentValue;
+                if (m_currentValue != null && (__n214b0f1c28eed475ce67c68b.isInstanceOfString(m_currentValue)))
+                    filePath = __n214b0f1c28eed475ce67c68b.genCastToString(m_currentValue);
                 else
                 {
                     if (prop != null)
                     {
                         System.Object o = m_currentItem.getValue(prop);
-                        if ((o != null) && (o is System.String))
-                            filePath = (System.String) o;
+                        if ((o != null) && (__n214b0f1c28eed475ce67c68b.isInstanceOfString(o)))
+                            filePath = __n214b0f1c28eed475ce67c68b.genCastToString(o);
                     }
                 }
                 if (filePath != null)

@@ -92,9 +92,9 @@ namespace com.elrevia.tormelin.gui
         [JavaFlags(4)]
         public override void  setTextAlignAtt(System.Object value)
         {
-            if (value is System.String)
+            if (__n214b0f1c28eed475ce67c68b.isInstanceOfString(value))
             {
-                System.String align = (System.String) value;
+                System.String align = __n214b0f1c28eed475ce67c68b.genCastToString(value);
                 if (align.Equals("Right"))
                     ((CheckBox) this.getControl()).TextAlign = System.Drawing.ContentAlignment.BottomLeft;
                 else if (align.Equals("Center"))

@@ -219,7 +219,6 @@ namespace com.tormelin
 		public virtual bool getEnableCacheAgentForObjectProperties() { return m_cacheObjectProperties; }
 		public virtual void setEnableCacheAgentForObjectProperties(bool b) { m_cacheObjectProperties = b; }
 		public virtual string getMPXProfileName() { return m_mpxProfile; }
-		public virtual void setMPXProfileName(string name) { m_mpxProfile = name; }
 
 		/// <summary>The repository the server was last seen serving (kept in the server list).</summary>
 		internal util.GUID getRepositoryID() { return m_repositoryID; }

@@ -490,12 +490,6 @@ namespace com.tormelin
 		public virtual void setOptions(CheckoutOptions options) { m_options = options; }
 		public virtual void setCanceled() { m_canceled = true; }
 
-		public virtual void addCheckoutListener(events.CheckoutListener l)
-		{
-			if (!m_listeners.Contains(l))
-				m_listeners.Add(l);
-		}
-
 		public virtual void removeCheckoutListener(events.CheckoutListener l)
 		{
 			m_listeners.Remove(l);

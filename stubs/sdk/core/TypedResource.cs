@@ -210,20 +210,10 @@ namespace com.tormelin
 			return v is string ? (string) v : p.getDisplayValue(p.toValue(this, v));
 		}
 
-		public virtual void setStringValue(Property p, string value)
-		{
-			stage(p.getName(), value);
-		}
-
 		public virtual double getDoubleValue(Property p)
 		{
 			object v = raw(p.getName());
 			return v == null ? 0 : System.Convert.ToDouble(v);
-		}
-
-		public virtual void setDoubleValue(Property p, double value)
-		{
-			stage(p.getName(), value);
 		}
 
 		/// <summary>The date-time value; an unset one is the OLE automation zero (toOATime() 0).</summary>

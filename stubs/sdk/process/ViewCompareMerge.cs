@@ -693,17 +693,6 @@ namespace com.tormelin.viewcomparemerge
 
 		// ---- locks ----
 
-		/// <summary>Locks the target items the merge will change (exclusively, for the user).</summary>
-		internal void lockTargets()
-		{
-			foreach (ItemDifference d in differences())
-				if (d.m_target != null && d.m_action != MergeAction.IGNORE && d.m_target.myLock() == ViewMember.MyLock.NOT_LOCKED_BY_ME)
-				{
-					d.m_target.putLock(ViewMember.LockType.EXCLUSIVE, false);
-					m_locked.Add(d.m_target);
-				}
-		}
-
 		public virtual int getLockCount() { return m_locked.Count; }
 		public virtual bool hasLocks() { return m_locked.Count > 0; }
 

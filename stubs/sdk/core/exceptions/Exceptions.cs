@@ -96,16 +96,6 @@ namespace com.tormelin.exceptions
 			return m_logged;
 		}
 
-		internal void setLogged(bool logged)
-		{
-			m_logged = logged;
-		}
-
-		internal void setAuxData(string key, string value)
-		{
-			m_aux[key] = value;
-		}
-
 		public virtual string[] getAuxKeys()
 		{
 			string[] keys = new string[m_aux.Count];

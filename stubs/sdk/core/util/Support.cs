@@ -139,11 +139,6 @@ namespace com.tormelin.util
 			m_value = value;
 		}
 
-		internal static GUID newGUID()
-		{
-			return new GUID(System.Guid.NewGuid());
-		}
-
 		public virtual string getCanonicalFormat()
 		{
 			return m_value.ToString("B").ToUpperInvariant();
