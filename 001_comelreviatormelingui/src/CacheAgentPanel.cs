@@ -187,6 +187,7 @@ namespace com.elrevia.tormelin.gui
 				{
 					// Surrounding whitespace is removed so the stored address matches what
 					// validateProps checked.
+					caProperties.setFind(false);
 					caProperties.setAddress(m_address.Text.Trim());
 					caProperties.setPort(getPort());
 				}

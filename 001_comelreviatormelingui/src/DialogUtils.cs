@@ -328,7 +328,7 @@ namespace com.elrevia.tormelin.gui
       chooser.InitialDirectory = cFile.getParent();
 			chooser.FileName       = cFile.getName();
 
-			System.Windows.Forms.DialogResult result = chooser.ShowDialog(win);
+			System.Windows.Forms.DialogResult result = showChooser(chooser, win);
 
 			if (result.Equals((object)(System.Windows.Forms.DialogResult.OK)))
 			{
@@ -359,7 +359,7 @@ namespace com.elrevia.tormelin.gui
 			String ext = ASTERISK + PERIOD + SHORTCUT_FILE_EXT;
 			chooser.Filter = (Res.formatKey(ResIDs.SHORTCUT_FILES_FILTER_DESCRIPTION,new object[]{ext})) + DialogUtils.VBAR + ext;
 
-			System.Windows.Forms.DialogResult result = chooser.ShowDialog(win);
+			System.Windows.Forms.DialogResult result = showChooser(chooser, win);
 
 			if (result.Equals((object)(System.Windows.Forms.DialogResult.OK)))
 			{
@@ -367,6 +367,26 @@ namespace com.elrevia.tormelin.gui
 				return file;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Shows a file chooser that the task opening it must not hold input back from: under Mono
+		/// it is a form of the client's own message loop, so it gets input as OkCancelDialog does.
+		/// </summary>
+		private static System.Windows.Forms.DialogResult showChooser(System.Windows.Forms.CommonDialog chooser, System.Windows.Forms.Control win)
+		{
+			bool disabledFiltering = MessageFilterImpl.isFiltering();
+			if (disabledFiltering)
+				MessageFilterImpl.getMessageFilter().setIsRunning(false);
+			try
+			{
+				return chooser.ShowDialog(win);
+			}
+			finally
+			{
+				if (disabledFiltering)
+					MessageFilterImpl.getMessageFilter().setIsRunning(true);
+			}
 		}
 		
 		public static void showPersonalOptions(object parent, ErrorHandler handler)

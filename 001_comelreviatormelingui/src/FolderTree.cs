@@ -58,7 +58,7 @@ namespace com.elrevia.tormelin.gui
             return m_linkSupport;
         }
 
-        private void setContextMenu()
+        public virtual void setContextMenu()
         {
             ContextMenu oldMenu = ContextMenu;
 

@@ -208,37 +208,37 @@ namespace com.elrevia.tormelin.gui
 			return m_running;
 		}
 
-		private static int LMOUSE_DOWN;
-		private static int LMOUSE_UP;
-		private static int LMOUSE_DBL;
+		private static int LMOUSE_DOWN = 0x0201;
+		private static int LMOUSE_UP = 0x0202;
+		private static int LMOUSE_DBL = 0x0203;
 
-		private static int RMOUSE_DOWN;
-		private static int RMOUSE_UP;
-		private static int RMOUSE_DBL;
+		private static int RMOUSE_DOWN = 0x0204;
+		private static int RMOUSE_UP = 0x0205;
+		private static int RMOUSE_DBL = 0x0206;
 
-		private static int MID_MOUSE_DOWN;
-		private static int MID_MOUSE_UP;
-		private static int MID_MOUSE_DBL;
+		private static int MID_MOUSE_DOWN = 0x0207;
+		private static int MID_MOUSE_UP = 0x0208;
+		private static int MID_MOUSE_DBL = 0x0209;
 
-		private static int MOUSE_SCROLL;
+		private static int MOUSE_SCROLL = 0x020A;
 
-		private static int MENU_LDOWN;
-		private static int MENU_LUP;
-		private static int MENU_LDBL;
-		private static int MENU_RDOWN;
-		private static int MENU_RUP;
-		private static int MENU_RDBL;
-		private static int MENU_MDOWN;
-		private static int MENU_MUP;
-		private static int MENU_MDBL;
+		private static int MENU_LDOWN = 0x00A1;
+		private static int MENU_LUP = 0x00A2;
+		private static int MENU_LDBL = 0x00A3;
+		private static int MENU_RDOWN = 0x00A4;
+		private static int MENU_RUP = 0x00A5;
+		private static int MENU_RDBL = 0x00A6;
+		private static int MENU_MDOWN = 0x00A7;
+		private static int MENU_MUP = 0x00A8;
+		private static int MENU_MDBL = 0x00A9;
 
 
 		// Key Event ID's
-		private static int KEY_DOWN;
-		private static int KEY_UP;
-		private static int KEY_PRESS;
-		private static int NONCHAR_DOWN;
-		private static int NONCHAR_UP;
+		private static int KEY_DOWN = 0x0100;
+		private static int KEY_UP = 0x0101;
+		private static int KEY_PRESS = 0x0102;
+		private static int NONCHAR_DOWN = 0x0104;
+		private static int NONCHAR_UP = 0x0105;
 
 		// *********************************************
 		// static attributes

@@ -319,17 +319,19 @@ namespace com.elrevia.tormelin.gui
             {
                 try
                 {
-                    // Saving comes first, and the encoding, status, cache agent and page updates
-                    // follow it. An IOException at any step shows an error and returns false, and
-                    // steps already done are not undone.
+                    // Saving comes first, and the encoding, status, page and cache agent updates
+                    // follow it. The cache agent settings go last: the pages save this dialog's
+                    // copy of the options, which holds them as they were when it opened. An
+                    // IOException at any step shows an error and returns false, and steps already
+                    // done are not undone.
                     enclosingInstance.saveOptions();
                     enclosingInstance.updateEncoding();
                     enclosingInstance.updateStatusSettings();
-                    com.elrevia.tormelin.cacheagent.CacheAgentManager.getManager().saveCacheAgentProps(mpxOpts.getCAPanel().getProps());
                     crOpts.updateOpts();
                     taskOpts.updateOpts();
                     topicOpts.updateOpts();
                     reqOpts.updateOpts();
+                    com.elrevia.tormelin.cacheagent.CacheAgentManager.getManager().saveCacheAgentProps(mpxOpts.getCAPanel().getProps());
                 }
                 catch (java.io.IOException e)
                 {

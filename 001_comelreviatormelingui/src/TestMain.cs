@@ -131,6 +131,8 @@ namespace com.elrevia.tormelin.gui
 			
 				showToolbar = (showToolbarString.Equals (TestMain.WS_OPTION_TRUE)) ;
 				showStatusBar = (showStatusBarString.Equals (TestMain.WS_OPTION_TRUE)) ;
+				// The advanced menus come back as Exit left them; a missing option means plain menus.
+				com.elrevia.tormelin.gui.model.action.DefaultMenus.m_showAdvancedMenus = options.getOption(com.elrevia.tormelin.gui.model.ExtraPersonalOptions.WORKSPACE_SHOW_ADVANCED_DISPLAY, "0").Trim().Equals(TestMain.WS_OPTION_TRUE) ;
 			}
 			catch (System.Exception e)
 			{
@@ -1036,6 +1038,11 @@ namespace com.elrevia.tormelin.gui
 			if(view != null)
 			{
 				com.tormelin.Server server = view.getServer() ;
+				com.elrevia.tormelin.gui.model.ServerConnectionsModel servers = com.elrevia.tormelin.gui.model.ServerConnectionsModel.getDefault();
+				// The server is dropped from the connection model, with its cached log-on, before
+				// the windows close: releasing the last window replaces the server object, which
+				// removeServer would then no longer find.
+				servers.removeServer(server) ;
 
 				Form[] forms = this.MdiChildren ;
 				// Check if related viewer is in mdi children.
@@ -1068,11 +1075,6 @@ namespace com.elrevia.tormelin.gui
 					// Layout the form after child is disposed.
 					this.ResumeLayout(false) ;
 				}
-				com.elrevia.tormelin.gui.model.ServerConnectionsModel servers = com.elrevia.tormelin.gui.model.ServerConnectionsModel.getDefault();
-				// The server is dropped from the connection model and from auto-refresh even when
-				// no window for it was open.
-				servers.removeServer(server) ;
-
 				//Remove server from auto refresh
 				m_autoRefresh.removeMPXServerListener(server);
 			}

@@ -486,6 +486,7 @@ namespace com.elrevia.tormelin.gui.model
 
 		public virtual void recreatePopupMenus()
 		{
+			m_folderTree.setContextMenu();
 			for (int i = 0; i < m_panes.size(); i++)
 			{
 				if (((java.lang.Boolean) m_initialized.elementAt(i)).booleanValue())

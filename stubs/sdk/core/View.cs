@@ -194,6 +194,10 @@ namespace com.tormelin
 		public View(View view, ViewConfiguration configuration) : base(view.getServer(), view.m_record)
 		{
 			m_configOverride = configuration;
+			// A time before the view's root folder was made is refused: the view did not exist.
+			Record root = repo().get(m_record.num("RootFolder"), ViewMember.KIND);
+			if (configuration.isTimeBased() && root != null && revisionValues(root, repo().get(root.num("Object"))) == null)
+				throw new ServerException(ServerException.SERVER_CLASS, ServerException.NOT_FOUND, "The view " + getName() + " did not exist at " + configuration.getTime() + ".");
 		}
 
 		/// <summary>The SDK object for a member record as this view shows it.</summary>
