@@ -408,7 +408,7 @@ namespace com.elrevia.tormelin.gui.model
 		}
 
 		/// <summary>
-		/// Selects the items in the list of their type.
+		/// Selects just the items in the list of their type.
 		/// </summary>
 		public virtual void selectItems(IViewMembers items)
 		{
@@ -416,7 +416,19 @@ namespace com.elrevia.tormelin.gui.model
 				return;
 			ItemsPane pane = getPane(items.getAt(0).getType());
 			if (pane != null)
-				pane.selectItems(items);
+				pane.setSelectedItems(items);
+		}
+
+		/// <summary>
+		/// Adds the items to the selection of the list of their type.
+		/// </summary>
+		public virtual void addSelectedItems(IViewMembers items)
+		{
+			if (items == null || items.size() == 0)
+				return;
+			ItemsPane pane = getPane(items.getAt(0).getType());
+			if (pane != null)
+				pane.addSelectedItems(items);
 		}
 
 		public virtual com.tormelin.Item getActiveProcessItem()

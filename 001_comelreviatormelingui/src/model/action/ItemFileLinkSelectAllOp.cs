@@ -50,8 +50,15 @@ namespace com.elrevia.tormelin.gui.model.action
 			if (c != null && files.size() > 0)
 			{
 				c.selectComponentTab (files.getAt(0).getType());
-				c.selectItems (files);
+				selectFiles (c, files);
 			}
+		}
+		/// <summary>
+		/// Leaves just the files selected.
+		/// </summary>
+		/*protected*/ public virtual void selectFiles (ViewComponent c, IViewMembers files)
+		{
+			c.selectItems (files);
 		}
 		public override String getID()
 		{
