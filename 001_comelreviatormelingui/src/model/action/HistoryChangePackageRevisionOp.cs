@@ -115,7 +115,7 @@ namespace com.elrevia.tormelin.gui.model.action
               if (changes[i].getView().getID() == ((com.tormelin.ViewMember)f).getView().getID()) {
                   if (changes[i].getSourceVersion().Equals(((com.tormelin.ViewMember)f).getDotNotation())) {
                       cp = changes[i].getChangePackage();
-                      if (cp != null) {
+                      if (cp != null && isListed(cp)) {
                           LinkSelectItemOp.selectInView(cp, DialogUtils.getDesktop(null), this.m_context);
                           return OperationComponent.END;
                       }
@@ -134,7 +134,7 @@ namespace com.elrevia.tormelin.gui.model.action
               // Same rules as the source search, but compared against the target version.
               if (changes[i].getTargetVersion().Equals(((com.tormelin.ViewMember)f).getDotNotation())) {
                 cp = changes[i].getChangePackage();
-                if (cp != null) {
+                if (cp != null && isListed(cp)) {
                   LinkSelectItemOp.selectInView(cp, DialogUtils.getDesktop(null), this.m_context);
                   return OperationComponent.END;
                 }
@@ -144,12 +144,24 @@ namespace com.elrevia.tormelin.gui.model.action
         }
       } //- if cp==null
 
-      // Reached when neither search found a package. This is reported as information and still
-      // ends normally.
+      // Reached when neither search found a package the client lists. This is reported as
+      // information and still ends normally.
       message = Res.getString(ResIDs.ERROR_NO_CHANGE_PACKAGE_TO_SELECT_INFO_MSG);
       m_context.showInformation(getValidHandler(progress, h), message);
       return OperationComponent.END;
     } //- performSingleItemAction
+
+    /// <summary>
+    /// A package can be shown only where the client lists its type: as a tab of the component
+    /// order, which the project windows follow.
+    /// </summary>
+    private static bool isListed(com.tormelin.ChangePackage cp) {
+      com.tormelin.Type[] listed = ComponentOrderModel.getComponentOrder(cp.getServer());
+      for (int i = 0; i < listed.Length; i++) {
+        if (listed[i].getName().Equals(cp.getType().getName())) return true;
+      }
+      return false;
+    }
 
     [com.ms.vjsharp.cor.JavaFlags(4)]
     public override bool useProgressDialog() {
