@@ -374,6 +374,8 @@ namespace com.tormelin
 			Server server = view.getServer();
 			Security.demand(server, view.m_record, p);
 			Repository repo = server.repo();
+			if (name == null || name.Trim().Length == 0)
+				throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "A label needs a name.");
 			foreach (Record other in repo.find(Labels.LABEL, "View", view.getID()))
 				if (other.flag("ViewLabel") == viewLabel && string.Equals(other.str("Name"), name, System.StringComparison.OrdinalIgnoreCase))
 					throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "The view already has a label named " + name + ".");
