@@ -193,6 +193,8 @@ namespace com.elrevia.tormelin.gui
 				task.update();
 				return true;
 			}
+			// Cancelled: the record made for the dialog is taken off the task again.
+			task.removeWorkRecord(record);
 			return false;
 		}
 

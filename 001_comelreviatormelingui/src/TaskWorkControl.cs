@@ -204,6 +204,8 @@ namespace com.elrevia.tormelin.gui
 				if (workflowListener != null && m_task != null)
 					workflowListener.propertyChanged(m_task.getType().getProperties().find("WorkRecCount"), new java.lang.Integer(m_model.getRowCount()));
 			}
+			else
+				m_task.removeWorkRecord(wr);
 
 			// The dialog is disposed whether the user confirmed or cancelled.
 			workDialog.Dispose();
