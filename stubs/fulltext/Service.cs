@@ -1,6 +1,7 @@
 // Stands in for the full-text search server's HTTP side: its SOAP web service (SOAP 1.1,
 // RPC/encoded: listRepositories, listSearchableTypes, searchFiltered, the calls the search plug-in
-// makes) and its shortcut servlet, behind Basic authentication with the server's accounts.
+// makes), its shortcut servlet and, at the plug-in's help address, a blank placeholder page, behind
+// Basic authentication with the server's accounts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +19,7 @@ namespace fulltext
 		/// <summary>The proxy reads replies in this namespace, leading blanks and all.</summary>
 		public const string RESPONSE_NS = "  urn:FullTextSearch";
 		public const string SHORTCUT_PATH = "/gantry/shortcut";
+		public const string HELP_PATH = "/gantry/help/index.html";
 		private const string ENVELOPE_NS = "http://schemas.xmlsoap.org/soap/envelope/";
 		private const string ENCODING_NS = "http://schemas.xmlsoap.org/soap/encoding/";
 
@@ -79,6 +81,8 @@ namespace fulltext
 					soap(ctx, server);
 				else if (ctx.Request.Url.AbsolutePath == SHORTCUT_PATH)
 					shortcut(ctx, server);
+				else if (ctx.Request.Url.AbsolutePath == HELP_PATH)
+					write(ctx.Response, "text/html; charset=utf-8", Encoding.UTF8.GetBytes("<html><head><title></title></head><body></body></html>"));
 				else
 				{
 					ctx.Response.StatusCode = 404;

@@ -34,6 +34,7 @@ namespace com.elrevia.gantry.gui
 			
 			m_searchPane.Name = "m_searchPane";
 			m_searchPane.addResultListener(m_resultsPane.getResultListener());
+			m_searchPane.addHelpListener(new HelpListener());
 			m_searchPane.Size = new Size(400, 225);
 			
 			m_resultsPane.Name = "m_resultsPane";
@@ -106,6 +107,16 @@ namespace com.elrevia.gantry.gui
 			public AnonymousClassShortcutContext(GantryForm enclosingInstance)
 			{
 				enclosingInst = enclosingInstance;
+			}
+		}
+		/// <summary>
+		/// Opens the help address in the system's web browser.
+		/// </summary>
+		private sealed class HelpListener : com.elrevia.gantry.gui.model.GantryHelpListener
+		{
+			public void showHelp(string url)
+			{
+				System.Diagnostics.Process.Start(url);
 			}
 		}
 		private SearchPane m_searchPane;
