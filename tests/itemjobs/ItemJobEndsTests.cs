@@ -1,0 +1,220 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using com.elrevia.gantry.gui;
+using com.elrevia.gantry.gui.model;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
+using com.tormelin;
+using tests.client;
+using tests.items;
+using tests.lists;
+using Xunit;
+using static tests.lists.ListsWindow;
+
+namespace tests.itemjobs
+{
+	/// <summary>Item jobs carried to their end: the linked items selected, a revision's change
+	/// package looked up, a label refused without a name, a cancelled work record, the story and
+	/// sprint editors, and the search window's Help.</summary>
+	[Collection("tormelin-server-home")]
+	public class ItemJobEndsTests
+	{
+		/// <summary>Select Item and Select All leave just the linked items selected; Add
+		/// Selection adds the linked files to those selected.</summary>
+		[Fact]
+		public void SelectingLinkedItemsReplacesTheSelectionAndAddSelectionAddsToIt()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				Link(crs, 0, crs, 1);
+				LinksComponent.LinkComponent links = w.Links(crs, 0);
+				links.selectRow(0);
+				Run(new LinkSelectItemOp(), links);
+				Assert.Equal("b,", w.Syn(crs.getSelectedItems()));
+
+				string dir = w.Window.getView().getRootFolder().getPath();
+				Directory.CreateDirectory(dir);
+				foreach (string name in new string[] { "a.txt", "b.txt" })
+				{
+					System.IO.File.WriteAllText(Path.Combine(dir, name), name);
+					com.tormelin.File file = (com.tormelin.File) w.Type("File").createItem(w.Window.getView().getRootFolder());
+					file.setName(name);
+					w.Window.getView().createCheckinManager().checkin(file);
+				}
+				ItemsPane filePane = w.Pane("File");
+				Link(crs, 0, filePane, 0);
+				Select(filePane, 1);
+				Select(crs, 0);
+				Run(new ItemFileLinkSelectAllOp(), crs);
+				Assert.Equal(1, filePane.getSelectedItems().size());
+				Select(filePane, 1);
+				Select(crs, 0);
+				Run(new ItemFileLinkAddSelectionOp(), crs);
+				Assert.Equal(2, filePane.getSelectedItems().size());
+			}
+		}
+
+		/// <summary>The change package of a revision is found, and as no window lists change
+		/// packages the user is told so.</summary>
+		[Fact]
+		public void ChangePackageOfARevisionIsToldWhenNoWindowListsIt()
+		{
+			using (Items s = new Items())
+			{
+				com.tormelin.File file = s.AddFile("a.txt");
+				System.IO.File.WriteAllText(file.getFullName(), "two");
+				CheckinManager manager = s.View.createCheckinManager();
+				manager.checkin(file);
+				manager.commit();
+				s.Select("File", file);
+				s.Window.setSelectedDetailsPane("History");
+				HistoryComponent history = ClientSession.Find<HistoryComponent>(s.Window);
+				history.setSelectedItems(new ViewMemberList(history.getAllItems().getAt(0)));
+				Answering answers = new Answering();
+				new HistoryChangePackageRevisionOp().performAction(history, answers, new DefaultOperationLoggingContext());
+				Assert.Equal(1, answers.Messages);
+				Assert.Equal("File", s.Window.getSelectedType().getName());
+			}
+		}
+
+		/// <summary>The server refuses a new label with no name: its error is shown and the
+		/// dialog stays open for a name.</summary>
+		[Fact]
+		public void NewLabelWithoutANameIsRefusedAndTheDialogStaysOpen()
+		{
+			using (Items s = new Items())
+			{
+				Item cr = s.New("ChangeRequest", "Synopsis", "a");
+				bool stayedOpen = false;
+				s.Answer(form =>
+				{
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					stayedOpen = form.Visible;
+					((Button) Items.Find(form, "cancelBtn")).PerformClick();
+					return true;
+				}, error => { error.Close(); return true; });
+				s.Run(new ItemLabelNewOp(), s.Select("ChangeRequest", cr));
+				Assert.True(stayedOpen);
+				Assert.Equal(0, s.Pending);
+				Assert.Empty(s.View.getLabels());
+			}
+		}
+
+		/// <summary>Add Work cancelled, from the list or in the editor's work tab, leaves the task
+		/// as it was: no work record, New Sub-task still offered, and nothing stored with the
+		/// task's next save.</summary>
+		[Fact]
+		public void CancelledAddWorkLeavesTheTaskAsItWas()
+		{
+			using (Items s = new Items())
+			{
+				Item task = s.New("Task", "StTaskName", "not started");
+				ItemsPane pane = s.Select("Task", task);
+				s.Answer(Items.Press("cancelBtn"), editor =>
+				{
+					Button add = (Button) Items.Find(editor, "m_addButton");
+					Control page = add;
+					while (!(page is TabPage))
+						page = page.Parent;
+					((TabControl) page.Parent).SelectedTab = (TabPage) page;
+					add.PerformClick();
+					((Button) Items.Find(editor, "okBtn")).PerformClick();
+					return true;
+				}, Items.Press("cancelBtn"));
+				s.Run(new TaskAddWorkOp(), pane);
+				s.Run(new ItemEditOp(), pane);
+				Assert.Equal(0, s.Pending);
+				Task shown = (Task) pane.getSelectedItems().getAt(0);
+				Assert.Equal(0, shown.getWorkRecordCount());
+				Assert.True(new ItemNewChildOp().isEnabled(pane, s.Client.Errors));
+				shown.update();
+				Assert.Empty(((Task) s.Fresh(task)).getWorkRecords());
+			}
+		}
+
+		/// <summary>New makes a story or sprint in its editor, and Properties changes it.</summary>
+		[Theory]
+		[InlineData("Story")]
+		[InlineData("Sprint")]
+		public void StoriesAndSprintsAreMadeAndChangedInTheirEditors(string type)
+		{
+			using (Items s = new Items())
+			{
+				ItemsPane pane = s.Select(type);
+				s.Answer(Items.Press("okBtn", "nameTextBox", "first", "descriptionTextBox", "to do"));
+				s.Run(new ItemNewOp(), pane);
+				Item item = (Item) pane.getSelectedItems().getAt(0);
+				s.Answer(Items.Press("okBtn", "nameTextBox", "renamed"));
+				s.Run(new ItemEditOp(), s.Select(type, item));
+				Assert.Empty(s.Unanswered);
+				Assert.Equal("renamed", Items.Value(s.Fresh(item), "Name"));
+				Assert.Equal("to do", Items.Value(s.Fresh(item), "Description"));
+			}
+		}
+
+		/// <summary>The search window's Help opens the plug-in's help address, which the full-text
+		/// service stand-in answers with a page. Mono opens an address by running the program
+		/// found at its path along PATH: a script there stands in for the browser.</summary>
+		[Fact]
+		public void SearchWindowHelpOpensTheHelpAddress()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				int port = ((IPEndPoint) probe.LocalEndpoint).Port;
+				probe.Stop();
+				ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + standIn() + "\" -port " + port);
+				start.UseShellExecute = false;
+				start.RedirectStandardOutput = true;
+				start.EnvironmentVariables["TORMELIN_SERVER_HOME"] = Path.Combine(client.Root, "server");
+				string browser = Path.Combine(client.Root, "browser"), opened = Path.Combine(client.Root, "opened");
+				string page = Path.Combine(browser, "http:", "127.0.0.1:" + port, "gantry", "help", "index.html");
+				Directory.CreateDirectory(Path.GetDirectoryName(page));
+				System.IO.File.WriteAllText(page, "#!/bin/sh\necho opened > " + opened + "\n");
+				Process.Start("chmod", "+x " + page).WaitForExit();
+				string path = Environment.GetEnvironmentVariable("PATH");
+				Environment.SetEnvironmentVariable("PATH", browser + ":" + path);
+				using (Process service = Process.Start(start))
+				{
+					try
+					{
+						Assert.StartsWith("Listening", service.StandardOutput.ReadLine() ?? "exited");
+						new GantryPlugin().performAction(client.Main, client.Errors);
+						GantryForm form = null;
+						foreach (Form f in System.Windows.Forms.Application.OpenForms)
+							form = f as GantryForm ?? form;
+						SearchPane pane = ClientSession.Find<SearchPane>(form);
+						pane.getModel().setURL("127.0.0.1:" + port);
+						((Button) Items.Find(pane, "m_helpBtn")).PerformClick();
+						form.Close();
+						for (int i = 0; i < 100 && !System.IO.File.Exists(opened); i++)
+							System.Threading.Thread.Sleep(50);
+						Assert.True(System.IO.File.Exists(opened));
+						WebClient web = new WebClient();
+						web.Credentials = new NetworkCredential("Administrator", "Administrator");
+						Assert.Contains("<html>", web.DownloadString(pane.getModel().getHelpURL()));
+					}
+					finally
+					{
+						Environment.SetEnvironmentVariable("PATH", path);
+						service.Kill();
+						service.WaitForExit();
+					}
+				}
+			}
+		}
+
+		private static string standIn([CallerFilePath] string source = null)
+		{
+			return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "fulltext", "bin", "Debug", "net48", "fulltext-search.exe"));
+		}
+	}
+}
