@@ -547,12 +547,17 @@ namespace com.elrevia.tormelin.gui
 
     public static int showDeltaMerge(java.io.File branchTip, java.io.File userTip, java.io.File baseFile, java.io.File resultFile, ErrorHandler handler, object parent)
     {
-      return -2;
+      return showDeltaMerge(branchTip, null, userTip, null, baseFile, null, resultFile, null, handler, parent);
     }
 
+    /// <summary>
+    /// The client's built-in three-way merge, as a check-out merge runs it: 0 when the result
+    /// file is written and the user keeps it, 1 otherwise.
+    /// </summary>
     public static int showDeltaMerge(java.io.File branchTip, string branchTipTitle, java.io.File userTip, string userTipTitle, java.io.File baseFile, string baseTitle, java.io.File resultFile, string resultTitle, ErrorHandler handler, object parent)
     {
-      return -2;
+      string encoding = EncodingSupport.getLocalEncoding();
+      return MergeUtils.internalMerge(userTip, userTipTitle, encoding, branchTip, branchTipTitle, encoding, baseFile, baseTitle, encoding, resultFile, encoding, com.tormelin.util.Platform.getEOL(), handler, parent) ? 0 : 1;
     }
 
 		public static void runStatusControlNow(object[] parent, java.lang.Runnable runner, string title, string part, int total, bool vetoable)

@@ -453,20 +453,14 @@ namespace com.tormelin
 			getView().getFileStatusManager().deleteStatusInformation(file, getCaseSensitive());
 		}
 
-		/// <summary>The tip of the parent view's copy of this file (what a merge brings in), or null.</summary>
+		/// <summary>The revision the working file was checked out from (the base a check-out merge
+		/// brings this revision's changes in over), or null when none is recorded for it.</summary>
 		public virtual File getMergeVersion()
 		{
-			View parent = getView().getParentView();
-			if (parent == null)
+			WorkspaceSync sync = getView().getFileStatusManager().getStatusInformation(new java.io.File(getFullName()), getCaseSensitive());
+			if (sync == null || sync.m_objectID != getObjectID())
 				return null;
-			foreach (Record m in repo().find(KIND, "View", parent.getID()))
-				if (!m.flag("Deleted"))
-				{
-					Record obj = repo().get(m.num("Object"));
-					if (obj != null && obj.num(ROOT, obj.id) == getRootObjectID())
-						return (File) m_server.wrap(m);
-				}
-			return null;
+			return (File) getFromHistory(sync.m_revision);
 		}
 
 		public virtual LocalFileSystemPropertyProvider getLocalFileSystemPropertyProvider()

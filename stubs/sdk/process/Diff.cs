@@ -327,10 +327,13 @@ namespace com.tormelin.diff
 				List<string> baseBlock = baseLines.m_lines.GetRange(b, nb - b);
 				List<string> mineBlock = mineLines.m_lines.GetRange(a, na - a);
 				List<string> theirBlock = theirLines.m_lines.GetRange(t, nt - t);
+				List<string> around = insertedAround(mineBlock, baseBlock, theirBlock) ?? insertedAround(theirBlock, baseBlock, mineBlock);
 				if (sameLines(mineBlock, baseBlock))
 					result.AddRange(theirBlock);
 				else if (sameLines(theirBlock, baseBlock) || sameLines(mineBlock, theirBlock))
 					result.AddRange(mineBlock);
+				else if (around != null)
+					result.AddRange(around);
 				else
 				{
 					conflicts = true;
@@ -364,6 +367,30 @@ namespace com.tormelin.diff
 			if (m_eol == com.tormelin.File.EOLFormat.PLATFORM || found == null)
 				return System.Environment.NewLine;
 			return found;
+		}
+
+		/// <summary>When one side kept the ancestor's block and only added lines after (or before)
+		/// it, while the other side changed that block, the added lines go after (or before) the
+		/// other side's change; otherwise null.</summary>
+		private static List<string> insertedAround(List<string> side, List<string> baseBlock, List<string> other)
+		{
+			int n = baseBlock.Count, extra = side.Count - n;
+			if (n == 0 || extra <= 0)
+				return null;
+			List<string> merged = new List<string>();
+			if (sameLines(side.GetRange(0, n), baseBlock) && !(other.Count >= n && sameLines(other.GetRange(0, n), baseBlock)))
+			{
+				merged.AddRange(other);
+				merged.AddRange(side.GetRange(n, extra));
+				return merged;
+			}
+			if (sameLines(side.GetRange(extra, n), baseBlock) && !(other.Count >= n && sameLines(other.GetRange(other.Count - n, n), baseBlock)))
+			{
+				merged.AddRange(side.GetRange(0, extra));
+				merged.AddRange(other);
+				return merged;
+			}
+			return null;
 		}
 
 		private static bool sameLines(List<string> x, List<string> y)

@@ -135,6 +135,18 @@ public class HistoryCheckoutToOp: MultiItemsOperation
         {
             com.tormelin.File theItem = (com.tormelin.File)item;
             java.io.File target = new java.io.File(m_checkout.getPath());
+            // Over the working file, local edits are overwritten only when the user agrees, as a
+            // check-out of a modified file asks; a file elsewhere is written without asking.
+            if (target.getCanonicalPath().Equals(new java.io.File(theItem.getFullName()).getCanonicalPath()))
+            {
+                int st = theItem.getStatus().getID();
+                if (st == com.tormelin.File.Status.MODIFIED.getID() || st == com.tormelin.File.Status.MERGE.getID() || st == com.tormelin.File.Status.UNKNOWN.getID())
+                {
+                    Object rv = UserInput.yesNoCancelWarn(h, Res.formatKey(ResIDs.FILE_METHOD_FILE_HAS_CHANGED_WARNING_MSG, new Object[] {target.getCanonicalPath()}));
+                    if (!ErrorHandlerOption.YES.Equals(rv))
+                        return Operation.SKIPPED;
+                }
+            }
             String eol = m_checkout.getEOL();
             CheckoutOptions options = new CheckoutOptions(theItem.getView());
             options.setLockType(ViewMember.LockType.UNCHANGED);

@@ -35,9 +35,10 @@ namespace com.elrevia.tormelin.gui.model.action
 		private const System.String RESULT_TITLE = "$resulttitle";
 
 		/// <summary>
-		/// This merges the working file with its branch tip, using the revision being checked out
-		/// as the base. It writes the result over the local file only when the merge reports
-		/// success. Temp files are removed on every path, including exceptions.
+		/// This merges the revision being checked out into the working file, over the revision the
+		/// working file came from (its merge version) as the base. It writes the result over the
+		/// local file only when the merge reports success. Temp files are removed on every path,
+		/// including exceptions.
 		/// </summary>
 		public static bool doCheckoutMerge(CheckoutContext context, com.tormelin.File original, com.tormelin.File revisionToCheckout, ErrorHandler handler, System.Object parent)
 		{
@@ -47,8 +48,8 @@ namespace com.elrevia.tormelin.gui.model.action
 			try
 			{
 				com.tormelin.File branchTip = revisionToCheckout.getMergeVersion();
-				// With no merge version, the last element of the revision history is used as the
-				// branch tip. An empty history would throw here.
+				// With no merge version, the last element of the revision history (the first
+				// revision) is used as the base. An empty history would throw here.
 				if (branchTip == null)
 				{
 					com.tormelin.Item[] historyArray = (com.tormelin.Item[]) revisionToCheckout.getHistory().toArray(new com.tormelin.Item[0]);
@@ -77,7 +78,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				System.String localName = original.getName();
 				System.String localTitleMsg = java.text.MessageFormat.format(MergeUtils.LOCAL_MF, new System.Object[]{localFullName});
 				// This title pairs the local name with the checkout revision, while
-				// branchResultTitleMsg pairs it with the branch tip revision. With revisions 1.4
+				// branchResultTitleMsg pairs it with the base (merge version). With revisions 1.4
 				// and 1.7, the two titles differ only in the revision shown.
 				System.String branchTipTitleMsg = java.text.MessageFormat.format(MergeUtils.BRANCH_MF, new System.Object[]{localFullName, revisionToCheckout.getDotNotation()});
 				System.String branchTipRevisionLabel = revisionToCheckout.getDotNotation().ToString();
@@ -136,7 +137,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// its own encoding (a byte order mark wins over the merge encoding). When asked to, the
 		/// user picks the encodings first; Cancel there merges nothing.
 		/// </summary>
-		private static bool merge(System.String name, java.io.File userTip, System.String userTipTitle, java.io.File baseFile, System.String baseFileTitle, System.String baseRevision, java.io.File branchTip, System.String branchTipTitle, System.String branchTipRevision, java.io.File resultFile, System.String resultTitle, System.String eol, System.String encoding, bool promptForEncoding, ErrorHandler handler, System.Object parent)
+		private static bool merge(System.String name, java.io.File userTip, System.String userTipTitle, java.io.File branchTip, System.String branchTipTitle, System.String branchTipRevision, java.io.File baseFile, System.String baseFileTitle, System.String baseRevision, java.io.File resultFile, System.String resultTitle, System.String eol, System.String encoding, bool promptForEncoding, ErrorHandler handler, System.Object parent)
 		{
 			com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 			opts.reloadIfNeeded();
@@ -236,7 +237,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			}
 		}
 		
-		private static bool internalMerge(java.io.File userTip, System.String userTipTitle, System.String localEncoding, java.io.File branchTip, System.String branchTipTitle, System.String tipEncoding, java.io.File baseFile, System.String baseFileTitle, System.String baseEncoding, java.io.File resultFile, System.String outputEncoding, System.String eol, ErrorHandler handler, System.Object parent)
+		internal static bool internalMerge(java.io.File userTip, System.String userTipTitle, System.String localEncoding, java.io.File branchTip, System.String branchTipTitle, System.String tipEncoding, java.io.File baseFile, System.String baseFileTitle, System.String baseEncoding, java.io.File resultFile, System.String outputEncoding, System.String eol, ErrorHandler handler, System.Object parent)
 		{
 			try
 			{
