@@ -198,7 +198,15 @@ namespace com.elrevia.tormelin.gui
 
 		public static bool showVCMWizard(object parent, View currentView, VCMOptions options)
 		{
-			return false;
+			VCMWizard wizard = new VCMWizard(parent, currentView, options);
+			bool ok = false;
+			// A view with no type to compare or merge it by (no parent, no child view) is told so.
+			if (!wizard.hasMergeTypes())
+				UserInput.showWarning(createErrorHandler(parent), Res.getString(ResIDs.VCM_WIZARD_NO_MERGE_TYPES_AVAILABLE_WARNING));
+			else
+				ok = wizard.showWizard();
+			wizard.Dispose();
+			return ok;
 		}
 		
 		public static View showOpenProjectWizard(object parent, ServerInfoCollection list)
@@ -564,7 +572,53 @@ namespace com.elrevia.tormelin.gui
 		
 		public static bool showVCMItemResolveMerge(object parent, ItemDifference diff)
 		{
-      return false;
+			Item source = diff.getSourceItem();
+			Item target = diff.getTargetItem();
+			Property[] all = (Property[]) diff.getType().getProperties().toArray(new Property[0]);
+			java.util.Vector props = new java.util.Vector();
+			for (int i = 0; i < all.Length; i++)
+			{
+				if (diff.isPropertyMergeFor(all[i]))
+					props.addElement(all[i]);
+			}
+			// A difference with no property to merge is shown as a compare of its two sides.
+			if (props.size() == 0 || diff.getSession().isReadOnly())
+			{
+				showComparePropsDialog(parent, diff.getSourceItemForCompare(), diff.getTargetItemForCompare());
+				return false;
+			}
+			// One row a property: its name and a choice of the source's and the target's value.
+			System.Windows.Forms.Panel panel = new System.Windows.Forms.Panel();
+			panel.Name = "VCMResolveMerge";
+			panel.Size = new System.Drawing.Size(460, 12 + 30 * props.size());
+			System.Windows.Forms.ComboBox[] choices = new System.Windows.Forms.ComboBox[props.size()];
+			for (int i = 0; i < props.size(); i++)
+			{
+				Property p = (Property) props.elementAt(i);
+				System.Windows.Forms.Label label = new System.Windows.Forms.Label();
+				label.Text = p.getDisplayName();
+				label.Location = new System.Drawing.Point(8, 12 + 30 * i);
+				label.Size = new System.Drawing.Size(150, 20);
+				choices[i] = new System.Windows.Forms.ComboBox();
+				choices[i].Name = p.getName();
+				choices[i].DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+				choices[i].Items.Add(p.getDisplayValue(source.getValue(p)));
+				choices[i].Items.Add(p.getDisplayValue(target.getValue(p)));
+				choices[i].SelectedIndex = 0;
+				choices[i].Location = new System.Drawing.Point(166, 8 + 30 * i);
+				choices[i].Size = new System.Drawing.Size(286, 24);
+				panel.Controls.Add(label);
+				panel.Controls.Add(choices[i]);
+			}
+			if (!showOKCancel(panel, parent, com.elrevia.tormelin.gui.model.action.Res.getActionInfo(com.elrevia.tormelin.gui.model.action.ResIDs.VCM_ITEM_PROPERTIES).getDisplayText()))
+				return false;
+			for (int i = 0; i < props.size(); i++)
+			{
+				Property p = (Property) props.elementAt(i);
+				diff.setMergedValue(p, ((choices[i].SelectedIndex == 0) ? source : target).getValue(p));
+			}
+			refreshVCMEnablement(parent);
+			return true;
 		}
 		
 		public static Folder showMoveItemWizard(object parent, View view)
@@ -577,49 +631,256 @@ namespace com.elrevia.tormelin.gui
       return null;
 		}
 		
+		/// <summary>
+		/// Confirms the commit with the session's change-package properties (its name), which the
+		/// session takes on OK.
+		/// </summary>
 		public static bool showVCMCommitDialog(object parent, com.tormelin.viewcomparemerge.Session session)
 		{
-      return false;
+			ISessionEditor panel = SessionEditor.createSessionEditor(true);
+			panel.setSession(session);
+			if (showOKCancel(panel, null, parent, com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.CHANGEPACKAGE_PROPERTIES_TITLE), panel, com.elrevia.tormelin.gui.model.action.Res.getActionInfo(com.elrevia.tormelin.gui.model.action.ResIDs.VCM_SESSION_COMMIT_CHANGES)))
+				return panel.doSetValues(true);
+			return false;
 		}
 		
+		/// <summary>
+		/// Writes a report of the session to a text file the user picks: the session and its views,
+		/// then a count of each kind of difference (summary), or one line a difference (with
+		/// showDifferences), each followed by its differing properties (with
+		/// showDetailedDifferences). Detail alone reports the differences a commit carried out.
+		/// </summary>
 		public static void showVCMReportDialog(object parent, com.tormelin.viewcomparemerge.Session session, ErrorHandler handler, bool showDifferences, bool showDetailedDifferences)
 		{
-      return;
+			System.Windows.Forms.Control win = null;
+			if (parent is System.Windows.Forms.Control)
+				win = (System.Windows.Forms.Control) parent;
+			System.Windows.Forms.SaveFileDialog chooser = new System.Windows.Forms.SaveFileDialog();
+			String name = session.getName();
+			foreach (char c in System.IO.Path.GetInvalidFileNameChars())
+				name = name.Replace(c, '_');
+			chooser.FileName = name + PERIOD + "txt";
+			if (!chooser.ShowDialog(win).Equals((object)(System.Windows.Forms.DialogResult.OK)))
+				return;
+			try
+			{
+				java.io.PrintWriter report = new java.io.PrintWriter(new java.io.FileOutputStream(new java.io.File(chooser.FileName)));
+				report.println(session.getName());
+				report.println(session.getMergeType().getName() + "\t" + session.getSourceView().getFullName() + "\t" + session.getTargetView().getFullName());
+				ItemDifference[] diffs = session.getDifferences();
+				if (!showDifferences && !showDetailedDifferences)
+				{
+					java.util.Vector kinds = new java.util.Vector();
+					for (int i = 0; i < diffs.Length; i++)
+					{
+						if (!kinds.contains(diffs[i].getDifferenceType()))
+							kinds.addElement(diffs[i].getDifferenceType());
+					}
+					for (int k = 0; k < kinds.size(); k++)
+					{
+						int count = 0;
+						for (int i = 0; i < diffs.Length; i++)
+						{
+							if (diffs[i].getDifferenceType() == kinds.elementAt(k))
+								count++;
+						}
+						report.println(kinds.elementAt(k) + "\t" + count);
+					}
+				}
+				for (int i = 0; i < diffs.Length && (showDifferences || showDetailedDifferences); i++)
+				{
+					ItemDifference diff = diffs[i];
+					bool listed = showDifferences ? diff.getDifferenceType().isDifference() : !MergeAction.IGNORE.Equals(diff.getAction());
+					if (!listed)
+						continue;
+					Item left = diff.getSourceItemForCompare();
+					Item right = diff.getTargetItemForCompare();
+					Item item = (right != null) ? right : left;
+					report.println(SDKDisplayNames.getTypeDisplayName(item.getType()) + "\t" + item.getDisplayName() + "\t" + diff.getDifferenceType() + "\t" + diff.getAction().getName());
+					if (showDetailedDifferences && left != null && right != null)
+					{
+						Property[] props = SDKDisplayNames.getCompareProperties(item.getType());
+						for (int j = 0; j < props.Length; j++)
+						{
+							String was = props[j].getDisplayValue(left.getValue(props[j]));
+							String now = props[j].getDisplayValue(right.getValue(props[j]));
+							if (!String.Equals(was, now))
+								report.println("\t" + props[j].getDisplayName() + "\t" + was + "\t" + now);
+						}
+					}
+				}
+				report.flush();
+				report.close();
+			}
+			catch (java.io.IOException x)
+			{
+				UserInput.showError(handler, x);
+			}
 		}
 		
+		/// <summary>
+		/// Commits the session under a progress meter, reports a failure through the handler and
+		/// brings the session's window up to date.
+		/// </summary>
 		public static void commitVCMChanges(object parent, com.tormelin.viewcomparemerge.Session session, ErrorHandler handler)
 		{
-      return;
+			OperationControl meter = createProgressMeter(parent);
+			DialogUtils_RunnableImpl4 commit = new DialogUtils_RunnableImpl4(session, meter);
+			meter.start(com.elrevia.tormelin.gui.model.action.Res.getActionInfo(com.elrevia.tormelin.gui.model.action.ResIDs.VCM_SESSION_COMMIT).getDisplayText(), 1, commit);
+			if (commit.m_error != null)
+				UserInput.showError(handler, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(commit.m_error));
+			refreshVCMEnablement(parent);
 		}
 		
+		/// <summary>
+		/// Shows a compare/merge perspective in the session's window. Asked for the unresolved
+		/// differences (VCMSessionData.COMPARE_SHOW_UNRESOLVED), it selects the first one, of the
+		/// selected type or, with VCMSessionData.COMPARE_SHOW_ALL_TYPES, of any type.
+		/// </summary>
 		public static void showViewPerspective(object obj, string perspectiveID, string options)
 		{
-      return;
+			ViewComponent comp = getViewComponentOf(obj);
+			if (comp == null || !(comp.getView() is MergePreview) || !VCMSessionData.isID(perspectiveID))
+				return;
+			comp.showPerspective(perspectiveID);
+			if (options == null || options.IndexOf(VCMSessionData.COMPARE_SHOW_UNRESOLVED) < 0)
+				return;
+			bool allTypes = options.IndexOf(VCMSessionData.COMPARE_SHOW_ALL_TYPES) >= 0;
+			ItemDifference[] diffs = ((MergePreview) comp.getView()).getSession().getDifferences();
+			for (int i = 0; i < diffs.Length; i++)
+			{
+				Item item = diffs[i].getMergedItem();
+				if (item == null || !diffs[i].isUnresolved() || (!allTypes && !item.getType().Equals(comp.getSelectedType())))
+					continue;
+				comp.selectComponentTab(item.getType());
+				if (item.getParentFolder() != null)
+					comp.setCurrentFolder(item.getParentFolder());
+				comp.getSelectedTypeViewer().setSelectedItems(new ViewMemberList(item));
+				return;
+			}
 		}
 		
+		/// <summary>
+		/// Compares the session's views again in a new session, scoped as it was started, and
+		/// shows it in place of the session's window; a close the user cancels (keeping locks)
+		/// leaves the session as it is.
+		/// </summary>
 		public static void restartVCMSession(com.tormelin.viewcomparemerge.Session session, TormeLinDesktop desktop, ErrorHandler handler)
 		{
-      return;
+			VCMSessionData data = VCMSessionData.getData(session);
+			com.tormelin.viewcomparemerge.Session restarted = new com.tormelin.viewcomparemerge.Session(session.getSourceView(), session.getTargetView(), session.getMergeType());
+			if (data.m_vcmOptions != null)
+				data.m_vcmOptions.createScope(session.getServer(), restarted);
+			else if (session.getScope() != null)
+				restarted.setScope(session.getScope());
+			if (VCMSessionCloseOp.closeAndCheckLocks(session, handler, true, false) != null)
+				return;
+			if (data.m_frame is System.Windows.Forms.Form)
+				((System.Windows.Forms.Form) data.m_frame).Close();
+			createVCMView(restarted, session, desktop, handler);
 		}
 		
+		/// <summary>
+		/// Opens a window on a compare/merge session: one made (and scoped) from the wizard's
+		/// options for each target view, or a session given (a change package's, a rollback). A
+		/// restarted session carries on with the options and file of the one it replaces. The
+		/// views are compared before the window opens.
+		/// </summary>
 		public static void createVCMView(object obj, object anotherSession, TormeLinDesktop desktop, ErrorHandler handler)
 		{
-      return;
+			try
+			{
+				java.util.Vector sessions = new java.util.Vector();
+				if (obj is VCMOptions)
+				{
+					VCMOptions options = (VCMOptions) obj;
+					for (int i = 0; i < options.targets.Length; i++)
+					{
+						com.tormelin.viewcomparemerge.Session session = new com.tormelin.viewcomparemerge.Session(options.source, options.targets[i], options.type);
+						options.convertTargetToSourceScope(session);
+						options.createScope(session.getServer(), session);
+						VCMSessionData.getData(session).m_vcmOptions = options;
+						sessions.addElement(session);
+					}
+				}
+				else if (obj is com.tormelin.viewcomparemerge.Session)
+					sessions.addElement(obj);
+				for (int i = 0; i < sessions.size(); i++)
+				{
+					com.tormelin.viewcomparemerge.Session session = (com.tormelin.viewcomparemerge.Session) sessions.elementAt(i);
+					if (anotherSession is com.tormelin.viewcomparemerge.Session)
+					{
+						VCMSessionData earlier = VCMSessionData.getData((com.tormelin.viewcomparemerge.Session) anotherSession);
+						VCMSessionData data = VCMSessionData.getData(session);
+						if (data.m_vcmOptions == null)
+							data.m_vcmOptions = earlier.m_vcmOptions;
+						data.m_filename = earlier.m_filename;
+					}
+					session.getDifferences();
+					desktop.showView(session.getMergePreview());
+				}
+			}
+			catch (System.Exception e)
+			{
+				UserInput.showError(handler, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(e));
+			}
 		}
 		
+		/// <summary>
+		/// The perspective of the project window the object belongs to: a compare/merge one for a
+		/// session's window, "Content" for another; null outside a project window.
+		/// </summary>
 		public static string getViewPerspective(object obj)
 		{
-      return null;
+			ViewComponent comp = getViewComponentOf(obj);
+			return (comp == null) ? null : comp.getID();
 		}
 		
+		/// <summary>
+		/// The merge preview the object is, is an item of, or is shown in the window of; null
+		/// outside a compare/merge session.
+		/// </summary>
 		public static MergePreview getVCMView(object obj)
 		{
-      return null;
+			if (obj is MergePreview)
+				return (MergePreview) obj;
+			if (obj is ViewMember && ((ViewMember) obj).getView() is MergePreview)
+				return (MergePreview) ((ViewMember) obj).getView();
+			ViewComponent comp = getViewComponentOf(obj);
+			if (comp != null && comp.getView() is MergePreview)
+				return (MergePreview) comp.getView();
+			return null;
 		}
 		
+		/// <summary>
+		/// After a merge action: the session's window title (which marks unsaved changes), menus
+		/// and toolbar follow the session's state.
+		/// </summary>
 		public static void refreshVCMEnablement(object obj)
 		{
-      return;
+			ViewComponent comp = getViewComponentOf(obj);
+			if (comp == null || !(comp.getView() is MergePreview))
+				return;
+			MergePreview preview = (MergePreview) comp.getView();
+			object frame = VCMSessionData.getData(preview.getSession()).m_frame;
+			if (frame is System.Windows.Forms.Form)
+				((System.Windows.Forms.Form) frame).Text = SDKDisplayNames.getViewTitle(preview);
+			comp.showPerspective(comp.getID());
+		}
+		
+		/// <summary>
+		/// The content of the project window of a control (the active one for the desktop), or of
+		/// the compare/merge session's window an item or merge preview belongs to.
+		/// </summary>
+		private static ViewComponent getViewComponentOf(object obj)
+		{
+			if (obj is ViewMember)
+				obj = ((ViewMember) obj).getView();
+			if (obj is View)
+				obj = (obj is MergePreview) ? VCMSessionData.getData(((MergePreview) obj).getSession()).m_frame : null;
+			if (obj is System.Windows.Forms.Form && ((System.Windows.Forms.Form) obj).Tag is ViewComponent)
+				return (ViewComponent) ((System.Windows.Forms.Form) obj).Tag;
+			return ViewComponent.getViewComponent(obj);
 		}
 
 
@@ -713,6 +974,32 @@ namespace com.elrevia.tormelin.gui
 			{
 			}
         }
+		public class DialogUtils_RunnableImpl4 : java.lang.Runnable
+		{
+			public readonly com.tormelin.viewcomparemerge.Session m_session;
+			public readonly OperationControl m_meter;
+			public System.Exception m_error;
+
+			public virtual void run()
+			{
+				try
+				{
+					m_session.commit();
+					m_meter.next(m_session.getName());
+				}
+				catch (System.Exception e)
+				{
+					// Kept for the caller's handler, which reports it once the meter has closed.
+					m_error = e;
+				}
+			}
+
+			public DialogUtils_RunnableImpl4(com.tormelin.viewcomparemerge.Session session, OperationControl meter)
+			{
+				m_session = session;
+				m_meter = meter;
+			}
+		}
 		public class DialogUtils__InputValidatorImpl03 : InputValidator
 		{
 			public readonly WorkRecordControl workRecordControl;

@@ -505,6 +505,10 @@ namespace com.elrevia.tormelin.gui
 				bool hasMDIMenu = menuShortcut ? true : false ;
 				bool activeView = (this.getActiveView() != null) ;
 				doConfig = (hasMDIMenu != activeView) ;
+				// The Session and Difference menus of a compare/merge window, and the menus of the
+				// window after one, are built whole.
+				if (com.elrevia.tormelin.gui.model.action.DefaultMenus.getMenuIndex(com.elrevia.tormelin.gui.model.action.DefaultMenus.SESSION) >= 0 || this.getActiveView() is com.tormelin.viewcomparemerge.MergePreview)
+					doConfig = true;
 			}
 
 			if(doConfig)
@@ -601,6 +605,13 @@ namespace com.elrevia.tormelin.gui
 
 		private void configureItemMenu()
 		{
+			// A compare/merge window's Difference menu follows the selected type: its menus are
+			// built whole.
+			if (this.getActiveView() is com.tormelin.viewcomparemerge.MergePreview)
+			{
+				this.configureMenuBar(true);
+				return;
+			}
 			com.elrevia.tormelin.gui.model.ItemContainer selectedType = null ;
 			Form form = this.ActiveMdiChild ;
 			if(form != null)
@@ -920,6 +931,9 @@ namespace com.elrevia.tormelin.gui
 			vc.Dock = System.Windows.Forms.DockStyle.Fill ;
 			form.Controls.Clear();
 			form.Controls.Add(vc);
+			// A compare/merge session knows the window that shows it.
+			if (view is com.tormelin.viewcomparemerge.MergePreview)
+				com.elrevia.tormelin.gui.model.action.VCMSessionData.getData(((com.tormelin.viewcomparemerge.MergePreview) view).getSession()).m_frame = form;
 			form.WindowState = System.Windows.Forms.FormWindowState.Maximized ;
 			com.elrevia.tormelin.gui.model.ServerConnectionsModel servers = com.elrevia.tormelin.gui.model.ServerConnectionsModel.getDefault();
 			// Each new form is registered against its server so cleanupForm can release it when
@@ -1448,6 +1462,9 @@ namespace com.elrevia.tormelin.gui
 					// first missing number ends the loop, so a gap (say Workspace3 missing while
 					// Workspace4 exists) leaves every later file unopened.
 					java.io.File shortcut = new java.io.File(this.directory, TestMain.WORKSPACE_FILE_NAME_PREFIX + wsCounter + TestMain.WORKSPACE_FILE_NAME_SUFFIX);
+					// Exit saves a compare/merge session's window under its number as a .vcms file.
+					if (!shortcut.isFile())
+						shortcut = new java.io.File(this.directory, TestMain.WORKSPACE_FILE_NAME_PREFIX + wsCounter + com.elrevia.tormelin.gui.model.Shortcut.VCM_LOCAL_SESSION_SUFFIX);
 					if (shortcut.isFile())
 					{
 						// A failure in one workspace file is reported and the loop moves on to the

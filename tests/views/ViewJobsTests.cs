@@ -207,20 +207,6 @@ namespace tests.views
 			}
 		}
 
-		/// <summary>The compare/merge wizard is inert in this build: the operations reach it.</summary>
-		[Fact]
-		public void CompareMergeReachesTheWizard()
-		{
-			using (ClientSession client = new ClientSession())
-			{
-				ViewComponent window = client.OpenNewProject();
-				Assert.True(new ViewCompareMergeOp().isEnabled(client.Main, client.Errors));
-				run(new ViewCompareMergeOp(), client.Main, client.Errors);
-				Assert.True(new ViewCompareMergeItemOp().isEnabled(window.getFolderTree(), client.Errors));
-				run(new ViewCompareMergeItemOp(), window.getFolderTree(), client.Errors);
-			}
-		}
-
 		[Fact]
 		public void ChangesTabListsTheChangePackagesAndOpensAChangedItem()
 		{

@@ -17,6 +17,7 @@ namespace com.elrevia.tormelin.gui.model
 		private const System.String CONTENT_PERSPECTIVE = "Content";
 
 		private com.tormelin.View m_view = null;
+		private System.String m_perspective = CONTENT_PERSPECTIVE;
 		private IProcessItemContext m_processItemContext = null;
 		private java.util.Vector m_desktopListeners = new java.util.Vector();
 		private java.util.Vector m_statusBarListeners = new java.util.Vector();
@@ -127,6 +128,15 @@ namespace com.elrevia.tormelin.gui.model
 		public virtual void setView(com.tormelin.View view)
 		{
 			m_view = view;
+			// A compare/merge session's window opens on merging its differences, or on comparing
+			// them when the session can't change.
+			m_perspective = CONTENT_PERSPECTIVE;
+			if (view is com.tormelin.viewcomparemerge.MergePreview)
+			{
+				com.tormelin.viewcomparemerge.Session session = ((com.tormelin.viewcomparemerge.MergePreview) view).getSession();
+				bool compare = session.isReadOnly() || com.tormelin.viewcomparemerge.MergeType.COMPARE.Equals(session.getMergeType());
+				m_perspective = compare ? com.elrevia.tormelin.gui.model.action.VCMSessionData.COMPARE : com.elrevia.tormelin.gui.model.action.VCMSessionData.MERGE;
+			}
 			this.SuspendLayout();
 			try
 			{
@@ -171,7 +181,17 @@ namespace com.elrevia.tormelin.gui.model
 		/// </summary>
 		public virtual System.String getID()
 		{
-			return CONTENT_PERSPECTIVE;
+			return m_perspective;
+		}
+
+		/// <summary>
+		/// Shows the perspective; the desktop then builds the menus and toolbar that go with it.
+		/// </summary>
+		public virtual void showPerspective(System.String perspectiveID)
+		{
+			m_perspective = perspectiveID;
+			for (int i = 0; i < m_desktopListeners.size(); i++)
+				((DesktopOperationListener) m_desktopListeners.elementAt(i)).activeViewChanged();
 		}
 
 		private void addComponentTab(com.tormelin.Type type)

@@ -3,7 +3,8 @@
 // the scopes com.tormelin.AnyScope, ItemTypeScope, ItemListScope, FolderScope, RevisionLabelScope
 // and ProcessItemScope, com.tormelin.ProcessItem and FileMergeAdapter. A session compares the items
 // of a source and a target view (matched by their root object), decides per item what a merge
-// would do and keeps the user's choices; it can be saved to a file and restored.
+// would do and keeps the user's choices; it can be saved to a file and restored, kept on the server
+// as a change package and committed into the target view.
 using System.Collections;
 using System.Xml;
 using com.tormelin.store;
@@ -192,7 +193,9 @@ namespace com.tormelin.viewcomparemerge
 	{
 		private readonly Session m_session;
 
-		internal MergePreview(Session session) : base(session.getServer(), session.getTargetView().m_record)
+		/// <summary>The target view's members got through the preview belong to it (their view is
+		/// the preview).</summary>
+		internal MergePreview(Session session) : base(session.getTargetView(), session.getTargetView().getConfiguration())
 		{
 			m_session = session;
 		}
@@ -351,6 +354,114 @@ namespace com.tormelin.viewcomparemerge
 			m_resolved = true;
 			m_session.m_dirty = true;
 		}
+
+		/// <summary>Property name -> { property, value } chosen for a property merge.</summary>
+		private readonly Hashtable m_mergedValues = new Hashtable();
+
+		/// <summary>Chooses the merged value of a property the item's merge decides; once every
+		/// such property has one, the difference is resolved as a merge.</summary>
+		public virtual void setMergedValue(Property p, object value)
+		{
+			if (m_session.isReadOnly() || !isPropertyMergeFor(p))
+				throw new SDKRuntimeException("The property " + p.getName() + " is not merged here.");
+			m_mergedValues[p.getName()] = new object[] { p, value };
+			m_session.m_dirty = true;
+			foreach (string name in m_changedProperties)
+				if (name != "Content" && !m_mergedValues.ContainsKey(name))
+					return;
+			m_action = MergeAction.MERGE;
+			m_resolved = true;
+		}
+
+		/// <summary>Does the action in the target view: the source's values (or the merged content
+		/// and values) become a new revision of the target item, an item only in the source is
+		/// added to the matching folder, a moved one is moved. Returns the change made (as a change
+		/// package records it), or null.</summary>
+		internal Hashtable commit(View target)
+		{
+			if (m_source == null || m_action == MergeAction.IGNORE || m_action == MergeAction.NEEDS_REVIEW)
+				return null;
+			if (m_target == null)
+			{
+				Folder parent = m_source.getParentFolder();
+				Folder folder = (parent == null ? null : ProcessItem.find(target, parent.getRootObjectID()) as Folder) ?? target.getRootFolder();
+				Item added = ((Item.Type) m_source.getType()).createItem(folder);
+				copy(m_source, added, Session.differs(m_source, added));
+				added.update();
+				lock (Repository.sync)
+				{
+					// The copy stays matched with the source's item in later compares.
+					added.objectRecord().set(ViewMember.ROOT, m_source.getRootObjectID());
+					added.repo().save();
+				}
+				return Change.describe(Change.ChangeType.ADD, null, added);
+			}
+			Item before = (Item) m_target.getFromHistory(m_target.getRevisionNumber());
+			if (m_action == MergeAction.MOVE_AND_MERGE)
+			{
+				Folder parent = m_source.getParentFolder();
+				Folder folder = parent == null ? null : ProcessItem.find(target, parent.getRootObjectID()) as Folder;
+				if (folder != null)
+					m_target.moveTo(folder);
+				return Change.describe(Change.ChangeType.MOVE, before, m_target);
+			}
+			if (m_action == MergeAction.OVERWRITE)
+				copy(m_source, m_target, m_changedProperties);
+			else if (m_source is File)
+			{
+				java.io.File merged = m_mergedContent;
+				if (merged == null)
+				{
+					BuiltInMerge adapter = new BuiltInMerge(this);
+					adapter.merge();
+					merged = adapter.getOutputFile();
+				}
+				stageContent((File) m_target, System.IO.File.ReadAllBytes(merged.getAbsolutePath()));
+			}
+			else
+				foreach (string name in m_changedProperties)
+				{
+					object[] chosen = (object[]) m_mergedValues[name];
+					if (chosen != null)
+						m_target.setValue((Property) chosen[0], chosen[1]);
+					else if (m_sourceAncestor == null || !Session.same(m_sourceAncestor.raw(name), m_source.raw(name)))
+						m_target.stage(name, m_source.raw(name));
+				}
+			m_target.update();
+			return Change.describe(Change.ChangeType.MODIFY, before, m_target);
+		}
+
+		/// <summary>Stages the values of those names (the content as the file's own) from an item on another.</summary>
+		private static void copy(Item from, Item to, ArrayList names)
+		{
+			foreach (string name in names)
+				if (name != "Content")
+					to.stage(name, from.raw(name));
+			if (names.Contains("Content") && from is File)
+				stageContent((File) to, ((File) from).readContent());
+		}
+
+		private static void stageContent(File to, byte[] data)
+		{
+			to.stage("Content", to.repo().storeContent(data));
+			to.stage("MD5", (byte[]) (System.Array) util.MD5.ofBytes(data).getData());
+			to.stage("FileSize", (long) data.Length);
+			to.stage("Modified", System.DateTime.UtcNow);
+			to.stage("ContentVersion", to.isNew() ? 1 : to.intValue("ContentVersion") + 1);
+		}
+
+		/// <summary>The built-in three-way merge of a file difference nobody merged by hand.</summary>
+		private sealed class BuiltInMerge : FileMergeAdapter
+		{
+			internal BuiltInMerge(ItemDifference difference) : base(difference)
+			{
+			}
+
+			public override string getApplication()
+			{
+				return null;
+			}
+		}
 	}
 
 	/// <summary>A comparison of two views (or the changes of a package, or a rollback) and the
@@ -387,6 +498,9 @@ namespace com.tormelin.viewcomparemerge
 		private bool m_readOnly;
 		private bool m_rollback;
 		private int m_changePackageID;
+		/// <summary>The change package the session is kept as (saved or committed), when it was not
+		/// made from a package.</summary>
+		private int m_sessionPackageID;
 		private string m_description;
 		private string m_rootDirectory;
 		private object m_applicationObject;
@@ -396,7 +510,8 @@ namespace com.tormelin.viewcomparemerge
 		private readonly ArrayList m_locked = new ArrayList();
 		private MergePreview m_preview;
 
-		internal Session(View source, View target, MergeType type)
+		/// <summary>A session comparing (and merging from) the source view into the target view.</summary>
+		public Session(View source, View target, MergeType type)
 		{
 			m_server = target.getServer();
 			m_serverInfo = m_server.getServerInfo();
@@ -555,7 +670,7 @@ namespace com.tormelin.viewcomparemerge
 		}
 
 		/// <summary>The names of the stored properties whose values differ between two items.</summary>
-		private static ArrayList differs(Item a, Item b)
+		internal static ArrayList differs(Item a, Item b)
 		{
 			ArrayList names = new ArrayList();
 			foreach (Property p in a.getType().getProperties().toList())
@@ -572,7 +687,7 @@ namespace com.tormelin.viewcomparemerge
 			return names;
 		}
 
-		private static bool same(object x, object y)
+		internal static bool same(object x, object y)
 		{
 			if (x is System.Array && y is System.Array)
 			{
@@ -646,11 +761,19 @@ namespace com.tormelin.viewcomparemerge
 
 		public virtual ChangePackage getChangePackage()
 		{
-			Record r = m_changePackageID <= 0 ? null : m_server.repo().get(m_changePackageID, ViewMember.KIND);
-			return r == null ? null : (ChangePackage) m_server.wrap(r);
+			int id = m_changePackageID > 0 ? m_changePackageID : m_sessionPackageID;
+			Record r = id <= 0 ? null : m_server.repo().get(id, ViewMember.KIND);
+			return r == null || r.flag("Deleted") ? null : (ChangePackage) m_server.wrap(r);
 		}
 
 		public virtual string getName() { return m_description; }
+
+		/// <summary>Names the session (and the change package it is kept as).</summary>
+		public virtual void setName(string name)
+		{
+			m_description = name;
+			m_dirty = true;
+		}
 		public virtual string getDescription() { return m_description; }
 		public virtual Server getServer() { return m_server; }
 		public virtual ServerInfo getServerInfo() { return m_serverInfo; }
@@ -689,6 +812,47 @@ namespace com.tormelin.viewcomparemerge
 				if (d.isUnresolved())
 					return false;
 			return true;
+		}
+
+		/// <summary>Keeps the session on the server as an uncommitted change package of the target
+		/// view, named after it (the package is renamed on later saves).</summary>
+		public virtual void update()
+		{
+			ChangePackage cp = getChangePackage();
+			if (cp == null)
+			{
+				cp = ChangePackage.forSession(getTargetView(), m_description);
+				m_sessionPackageID = cp.getID();
+			}
+			else if (!cp.isCommitted() && cp.getName() != m_description)
+			{
+				cp.stage("Name", m_description);
+				cp.update();
+			}
+			m_dirty = false;
+		}
+
+		/// <summary>Carries the chosen actions into the target view and records what they changed
+		/// as the session's committed change package; the session is then committed (read-only).
+		/// Refused while it can't be committed (a difference unresolved, read-only, a compare).</summary>
+		public virtual void commit()
+		{
+			if (!canCommit())
+				throw new SDKRuntimeException("The session can't be committed: it is read-only, a compare, or a difference is unresolved.");
+			View target = getTargetView();
+			ArrayList changes = new ArrayList();
+			foreach (ItemDifference d in differences())
+			{
+				Hashtable change = d.commit(target);
+				if (change != null)
+					changes.Add(change);
+			}
+			ChangePackage saved = m_sessionPackageID > 0 ? getChangePackage() : null;
+			if (saved != null)
+				saved.remove();
+			m_sessionPackageID = ChangePackage.commit(target, m_description, "", ChangePackage.SessionType.MERGE, null, changes).getID();
+			m_state = State.COMMITTED;
+			m_dirty = false;
 		}
 
 		// ---- locks ----
@@ -738,6 +902,7 @@ namespace com.tormelin.viewcomparemerge
 			root.SetAttribute("state", m_state.m_id.ToString());
 			root.SetAttribute("rollback", m_rollback.ToString());
 			root.SetAttribute("changepackage", m_changePackageID.ToString());
+			root.SetAttribute("sessionpackage", m_sessionPackageID.ToString());
 			root.SetAttribute("description", m_description ?? "");
 			root.SetAttribute("root", m_rootDirectory ?? "");
 			root.SetAttribute("user", m_server.userID().ToString());
@@ -782,6 +947,7 @@ namespace com.tormelin.viewcomparemerge
 			s.m_state = State.fromID(int.Parse(root.GetAttribute("state")));
 			s.m_rollback = bool.Parse(root.GetAttribute("rollback"));
 			s.m_changePackageID = int.Parse(root.GetAttribute("changepackage"));
+			int.TryParse(root.GetAttribute("sessionpackage"), out s.m_sessionPackageID);
 			s.m_description = root.GetAttribute("description");
 			s.m_rootDirectory = root.GetAttribute("root");
 			s.m_savedActions = new Hashtable();
@@ -804,6 +970,21 @@ namespace com.tormelin.viewcomparemerge
 namespace com.tormelin
 {
 	using com.tormelin.viewcomparemerge;
+
+	public partial class ChangePackage
+	{
+		/// <summary>The (uncommitted) change package a compare/merge session is kept as.</summary>
+		internal static ChangePackage forSession(View view, string name)
+		{
+			ChangePackage cp = new ChangePackage(view);
+			cp.stage("Name", name);
+			cp.stage("Description", "");
+			cp.stage("Responsibility", view.getServer().userID());
+			cp.stage("SessionType", SessionType.MERGE.m_id);
+			cp.update();
+			return cp;
+		}
+	}
 
 	/// <summary>Items any of several scopes include.</summary>
 	public partial class AnyScope : Scope
@@ -1039,7 +1220,7 @@ namespace com.tormelin
 			return result;
 		}
 
-		private static ViewMember find(View view, int root)
+		internal static ViewMember find(View view, int root)
 		{
 			foreach (Record m in view.repo().find(ViewMember.KIND, "View", view.getID()))
 			{
