@@ -325,10 +325,20 @@ namespace com.elrevia.tormelin.gui
 			System.Windows.Forms.SaveFileDialog chooser = new System.Windows.Forms.SaveFileDialog();
 			chooser.Title = Res.getString(ResIDs.SHORTCUT_SAVE_AS_TITLE);
 
-			String ext = ASTERISK + PERIOD + SHORTCUT_FILE_EXT;
+			// A compare/merge session (a default name ending .vcms, or .vcmx for a full session)
+			// is saved under its own extension.
+			String fileExt = SHORTCUT_FILE_EXT;
+			String filterKey = ResIDs.SHORTCUT_FILES_FILTER_DESCRIPTION;
+			if (com.elrevia.tormelin.gui.model.Shortcut.isVCM(new java.io.File(defaultName)))
+			{
+				fileExt = defaultName.Substring(defaultName.LastIndexOf(PERIOD) + 1);
+				filterKey = ResIDs.VCM_SHORTCUT_FILES_FILTER_DESCRIPTION;
+				chooser.Title = Res.getString(defaultName.EndsWith(com.elrevia.tormelin.gui.model.Shortcut.VCM_FULL_SESSION_SUFFIX) ? ResIDs.VCM_EXPORT_SESSION_TITLE : ResIDs.VCM_SAVE_SESSION_TITLE);
+			}
+			String ext = ASTERISK + PERIOD + fileExt;
 			// The filter string takes the form "description|pattern", for example "Shortcut files
 			// (*.stx)|*.stx", as SaveFileDialog.Filter requires.
-			chooser.Filter = (Res.formatKey(ResIDs.SHORTCUT_FILES_FILTER_DESCRIPTION,new object[]{ext})) + DialogUtils.VBAR + ext;
+			chooser.Filter = (Res.formatKey(filterKey,new object[]{ext})) + DialogUtils.VBAR + ext;
 
 			java.io.File cFile = new java.io.File(defaultName);
       // The default name is split so the dialog opens in its folder with only the file name filled
@@ -342,7 +352,7 @@ namespace com.elrevia.tormelin.gui
 			{
 				java.io.File    file = new java.io.File(chooser.FileName);
 				String 			name = file.getName();
-				String 			abbr = PERIOD + SHORTCUT_FILE_EXT;
+				String 			abbr = PERIOD + fileExt;
 				// The check lower-cases the name, so "a.STX" keeps its name while "a" becomes
 				// "a.stx".
 				if (!name.ToLower().EndsWith(abbr, StringComparison.Ordinal))
@@ -761,14 +771,15 @@ namespace com.elrevia.tormelin.gui
 		}
 		
 		/// <summary>
-		/// Compares the session's views again in a new session, scoped as it was started, and
-		/// shows it in place of the session's window; a close the user cancels (keeping locks)
+		/// Compares the session's views again in a new session of its name, scoped as it was
+		/// started, and shows it in place of the session's window; a close the user cancels (keeping locks)
 		/// leaves the session as it is.
 		/// </summary>
 		public static void restartVCMSession(com.tormelin.viewcomparemerge.Session session, TormeLinDesktop desktop, ErrorHandler handler)
 		{
 			VCMSessionData data = VCMSessionData.getData(session);
 			com.tormelin.viewcomparemerge.Session restarted = new com.tormelin.viewcomparemerge.Session(session.getSourceView(), session.getTargetView(), session.getMergeType());
+			restarted.setName(session.getName());
 			if (data.m_vcmOptions != null)
 				data.m_vcmOptions.createScope(session.getServer(), restarted);
 			else if (session.getScope() != null)

@@ -7,10 +7,12 @@ using com.elrevia.tormelin.gui.model.action;
 using com.tormelin;
 using com.tormelin.viewcomparemerge;
 using tests.client;
+using tests.tools;
 using tests.views;
 using Xunit;
 using View = com.tormelin.View;
 using File = com.tormelin.File;
+using MergeAction = com.tormelin.viewcomparemerge.MergeAction;
 
 namespace tests.vcm
 {
@@ -29,24 +31,64 @@ namespace tests.vcm
 			}
 		}
 
-		/// <summary>The project's view with a file a.txt ("one"), and a branching child view of it
-		/// showing the client's window.</summary>
-		private static View[] parentAndChild(ClientSession client)
+		/// <summary>The project's view with the files (content "one") and a change request, and a
+		/// branching child view of it sharing them, showing in the client's window.</summary>
+		private static View[] parentAndChild(ClientSession client, params string[] names)
 		{
 			client.OpenNewProject();
 			View parent = client.Main.getActiveView();
-			File file = (File) parent.getServer().getTypes().FILE.createItem(parent.getRootFolder());
-			file.setName("a.txt");
-			checkin(parent, file, "one\n");
-			View child = parent.createChildViewShareTheseItems("Child", "", parent.getRootFolder(), Path.Combine(client.Root, "child"), ViewConfiguration.createTip(), false, new TypeCollection(new com.tormelin.Type[] { parent.getServer().getTypes().FILE }));
+			foreach (string name in names)
+			{
+				File file = (File) parent.getServer().getTypes().FILE.createItem(parent.getRootFolder());
+				file.setName(name);
+				checkin(parent, file, "one\n");
+			}
+			ChangeRequest cr = (ChangeRequest) type(parent, "ChangeRequest").createItem(parent.getRootFolder());
+			cr.setValue(cr.getType().getProperties().find("Synopsis"), "one");
+			cr.update();
+			View child = parent.createChildViewShareTheseItems("Child", "", parent.getRootFolder(), Path.Combine(client.Root, "child"), ViewConfiguration.createTip(), false, new TypeCollection(new com.tormelin.Type[] { type(parent, "File"), type(parent, "ChangeRequest") }));
 			child.update();
 			client.Main.showView(child);
 			return new View[] { parent, child };
 		}
 
+		private static Item.Type type(View view, string name)
+		{
+			return (Item.Type) view.getServer().getTypes().find(name);
+		}
+
+		/// <summary>The view's item of that type and name (the first of the type with none).</summary>
+		private static Item item(View view, string typeName, string name)
+		{
+			ViewMemberCollection items = view.getRootFolder().getItems(type(view, typeName));
+			for (int i = 0; i < items.size(); i++)
+				if (name == null || ((Item) items.get(i)).getDisplayName() == name)
+					return (Item) items.get(i);
+			return null;
+		}
+
+		/// <summary>The wizard's answer for a promote to the parent (the root of the view tree).</summary>
+		private static void promote(Form f)
+		{
+			((RadioButton) Answers.Named(f, "Promote")).Checked = true;
+			Answers.Click(f, "m_next");
+			ViewTree tree = ClientSession.Find<ViewTree>(f);
+			tree.SelectedNode = tree.Nodes[0];
+			Answers.Click(f, "m_finish");
+		}
+
+		/// <summary>The window's list of the type, with the item selected.</summary>
+		private static ItemsPane select(ClientSession client, Item item)
+		{
+			ViewComponent window = client.Main.getActiveViewComponent();
+			window.selectComponentTab(item.getType());
+			window.getSelectedTypeViewer().setSelectedItems(new ViewMemberList(item));
+			return window.getSelectedTypeViewer();
+		}
+
 		private static File fileIn(View view)
 		{
-			return (File) view.getRootFolder().getItems((Item.Type) view.getServer().getTypes().FILE).get(0);
+			return (File) item(view, "File", "a.txt");
 		}
 
 		private static void checkin(View view, File file, string text)
@@ -68,16 +110,9 @@ namespace tests.vcm
 		{
 			using (ClientSession client = new ClientSession())
 			{
-				View[] views = parentAndChild(client);
+				View[] views = parentAndChild(client, "a.txt");
 				checkin(views[1], fileIn(views[1]), "two\n");
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, f =>
-				{
-					((RadioButton) Answers.Named(f, "Promote")).Checked = true;
-					Answers.Click(f, "m_next");
-					ViewTree tree = ClientSession.Find<ViewTree>(f);
-					tree.SelectedNode = tree.Nodes[0];
-					Answers.Click(f, "m_finish");
-				});
+				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 				MergePreview preview = (MergePreview) client.Main.getActiveView();
 				Assert.Equal(views[0].getID(), preview.getSession().getTargetView().getID());
 				Assert.Equal(VCMSessionData.MERGE, DialogUtils.getViewPerspective(list(client)));
@@ -87,6 +122,136 @@ namespace tests.vcm
 				Assert.True(preview.getSession().isCommitted());
 				Assert.Equal(fileIn(views[1]).getMD5(), fileIn(views[0]).getMD5());
 				Assert.Equal(2, fileIn(views[0]).getRevisionNumber());
+			}
+		}
+
+		/// <summary>From an item's menu the session holds only the selected item; a file changed
+		/// on both sides waits for a merge, which keeps Commit off and shows the file in the
+		/// compare perspective; an action chosen for it lets the commit go.</summary>
+		[Fact]
+		public void AnUnresolvedDifferenceBlocksTheCommitUntilAnActionIsChosen()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt", "b.txt");
+				checkin(views[1], fileIn(views[1]), "two\n");
+				checkin(views[1], (File) item(views[1], "File", "b.txt"), "two\n");
+				checkin(views[0], fileIn(views[0]), "three\n");
+				run(new ViewCompareMergeItemOp(), select(client, fileIn(views[1])), client.Errors, promote);
+				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
+				Assert.Single(session.getDifferences());
+
+				ItemsPane files = select(client, fileIn(views[0]));
+				files.setSelectedItems(new ViewMemberList());
+				Assert.False(new VCMSessionCommitChangesOp().isEnabled(files, client.Errors));
+				run(new VCMSessionCommitChangesOp(), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.YES));
+				Assert.Equal(VCMSessionData.COMPARE, DialogUtils.getViewPerspective(files));
+				Assert.Equal("a.txt", files.getSelectedItems().getAt(0).getDisplayName());
+				Assert.Equal(2, fileIn(views[0]).getRevisionNumber());
+
+				run(new VCMItemMergeActionOp(MergeAction.OVERWRITE, session), files, client.Errors);
+				Assert.True(new VCMSessionCommitChangesOp().isEnabled(files, client.Errors));
+			}
+		}
+
+		/// <summary>The test perspective adds the Folder and item menus to the Session and
+		/// Difference menus (and its working folder); the merge perspective has neither.</summary>
+		[Fact]
+		public void ThePerspectiveSwitchChangesTheMenus()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt");
+				checkin(views[1], fileIn(views[1]), "two\n");
+				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				ItemsPane files = select(client, fileIn(views[0]));
+				Assert.Equal(-1, DefaultMenus.getMenuIndex(DefaultMenus.FOLDER));
+				run(new ViewPerspectiveOp(VCMSessionData.TEST), files, client.Errors);
+				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.FOLDER) >= 0);
+				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.ITEM) >= 0);
+				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.SESSION) >= 0);
+				Assert.True(new VCMSessionWorkingFolderOp().isEnabled(files, client.Errors));
+				run(new ViewPerspectiveOp(VCMSessionData.MERGE), files, client.Errors);
+				Assert.Equal(-1, DefaultMenus.getMenuIndex(DefaultMenus.FOLDER));
+				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.DIFFERENCE) >= 0);
+			}
+		}
+
+		/// <summary>A change request changed on both sides needs its values picked: the Difference
+		/// menu's Properties offers each side's value, and the commit writes the one picked.</summary>
+		[Fact]
+		public void PickedPropertyValuesResolveAndCommitAPropertyMerge()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client);
+				Property synopsis = type(views[0], "ChangeRequest").getProperties().find("Synopsis");
+				// The child changes first: it branches then, from the parent as it was.
+				foreach (View view in new View[] { views[1], views[0] })
+				{
+					Item cr = item(view, "ChangeRequest", null);
+					cr.setValue(synopsis, view.getName());
+					cr.update();
+				}
+				run(new ViewCompareMergeItemOp(), select(client, item(views[1], "ChangeRequest", null)), client.Errors, promote);
+				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
+				Assert.False(session.canCommit());
+				ItemsPane crs = select(client, item(views[0], "ChangeRequest", null));
+				run(new VCMItemPropertiesOp(session), crs, client.Errors, f =>
+				{
+					Assert.Equal(new object[] { "Child", "Demo" }, new System.Collections.ArrayList(((ComboBox) Answers.Named(f, "Synopsis")).Items).ToArray());
+					Answers.Ok(f);
+				});
+				Assert.True(session.canCommit());
+				run(new VCMSessionCommitOp(), crs, client.Errors, Answers.Ok);
+				Assert.Equal("Child", item(views[0], "ChangeRequest", null).getValue(synopsis));
+			}
+		}
+
+		/// <summary>An exported session (.vcmx, not a shortcut) opens again in a session window
+		/// with the actions chosen.</summary>
+		[Fact]
+		public void AnExportedSessionOpensAgainInASessionWindow()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt");
+				checkin(views[1], fileIn(views[1]), "two\n");
+				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				ItemsPane files = select(client, fileIn(views[0]));
+				run(new VCMItemMergeActionOp(MergeAction.IGNORE, ((MergePreview) client.Main.getActiveView()).getSession()), files, client.Errors);
+				string path = Path.Combine(client.Root, "promote.vcmx");
+				using (Tools.Answer(Tools.File(path)))
+					Tools.Run(new VCMSessionSaveAsOp(true), files, client.Errors);
+				run(new VCMSessionCloseOp(false), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.NO));
+				Assert.False(client.Main.getActiveView() is MergePreview);
+
+				ProjectOpenShortcutOp open = new ProjectOpenShortcutOp();
+				open.setShortcutFile(new java.io.File(path));
+				Tools.Run(open, client.Main, client.Errors);
+				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
+				Assert.Equal(MergeAction.IGNORE, session.getDifferences()[0].getAction());
+				Assert.Equal(VCMSessionData.MERGE, DialogUtils.getViewPerspective(client.Main));
+			}
+		}
+
+		/// <summary>The differences report writes a line for each difference (kind and action)
+		/// and, in detail, its differing properties.</summary>
+		[Fact]
+		public void TheDifferencesReportListsEachDifference()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt", "b.txt");
+				checkin(views[1], fileIn(views[1]), "two\n");
+				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				string path = Path.Combine(client.Root, "report.txt");
+				using (Tools.Answer(Tools.File(path)))
+					Tools.Run(new VCMSessionReportOp(true, true), select(client, fileIn(views[0])), client.Errors);
+				string[] lines = System.IO.File.ReadAllLines(path);
+				Assert.Equal(4, lines.Length);
+				Assert.StartsWith("File\ta.txt\tChanged in source\tOverwrite", lines[2]);
+				Assert.StartsWith("\tMD5\t", lines[3]);
 			}
 		}
 	}
