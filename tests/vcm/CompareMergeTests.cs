@@ -154,8 +154,9 @@ namespace tests.vcm
 			}
 		}
 
-		/// <summary>The test perspective adds the Folder and item menus to the Session and
-		/// Difference menus (and its working folder); the merge perspective has neither.</summary>
+		/// <summary>A session started from the folder menu holds the folder's items. The test
+		/// perspective adds the Folder and item menus to the Session and Difference menus (and its
+		/// working folder); the merge perspective has neither.</summary>
 		[Fact]
 		public void ThePerspectiveSwitchChangesTheMenus()
 		{
@@ -163,7 +164,8 @@ namespace tests.vcm
 			{
 				View[] views = parentAndChild(client, "a.txt");
 				checkin(views[1], fileIn(views[1]), "two\n");
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				run(new ViewCompareMergeItemOp(), client.Main.getActiveViewComponent().getFolderTree(), client.Errors, promote);
+				Assert.Single(((MergePreview) client.Main.getActiveView()).getSession().getDifferences());
 				ItemsPane files = select(client, fileIn(views[0]));
 				Assert.Equal(-1, DefaultMenus.getMenuIndex(DefaultMenus.FOLDER));
 				run(new ViewPerspectiveOp(VCMSessionData.TEST), files, client.Errors);
@@ -252,6 +254,64 @@ namespace tests.vcm
 				Assert.Equal(4, lines.Length);
 				Assert.StartsWith("File\ta.txt\tChanged in source\tOverwrite", lines[2]);
 				Assert.StartsWith("\tMD5\t", lines[3]);
+			}
+		}
+
+		/// <summary>Merge Content runs the merge tool set in the personal options on the file
+		/// changed on both sides; its result resolves the difference and is what the commit
+		/// checks in.</summary>
+		[Fact]
+		public void MergeContentWithTheMergeToolResolvesAndCommitsItsResult()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt");
+				checkin(views[1], fileIn(views[1]), "two\n");
+				checkin(views[0], fileIn(views[0]), "three\n");
+				string script = Path.Combine(client.Root, "merge.sh");
+				System.IO.File.WriteAllText(script, "cat \"$1\" \"$2\" > \"$3\"\n");
+				TormeLinClientOptions options = TormeLinClientOptions.getDefault();
+				options.setOption("File Component::Use Alternate Merge", "1");
+				options.setOption("File Component::Merge Path", "/bin/sh");
+				options.setOption("File Component::Merge Options", script + " $branchtip $usertip $resultfile");
+				try
+				{
+					run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+					ItemsPane files = select(client, fileIn(views[0]));
+					run(new VCMItemMergeFileContent(), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.YES));
+					run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
+				}
+				finally
+				{
+					options.setOption("File Component::Use Alternate Merge", null);
+				}
+				com.tormelin.util.MD5 merged = new com.tormelin.util.MD5();
+				merged.computeBufferMD5((sbyte[]) (Array) System.Text.Encoding.ASCII.GetBytes("two\nthree\n"));
+				Assert.Equal(merged, fileIn(views[0]).getMD5());
+			}
+		}
+
+		/// <summary>The wizard keeps Finish from closing on a view the merge type can't pair
+		/// with the current one (here the child itself, for a promote from the child).</summary>
+		[Fact]
+		public void TheWizardRefusesAViewTheTypeCannotPair()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				parentAndChild(client, "a.txt");
+				bool refused = false;
+				run(new ViewCompareMergeOp(), client.Main, client.Errors, f =>
+				{
+					((RadioButton) Answers.Named(f, "Promote")).Checked = true;
+					Answers.Click(f, "m_next");
+					ViewTree tree = ClientSession.Find<ViewTree>(f);
+					tree.SelectedNode = tree.Nodes[0].Nodes[0];
+					Answers.Click(f, "m_finish");
+					refused = f.Visible;
+					f.Close();
+				});
+				Assert.True(refused);
+				Assert.False(client.Main.getActiveView() is MergePreview);
 			}
 		}
 	}
