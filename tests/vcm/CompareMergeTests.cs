@@ -98,6 +98,7 @@ namespace tests.vcm
 			CheckinManager manager = view.createCheckinManager();
 			manager.checkinFrom(file, new java.io.File(path));
 			manager.commit();
+			System.IO.File.Delete(path);
 		}
 
 		private static ItemsPane list(ClientSession client)
