@@ -569,12 +569,28 @@ namespace com.elrevia.tormelin.gui
 		
 		public static Folder showMoveItemWizard(object parent, View view)
 		{
-      return null;
+			// The target is picked in the view's own folder tree, without its folder menu.
+			FolderTree tree = new FolderTree();
+			tree.removeContextMenu();
+			tree.Name = "m_tree";
+			tree.Size = new System.Drawing.Size(300, 300);
+			tree.setRootFolder(view.getRootFolder());
+			if (showOKCancel(tree, parent, com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.MOVE_ITEM_OPERATION_NAME)))
+				return tree.getSelectedFolder();
+			return null;
 		}
 		
 		public static Folder showShareItemWizard(object parent, View view)
 		{
-      return null;
+			// The target may be a folder of any view on the server; the tree opens at this view.
+			ProjectViewFolderTree tree = new ProjectViewFolderTree(ProjectViewFolderTree.PROJECT_VIEW_FOLDER);
+			tree.Name = "m_tree";
+			tree.Size = new System.Drawing.Size(300, 300);
+			tree.updateServer(view.getServer());
+			tree.selectView(view);
+			if (showOKCancel(tree, parent, com.elrevia.tormelin.gui.model.action.Res.getString(com.elrevia.tormelin.gui.model.action.ResIDs.SHARE_ITEM_OPERATION_NAME)))
+				return tree.getSelectedFolder();
+			return null;
 		}
 		
 		public static bool showVCMCommitDialog(object parent, com.tormelin.viewcomparemerge.Session session)
