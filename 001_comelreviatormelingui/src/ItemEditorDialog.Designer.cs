@@ -5,6 +5,11 @@ namespace com.elrevia.tormelin.gui
     public partial class ItemEditorDialog
     {
         /// <summary>
+        /// Set for a bulk edit: the changes made to the shown item go to every item of the list.
+        /// </summary>
+        private bool m_bulkEdit = false;
+
+        /// <summary>
         /// OK saves the current item's changes; the dialog stays open when they cannot be saved.
         /// </summary>
         public override bool isValidInput()
@@ -26,7 +31,7 @@ namespace com.elrevia.tormelin.gui
                 bool changed = !m_editor.isReadOnly() && m_editor.isDirty();
                 if ( changed )
                 {
-                    if ( !m_editor.apply() )
+                    if ( !(m_bulkEdit ? applyToAll() : m_editor.apply()) )
                         return false;
                     m_isNewItem = false;
                 }
@@ -37,6 +42,36 @@ namespace com.elrevia.tormelin.gui
             {
                 m_isUpdating = false;
             }
+        }
+
+        /**
+         * Writes the fields changed in the editor into every item of the list and saves each;
+         * the other fields of each item stay as they were. Returns false when an item failed.
+         */
+        private bool applyToAll()
+        {
+            com.elrevia.tormelin.gui.model.ItemModel model = ((AbstractItemEditor) m_editor).getItemModel();
+            for ( int i = 0; i < m_itemList.size(); i++ )
+            {
+                com.tormelin.ViewMember item = m_itemList.getAt( i );
+                try
+                {
+                    // The editor's controls write only what differs from the values they were
+                    // filled with.
+                    if ( model.doUpdateOfValuesIntoItem( item, m_handler ) )
+                    {
+                        item.update();
+                        continue;
+                    }
+                }
+                catch ( System.Exception e )
+                {
+                    m_handler.handleError( null, null, e, item, null, 0, 0, com.elrevia.tormelin.gui.model.ErrorHandler.ERROR );
+                }
+                item.getCache().discard();
+                return false;
+            }
+            return true;
         }
 
         /**

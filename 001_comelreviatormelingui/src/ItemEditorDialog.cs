@@ -145,6 +145,7 @@ namespace com.elrevia.tormelin.gui
             bool bulkEdit)
             : this(editor, list, firstItemIndex, isHistory)
         {
+            m_bulkEdit = bulkEdit;
         }
 
         //

@@ -193,8 +193,8 @@ namespace com.elrevia.tormelin.gui.model
 			}
 			
 			/// <summary>
-			/// getBulkEditor here always returns null, so this base class never opens a bulk editor
-			/// and returns false; a subclass must override it.
+			/// Opens the bulk editor in the item dialog's bulk mode, where OK writes the changed
+			/// fields to every item of the list. Returns false when there is no editor.
 			/// </summary>
 			public virtual bool bulkEditInWindow(object w, com.elrevia.tormelin.gui.model.IViewMembers vms, int first, bool forceReadOnly)
 			{
@@ -252,9 +252,12 @@ namespace com.elrevia.tormelin.gui.model
 			}
 			
 
+			/// <summary>
+			/// The items are of one type, so the editor of the first one serves them all.
+			/// </summary>
 			public virtual com.elrevia.tormelin.gui.model.IItemEditor getBulkEditor(com.elrevia.tormelin.gui.model.IViewMembers vms)
 			{
-				return null;
+				return this.getEditor(vms.getAt(0));
 			}
 			public DefaultEditorFactory() : base()
 			{
