@@ -221,8 +221,10 @@ public partial class SingleInstanceAppRunner
 	private int[] getSortedPorts()
 	{
 		java.util.Vector v = new java.util.Vector();
-        // listFiles gives null if the folder is missing, which makes the loop throw.
+        // listFiles gives null if the folder is missing: then no instance runs.
         java.io.File[] files = m_portDir.listFiles();
+        if (files == null)
+            return new int[0];
         foreach (java.io.File file in files)
         {
             int fp = getPort(file);
