@@ -1,0 +1,175 @@
+using System;
+using System.Windows.Forms;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
+using com.tormelin;
+using tests.items;
+using tests.views;
+using Xunit;
+
+namespace tests.moveshare
+{
+	/// <summary>Move, Share and Bulk Update from the item menu, run on the item list with its
+	/// selection, and a second launch of the client with -openurl.</summary>
+	[Collection("tormelin-server-home")]
+	public class MoveShareTests
+	{
+		[Fact]
+		public void MoveTakesTheItemsToTheFolderPickedInTheView()
+		{
+			using (Items s = new Items())
+			{
+				Folder sub = (Folder) s.New("Folder", "Name", "sub");
+				Item a = s.New("ChangeRequest", "Synopsis", "a"), b = s.New("ChangeRequest", "Synopsis", "b");
+				s.Answer(Pick("sub"), Items.Press("b0"));
+				Run(s, new ItemMoveOp(), s.Select("ChangeRequest", a, b));
+				Assert.Empty(s.Unanswered);
+				Assert.Equal(sub.getID(), s.Fresh(a).getParentFolder().getID());
+				Assert.Equal(sub.getID(), s.Fresh(b).getParentFolder().getID());
+			}
+		}
+
+		[Fact]
+		public void ShareTakesTheItemsToAFolderOfAnotherProjectsView()
+		{
+			using (Items s = new Items())
+			{
+				Project other = ProjectModel.createNewProject(s.View.getServer(), "Other", "", System.IO.Path.Combine(s.Client.Root, "other"), null);
+				Folder target = Answers.NewFolder(SDKTypedResourceUtils.getRefreshedDefaultView(other).getRootFolder(), "target");
+				Item a = s.New("ChangeRequest", "Synopsis", "a"), b = s.New("ChangeRequest", "Synopsis", "b");
+				s.Answer(Pick("target"), Items.Press("b0"));
+				Run(s, new ItemShareOp(), s.Select("ChangeRequest", a, b));
+				Assert.Empty(s.Unanswered);
+				Assert.Equal(new[] { "a", "b" }, Synopses(target, s.Type("ChangeRequest")));
+				Assert.Equal(s.View.getRootFolder().getID(), s.Fresh(a).getParentFolder().getID());
+			}
+		}
+
+		/// <summary>The folder that holds the items, or a share of them, ends the operation
+		/// before its confirmation.</summary>
+		[Fact]
+		public void AFolderThatHoldsTheItemsOrASharedCopyIsRefused()
+		{
+			using (Items s = new Items())
+			{
+				Folder sub = (Folder) s.New("Folder", "Name", "sub");
+				Item a = s.New("ChangeRequest", "Synopsis", "a"), b = s.New("ChangeRequest", "Synopsis", "b");
+				s.Answer(Pick("sub"), Items.Press("b0"));
+				Run(s, new ItemShareOp(), s.Select("ChangeRequest", a, b));
+
+				s.Answer(Pick("sub"), Pick(s.View.getRootFolder().getName()));
+				Run(s, new ItemShareOp(), s.Select("ChangeRequest", a, b));
+				Run(s, new ItemMoveOp(), s.Select("ChangeRequest", a, b));
+				Assert.Empty(s.Unanswered);
+				Assert.Equal(0, s.Pending);
+				Assert.Equal(new[] { "a", "b" }, Synopses((Folder) s.Fresh(sub), s.Type("ChangeRequest")));
+				Assert.Equal(s.View.getRootFolder().getID(), s.Fresh(a).getParentFolder().getID());
+			}
+		}
+
+		[Fact]
+		public void BulkUpdateWritesTheChangedFieldToEveryItemAndKeepsTheirOtherFields()
+		{
+			using (Items s = new Items())
+			{
+				Item a = s.New("ChangeRequest", "Synopsis", "a"), b = s.New("ChangeRequest", "Synopsis", "b");
+				s.Answer(Items.Press("okBtn", "categoryTextBox", "ui"));
+				s.Run(new ItemBulkEditOp(), s.Select("ChangeRequest", a, b));
+				Assert.Empty(s.Unanswered);
+				Assert.Equal("ui", Items.Value(s.Fresh(a), "Category"));
+				Assert.Equal("ui", Items.Value(s.Fresh(b), "Category"));
+				Assert.Equal("a", Items.Value(s.Fresh(a), "Synopsis"));
+				Assert.Equal("b", Items.Value(s.Fresh(b), "Synopsis"));
+			}
+		}
+
+		/// <summary>The client started as Main starts it; a second start with -openurl hands the
+		/// URL to it and returns, and the first client's window opens the item (after the
+		/// logon to its server).</summary>
+		[Fact]
+		public void SecondLaunchWithOpenUrlOpensTheItemInTheFirstClientsWindow()
+		{
+			using (Items s = new Items())
+			{
+				Item item = s.New("ChangeRequest", "Synopsis", "opened");
+				string url = ServerConnectionsModel.getDefault().getApplication().toTormeLinURL(item, false, false);
+				s.Answer(Items.Press("okBtn", "userText", "Administrator", "pwdText", "Administrator"));
+				TestMain first = null;
+				ViewComponent opened = null;
+				System.Threading.Thread second = new System.Threading.Thread(() => Program.Main(new string[] { "-openurl", url }));
+				second.IsBackground = true;
+				int ticks = 0;
+				Timer timer = new Timer();
+				timer.Interval = 100;
+				timer.Tick += delegate
+				{
+					if (first == null)
+					{
+						TestMain started = (TestMain) TormeLinDesktopContext.getDesktop();
+						if (started != s.Client.Main && started.Visible)
+						{
+							first = started;
+							second.Start();
+						}
+					}
+					else if ((opened = first.getActiveViewComponent()) != null || ++ticks > 300)
+					{
+						timer.Dispose();
+						first.Dispose();
+					}
+				};
+				timer.Start();
+				Program.Main(new string[] { "-nosplash" });
+				Assert.True(second.Join(1000), "the second launch did not end");
+				Assert.Empty(s.Unanswered);
+				Assert.Equal(item.getID(), opened.getSelectedItems(item.getType()).getAt(0).getID());
+			}
+		}
+
+		/// <summary>Runs the operation as the menu does, its questions asked in the client's
+		/// message boxes.</summary>
+		private static void Run(Items s, Operation op, object source)
+		{
+			Assert.True(op.isEnabled(source, s.Client.Errors));
+			op.performAction(source, new ErrorHandlerImpl(s.Client.Main), new DefaultOperationLoggingContext());
+		}
+
+		/// <summary>Selects the folder of that name in the dialog's tree, opening the tree's nodes
+		/// as a user does, and presses OK.</summary>
+		private static Func<Form, bool> Pick(string folder)
+		{
+			return form =>
+			{
+				TreeView tree = (TreeView) Items.Find(form, "m_tree");
+				tree.SelectedNode = Node(tree.Nodes, folder);
+				((Button) Items.Find(form, "okBtn")).PerformClick();
+				return true;
+			};
+		}
+
+		private static TreeNode Node(TreeNodeCollection nodes, string folder)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				node.Expand();
+				if (node.Tag is Folder && ((Folder) node.Tag).getName() == folder)
+					return node;
+				TreeNode found = Node(node.Nodes, folder);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		private static string[] Synopses(Folder folder, Item.Type type)
+		{
+			object[] items = folder.getItems(type).toArray();
+			string[] synopses = new string[items.Length];
+			for (int i = 0; i < items.Length; i++)
+				synopses[i] = (string) Items.Value((TypedResource) items[i], "Synopsis");
+			Array.Sort(synopses);
+			return synopses;
+		}
+	}
+}
