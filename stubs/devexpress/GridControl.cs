@@ -68,11 +68,15 @@ namespace DevExpress.XtraGrid
 			}
 		}
 
-		/// <summary>Reads the rows of the data source again.</summary>
+		/// <summary>Reads the rows of the data source again; a focused row that now shows another
+		/// object raises FocusedRowChanged.</summary>
 		public void RefreshDataSource()
 		{
 			if (view != null)
+			{
 				view.dataSourceChanged();
+				view.focusedRowReread();
+			}
 		}
 
 		public void BeginUpdate()

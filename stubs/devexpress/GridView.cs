@@ -153,6 +153,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private readonly List<int> m_selected = new List<int>();
 		private readonly HashSet<int> m_selectedSet = new HashSet<int>();
 		private int m_focused = InvalidRowHandle;
+		private object m_focusedObject;
 		private int m_anchor = InvalidRowHandle;
 		private int m_pendingClick = InvalidRowHandle;
 		private int m_hotRow = InvalidRowHandle;
@@ -756,6 +757,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				if (value == m_focused)
 					return;
 				m_focused = value;
+				m_focusedObject = rowObject(value);
 				if (!m_optionsSelection.MultiSelect)
 				{
 					bool had = m_selected.Count > 0;
@@ -770,6 +772,24 @@ namespace DevExpress.XtraGrid.Views.Grid
 				if (FocusedRowChanged != null)
 					FocusedRowChanged(this, new FocusedRowChangedEventArgs());
 			}
+		}
+
+		/// <summary>The data source was read again: when the focused row now shows another object,
+		/// the focused row counts as changed, though its handle stays.</summary>
+		internal void focusedRowReread()
+		{
+			object shown = rowObject(m_focused);
+			if (shown == m_focusedObject)
+				return;
+			m_focusedObject = shown;
+			if (FocusedRowChanged != null)
+				FocusedRowChanged(this, new FocusedRowChangedEventArgs());
+		}
+
+		private object rowObject(int rowHandle)
+		{
+			IList list = source as IList;
+			return list != null && rowHandle >= 0 && rowHandle < list.Count ? list[rowHandle] : null;
 		}
 
 		public void MoveFirst()

@@ -298,10 +298,11 @@ namespace com.tormelin
 			return f;
 		}
 
-		/// <summary>True when the columns, sorts, query and context are the same.</summary>
+		/// <summary>True for the same filter (id and name) with the same columns, sorts, query and
+		/// context.</summary>
 		public virtual bool isEqualTo(Filter other)
 		{
-			if (other == null || other.m_queryID != m_queryID || other.m_context != m_context || other.m_columns.Count != m_columns.Count || other.m_groupings.Count != m_groupings.Count)
+			if (other == null || other.getID() != getID() || other.m_name != m_name || other.m_queryID != m_queryID || other.m_context != m_context || other.m_columns.Count != m_columns.Count || other.m_groupings.Count != m_groupings.Count)
 				return false;
 			for (int i = 0; i < m_columns.Count; i++)
 			{
@@ -352,6 +353,11 @@ namespace com.tormelin
 					m_server.adopt(r, this);
 				}
 				m_dirty = false;
+				// The connection's object for this filter (what getFilters gives) reads the saved
+				// settings, unless it holds unsaved edits of its own.
+				Filter shared = (Filter) m_server.wrap(r);
+				if (shared != this && !shared.m_dirty)
+					shared.load();
 				m_server.changed("Filter", "modified", 0);
 			}
 		}
