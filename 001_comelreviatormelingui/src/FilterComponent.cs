@@ -538,6 +538,7 @@ namespace com.elrevia.tormelin.gui
             {
                 PropertyChooserComponent propCompo = new PropertyChooserComponent();
                 propCompo.getPropertyChooserModel().initFromFilter(m_copy);
+                propCompo.fireModelChanged();
                 OkCancelDialog okd = new OkCancelDialog(Res.getString(ResIDs.SHOW_FIELDS_DIALOG_TITLE));
                 okd.addCenterControl(propCompo);
                 okd.ShowDialog(this);

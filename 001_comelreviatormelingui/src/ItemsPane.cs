@@ -1130,6 +1130,18 @@ public class ItemsPane
 	
 	public virtual void  refreshFilterChooser()
 	{
+		// The box keeps its own rows: they are read again from the manager, showing the list's
+		// filter.
+		try
+		{
+			m_changingFilter = true;
+			m_filterChooser.resetFromModel();
+			m_filterChooser.selectFilter(m_context.getFilter());
+		}
+		finally
+		{
+			m_changingFilter = false;
+		}
 		m_filterChooser.Refresh();
 	}
 	
@@ -1337,6 +1349,12 @@ public class ItemsPane
 			}
 			
 			Filter persisted = m_pane.m_faqManager.saveFilterAs(null, m_filter, com.ms.vjsharp.lang.StringImpl.trim(m_nameComponent.getName()), m_nameComponent.isPublic(), m_errors);
+			// The list goes on with the saved filter, as the manager lists it.
+			if (persisted != null)
+			{
+				m_pane.refreshFilterChooser();
+				m_pane.setFilter(m_pane.m_faqManager.getFilter(persisted.getID()));
+			}
 			return (persisted != null);
 		}
 		

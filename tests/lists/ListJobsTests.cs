@@ -168,7 +168,7 @@ namespace tests.lists
 				crs.refresh(false, false);
 				Assert.NotEqual("Mine", crs.getFilter().getName());
 
-				ClientSession.AnswerDialogs(f => { ClientSession.Find<List>(f).selectRow(0); return true; });
+				ClientSession.AnswerDialogs(f => { ClientSession.Find<List>(f).selectObject(crs.getFilterAndQueryManager().getFilter(mine.getID())); return true; });
 				Run(new EditFiltersOp(), crs);
 				Assert.Equal("Mine", crs.getFilter().getName());
 				Assert.Equal(2, crs.getFilter().getColumns().Length);

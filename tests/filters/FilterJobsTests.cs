@@ -1,0 +1,84 @@
+using System;
+using System.Windows.Forms;
+using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
+using com.elrevia.tormelin.gui.model.action;
+using com.tormelin;
+using tests.client;
+using tests.lists;
+using tests.views;
+using Xunit;
+using static tests.lists.ListsWindow;
+
+namespace tests.filters
+{
+	/// <summary>The filter jobs of an item list (job 68) through the list's Filters menu: a picked
+	/// query, Reset Current Settings, Save Current Settings and a new filter of the Filters dialog
+	/// each reach the list and the toolbar filter box.</summary>
+	[Collection("tormelin-server-home")]
+	public class FilterJobsTests
+	{
+		/// <summary>On a new project's change requests (no filters stored yet), in this order, so
+		/// the new filter lands on the row of the filter selected before it.</summary>
+		[Fact]
+		public void QueryResetSavedSettingsAndNewFilterReachTheListAndTheBox()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				w.SynopsisQuery("b");
+				Dialogs(new EditQueriesOp(), crs, f => { ClientSession.Find<List>(f).selectRow(0); Answers.Ok(f); });
+				Assert.Equal("b,", w.Syn(crs.getAllItems()));
+				InBox(crs, 1);
+
+				Run(new ResetSettingsOp(), crs, new Answering());
+				Assert.Equal("a,b,", w.Syn(crs.getAllItems()));
+				InBox(crs, 1);
+
+				Dialogs(new SaveSettingsOp(), crs, f => { ClientSession.Find<FilterNameComponent>(f).setName("Saved"); Answers.Ok(f); });
+				Assert.Equal("Saved", crs.getFilter().getName());
+				InBox(crs, 2);
+
+				Dialogs(new EditFiltersOp(), crs,
+					f => { Answers.Click(f, "m_new"); Answers.Click(f, "m_fields"); Answers.Ok(f); },
+					f => { ClientSession.Find<FilterNameComponent>(f).setName("Mine"); Answers.Ok(f); },
+					f => { Pick((ListBox) Answers.Named(f, "availableList"), w.Synopsis.getDisplayName()); Answers.Click(f, "addBtn"); Answers.Ok(f); },
+					f => Answers.Choose(f, ErrorHandlerOption.YES));
+				Assert.Equal("Mine", crs.getFilter().getName());
+				Assert.Equal("Synopsis", crs.getFilter().getColumns()[0].getProperty().getName());
+				Assert.Equal("a,b,", w.Syn(crs.getAllItems()));
+				InBox(crs, 3);
+				Item.Type type = w.Type("ChangeRequest");
+				type.refreshFiltersAndQueries();
+				Assert.Contains(type.getFilters(), f => f.getName() == "Saved" && f.getColumns().Length == 1 && f.getColumns()[0].getProperty() != w.Synopsis);
+			}
+		}
+
+		/// <summary>Runs the operation as its menu entry does, answering its dialogs in order.</summary>
+		private static void Dialogs(Operation op, ItemsPane source, params Action<Form>[] answers)
+		{
+			using (Answers a = new Answers(answers))
+			{
+				Run(op, source);
+				Assert.Null(a.Failure);
+				Assert.Equal(0, a.Unexpected);
+			}
+		}
+
+		/// <summary>The toolbar box lists the manager's filters and shows the list's own filter.</summary>
+		private static void InBox(ItemsPane pane, int filters)
+		{
+			Assert.Equal(filters, pane.getFilterChooser().Items.Count);
+			Assert.Same(pane.getFilter(), pane.getFilterChooser().getSelectedFilter());
+		}
+
+		private static void Pick(ListBox list, string text)
+		{
+			list.ClearSelected();
+			for (int i = 0; i < list.Items.Count; i++)
+				if (list.Items[i].ToString() == text)
+					list.SelectedIndex = i;
+			Assert.NotEqual(-1, list.SelectedIndex);
+		}
+	}
+}
