@@ -54,6 +54,29 @@ namespace tests.filters
 			}
 		}
 
+		/// <summary>A query's condition edited in the Queries dialog (Edit, Modify, OK) and picked
+		/// there filters the list by the new condition.</summary>
+		[Fact]
+		public void EditedQueryFiltersTheListByItsNewCondition()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				w.SynopsisQuery("b");
+				Dialogs(new EditQueriesOp(), crs,
+					f => { ClientSession.Find<List>(f).selectRow(0); Answers.Click(f, "m_edit"); Answers.Ok(f); },
+					f =>
+					{
+						QueryTree tree = ClientSession.Find<QueryTree>(f);
+						tree.SelectedNode = tree.Nodes[0].Nodes[0];
+						Answers.Named(f, "m_valueText").Text = "a";
+						Answers.Click(f, "m_modify");
+						Answers.Ok(f);
+					});
+				Assert.Equal("a,", w.Syn(crs.getAllItems()));
+			}
+		}
+
 		/// <summary>Runs the operation as its menu entry does, answering its dialogs in order.</summary>
 		private static void Dialogs(Operation op, ItemsPane source, params Action<Form>[] answers)
 		{

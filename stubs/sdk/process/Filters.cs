@@ -401,9 +401,7 @@ namespace com.tormelin
 		internal Query(Server server, Record record) : base(server, record)
 		{
 			m_queryType = server.getTypes().find(record.str("Type")) as ViewMember.Type;
-			m_name = record.str("Name");
-			m_public = record.flag("Public");
-			m_node = QueryNode.decode(m_queryType, record.str("Node"));
+			load();
 		}
 
 		/// <summary>A new query of an item type (stored by update()).</summary>
@@ -414,6 +412,13 @@ namespace com.tormelin
 			m_name = name;
 			m_node = node ?? new QueryNode(QueryNode.Operator.AND);
 			m_dirty = true;
+		}
+
+		private void load()
+		{
+			m_name = m_record.str("Name");
+			m_public = m_record.flag("Public");
+			m_node = QueryNode.decode(m_queryType, m_record.str("Node"));
 		}
 
 		internal override string typeName()
@@ -512,6 +517,11 @@ namespace com.tormelin
 					m_server.adopt(r, this);
 				}
 				m_dirty = false;
+				// The connection's object for this query (what getQueries and Filter.getQuery give)
+				// reads the saved conditions, unless it holds unsaved edits of its own.
+				Query shared = (Query) m_server.wrap(r);
+				if (shared != this && !shared.m_dirty)
+					shared.load();
 				m_server.changed("Query", "modified", 0);
 			}
 		}
@@ -571,7 +581,8 @@ namespace com.tormelin
 
 		public virtual Operator getOperator() { return m_operator; }
 		public virtual void setOperator(Operator op) { m_operator = op; }
-		public virtual QueryPart[] getQueryParts() { return (QueryPart[]) m_parts.Clone(); }
+		/// <summary>The node's own array: the query editor replaces a condition by writing into it.</summary>
+		public virtual QueryPart[] getQueryParts() { return m_parts; }
 		public virtual void setQueryParts(QueryPart[] parts) { m_parts = parts == null ? new QueryPart[0] : (QueryPart[]) parts.Clone(); }
 		public virtual QueryNode[] getQueryNodes() { return (QueryNode[]) m_nodes.Clone(); }
 		public virtual void setQueryNodes(QueryNode[] nodes) { m_nodes = nodes == null ? new QueryNode[0] : (QueryNode[]) nodes.Clone(); }
