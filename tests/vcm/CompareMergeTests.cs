@@ -315,5 +315,41 @@ namespace tests.vcm
 				Assert.False(client.Main.getActiveView() is MergePreview);
 			}
 		}
+
+		/// <summary>The list's item of that name, or null.</summary>
+		private static Item shown(ItemsPane list, string name)
+		{
+			IViewMembers items = list.getAllItems();
+			for (int i = 0; i < items.size(); i++)
+				if (items.getAt(i).getDisplayName() == name)
+					return (Item) items.getAt(i);
+			return null;
+		}
+
+		/// <summary>A file added only in the child shows in the promote session's file list with
+		/// its difference, takes a merge action there, and the commit adds it to the parent.</summary>
+		[Fact]
+		public void AFileOnlyInTheChildShowsInTheSessionAndIsCommitted()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt");
+				File added = (File) type(views[1], "File").createItem(views[1].getRootFolder());
+				added.setName("b.txt");
+				checkin(views[1], added, "new\n");
+				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
+				ItemsPane files = select(client, fileIn(views[0]));
+				Item b = shown(files, "b.txt");
+				Assert.NotNull(b);
+				Assert.Equal("Added in source", session.getDifferencesForMergedItem(b).getDifferenceType().ToString());
+				files.setSelectedItems(new ViewMemberList(b));
+				Assert.True(new VCMItemMergeActionOp(MergeAction.IGNORE, session).isEnabled(files, client.Errors));
+
+				run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
+				Assert.Equal(added.getMD5(), ((File) item(views[0], "File", "b.txt")).getMD5());
+			}
+		}
+
 	}
 }

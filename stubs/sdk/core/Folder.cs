@@ -266,7 +266,7 @@ namespace com.tormelin
 			if (m_record != null)
 			{
 				View view = getView();
-				foreach (Record m in repo().find(KIND, "Parent", getID()))
+				foreach (Record m in view.children(this))
 					if (Schema.isA(repo(), m.type, "Folder") && view.isVisible(m) && Security.allowed(m_server, m, Permission.GENERIC_SEE_OBJECT))
 						list.Add(view.wrapMember(m));
 			}
@@ -285,7 +285,7 @@ namespace com.tormelin
 			events.ServerCommandEvent e = m_server.startCommand("GetItems", type);
 			View view = getView();
 			string name = type.getName();
-			foreach (Record m in repo().find(KIND, "Parent", getID()))
+			foreach (Record m in view.children(this))
 				if (Schema.isA(repo(), m.type, name) && view.isVisible(m) && Security.allowed(m_server, m, Permission.GENERIC_SEE_OBJECT))
 					result.add(view.wrapMember(m));
 			markItemsRead(type, 0);

@@ -449,7 +449,7 @@ namespace com.tormelin
 		}
 
 		/// <summary>True when a member record belongs to what this view shows now.</summary>
-		internal bool isVisible(Record member)
+		internal virtual bool isVisible(Record member)
 		{
 			if (member.num("View") != getID())
 				return false;
@@ -462,6 +462,13 @@ namespace com.tormelin
 			if (c.isTimeBased() && member.flag("Deleted") && member.time("DeletedTime") <= c.m_time)
 				return false;
 			return true;
+		}
+
+		/// <summary>The member records that may be a folder's children in this view (isVisible
+		/// decides which are).</summary>
+		internal virtual ArrayList children(Folder folder)
+		{
+			return repo().find(ViewMember.KIND, "Parent", folder.getID());
 		}
 
 		private bool parentsVisible(Record member)

@@ -210,9 +210,41 @@ namespace com.tormelin.viewcomparemerge
 			return m_session.getDescription();
 		}
 
+		/// <summary>Read-only with its session (committed, or opened read-only): the merge actions
+		/// of a writable session's differences are taken in the preview.</summary>
 		public override bool isReadOnly()
 		{
-			return true;
+			return m_session.isReadOnly();
+		}
+
+		/// <summary>Besides the target view's members, the preview shows the items a difference
+		/// has only on the source side (added in the source, or deleted in the target): the merge
+		/// may carry them over.</summary>
+		internal override bool isVisible(Record member)
+		{
+			return base.isVisible(member) || sourceOnly().Contains(member);
+		}
+
+		/// <summary>A source-only item is a child of the folder matching its source folder.</summary>
+		internal override ArrayList children(Folder folder)
+		{
+			ArrayList list = base.children(folder);
+			foreach (Record m in sourceOnly())
+			{
+				Folder parent = ((Item) m_server.wrap(m)).getParentFolder();
+				if (parent != null && parent.getRootObjectID() == folder.getRootObjectID() && !list.Contains(m))
+					list.Add(m);
+			}
+			return list;
+		}
+
+		private ArrayList sourceOnly()
+		{
+			ArrayList list = new ArrayList();
+			foreach (ItemDifference d in m_session.getDifferences())
+				if (d.m_target == null && d.m_source != null)
+					list.Add(d.m_source.m_record);
+			return list;
 		}
 	}
 
