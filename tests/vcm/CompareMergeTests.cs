@@ -351,5 +351,27 @@ namespace tests.vcm
 			}
 		}
 
+		/// <summary>With no merge tool set, Merge Content runs the built-in merge on a file changed
+		/// on both sides in different lines; its result, as the user kept it, is what the commit
+		/// checks in.</summary>
+		[Fact]
+		public void MergeContentWithTheBuiltInMergeCommitsItsResult()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt");
+				checkin(views[0], fileIn(views[0]), "1\n2\n3\n");
+				checkin(views[1], fileIn(views[1]), "X\n2\n3\n");
+				checkin(views[0], fileIn(views[0]), "1\n2\nY\n");
+				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				ItemsPane files = select(client, fileIn(views[0]));
+				// No conflicts told, the result shown, kept.
+				run(new VCMItemMergeFileContent(), files, new ErrorHandlerImpl(client.Main), Answers.Ok, Answers.Ok, f => Answers.Choose(f, ErrorHandlerOption.YES));
+				run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
+				com.tormelin.util.MD5 merged = new com.tormelin.util.MD5();
+				merged.computeBufferMD5((sbyte[]) (Array) System.Text.Encoding.ASCII.GetBytes("X\n2\nY\n"));
+				Assert.Equal(merged, fileIn(views[0]).getMD5());
+			}
+		}
 	}
 }

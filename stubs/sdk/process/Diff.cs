@@ -242,7 +242,7 @@ namespace com.tormelin.diff
 					return new System.Text.UTF8Encoding(false);
 				try
 				{
-					return System.Text.Encoding.GetEncoding(m_encoding.getPlatformName());
+					return m_encoding.toSystem();
 				}
 				catch (System.ArgumentException)
 				{
