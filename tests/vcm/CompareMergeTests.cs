@@ -233,7 +233,7 @@ namespace tests.vcm
 				open.setShortcutFile(new java.io.File(path));
 				Tools.Run(open, client.Main, client.Errors);
 				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
-				Assert.Equal(MergeAction.IGNORE, session.getDifferences()[0].getAction());
+				Assert.Equal(MergeAction.IGNORE, session.getDifferencesForTargetItem(fileIn(views[0])).getAction());
 				Assert.Equal(VCMSessionData.MERGE, DialogUtils.getViewPerspective(client.Main));
 			}
 		}
