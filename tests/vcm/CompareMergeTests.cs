@@ -149,9 +149,13 @@ namespace tests.vcm
 				Assert.Equal(VCMSessionData.COMPARE, DialogUtils.getViewPerspective(files));
 				Assert.Equal("a.txt", files.getSelectedItems().getAt(0).getDisplayName());
 				Assert.Equal(2, fileIn(views[0]).getRevisionNumber());
+				// Its merge status shows unresolved (the strip's 1st icon), then resolved (2nd).
+				Property status = files.getFilter().getGroupings()[0].getProperty();
+				Assert.Equal(0, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(files.getSelectedItems().getAt(0), status).getIndex());
 
 				run(new VCMItemMergeActionOp(MergeAction.OVERWRITE, session), files, client.Errors);
 				Assert.True(new VCMSessionCommitChangesOp().isEnabled(files, client.Errors));
+				Assert.Equal(1, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(files.getSelectedItems().getAt(0), status).getIndex());
 			}
 		}
 
@@ -348,6 +352,25 @@ namespace tests.vcm
 
 				run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
 				Assert.Equal(added.getMD5(), ((File) item(views[0], "File", "b.txt")).getMD5());
+			}
+		}
+
+		/// <summary>The session's lists show the merge filter, grouped by merge status: a file
+		/// changed in the child shows the changed status, an unchanged one the unchanged status.</summary>
+		[Fact]
+		public void TheSessionListShowsEachItemsMergeStatus()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt", "b.txt");
+				checkin(views[1], fileIn(views[1]), "two\n");
+				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				ItemsPane files = select(client, fileIn(views[0]));
+				Property status = files.getFilter().getGroupings()[0].getProperty();
+				Assert.Equal("VCMMergeStatus", status.getName());
+				// The strip's 5th and 3rd icons: changed, unchanged.
+				Assert.Equal(4, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(shown(files, "a.txt"), status).getIndex());
+				Assert.Equal(2, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(shown(files, "b.txt"), status).getIndex());
 			}
 		}
 

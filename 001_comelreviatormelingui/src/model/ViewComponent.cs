@@ -228,6 +228,9 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				m_initialized.setElementAt(java.lang.Boolean.TRUE, index);
 				pane.setType(m_view, (com.tormelin.Type) m_types.elementAt(index));
+				// A session's lists show the merge filter: each item's merge status, grouped by it.
+				if (m_view is com.tormelin.viewcomparemerge.MergePreview)
+					pane.getItemsManagerContext().setFilter(SDKTypeUtils.createDefaultFilter((com.tormelin.Type) m_types.elementAt(index), true));
 			}
 			com.tormelin.Folder folder = m_folderTree.getSelectedFolder();
 			if (folder != null)

@@ -62,6 +62,9 @@ namespace com.tormelin.store
 			properties[ProcessSchema.PROCESS_ITEM] = (Create) delegate(Server s, Record r) { return new ChangePackage.Type.ProcessItemProperty(s, r); };
 			properties[ProcessSchema.STREAM_STATE] = (Create) delegate(Server s, Record r) { return ProcessSchema.streamStateProperty(s, r); };
 			properties[ProcessSchema.TARGET_RELEASES] = (Create) delegate(Server s, Record r) { return ProcessSchema.targetReleasesProperty(s, r); };
+			properties[ProcessSchema.VCM_MERGE_STATUS] = (Create) delegate(Server s, Record r) { return new viewcomparemerge.MergeStatusProperty(s, r); };
+			properties[ProcessSchema.VCM_MERGE_ACTION] = (Create) delegate(Server s, Record r) { return new viewcomparemerge.MergeActionProperty(s, r); };
+			properties[ProcessSchema.VCM_ACTION_OVERRIDDEN] = (Create) delegate(Server s, Record r) { return new viewcomparemerge.IsActionOverriddenProperty(s, r); };
 			Repository.Opened += ProcessSchema.define;
 		}
 	}
@@ -73,6 +76,9 @@ namespace com.tormelin.store
 		public const string PROCESS_ITEM = "ProcessItem";
 		public const string STREAM_STATE = "StreamState";
 		public const string TARGET_RELEASES = "TargetReleases";
+		public const string VCM_MERGE_STATUS = "VCMMergeStatus";
+		public const string VCM_MERGE_ACTION = "VCMMergeAction";
+		public const string VCM_ACTION_OVERRIDDEN = "VCMIsActionOverridden";
 
 		internal static Property streamStateProperty(Server s, Record r)
 		{
@@ -303,6 +309,13 @@ namespace com.tormelin.store
 			ps.set("PrimaryDescriptor", "Name");
 			Schema.defineProperty(repo, "PromotionState", "Name", "Name", Schema.TEXT, "Required", true, "MaxLength", 254, "PrimaryDescriptor", true);
 			Schema.defineProperty(repo, "PromotionState", "Description", "Description", Schema.TEXT, "MaxLength", 2000);
+
+			// What a merge preview's items tell of their difference (see Item.computed).
+			enums(repo, Schema.defineProperty(repo, "Item", "VCMMergeStatus", "Merge Status", VCM_MERGE_STATUS, "Calculated", "server", "UserModifiable", false), 0, "Excluded", 1, "Unchanged", 2, "Resolved", 3, "Unresolved", 4, "Changed");
+			Record action = Schema.defineProperty(repo, "Item", "VCMMergeAction", "Merge Action", VCM_MERGE_ACTION, "Calculated", "server", "UserModifiable", false);
+			foreach (viewcomparemerge.MergeAction a in viewcomparemerge.MergeAction.getAllActions())
+				Schema.defineEnum(repo, action, a.getID(), a.getName());
+			enums(repo, Schema.defineProperty(repo, "Item", "VCMIsActionOverridden", "Action Overridden", VCM_ACTION_OVERRIDDEN, "Calculated", "server", "UserModifiable", false), 0, "No", 1, "Yes");
 		}
 
 		/// <summary>Stages the schema's default values of a new item's type (those not set yet).</summary>

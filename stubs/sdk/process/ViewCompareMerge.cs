@@ -1,5 +1,6 @@
 // Stand-in for the server SDK: com.tormelin.viewcomparemerge (Session + State, ItemDifference,
-// DifferenceType, MergeAction, MergeType, MergePreview, Options, Scope and the VCM properties),
+// DifferenceType, MergeAction, MergeType, MergePreview, Options, Scope and the VCM properties,
+// answered by the items got through a preview),
 // the scopes com.tormelin.AnyScope, ItemTypeScope, ItemListScope, FolderScope, RevisionLabelScope
 // and ProcessItemScope, com.tormelin.ProcessItem and FileMergeAdapter. A session compares the items
 // of a source and a target view (matched by their root object), decides per item what a merge
@@ -117,11 +118,25 @@ namespace com.tormelin.viewcomparemerge
 		}
 	}
 
-	/// <summary>The properties a merge preview's items carry about their difference.</summary>
+	/// <summary>The properties a merge preview's items carry about their difference (answered by
+	/// the item, not stored).</summary>
 	public partial class ViewCompareMergeProperty : EnumeratedProperty
 	{
 		internal ViewCompareMergeProperty(Server server, Record record) : base(server, record)
 		{
+		}
+	}
+
+	/// <summary>VCMMergeStatus: the code of the item's merge status, as an Integer.</summary>
+	internal sealed class MergeStatusProperty : ViewCompareMergeProperty
+	{
+		internal MergeStatusProperty(Server server, Record record) : base(server, record)
+		{
+		}
+
+		internal override object toValue(TypedResource owner, object raw)
+		{
+			return raw == null ? null : new java.lang.Integer((int) raw);
 		}
 	}
 
@@ -351,6 +366,22 @@ namespace com.tormelin.viewcomparemerge
 		public virtual bool isUnresolved()
 		{
 			return !m_resolved;
+		}
+
+		internal bool isActionOverridden()
+		{
+			return m_action != defaultAction();
+		}
+
+		/// <summary>The merge status code (VCMMergeStatus): 1 unchanged, 3 unresolved, 2 resolved
+		/// (a change on both sides, or an action the user chose), 4 changed.</summary>
+		internal int getMergeStatus()
+		{
+			if (!m_type.isDifference())
+				return 1;
+			if (isUnresolved())
+				return 3;
+			return m_type == DifferenceType.CHANGED_IN_BOTH || isActionOverridden() ? 2 : 4;
 		}
 
 		public virtual bool isUnresolvedFileMerge()
@@ -1002,6 +1033,25 @@ namespace com.tormelin.viewcomparemerge
 namespace com.tormelin
 {
 	using com.tormelin.viewcomparemerge;
+
+	public partial class Item
+	{
+		/// <summary>Got through a merge preview, an item answers the VCM properties from its
+		/// difference (merge status 0, excluded, when it has none); elsewhere they have no value.</summary>
+		internal override object computed(string name, out bool found)
+		{
+			if (name != "VCMMergeStatus" && name != "VCMMergeAction" && name != "VCMIsActionOverridden")
+				return base.computed(name, out found);
+			found = true;
+			MergePreview preview = getView() as MergePreview;
+			ItemDifference d = preview == null ? null : preview.getSession().getDifferencesForMergedItem(this);
+			if (name == "VCMMergeStatus")
+				return preview == null ? null : (object) (d == null ? 0 : d.getMergeStatus());
+			if (d == null)
+				return null;
+			return name == "VCMMergeAction" ? d.m_action.getID() : d.isActionOverridden() ? 1 : 0;
+		}
+	}
 
 	public partial class ChangePackage
 	{
