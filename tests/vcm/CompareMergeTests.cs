@@ -216,7 +216,7 @@ namespace tests.vcm
 		}
 
 		/// <summary>An exported session (.vcmx, not a shortcut) opens again in a session window
-		/// with the actions chosen.</summary>
+		/// with the actions chosen, resolved or not as they were.</summary>
 		[Fact]
 		public void AnExportedSessionOpensAgainInASessionWindow()
 		{
@@ -226,7 +226,7 @@ namespace tests.vcm
 				checkin(views[1], fileIn(views[1]), "two\n");
 				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 				ItemsPane files = select(client, fileIn(views[0]));
-				run(new VCMItemMergeActionOp(MergeAction.IGNORE, ((MergePreview) client.Main.getActiveView()).getSession()), files, client.Errors);
+				run(new VCMItemMergeActionOp(MergeAction.NEEDS_REVIEW, ((MergePreview) client.Main.getActiveView()).getSession()), files, client.Errors);
 				string path = Path.Combine(client.Root, "promote.vcmx");
 				using (Tools.Answer(Tools.File(path)))
 					Tools.Run(new VCMSessionSaveAsOp(true), files, client.Errors);
@@ -237,7 +237,9 @@ namespace tests.vcm
 				open.setShortcutFile(new java.io.File(path));
 				Tools.Run(open, client.Main, client.Errors);
 				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
-				Assert.Equal(MergeAction.IGNORE, session.getDifferencesForTargetItem(fileIn(views[0])).getAction());
+				ItemDifference restored = session.getDifferencesForTargetItem(fileIn(views[0]));
+				Assert.Equal(MergeAction.NEEDS_REVIEW, restored.getAction());
+				Assert.True(restored.isUnresolved());
 				Assert.Equal(VCMSessionData.MERGE, DialogUtils.getViewPerspective(client.Main));
 			}
 		}

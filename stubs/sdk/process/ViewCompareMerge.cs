@@ -628,7 +628,12 @@ namespace com.tormelin.viewcomparemerge
 					{
 						object a = m_savedActions[(d.m_source ?? d.m_target).getRootObjectID()];
 						if (a != null && MergeAction.fromID((int) a) != null)
+						{
+							// A restored choice is resolved as a new one is; a merge's content and
+							// values are not saved, so it is to be merged again.
 							d.m_action = MergeAction.fromID((int) a);
+							d.m_resolved = d.m_action != MergeAction.NEEDS_REVIEW && d.m_action != MergeAction.MERGE;
+						}
 					}
 			}
 			return m_differences;
