@@ -21,16 +21,6 @@ namespace tests.vcm
 	[Collection("tormelin-server-home")]
 	public class CompareMergeTests
 	{
-		private static void run(Operation op, object source, ErrorHandler handler, params Action<Form>[] answers)
-		{
-			using (Answers dialogs = new Answers(answers))
-			{
-				op.performAction(source, handler, new DefaultOperationLoggingContext());
-				Assert.Null(dialogs.Failure);
-				Assert.Equal(0, dialogs.Unexpected);
-			}
-		}
-
 		/// <summary>The project's view with the files (content "one") and a change request, and a
 		/// branching child view of it sharing them, showing in the client's window.</summary>
 		private static View[] parentAndChild(ClientSession client, params string[] names)
@@ -113,13 +103,13 @@ namespace tests.vcm
 			{
 				View[] views = parentAndChild(client, "a.txt");
 				checkin(views[1], fileIn(views[1]), "two\n");
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 				MergePreview preview = (MergePreview) client.Main.getActiveView();
 				Assert.Equal(views[0].getID(), preview.getSession().getTargetView().getID());
 				Assert.Equal(VCMSessionData.MERGE, DialogUtils.getViewPerspective(list(client)));
 				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.DIFFERENCE) >= 0);
 
-				run(new VCMSessionCommitOp(), list(client), client.Errors, Answers.Ok);
+				Answers.Run(new VCMSessionCommitOp(), list(client), client.Errors, Answers.Ok);
 				Assert.True(preview.getSession().isCommitted());
 				Assert.Equal(fileIn(views[1]).getMD5(), fileIn(views[0]).getMD5());
 				Assert.Equal(2, fileIn(views[0]).getRevisionNumber());
@@ -138,14 +128,14 @@ namespace tests.vcm
 				checkin(views[1], fileIn(views[1]), "two\n");
 				checkin(views[1], (File) item(views[1], "File", "b.txt"), "two\n");
 				checkin(views[0], fileIn(views[0]), "three\n");
-				run(new ViewCompareMergeItemOp(), select(client, fileIn(views[1])), client.Errors, promote);
+				Answers.Run(new ViewCompareMergeItemOp(), select(client, fileIn(views[1])), client.Errors, promote);
 				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
 				Assert.Single(session.getDifferences());
 
 				ItemsPane files = select(client, fileIn(views[0]));
 				files.setSelectedItems(new ViewMemberList());
 				Assert.False(new VCMSessionCommitChangesOp().isEnabled(files, client.Errors));
-				run(new VCMSessionCommitChangesOp(), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.YES));
+				Answers.Run(new VCMSessionCommitChangesOp(), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.YES));
 				Assert.Equal(VCMSessionData.COMPARE, DialogUtils.getViewPerspective(files));
 				Assert.Equal("a.txt", files.getSelectedItems().getAt(0).getDisplayName());
 				Assert.Equal(2, fileIn(views[0]).getRevisionNumber());
@@ -153,7 +143,7 @@ namespace tests.vcm
 				Property status = files.getFilter().getGroupings()[0].getProperty();
 				Assert.Equal(0, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(files.getSelectedItems().getAt(0), status).getIndex());
 
-				run(new VCMItemMergeActionOp(MergeAction.OVERWRITE, session), files, client.Errors);
+				Answers.Run(new VCMItemMergeActionOp(MergeAction.OVERWRITE, session), files, client.Errors);
 				Assert.True(new VCMSessionCommitChangesOp().isEnabled(files, client.Errors));
 				Assert.Equal(1, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(files.getSelectedItems().getAt(0), status).getIndex());
 			}
@@ -169,16 +159,16 @@ namespace tests.vcm
 			{
 				View[] views = parentAndChild(client, "a.txt");
 				checkin(views[1], fileIn(views[1]), "two\n");
-				run(new ViewCompareMergeItemOp(), client.Main.getActiveViewComponent().getFolderTree(), client.Errors, promote);
+				Answers.Run(new ViewCompareMergeItemOp(), client.Main.getActiveViewComponent().getFolderTree(), client.Errors, promote);
 				Assert.Single(((MergePreview) client.Main.getActiveView()).getSession().getDifferences());
 				ItemsPane files = select(client, fileIn(views[0]));
 				Assert.Equal(-1, DefaultMenus.getMenuIndex(DefaultMenus.FOLDER));
-				run(new ViewPerspectiveOp(VCMSessionData.TEST), files, client.Errors);
+				Answers.Run(new ViewPerspectiveOp(VCMSessionData.TEST), files, client.Errors);
 				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.FOLDER) >= 0);
 				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.ITEM) >= 0);
 				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.SESSION) >= 0);
 				Assert.True(new VCMSessionWorkingFolderOp().isEnabled(files, client.Errors));
-				run(new ViewPerspectiveOp(VCMSessionData.MERGE), files, client.Errors);
+				Answers.Run(new ViewPerspectiveOp(VCMSessionData.MERGE), files, client.Errors);
 				Assert.Equal(-1, DefaultMenus.getMenuIndex(DefaultMenus.FOLDER));
 				Assert.True(DefaultMenus.getMenuIndex(DefaultMenus.DIFFERENCE) >= 0);
 			}
@@ -200,17 +190,17 @@ namespace tests.vcm
 					cr.setValue(synopsis, view.getName());
 					cr.update();
 				}
-				run(new ViewCompareMergeItemOp(), select(client, item(views[1], "ChangeRequest", null)), client.Errors, promote);
+				Answers.Run(new ViewCompareMergeItemOp(), select(client, item(views[1], "ChangeRequest", null)), client.Errors, promote);
 				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
 				Assert.False(session.canCommit());
 				ItemsPane crs = select(client, item(views[0], "ChangeRequest", null));
-				run(new VCMItemPropertiesOp(session), crs, client.Errors, f =>
+				Answers.Run(new VCMItemPropertiesOp(session), crs, client.Errors, f =>
 				{
 					Assert.Equal(new object[] { "Child", "Demo" }, new System.Collections.ArrayList(((ComboBox) Answers.Named(f, "Synopsis")).Items).ToArray());
 					Answers.Ok(f);
 				});
 				Assert.True(session.canCommit());
-				run(new VCMSessionCommitOp(), crs, client.Errors, Answers.Ok);
+				Answers.Run(new VCMSessionCommitOp(), crs, client.Errors, Answers.Ok);
 				Assert.Equal("Child", item(views[0], "ChangeRequest", null).getValue(synopsis));
 			}
 		}
@@ -224,13 +214,13 @@ namespace tests.vcm
 			{
 				View[] views = parentAndChild(client, "a.txt");
 				checkin(views[1], fileIn(views[1]), "two\n");
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 				ItemsPane files = select(client, fileIn(views[0]));
-				run(new VCMItemMergeActionOp(MergeAction.NEEDS_REVIEW, ((MergePreview) client.Main.getActiveView()).getSession()), files, client.Errors);
+				Answers.Run(new VCMItemMergeActionOp(MergeAction.NEEDS_REVIEW, ((MergePreview) client.Main.getActiveView()).getSession()), files, client.Errors);
 				string path = Path.Combine(client.Root, "promote.vcmx");
 				using (Tools.Answer(Tools.File(path)))
 					Tools.Run(new VCMSessionSaveAsOp(true), files, client.Errors);
-				run(new VCMSessionCloseOp(false), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.NO));
+				Answers.Run(new VCMSessionCloseOp(false), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.NO));
 				Assert.False(client.Main.getActiveView() is MergePreview);
 
 				ProjectOpenShortcutOp open = new ProjectOpenShortcutOp();
@@ -253,7 +243,7 @@ namespace tests.vcm
 			{
 				View[] views = parentAndChild(client, "a.txt", "b.txt");
 				checkin(views[1], fileIn(views[1]), "two\n");
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 				string path = Path.Combine(client.Root, "report.txt");
 				using (Tools.Answer(Tools.File(path)))
 					Tools.Run(new VCMSessionReportOp(true, true), select(client, fileIn(views[0])), client.Errors);
@@ -283,10 +273,10 @@ namespace tests.vcm
 				options.setOption("File Component::Merge Options", script + " $branchtip $usertip $resultfile");
 				try
 				{
-					run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+					Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 					ItemsPane files = select(client, fileIn(views[0]));
-					run(new VCMItemMergeFileContent(), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.YES));
-					run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
+					Answers.Run(new VCMItemMergeFileContent(), files, new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.YES));
+					Answers.Run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
 				}
 				finally
 				{
@@ -307,7 +297,7 @@ namespace tests.vcm
 			{
 				parentAndChild(client, "a.txt");
 				bool refused = false;
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, f =>
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, f =>
 				{
 					((RadioButton) Answers.Named(f, "Promote")).Checked = true;
 					Answers.Click(f, "m_next");
@@ -343,7 +333,7 @@ namespace tests.vcm
 				File added = (File) type(views[1], "File").createItem(views[1].getRootFolder());
 				added.setName("b.txt");
 				checkin(views[1], added, "new\n");
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
 				ItemsPane files = select(client, fileIn(views[0]));
 				Item b = shown(files, "b.txt");
@@ -352,7 +342,7 @@ namespace tests.vcm
 				files.setSelectedItems(new ViewMemberList(b));
 				Assert.True(new VCMItemMergeActionOp(MergeAction.IGNORE, session).isEnabled(files, client.Errors));
 
-				run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
+				Answers.Run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
 				Assert.Equal(added.getMD5(), ((File) item(views[0], "File", "b.txt")).getMD5());
 			}
 		}
@@ -366,7 +356,7 @@ namespace tests.vcm
 			{
 				View[] views = parentAndChild(client, "a.txt", "b.txt");
 				checkin(views[1], fileIn(views[1]), "two\n");
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 				ItemsPane files = select(client, fileIn(views[0]));
 				Property status = files.getFilter().getGroupings()[0].getProperty();
 				Assert.Equal("VCMMergeStatus", status.getName());
@@ -388,11 +378,11 @@ namespace tests.vcm
 				checkin(views[0], fileIn(views[0]), "1\n2\n3\n");
 				checkin(views[1], fileIn(views[1]), "X\n2\n3\n");
 				checkin(views[0], fileIn(views[0]), "1\n2\nY\n");
-				run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
 				ItemsPane files = select(client, fileIn(views[0]));
 				// No conflicts told, the result shown, kept.
-				run(new VCMItemMergeFileContent(), files, new ErrorHandlerImpl(client.Main), Answers.Ok, Answers.Ok, f => Answers.Choose(f, ErrorHandlerOption.YES));
-				run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
+				Answers.Run(new VCMItemMergeFileContent(), files, new ErrorHandlerImpl(client.Main), Answers.Ok, Answers.Ok, f => Answers.Choose(f, ErrorHandlerOption.YES));
+				Answers.Run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
 				com.tormelin.util.MD5 merged = new com.tormelin.util.MD5();
 				merged.computeBufferMD5((sbyte[]) (Array) System.Text.Encoding.ASCII.GetBytes("X\n2\nY\n"));
 				Assert.Equal(merged, fileIn(views[0]).getMD5());

@@ -62,6 +62,18 @@ namespace tests.views
 			m_timer.Dispose();
 		}
 
+		/// <summary>Runs the operation from the source as its menu does, its dialogs answered in
+		/// order; fails on an answer that throws or a dialog left unanswered.</summary>
+		public static void Run(com.elrevia.tormelin.gui.model.action.Operation op, object source, ErrorHandler handler, params Action<Form>[] answers)
+		{
+			using (Answers dialogs = new Answers(answers))
+			{
+				op.performAction(source, handler, new com.elrevia.tormelin.gui.model.action.DefaultOperationLoggingContext());
+				Xunit.Assert.Null(dialogs.Failure);
+				Xunit.Assert.Equal(0, dialogs.Unexpected);
+			}
+		}
+
 		/// <summary>The control of that name inside the control, depth first.</summary>
 		public static Control Named(Control control, string name)
 		{

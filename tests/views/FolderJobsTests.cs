@@ -16,16 +16,6 @@ namespace tests.views
 	[Collection("tormelin-server-home")]
 	public class FolderJobsTests
 	{
-		private static void run(Operation op, FolderTree tree, ErrorHandler handler, params Action<Form>[] answers)
-		{
-			using (Answers dialogs = new Answers(answers))
-			{
-				op.performAction(tree, handler, new DefaultOperationLoggingContext());
-				Assert.Null(dialogs.Failure);
-				Assert.Equal(0, dialogs.Unexpected);
-			}
-		}
-
 		private static string[] names(Folder[] folders)
 		{
 			return Array.ConvertAll(folders, f => f.getName());
@@ -37,7 +27,7 @@ namespace tests.views
 			using (ClientSession client = new ClientSession())
 			{
 				FolderTree tree = client.OpenNewProject().getFolderTree();
-				run(new FolderNewOp(), tree, client.Errors, f =>
+				Answers.Run(new FolderNewOp(), tree, client.Errors, f =>
 				{
 					WizardDialog wizard = (WizardDialog) f;
 					for (int page = 0; wizard.getNextButton().Enabled && page < 4; page++)
@@ -65,7 +55,7 @@ namespace tests.views
 				Folder b = Answers.NewFolder(Answers.NewFolder(client.Main.getActiveView().getRootFolder(), "A"), "B");
 				Assert.False(Directory.Exists(b.getPath()));
 				window.fullRefresh();
-				run(new FolderWorkingFoldersOp(), window.getFolderTree(), client.Errors);
+				Answers.Run(new FolderWorkingFoldersOp(), window.getFolderTree(), client.Errors);
 				Assert.True(Directory.Exists(b.getPath()));
 			}
 		}
@@ -96,7 +86,7 @@ namespace tests.views
 				System.IO.File.WriteAllText(Path.Combine(Directory.CreateDirectory(a.getPath()).FullName, "f.txt"), "x");
 				window.fullRefresh();
 				window.getFolderTree().setSelectedFolder(a);
-				run(new ItemDeleteOp(true), window.getFolderTree(), new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.YES));
+				Answers.Run(new ItemDeleteOp(true), window.getFolderTree(), new ErrorHandlerImpl(client.Main), f => Answers.Choose(f, ErrorHandlerOption.YES));
 				Assert.False(Directory.Exists(a.getPath()));
 				Assert.Equal(new string[] { "A" }, names(root.getSubFolders()));
 			}
@@ -110,13 +100,13 @@ namespace tests.views
 				FolderTree tree = client.OpenNewProject().getFolderTree();
 				Folder root = client.Main.getActiveView().getRootFolder();
 				Directory.CreateDirectory(Path.Combine(root.getPath(), "L", "M"));
-				run(new ShowNIVFoldersOp(), tree, client.Errors);
+				Answers.Run(new ShowNIVFoldersOp(), tree, client.Errors);
 				Assert.True(tree.getShowNIVFolders());
 				TreeNode m = tree.Nodes[0].Nodes[0].Nodes[0];
 				Assert.Equal("M", m.Text);
 				Assert.True(((Folder) m.Tag).isNew());
 				tree.SelectedNode = m;
-				run(new AddNIVFoldersOp(), tree, client.Errors);
+				Answers.Run(new AddNIVFoldersOp(), tree, client.Errors);
 				View view = SDKTypedResourceUtils.getRefreshedDefaultView(ServerConnectionsModel.getDefault().logOn(client.Context).findProject("Demo"));
 				Folder l = view.getRootFolder().getSubFolders()[0];
 				Assert.Equal("L", l.getName());
@@ -135,7 +125,7 @@ namespace tests.views
 				view.createViewLabel("VL", "", null, false, false);
 				window.fullRefresh();
 				window.getFolderTree().setSelectedFolder(a);
-				run(new FolderLabelsOp(), window.getFolderTree(), client.Errors, f =>
+				Answers.Run(new FolderLabelsOp(), window.getFolderTree(), client.Errors, f =>
 				{
 					ItemLabelTree labels = (ItemLabelTree) Answers.Named(f, "m_tree");
 					labels.SelectedNode = labels.Nodes[0];
@@ -170,7 +160,7 @@ namespace tests.views
 				FolderTree tree = client.Main.getActiveViewComponent().getFolderTree();
 				tree.setSelectedFolder(a);
 				Action<Form> yes = f => Answers.Choose(f, ErrorHandlerOption.YES);
-				run(new FolderBehaviorOp(), tree, new ErrorHandlerImpl(client.Main), f =>
+				Answers.Run(new FolderBehaviorOp(), tree, new ErrorHandlerImpl(client.Main), f =>
 				{
 					((CheckBox) Answers.Named(f, "m_branchItem")).Checked = true;
 					((CheckBox) Answers.Named(f, "m_folderTree")).Checked = wholeTree;

@@ -17,16 +17,6 @@ namespace tests.views
 	[Collection("tormelin-server-home")]
 	public class ViewJobsTests
 	{
-		private static void run(Operation op, object source, ErrorHandler handler, params Action<Form>[] answers)
-		{
-			using (Answers dialogs = new Answers(answers))
-			{
-				op.performAction(source, handler, new DefaultOperationLoggingContext());
-				Assert.Null(dialogs.Failure);
-				Assert.Equal(0, dialogs.Unexpected);
-			}
-		}
-
 		[Theory]
 		[InlineData(false)]
 		[InlineData(true)]
@@ -36,7 +26,7 @@ namespace tests.views
 			{
 				client.OpenNewProject();
 				Answers.Child(client);
-				run(new ViewSelectViewOp(), client.Main, client.Errors, f =>
+				Answers.Run(new ViewSelectViewOp(), client.Main, client.Errors, f =>
 				{
 					ViewTree tree = ClientSession.Find<ViewTree>(f);
 					tree.SelectedNode = tree.Nodes[0].Nodes[0];
@@ -66,7 +56,7 @@ namespace tests.views
 				state.setLabel(view.createViewLabel("L1", "", null, false, false));
 				model.setPromotionStates(new PromotionState[] { state });
 				model.update();
-				run(new ViewSelectCfgOp(), client.Main, client.Errors, f =>
+				Answers.Run(new ViewSelectCfgOp(), client.Main, client.Errors, f =>
 				{
 					((RadioButton) Answers.Named(f, choice)).Checked = true;
 					Answers.Ok(f);
@@ -85,7 +75,7 @@ namespace tests.views
 				client.OpenNewProject();
 				string work = Path.Combine(client.Root, "branch");
 				Directory.CreateDirectory(work);
-				run(new ViewNewOp(), client.Main, client.Errors, f =>
+				Answers.Run(new ViewNewOp(), client.Main, client.Errors, f =>
 				{
 					NewViewWizard wizard = (NewViewWizard) f;
 					Answers.Named(f, "m_name").Text = "Branch";
@@ -119,7 +109,7 @@ namespace tests.views
 				if (child)
 					client.Main.setActiveView(Answers.Child(client));
 				Action<Form> confirm = f => { Answers.Named(f, "m_field").Text = "Child"; Answers.Ok(f); };
-				run(new ViewDeleteOp(), client.Main, new ErrorHandlerImpl(client.Main), child
+				Answers.Run(new ViewDeleteOp(), client.Main, new ErrorHandlerImpl(client.Main), child
 					? new Action<Form>[] { f => Answers.Choose(f, ErrorHandlerOption.YES), confirm, Answers.Ok }
 					: new Action<Form>[] { f => Answers.Choose(f, ErrorHandlerOption.YES), Answers.Ok });
 				Assert.Equal(child ? 0 : 1, client.Main.MdiChildren.Length);
@@ -134,7 +124,7 @@ namespace tests.views
 			using (ClientSession client = new ClientSession())
 			{
 				client.OpenNewProject();
-				run(new ViewPropertiesOp(), client.Main, new ErrorHandlerImpl(client.Main), f =>
+				Answers.Run(new ViewPropertiesOp(), client.Main, new ErrorHandlerImpl(client.Main), f =>
 				{
 					Answers.Named(f, "m_name").Text = "Renamed";
 					Answers.Named(f, "m_description").Text = "About";
@@ -155,7 +145,7 @@ namespace tests.views
 				client.OpenNewProject();
 				View view = client.Main.getActiveView();
 				bool locked = false;
-				run(new ViewLabelsOp(), client.Main, client.Errors, f =>
+				Answers.Run(new ViewLabelsOp(), client.Main, client.Errors, f =>
 				{
 					Answers.Click(f, "m_viewNew");
 					((TabControl) Answers.Named(f, "m_tabs")).SelectedIndex = 1;
@@ -186,7 +176,7 @@ namespace tests.views
 				client.OpenNewProject();
 				View view = client.Main.getActiveView();
 				view.createViewLabel("L1", "", null, false, false);
-				run(new ViewPromotionOp(), client.Main, client.Errors, f =>
+				Answers.Run(new ViewPromotionOp(), client.Main, client.Errors, f =>
 				{
 					Answers.Click(f, "m_addBtn");
 					Answers.Click(f, "m_addBtn");
@@ -237,7 +227,7 @@ namespace tests.views
 				table.fireStructureChanged();
 				table.selectRow(1);
 				string shown = null;
-				run(new CVItemPropertiesOp(), table, client.Errors, f => { shown = Answers.Named(f, "nameTextBox").Text; f.Close(); });
+				Answers.Run(new CVItemPropertiesOp(), table, client.Errors, f => { shown = Answers.Named(f, "nameTextBox").Text; f.Close(); });
 				Assert.Equal("a.txt", shown);
 			}
 		}
