@@ -143,6 +143,10 @@ namespace tests.vcm
 				Property status = files.getFilter().getGroupings()[0].getProperty();
 				Assert.Equal(0, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(files.getSelectedItems().getAt(0), status).getIndex());
 
+				// Merge chosen again finds the same conflicts: still unresolved.
+				Answers.Run(new VCMItemMergeActionOp(MergeAction.IGNORE, session), files, client.Errors);
+				Answers.Run(new VCMItemMergeActionOp(MergeAction.MERGE, session), files, client.Errors);
+				Assert.False(new VCMSessionCommitChangesOp().isEnabled(files, client.Errors));
 				Answers.Run(new VCMItemMergeActionOp(MergeAction.OVERWRITE, session), files, client.Errors);
 				Assert.True(new VCMSessionCommitChangesOp().isEnabled(files, client.Errors));
 				Assert.Equal(1, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(files.getSelectedItems().getAt(0), status).getIndex());
@@ -344,6 +348,14 @@ namespace tests.vcm
 
 				Answers.Run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
 				Assert.Equal(added.getMD5(), ((File) item(views[0], "File", "b.txt")).getMD5());
+
+				// The parent's copy keeps the child's history: a later change in the child is
+				// a change in the source only.
+				checkin(views[1], added, "newer\n");
+				client.Main.showView(views[1]);
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				session = ((MergePreview) client.Main.getActiveView()).getSession();
+				Assert.Equal("Changed in source", session.getDifferencesForTargetItem(item(views[0], "File", "b.txt")).getDifferenceType().ToString());
 			}
 		}
 

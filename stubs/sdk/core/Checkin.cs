@@ -289,8 +289,8 @@ namespace com.tormelin
 		}
 
 		/// <summary>The stored values for a revision's content: its key, content version (one up
-		/// on each check-in), MD5, size and the character set and EOL format asked for.</summary>
-		private Hashtable contentValues(File file, byte[] data)
+		/// on each check-in), MD5 and size.</summary>
+		internal static Hashtable storedContent(File file, byte[] data)
 		{
 			Hashtable v = new Hashtable();
 			v["Content"] = file.m_server.repo().storeContent(data);
@@ -298,6 +298,13 @@ namespace com.tormelin
 			v["MD5"] = (byte[]) (System.Array) util.MD5.ofBytes(data).getData();
 			v["FileSize"] = (long) data.Length;
 			v["Modified"] = System.DateTime.UtcNow;
+			return v;
+		}
+
+		/// <summary>The stored content values, with the character set and EOL format asked for.</summary>
+		private Hashtable contentValues(File file, byte[] data)
+		{
+			Hashtable v = storedContent(file, data);
 			if (m_options.m_charset != null)
 				v["Charset"] = m_options.m_charset.getID();
 			if (m_options.m_eol != null)

@@ -285,7 +285,8 @@ namespace com.tormelin.viewcomparemerge
 			m_sourceAncestor = sourceAncestor;
 			m_targetAncestor = targetAncestor;
 			m_type = type;
-			m_changedProperties = changedProperties;
+			// A change package's differences are compared here, as the views' are.
+			m_changedProperties = changedProperties ?? (source != null && target != null ? Session.differs(source, target) : null);
 			m_action = defaultAction();
 			m_resolved = m_action != MergeAction.NEEDS_REVIEW && m_action != MergeAction.MERGE;
 		}
@@ -355,6 +356,13 @@ namespace com.tormelin.viewcomparemerge
 			m_action = action;
 			m_resolved = action != MergeAction.NEEDS_REVIEW;
 			m_session.m_dirty = true;
+			// A file to merge that nobody merged yet is merged now; with conflicts it stays
+			// unresolved for Merge Content.
+			if (isFileMerge() && action == MergeAction.MERGE && m_mergedContent == null)
+			{
+				m_resolved = false;
+				new BuiltInMerge(this).merge();
+			}
 		}
 
 		/// <summary>A file changed on both sides, merged line by line.</summary>
@@ -448,14 +456,17 @@ namespace com.tormelin.viewcomparemerge
 			{
 				Folder parent = m_source.getParentFolder();
 				Folder folder = (parent == null ? null : ProcessItem.find(target, parent.getRootObjectID()) as Folder) ?? target.getRootFolder();
-				Item added = ((Item.Type) m_source.getType()).createItem(folder);
-				copy(m_source, added, Session.differs(m_source, added));
-				added.update();
+				Item added;
 				lock (Repository.sync)
 				{
-					// The copy stays matched with the source's item in later compares.
-					added.objectRecord().set(ViewMember.ROOT, m_source.getRootObjectID());
+					// The source's object branches into the folder with its history, so later
+					// compares find the revision both last shared.
+					Record share = m_source.shareRecord(folder);
+					share.set("BranchOnChange", true);
+					added = (Item) target.getServer().wrap(share);
+					added.branchIfNeeded();
 					added.repo().save();
+					target.getServer().changed(added.typeName(), "added", target.getID());
 				}
 				return Change.describe(Change.ChangeType.ADD, null, added);
 			}
@@ -464,22 +475,16 @@ namespace com.tormelin.viewcomparemerge
 			{
 				Folder parent = m_source.getParentFolder();
 				Folder folder = parent == null ? null : ProcessItem.find(target, parent.getRootObjectID()) as Folder;
-				if (folder != null)
-					m_target.moveTo(folder);
+				if (folder == null)
+					return null;
+				m_target.moveTo(folder);
 				return Change.describe(Change.ChangeType.MOVE, before, m_target);
 			}
 			if (m_action == MergeAction.OVERWRITE)
 				copy(m_source, m_target, m_changedProperties);
 			else if (m_source is File)
 			{
-				java.io.File merged = m_mergedContent;
-				if (merged == null)
-				{
-					BuiltInMerge adapter = new BuiltInMerge(this);
-					adapter.merge();
-					merged = adapter.getOutputFile();
-				}
-				stageContent((File) m_target, System.IO.File.ReadAllBytes(merged.getAbsolutePath()));
+				stageContent((File) m_target, System.IO.File.ReadAllBytes(m_mergedContent.getAbsolutePath()));
 			}
 			else
 				foreach (string name in m_changedProperties)
@@ -506,11 +511,8 @@ namespace com.tormelin.viewcomparemerge
 
 		private static void stageContent(File to, byte[] data)
 		{
-			to.stage("Content", to.repo().storeContent(data));
-			to.stage("MD5", (byte[]) (System.Array) util.MD5.ofBytes(data).getData());
-			to.stage("FileSize", (long) data.Length);
-			to.stage("Modified", System.DateTime.UtcNow);
-			to.stage("ContentVersion", to.isNew() ? 1 : to.intValue("ContentVersion") + 1);
+			foreach (DictionaryEntry e in CheckinManager.storedContent(to, data))
+				to.stage((string) e.Key, e.Value);
 		}
 
 		/// <summary>The built-in three-way merge of a file difference nobody merged by hand.</summary>
@@ -1407,8 +1409,9 @@ namespace com.tormelin
 			int rc = runMergeTool();
 			if (rc == 0)
 				m_difference.setMergedFileContent(m_output);
-			foreach (java.io.File f in new java.io.File[] { m_source, m_target, m_ancestor })
-				System.IO.File.Delete(f.getAbsolutePath());
+			foreach (java.io.File f in new java.io.File[] { m_source, m_target, m_ancestor, rc == 0 ? null : m_output })
+				if (f != null)
+					System.IO.File.Delete(f.getAbsolutePath());
 			return rc;
 		}
 	}
