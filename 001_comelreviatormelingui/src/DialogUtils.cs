@@ -348,7 +348,7 @@ namespace com.elrevia.tormelin.gui
       chooser.InitialDirectory = cFile.getParent();
 			chooser.FileName       = cFile.getName();
 
-			System.Windows.Forms.DialogResult result = showChooser(chooser, win);
+			System.Windows.Forms.DialogResult result = showTakingInput(delegate { return chooser.ShowDialog(win); });
 
 			if (result.Equals((object)(System.Windows.Forms.DialogResult.OK)))
 			{
@@ -379,7 +379,7 @@ namespace com.elrevia.tormelin.gui
 			String ext = ASTERISK + PERIOD + SHORTCUT_FILE_EXT;
 			chooser.Filter = (Res.formatKey(ResIDs.SHORTCUT_FILES_FILTER_DESCRIPTION,new object[]{ext})) + DialogUtils.VBAR + ext;
 
-			System.Windows.Forms.DialogResult result = showChooser(chooser, win);
+			System.Windows.Forms.DialogResult result = showTakingInput(delegate { return chooser.ShowDialog(win); });
 
 			if (result.Equals((object)(System.Windows.Forms.DialogResult.OK)))
 			{
@@ -390,17 +390,18 @@ namespace com.elrevia.tormelin.gui
 		}
 
 		/// <summary>
-		/// Shows a file chooser that the task opening it must not hold input back from: under Mono
-		/// it is a form of the client's own message loop, so it gets input as OkCancelDialog does.
+		/// Shows a dialog that the task opening it must not hold input back from: under Mono a
+		/// file chooser or wizard is a form of the client's own message loop, so it gets input as
+		/// OkCancelDialog does.
 		/// </summary>
-		private static System.Windows.Forms.DialogResult showChooser(System.Windows.Forms.CommonDialog chooser, System.Windows.Forms.Control win)
+		internal static System.Windows.Forms.DialogResult showTakingInput(System.Func<System.Windows.Forms.DialogResult> show)
 		{
 			bool disabledFiltering = MessageFilterImpl.isFiltering();
 			if (disabledFiltering)
 				MessageFilterImpl.getMessageFilter().setIsRunning(false);
 			try
 			{
-				return chooser.ShowDialog(win);
+				return show();
 			}
 			finally
 			{
@@ -713,7 +714,7 @@ namespace com.elrevia.tormelin.gui
 			foreach (char c in System.IO.Path.GetInvalidFileNameChars())
 				name = name.Replace(c, '_');
 			chooser.FileName = name + PERIOD + "txt";
-			if (!chooser.ShowDialog(win).Equals((object)(System.Windows.Forms.DialogResult.OK)))
+			if (!showTakingInput(delegate { return chooser.ShowDialog(win); }).Equals((object)(System.Windows.Forms.DialogResult.OK)))
 				return;
 			try
 			{

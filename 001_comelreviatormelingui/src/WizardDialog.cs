@@ -206,22 +206,8 @@ namespace com.elrevia.tormelin.gui
 			setButtonsEnabled();
 			if (m_owner == null)
 				this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			// As OkCancelDialog does: input held back for the task that opens the wizard would
-			// keep the wizard from being used.
-			bool disabledFiltering = MessageFilterImpl.isFiltering();
-			if (disabledFiltering)
-				MessageFilterImpl.getMessageFilter().setIsRunning(false);
-			System.Windows.Forms.DialogResult result;
-			try
-			{
-				result = this.ShowDialog(m_owner);
-			}
-			finally
-			{
-				if (disabledFiltering)
-					MessageFilterImpl.getMessageFilter().setIsRunning(true);
-			}
-			return result == System.Windows.Forms.DialogResult.OK;
+			// Input held back for the task that opens the wizard would keep it from being used.
+			return DialogUtils.showTakingInput(delegate { return this.ShowDialog(m_owner); }) == System.Windows.Forms.DialogResult.OK;
 		}
 
 		private void showPanel()

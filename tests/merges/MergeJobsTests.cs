@@ -88,7 +88,7 @@ namespace tests.merges
 			using (FilesWindow w = revisions("a1", "a2"))
 			{
 				w.Write("a.txt", "mine");
-				w.Answer(FilesWindow.Ok(f => { }), FilesWindow.Press(ErrorHandlerOption.NO));
+				w.Answer(FilesWindow.Ok(f => { }), FilesWindow.Press(ErrorHandlerOption.CANCEL));
 				FilesWindow.Run(w.History("a.txt", 1), typeof(HistoryCheckoutToOp));
 				Assert.Equal("mine", w.Read("a.txt"));
 				string other = Path.Combine(w.Client.Root, "other");
@@ -105,7 +105,7 @@ namespace tests.merges
 				{
 					FilesWindow.Named<RadioButton>(f, "m_to").Checked = true;
 					FilesWindow.Named<Control>(f, "m_pathField").Text = "";
-				}), FilesWindow.Press(ErrorHandlerOption.YES));
+				}), FilesWindow.Press(ErrorHandlerOption.OK));
 				FilesWindow.Run(w.History("a.txt", 1), typeof(HistoryCheckoutToOp));
 				Assert.Equal("a1", w.Read("a.txt"));
 				w.Done();

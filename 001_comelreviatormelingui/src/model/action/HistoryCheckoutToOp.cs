@@ -135,15 +135,16 @@ public class HistoryCheckoutToOp: MultiItemsOperation
         {
             com.tormelin.File theItem = (com.tormelin.File)item;
             java.io.File target = new java.io.File(m_checkout.getPath());
-            // Over the working file, local edits are overwritten only when the user agrees, as a
-            // check-out of a modified file asks; a file elsewhere is written without asking.
+            // Over the working file, local edits are overwritten only when the user agrees, as
+            // History Check Out asks (the status read from the window's source item); a file
+            // elsewhere is written without asking.
             if (target.getCanonicalPath().Equals(new java.io.File(theItem.getFullName()).getCanonicalPath()))
             {
-                int st = theItem.getStatus().getID();
+                com.tormelin.File sourceItem = container is IItemHistory ? (com.tormelin.File)((IItemHistory)container).getSourceItem() : theItem;
+                int st = sourceItem.getStatus().getID();
                 if (st == com.tormelin.File.Status.MODIFIED.getID() || st == com.tormelin.File.Status.MERGE.getID() || st == com.tormelin.File.Status.UNKNOWN.getID())
                 {
-                    Object rv = UserInput.yesNoCancelWarn(h, Res.formatKey(ResIDs.FILE_METHOD_FILE_HAS_CHANGED_WARNING_MSG, new Object[] {target.getCanonicalPath()}));
-                    if (!ErrorHandlerOption.YES.Equals(rv))
+                    if (h == null || !m_context.okCancelWarn(Res.formatKey(ResIDs.FILE_HAS_CHANGED_CONTINUE_CHECKOUT_CONFIRM_MSG, new object[] { sourceItem.getName() })))
                         return Operation.SKIPPED;
                 }
             }
