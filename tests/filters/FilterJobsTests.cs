@@ -18,8 +18,8 @@ namespace tests.filters
 	[Collection("tormelin-server-home")]
 	public class FilterJobsTests
 	{
-		/// <summary>On a new project's change requests (no filters stored yet), in this order, so
-		/// the new filter lands on the row of the filter selected before it.</summary>
+		/// <summary>On a new project's change requests (the server's default filter only), in
+		/// this order, so the new filter lands on the row of the filter selected before it.</summary>
 		[Fact]
 		public void QueryResetSavedSettingsAndNewFilterReachTheListAndTheBox()
 		{

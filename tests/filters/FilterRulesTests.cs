@@ -35,12 +35,24 @@ namespace tests.filters
 			using (ListsWindow w = new ListsWindow())
 			{
 				Item.Type type = w.Type("ChangeRequest");
-				Stored(type, "A");
 				Filter copy = type.getFilters()[0].copy();
 				copy.appendColumn(w.Synopsis, 80);
 				copy.update();
 				type.refreshFiltersAndQueries();
 				Assert.Equal(2, type.getFilters()[0].getColumns().Length);
+			}
+		}
+
+		/// <summary>A new server holds a default filter of each type the client lists, so a
+		/// stored filter does not take its place when the window is shown again.</summary>
+		[Fact]
+		public void WindowShownAgainAfterAFilterIsStoredStillListsTheDefault()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				Stored(w.Type("ChangeRequest"), "Saved");
+				w.Window.setView(w.Window.getView());
+				Assert.Equal(2, w.Pane("ChangeRequest").getFilterChooser().Items.Count);
 			}
 		}
 

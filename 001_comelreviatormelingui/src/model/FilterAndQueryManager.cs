@@ -165,8 +165,7 @@ namespace com.elrevia.tormelin.gui.model
 
 		/// <summary>
 		/// Gets filters for the given component type. If the component type does not support
-		/// views, or has no filters on the server, a matching Filter object is created which is
-		/// not known to the server.
+		/// views a matching Filter object is created which is not known to the server. 
 		/// </summary>
 		/// <param name="componentType"></param>
 		/// <returns></returns>
@@ -174,7 +173,7 @@ namespace com.elrevia.tormelin.gui.model
 		{
 			// For types without server filters the defaults are created once and then reused until
 			// resetAll clears them, so their identity stays stable across refreshes.
-			if (SDKTypeUtils.supportsFiltersAndQueries(componentType) && componentType.getFilters().Length > 0)
+			if (SDKTypeUtils.supportsFiltersAndQueries(componentType))
 				return componentType.getFilters();
 			if (m_localFilters == null)
 				m_localFilters = SDKTypeUtils.createDefaultFilters(componentType, false);

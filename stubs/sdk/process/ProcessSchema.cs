@@ -1,7 +1,7 @@
 // Stand-in for the server SDK's server (process half): the properties, enumerations and numbering
 // of the process-item types (change requests, tasks, topics, requirements, stories, sprints, work
-// records, change packages, traces) in the in-process server's schema, and the record factories
-// of the process classes.
+// records, change packages, traces) in the in-process server's schema, the filters a new
+// repository starts with, and the record factories of the process classes.
 using System.Collections;
 using com.tormelin.store;
 
@@ -66,6 +66,7 @@ namespace com.tormelin.store
 			properties[ProcessSchema.VCM_MERGE_ACTION] = (Create) delegate(Server s, Record r) { return new viewcomparemerge.MergeActionProperty(s, r); };
 			properties[ProcessSchema.VCM_ACTION_OVERRIDDEN] = (Create) delegate(Server s, Record r) { return new viewcomparemerge.IsActionOverriddenProperty(s, r); };
 			Repository.Opened += ProcessSchema.define;
+			Repository.Created += ProcessSchema.defaultFilters;
 		}
 	}
 
@@ -116,6 +117,28 @@ namespace com.tormelin.store
 				defineRequirement(repo);
 				defineAgile(repo);
 				defineOthers(repo);
+			}
+		}
+
+		/// <summary>A new repository's filters: one public filter of each type whose items the
+		/// client lists, named after the type and showing its primary descriptor.</summary>
+		internal static void defaultFilters(Repository repo)
+		{
+			lock (Repository.sync)
+			{
+				// Created comes before Opened: the process types get their descriptors first.
+				define(repo);
+				foreach (Record t in repo.find(Schema.TYPE, "Component", true))
+				{
+					Record f = repo.create(Filter.KIND, null);
+					f.set("Type", t.str("Name"));
+					f.set("CreatedTime", System.DateTime.UtcNow);
+					f.set("Name", t.str("DisplayName"));
+					f.set("Context", Filter.Context.BOTH.getID());
+					f.set("Public", true);
+					f.set("Columns", new string[] { t.str("PrimaryDescriptor") + "|80" });
+					f.set("Groupings", new string[0]);
+				}
 			}
 		}
 
