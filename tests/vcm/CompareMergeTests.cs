@@ -348,7 +348,8 @@ namespace tests.vcm
 		}
 
 		/// <summary>The session's lists show the merge filter, grouped by merge status: a file
-		/// changed in the child shows the changed status, an unchanged one the unchanged status.</summary>
+		/// changed in the child shows the changed status, an unchanged one the unchanged status.
+		/// The toolbar box shows that filter, and Reset Current Settings keeps it.</summary>
 		[Fact]
 		public void TheSessionListShowsEachItemsMergeStatus()
 		{
@@ -363,6 +364,9 @@ namespace tests.vcm
 				// The strip's 5th and 3rd icons: changed, unchanged.
 				Assert.Equal(4, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(shown(files, "a.txt"), status).getIndex());
 				Assert.Equal(2, com.elrevia.tormelin.gui.view.ItemPropertyIcons.getItemIcon(shown(files, "b.txt"), status).getIndex());
+				Assert.Same(files.getFilter(), files.getFilterChooser().getSelectedFilter());
+				Answers.Run(new ResetSettingsOp(), files, new tests.lists.Answering());
+				Assert.Equal("VCMMergeStatus", files.getFilter().getGroupings()[0].getProperty().getName());
 			}
 		}
 

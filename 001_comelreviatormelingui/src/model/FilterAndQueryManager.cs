@@ -34,6 +34,14 @@ namespace com.elrevia.tormelin.gui.model
 		}
 
 		/// <summary>
+		/// Marks the lists as those of a compare/merge session's window; set before the type.
+		/// </summary>
+		public virtual void  setVCMMerge(bool isVCMMerge)
+		{
+			m_vcmMerge = isVCMMerge;
+		}
+
+		/// <summary>
 		/// Adds the specified listener to this component
 		/// </summary>
 		public virtual void  addFilterAndQueryManagerListener(FilterAndQueryManagerListener l)
@@ -171,6 +179,16 @@ namespace com.elrevia.tormelin.gui.model
 		/// <returns></returns>
 		private Filter[] getFilters(Type componentType) 
 		{
+			// A compare/merge session's lists offer the client's merge filters besides the server's.
+			if (m_vcmMerge)
+			{
+				if (m_localFilters == null)
+					m_localFilters = SDKTypeUtils.createDefaultFilters(componentType, true);
+				ArrayList filters = new ArrayList(m_localFilters);
+				if (SDKTypeUtils.supportsFiltersAndQueries(componentType))
+					filters.AddRange(componentType.getFilters());
+				return (Filter[]) filters.ToArray(typeof(Filter));
+			}
 			// For types without server filters the defaults are created once and then reused until
 			// resetAll clears them, so their identity stays stable across refreshes.
 			if (SDKTypeUtils.supportsFiltersAndQueries(componentType))
@@ -716,6 +734,7 @@ namespace com.elrevia.tormelin.gui.model
 		private ViewMember.Type m_type;
 		private Filter[] m_filters;
 		private Filter[] m_localFilters;
+		private bool m_vcmMerge;
 		private Query[] m_queries;
 		private ArrayList m_listeners = new ArrayList();
 		

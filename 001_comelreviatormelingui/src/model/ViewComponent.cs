@@ -227,10 +227,12 @@ namespace com.elrevia.tormelin.gui.model
 			if (!((java.lang.Boolean) m_initialized.elementAt(index)).booleanValue())
 			{
 				m_initialized.setElementAt(java.lang.Boolean.TRUE, index);
-				pane.setType(m_view, (com.tormelin.Type) m_types.elementAt(index));
 				// A session's lists show the merge filter: each item's merge status, grouped by it.
-				if (m_view is com.tormelin.viewcomparemerge.MergePreview)
-					pane.getItemsManagerContext().setFilter(SDKTypeUtils.createDefaultFilter((com.tormelin.Type) m_types.elementAt(index), true));
+				bool merge = m_view is com.tormelin.viewcomparemerge.MergePreview;
+				pane.getFilterAndQueryManager().setVCMMerge(merge);
+				pane.setType(m_view, (com.tormelin.Type) m_types.elementAt(index));
+				if (merge)
+					pane.setFilter(SDKTypeUtils.createDefaultFilter((com.tormelin.Type) m_types.elementAt(index), true));
 			}
 			com.tormelin.Folder folder = m_folderTree.getSelectedFolder();
 			if (folder != null)
