@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using com.elrevia.gantry.gui;
 using com.elrevia.gantry.gui.model;
@@ -14,6 +12,7 @@ using com.tormelin;
 using tests.client;
 using tests.items;
 using tests.lists;
+using tests.plugin;
 using Xunit;
 using static tests.lists.ListsWindow;
 
@@ -25,10 +24,9 @@ namespace tests.itemjobs
 	[Collection("tormelin-server-home")]
 	public class ItemJobEndsTests
 	{
-		/// <summary>Select Item and Select All leave just the linked items selected; Add
-		/// Selection adds the linked files to those selected.</summary>
+		/// <summary>Select Item leaves just the linked item selected.</summary>
 		[Fact]
-		public void SelectingLinkedItemsReplacesTheSelectionAndAddSelectionAddsToIt()
+		public void SelectItemReplacesTheSelectionWithTheLinkedItem()
 		{
 			using (ListsWindow w = new ListsWindow())
 			{
@@ -38,17 +36,20 @@ namespace tests.itemjobs
 				links.selectRow(0);
 				Run(new LinkSelectItemOp(), links);
 				Assert.Equal("b,", w.Syn(crs.getSelectedItems()));
+			}
+		}
 
-				string dir = w.Window.getView().getRootFolder().getPath();
-				Directory.CreateDirectory(dir);
-				foreach (string name in new string[] { "a.txt", "b.txt" })
-				{
-					System.IO.File.WriteAllText(Path.Combine(dir, name), name);
-					com.tormelin.File file = (com.tormelin.File) w.Type("File").createItem(w.Window.getView().getRootFolder());
-					file.setName(name);
-					w.Window.getView().createCheckinManager().checkin(file);
-				}
-				ItemsPane filePane = w.Pane("File");
+		/// <summary>Select All leaves just the linked files selected; Add Selection adds them to
+		/// those selected.</summary>
+		[Fact]
+		public void SelectAllReplacesTheSelectionWithTheLinkedFilesAndAddSelectionAddsThem()
+		{
+			using (Items s = new Items())
+			{
+				s.New("ChangeRequest", "Synopsis", "a");
+				s.AddFile("a.txt");
+				s.AddFile("b.txt");
+				ItemsPane crs = s.Select("ChangeRequest"), filePane = s.Select("File");
 				Link(crs, 0, filePane, 0);
 				Select(filePane, 1);
 				Select(crs, 0);
@@ -76,9 +77,11 @@ namespace tests.itemjobs
 				s.Select("File", file);
 				s.Window.setSelectedDetailsPane("History");
 				HistoryComponent history = ClientSession.Find<HistoryComponent>(s.Window);
-				history.setSelectedItems(new ViewMemberList(history.getAllItems().getAt(0)));
+				ViewMember revision = history.getAllItems().getAt(0);
+				history.setSelectedItems(new ViewMemberList(revision));
+				Assert.NotNull(((Change) Change.findTarget(revision).get(0)).getChangePackage());
 				Answering answers = new Answering();
-				new HistoryChangePackageRevisionOp().performAction(history, answers, new DefaultOperationLoggingContext());
+				Run(new HistoryChangePackageRevisionOp(), history, answers);
 				Assert.Equal(1, answers.Messages);
 				Assert.Equal("File", s.Window.getSelectedType().getName());
 			}
@@ -167,26 +170,19 @@ namespace tests.itemjobs
 		{
 			using (ClientSession client = new ClientSession())
 			{
-				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-				probe.Start();
-				int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-				probe.Stop();
-				ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + standIn() + "\" -port " + port);
-				start.UseShellExecute = false;
-				start.RedirectStandardOutput = true;
-				start.EnvironmentVariables["TORMELIN_SERVER_HOME"] = Path.Combine(client.Root, "server");
 				string browser = Path.Combine(client.Root, "browser"), opened = Path.Combine(client.Root, "opened");
-				string page = Path.Combine(browser, "http:", "127.0.0.1:" + port, "gantry", "help", "index.html");
-				Directory.CreateDirectory(Path.GetDirectoryName(page));
-				System.IO.File.WriteAllText(page, "#!/bin/sh\necho opened > " + opened + "\n");
-				Process.Start("chmod", "+x " + page).WaitForExit();
 				string path = Environment.GetEnvironmentVariable("PATH");
-				Environment.SetEnvironmentVariable("PATH", browser + ":" + path);
-				using (Process service = Process.Start(start))
+				int port;
+				using (Process service = FullTextSearchTests.StartService(Path.Combine(client.Root, "server"), out port))
 				{
 					try
 					{
 						Assert.StartsWith("Listening", service.StandardOutput.ReadLine() ?? "exited");
+						string page = Path.Combine(browser, "http:", "127.0.0.1:" + port, "gantry", "help", "index.html");
+						Directory.CreateDirectory(Path.GetDirectoryName(page));
+						System.IO.File.WriteAllText(page, "#!/bin/sh\necho opened > " + opened + "\n");
+						Process.Start("chmod", "+x " + page).WaitForExit();
+						Environment.SetEnvironmentVariable("PATH", browser + ":" + path);
 						new GantryPlugin().performAction(client.Main, client.Errors);
 						GantryForm form = null;
 						foreach (Form f in System.Windows.Forms.Application.OpenForms)
@@ -210,11 +206,6 @@ namespace tests.itemjobs
 					}
 				}
 			}
-		}
-
-		private static string standIn([CallerFilePath] string source = null)
-		{
-			return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "fulltext", "bin", "Debug", "net48", "fulltext-search.exe"));
 		}
 	}
 }

@@ -32,17 +32,8 @@ namespace tests.plugin
 			Environment.SetEnvironmentVariable("TORMELIN_CLIENT_HOME", Path.Combine(m_root, "client"));
 			addFiles("the quick brown fox", "nothing to see here");
 
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-			probe.Stop();
-			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + standIn() + "\" -port " + port);
-			start.UseShellExecute = false;
-			start.RedirectStandardOutput = true;
-			start.RedirectStandardError = true;
-			start.EnvironmentVariables["TORMELIN_SERVER_HOME"] = home;
-			m_service = Process.Start(start);
-			m_service.BeginErrorReadLine();
+			int port;
+			m_service = StartService(home, out port);
 			try
 			{
 				Assert.StartsWith("Listening", m_service.StandardOutput.ReadLine() ?? "exited");
@@ -69,6 +60,24 @@ namespace tests.plugin
 			catch (IOException)
 			{
 			}
+		}
+
+		/// <summary>Starts the full-text service stand-in for the server home on a free port of
+		/// 127.0.0.1; its first output line tells that it listens.</summary>
+		internal static Process StartService(string home, out int port)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			port = ((IPEndPoint) probe.LocalEndpoint).Port;
+			probe.Stop();
+			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + standIn() + "\" -port " + port);
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
+			start.EnvironmentVariables["TORMELIN_SERVER_HOME"] = home;
+			Process service = Process.Start(start);
+			service.BeginErrorReadLine();
+			return service;
 		}
 
 		private static string standIn([CallerFilePath] string source = null)
