@@ -152,11 +152,11 @@ namespace tests.items
 		}
 
 		/// <summary>Runs the operation as a menu entry does, with the session's failing error
-		/// handler.</summary>
-		public void Run(Operation op, object source)
+		/// handler or the one given.</summary>
+		public void Run(Operation op, object source, ErrorHandler handler = null)
 		{
 			Assert.True(op.isEnabled(source, Client.Errors), op.GetType().Name + " is disabled");
-			op.performAction(source, Client.Errors, new DefaultOperationLoggingContext());
+			op.performAction(source, handler ?? Client.Errors, new DefaultOperationLoggingContext());
 		}
 
 		public void Dispose()

@@ -23,7 +23,7 @@ namespace tests.moveshare
 				Folder sub = (Folder) s.New("Folder", "Name", "sub");
 				Item a = s.New("ChangeRequest", "Synopsis", "a"), b = s.New("ChangeRequest", "Synopsis", "b");
 				s.Answer(Pick("sub"), Items.Press("b0"));
-				Run(s, new ItemMoveOp(), s.Select("ChangeRequest", a, b));
+				s.Run(new ItemMoveOp(), s.Select("ChangeRequest", a, b), new ErrorHandlerImpl(s.Client.Main));
 				Assert.Empty(s.Unanswered);
 				Assert.Equal(sub.getID(), s.Fresh(a).getParentFolder().getID());
 				Assert.Equal(sub.getID(), s.Fresh(b).getParentFolder().getID());
@@ -39,7 +39,7 @@ namespace tests.moveshare
 				Folder target = Answers.NewFolder(SDKTypedResourceUtils.getRefreshedDefaultView(other).getRootFolder(), "target");
 				Item a = s.New("ChangeRequest", "Synopsis", "a"), b = s.New("ChangeRequest", "Synopsis", "b");
 				s.Answer(Pick("target"), Items.Press("b0"));
-				Run(s, new ItemShareOp(), s.Select("ChangeRequest", a, b));
+				s.Run(new ItemShareOp(), s.Select("ChangeRequest", a, b), new ErrorHandlerImpl(s.Client.Main));
 				Assert.Empty(s.Unanswered);
 				Assert.Equal(new[] { "a", "b" }, Synopses(target, s.Type("ChangeRequest")));
 				Assert.Equal(s.View.getRootFolder().getID(), s.Fresh(a).getParentFolder().getID());
@@ -56,11 +56,11 @@ namespace tests.moveshare
 				Folder sub = (Folder) s.New("Folder", "Name", "sub");
 				Item a = s.New("ChangeRequest", "Synopsis", "a"), b = s.New("ChangeRequest", "Synopsis", "b");
 				s.Answer(Pick("sub"), Items.Press("b0"));
-				Run(s, new ItemShareOp(), s.Select("ChangeRequest", a, b));
+				s.Run(new ItemShareOp(), s.Select("ChangeRequest", a, b), new ErrorHandlerImpl(s.Client.Main));
 
 				s.Answer(Pick("sub"), Pick(s.View.getRootFolder().getName()));
-				Run(s, new ItemShareOp(), s.Select("ChangeRequest", a, b));
-				Run(s, new ItemMoveOp(), s.Select("ChangeRequest", a, b));
+				s.Run(new ItemShareOp(), s.Select("ChangeRequest", a, b), new ErrorHandlerImpl(s.Client.Main));
+				s.Run(new ItemMoveOp(), s.Select("ChangeRequest", a, b), new ErrorHandlerImpl(s.Client.Main));
 				Assert.Empty(s.Unanswered);
 				Assert.Equal(0, s.Pending);
 				Assert.Equal(new[] { "a", "b" }, Synopses((Folder) s.Fresh(sub), s.Type("ChangeRequest")));
@@ -104,35 +104,29 @@ namespace tests.moveshare
 				timer.Interval = 100;
 				timer.Tick += delegate
 				{
-					if (first == null)
+					TestMain started = TormeLinDesktopContext.getDesktop() as TestMain;
+					if (first == null && started != null && started != s.Client.Main && started.Visible)
 					{
-						TestMain started = (TestMain) TormeLinDesktopContext.getDesktop();
-						if (started != s.Client.Main && started.Visible)
-						{
-							first = started;
-							second.Start();
-						}
+						first = started;
+						second.Start();
 					}
-					else if ((opened = first.getActiveViewComponent()) != null || ++ticks > 300)
+					else if (first != null && (opened = first.getActiveViewComponent()) != null || ++ticks > 300)
 					{
+						// Ends Program.Main: its window goes, or (never shown) its message loop.
 						timer.Dispose();
-						first.Dispose();
+						if (first != null)
+							first.Dispose();
+						else
+							System.Windows.Forms.Application.ExitThread();
 					}
 				};
 				timer.Start();
 				Program.Main(new string[] { "-nosplash" });
+				Assert.True(first != null, "the started client did not show");
 				Assert.True(second.Join(1000), "the second launch did not end");
 				Assert.Empty(s.Unanswered);
 				Assert.Equal(item.getID(), opened.getSelectedItems(item.getType()).getAt(0).getID());
 			}
-		}
-
-		/// <summary>Runs the operation as the menu does, its questions asked in the client's
-		/// message boxes.</summary>
-		private static void Run(Items s, Operation op, object source)
-		{
-			Assert.True(op.isEnabled(source, s.Client.Errors));
-			op.performAction(source, new ErrorHandlerImpl(s.Client.Main), new DefaultOperationLoggingContext());
 		}
 
 		/// <summary>Selects the folder of that name in the dialog's tree, opening the tree's nodes
