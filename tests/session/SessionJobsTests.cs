@@ -13,17 +13,17 @@ using Action = System.Action;
 
 namespace tests.session
 {
-	/// <summary>What a session keeps and what it gives up: log off, the cache agent and advanced
-	/// menu settings, a configuration chosen before the project existed, and input held back while
-	/// a task runs; each run as the menus run it.</summary>
+	/// <summary>What a session keeps and what it gives up: the cache agent and advanced menu
+	/// settings, a configuration chosen before the project existed, and input held back while a
+	/// task runs; each run as the menus run it.</summary>
 	[Collection("tormelin-server-home")]
 	public class SessionJobsTests
 	{
-		/// <summary>Runs the operation as OpMenuItem does: inside UIUtils.waitAndRun, which holds
-		/// input back and shows what the operation throws.</summary>
-		private static void menu(Operation op, TestMain main, Action during)
+		/// <summary>Clicks a menu entry of the operation as the main menu makes it: OpMenuItem runs
+		/// it inside UIUtils.waitAndRun, which holds input back and shows what the operation throws.</summary>
+		private static void menu(Operation op, TestMain main)
 		{
-			UIUtils.waitAndRun(main, new Task(op, main, during), null, false);
+			new OpMenuItem("", null, op, main, new ErrorHandlerImpl(main)).PerformClick();
 		}
 
 		/// <summary>Whether the message filters swallow a message of that id sent to the control.</summary>
@@ -33,6 +33,8 @@ namespace tests.session
 			return System.Windows.Forms.Application.FilterMessage(ref m);
 		}
 
+		/// <summary>What OpMenuItem hands to UIUtils.waitAndRun, with something done first while
+		/// the task runs.</summary>
 		private sealed class Task : java.lang.Runnable
 		{
 			private readonly Operation m_op;
@@ -48,37 +50,8 @@ namespace tests.session
 
 			public void run()
 			{
-				if (m_during != null)
-					m_during();
+				m_during();
 				m_op.performAction(m_main, new ErrorHandlerImpl(m_main), new DefaultOperationLoggingContext());
-			}
-		}
-
-		/// <summary>After Log Off the next log-on (as the open-project tree makes it, with no user
-		/// or password given) asks for the password again and refuses a wrong one.</summary>
-		[Fact]
-		public void LogOffForgetsTheLogOn()
-		{
-			using (ClientSession client = new ClientSession())
-			{
-				client.OpenNewProject();
-				using (Tools.Answer(Tools.Yes))
-					menu(new ProjectLogOffOp(), client.Main, null);
-				LogOnContext open = new LogOnContext();
-				open.setServerInfo(client.Info);
-				open.setAuthenticator(new TormeLinAuthenticator(client.Main));
-				open.setPasswordChooser(new TormeLinPasswordChooser(client.Main));
-				open.setErrorHandler(new ErrorHandlerImpl(client.Main));
-				Server server;
-				using (Tools.Answer(f =>
-				{
-					Tools.Named<Control>(f, "userText").Text = "Administrator";
-					Tools.Named<Control>(f, "pwdText").Text = "wrong";
-					return f.AcceptButton;
-				}, Tools.Yes, Tools.Cancel))
-					server = ServerConnectionsModel.getDefault().logOn(open);
-				Assert.Null(server);
-				Assert.Equal(3, Tools.Seen.Count);
 			}
 		}
 
@@ -104,8 +77,8 @@ namespace tests.session
 					return f.CancelButton;
 				}))
 				{
-					menu(new ToolsPersonalOptionsOp(), client.Main, null);
-					menu(new ToolsPersonalOptionsOp(), client.Main, null);
+					menu(new ToolsPersonalOptionsOp(), client.Main);
+					menu(new ToolsPersonalOptionsOp(), client.Main);
 				}
 				try
 				{
@@ -129,19 +102,14 @@ namespace tests.session
 			}
 		}
 
-		/// <summary>The advanced menus come back at the next start as Exit left them, and the
-		/// toggle reaches the folder tree's right-click menu too.</summary>
+		/// <summary>The advanced menus come back at the next start as Exit left them.</summary>
 		[Fact]
-		public void AdvancedMenusAreKeptAndReachTheFolderTree()
+		public void AdvancedMenusAreKeptForTheNextStart()
 		{
 			using (ClientSession client = new ClientSession())
 			{
-				FolderTree tree = client.OpenNewProject().getFolderTree();
-				int plain = tree.ContextMenu.MenuItems.Count;
 				try
 				{
-					Tools.Run(new MenuDisplayOp(), client.Main, client.Errors);
-					Assert.True(tree.ContextMenu.MenuItems.Count > plain);
 					// As ProjectExitOp writes it.
 					TormeLinClientOptions options = TormeLinClientOptions.getDefault();
 					options.setOption(ExtraPersonalOptions.WORKSPACE_SHOW_ADVANCED_DISPLAY, "1");
@@ -171,7 +139,7 @@ namespace tests.session
 					Tools.Named<DateTimePicker>(f, "datePicker").Value = DateTime.Now.AddYears(-1);
 					return f.AcceptButton;
 				}, Tools.Yes))
-					menu(new ViewSelectCfgOp(), client.Main, null);
+					menu(new ViewSelectCfgOp(), client.Main);
 				Assert.Equal(2, Tools.Seen.Count);
 				Assert.Contains("did not exist", Tools.Seen[1]);
 				Assert.True(client.Main.getActiveView().getConfiguration().isTip());
@@ -189,13 +157,13 @@ namespace tests.session
 				client.OpenNewProject();
 				bool click = false, key = false, frame = false, paint = true;
 				using (Tools.Answer(Tools.Cancel))
-					menu(new ToolsPersonalOptionsOp(), client.Main, () =>
+					UIUtils.waitAndRun(client.Main, new Task(new ToolsPersonalOptionsOp(), client.Main, () =>
 					{
 						click = swallowed(client.Main, 0x0201);
 						key = swallowed(client.Main, 0x0100);
 						frame = swallowed(client.Main, 0x00A1);
 						paint = swallowed(client.Main, 0x000F);
-					});
+					}), null, false);
 				Assert.True(click && key && frame);
 				Assert.False(paint);
 				Assert.False(swallowed(client.Main, 0x0201));
@@ -212,8 +180,8 @@ namespace tests.session
 				bool chooser = true, wizard = true;
 				using (Tools.Answer(f => { chooser = swallowed(f, 0x0201); return f.CancelButton; }, f => { wizard = swallowed(f, 0x0201); return f.CancelButton; }))
 				{
-					menu(new ProjectSaveShortcutOp(), client.Main, null);
-					menu(new ProjectNewOp(), client.Main, null);
+					menu(new ProjectSaveShortcutOp(), client.Main);
+					menu(new ProjectNewOp(), client.Main);
 				}
 				Assert.Equal(2, Tools.Seen.Count);
 				Assert.False(chooser);

@@ -185,7 +185,9 @@ namespace tests.tools
 		}
 
 		/// <summary>Log Off (the Project menu's entry before Exit), once confirmed, closes every
-		/// window of the server and disconnects it.</summary>
+		/// window of the server and disconnects it, and forgets the log-on: the next one (as the
+		/// open-project tree makes it, with no user or password given) asks for the password again
+		/// and refuses a wrong one.</summary>
 		[Fact]
 		public void LogOffClosesEveryWindowOfTheServer()
 		{
@@ -200,6 +202,22 @@ namespace tests.tools
 				Assert.False(view.getServer().isConnected());
 				Assert.Equal(BAR_WITHOUT_PROJECT, client.Main.Menu.MenuItems.Count);
 				Assert.Single(Tools.Seen);
+
+				LogOnContext open = new LogOnContext();
+				open.setServerInfo(client.Info);
+				open.setAuthenticator(new TormeLinAuthenticator(client.Main));
+				open.setPasswordChooser(new TormeLinPasswordChooser(client.Main));
+				open.setErrorHandler(new ErrorHandlerImpl(client.Main));
+				Server server;
+				using (Tools.Answer(f =>
+				{
+					Tools.Named<System.Windows.Forms.Control>(f, "userText").Text = "Administrator";
+					Tools.Named<System.Windows.Forms.Control>(f, "pwdText").Text = "wrong";
+					return f.AcceptButton;
+				}, Tools.Yes, Tools.Cancel))
+					server = ServerConnectionsModel.getDefault().logOn(open);
+				Assert.Null(server);
+				Assert.Equal(3, Tools.Seen.Count);
 			}
 		}
 	}

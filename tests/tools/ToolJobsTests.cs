@@ -91,19 +91,22 @@ namespace tests.tools
 		}
 
 		/// <summary>The operation log lists what was done, and Display Advanced adds the
-		/// advanced entries (the log viewer among them) to the menus until it is turned off.</summary>
+		/// advanced entries (the log viewer among them) to the menus, the folder tree's right-click
+		/// menu too, until it is turned off.</summary>
 		[Fact]
 		public void AdvancedMenusShowTheOperationLog()
 		{
 			using (ClientSession client = new ClientSession())
 			{
-				client.OpenNewProject();
+				FolderTree tree = client.OpenNewProject().getFolderTree();
+				int plain = tree.ContextMenu.MenuItems.Count;
 				Menu project = client.Main.Menu.MenuItems[0];
 				int entries = project.MenuItems.Count;
 				Tools.Run(new MenuDisplayOp(), client.Main, client.Errors);
 				try
 				{
 					Assert.True(client.Main.Menu.MenuItems[0].MenuItems.Count > entries);
+					Assert.True(tree.ContextMenu.MenuItems.Count > plain);
 					string log = null;
 					using (Tools.Answer(f => { log = Tools.Named<Control>(f, "m_text").Text; return f.CancelButton; }))
 						Tools.Run(new ToolsTormeLinLogOp(), client.Main, client.Errors);
