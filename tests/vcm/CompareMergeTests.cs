@@ -60,11 +60,25 @@ namespace tests.vcm
 		/// <summary>The wizard's answer for a promote to the parent (the root of the view tree).</summary>
 		private static void promote(Form f)
 		{
+			promote(f, tree => tree.Nodes[0]);
+		}
+
+		/// <summary>The wizard's answer for a promote to the view of the node picked in its view tree.</summary>
+		private static void promote(Form f, Func<ViewTree, TreeNode> node)
+		{
 			((RadioButton) Answers.Named(f, "Promote")).Checked = true;
 			Answers.Click(f, "m_next");
 			ViewTree tree = ClientSession.Find<ViewTree>(f);
-			tree.SelectedNode = tree.Nodes[0];
+			tree.SelectedNode = node(tree);
 			Answers.Click(f, "m_finish");
+		}
+
+		/// <summary>The MD5 of the text as a file's content.</summary>
+		private static com.tormelin.util.MD5 md5(string text)
+		{
+			com.tormelin.util.MD5 md5 = new com.tormelin.util.MD5();
+			md5.computeBufferMD5((sbyte[]) (Array) System.Text.Encoding.ASCII.GetBytes(text));
+			return md5;
 		}
 
 		/// <summary>The window's list of the type, with the item selected.</summary>
@@ -286,9 +300,7 @@ namespace tests.vcm
 				{
 					options.setOption("File Component::Use Alternate Merge", null);
 				}
-				com.tormelin.util.MD5 merged = new com.tormelin.util.MD5();
-				merged.computeBufferMD5((sbyte[]) (Array) System.Text.Encoding.ASCII.GetBytes("two\nthree\n"));
-				Assert.Equal(merged, fileIn(views[0]).getMD5());
+				Assert.Equal(md5("two\nthree\n"), fileIn(views[0]).getMD5());
 			}
 		}
 
@@ -303,11 +315,7 @@ namespace tests.vcm
 				bool refused = false;
 				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, f =>
 				{
-					((RadioButton) Answers.Named(f, "Promote")).Checked = true;
-					Answers.Click(f, "m_next");
-					ViewTree tree = ClientSession.Find<ViewTree>(f);
-					tree.SelectedNode = tree.Nodes[0].Nodes[0];
-					Answers.Click(f, "m_finish");
+					promote(f, tree => tree.Nodes[0].Nodes[0]);
 					refused = f.Visible;
 					f.Close();
 				});
@@ -395,9 +403,7 @@ namespace tests.vcm
 				// No conflicts told, the result shown, kept.
 				Answers.Run(new VCMItemMergeFileContent(), files, new ErrorHandlerImpl(client.Main), Answers.Ok, Answers.Ok, f => Answers.Choose(f, ErrorHandlerOption.YES));
 				Answers.Run(new VCMSessionCommitOp(), files, client.Errors, Answers.Ok);
-				com.tormelin.util.MD5 merged = new com.tormelin.util.MD5();
-				merged.computeBufferMD5((sbyte[]) (Array) System.Text.Encoding.ASCII.GetBytes("X\n2\nY\n"));
-				Assert.Equal(merged, fileIn(views[0]).getMD5());
+				Assert.Equal(md5("X\n2\nY\n"), fileIn(views[0]).getMD5());
 			}
 		}
 	}
