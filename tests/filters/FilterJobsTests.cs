@@ -27,7 +27,7 @@ namespace tests.filters
 			{
 				ItemsPane crs = w.Crs("a", "b");
 				w.SynopsisQuery("b");
-				Dialogs(new EditQueriesOp(), crs, f => { ClientSession.Find<List>(f).selectRow(0); Answers.Ok(f); });
+				Answers.Run(new EditQueriesOp(), crs, new FailingErrorHandler(), f => { ClientSession.Find<List>(f).selectRow(0); Answers.Ok(f); });
 				Assert.Equal("b,", w.Syn(crs.getAllItems()));
 				InBox(crs, 1);
 
@@ -35,11 +35,11 @@ namespace tests.filters
 				Assert.Equal("a,b,", w.Syn(crs.getAllItems()));
 				InBox(crs, 1);
 
-				Dialogs(new SaveSettingsOp(), crs, f => { ClientSession.Find<FilterNameComponent>(f).setName("Saved"); Answers.Ok(f); });
+				Answers.Run(new SaveSettingsOp(), crs, new FailingErrorHandler(), f => { ClientSession.Find<FilterNameComponent>(f).setName("Saved"); Answers.Ok(f); });
 				Assert.Equal("Saved", crs.getFilter().getName());
 				InBox(crs, 2);
 
-				Dialogs(new EditFiltersOp(), crs,
+				Answers.Run(new EditFiltersOp(), crs, new FailingErrorHandler(),
 					f => { Answers.Click(f, "m_new"); Answers.Click(f, "m_fields"); Answers.Ok(f); },
 					f => { ClientSession.Find<FilterNameComponent>(f).setName("Mine"); Answers.Ok(f); },
 					f => { Pick((ListBox) Answers.Named(f, "availableList"), w.Synopsis.getDisplayName()); Answers.Click(f, "addBtn"); Answers.Ok(f); },
@@ -63,7 +63,7 @@ namespace tests.filters
 			{
 				ItemsPane crs = w.Crs("a", "b");
 				w.SynopsisQuery("b");
-				Dialogs(new EditQueriesOp(), crs,
+				Answers.Run(new EditQueriesOp(), crs, new FailingErrorHandler(),
 					f => { ClientSession.Find<List>(f).selectRow(0); Answers.Click(f, "m_edit"); Answers.Ok(f); },
 					f =>
 					{
@@ -74,17 +74,6 @@ namespace tests.filters
 						Answers.Ok(f);
 					});
 				Assert.Equal("a,", w.Syn(crs.getAllItems()));
-			}
-		}
-
-		/// <summary>Runs the operation as its menu entry does, answering its dialogs in order.</summary>
-		private static void Dialogs(Operation op, ItemsPane source, params Action<Form>[] answers)
-		{
-			using (Answers a = new Answers(answers))
-			{
-				Run(op, source);
-				Assert.Null(a.Failure);
-				Assert.Equal(0, a.Unexpected);
 			}
 		}
 
