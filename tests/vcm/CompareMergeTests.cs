@@ -66,7 +66,13 @@ namespace tests.vcm
 		/// <summary>The wizard's answer for a promote to the view of the node picked in its view tree.</summary>
 		private static void promote(Form f, Func<ViewTree, TreeNode> node)
 		{
-			((RadioButton) Answers.Named(f, "Promote")).Checked = true;
+			merge(f, "Promote", node);
+		}
+
+		/// <summary>The wizard's answer for a merge of that type with the view of the node picked.</summary>
+		private static void merge(Form f, string type, Func<ViewTree, TreeNode> node)
+		{
+			((RadioButton) Answers.Named(f, type)).Checked = true;
 			Answers.Click(f, "m_next");
 			ViewTree tree = ClientSession.Find<ViewTree>(f);
 			tree.SelectedNode = node(tree);
@@ -127,6 +133,32 @@ namespace tests.vcm
 				Assert.True(preview.getSession().isCommitted());
 				Assert.Equal(fileIn(views[1]).getMD5(), fileIn(views[0]).getMD5());
 				Assert.Equal(2, fileIn(views[0]).getRevisionNumber());
+
+				// The commit is the views' last common point: a later change in the child is a
+				// change in the source only.
+				checkin(views[1], fileIn(views[1]), "three\n");
+				client.Main.showView(views[1]);
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
+				Assert.Equal("Changed in source", session.getDifferencesForTargetItem(fileIn(views[0])).getDifferenceType().ToString());
+			}
+		}
+
+		/// <summary>A rebase after a file was deleted in the child lists that deletion (ignored by
+		/// default), not an addition in the parent, and its commit leaves the file deleted.</summary>
+		[Fact]
+		public void ARebaseKeepsTheChildsDeletion()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View[] views = parentAndChild(client, "a.txt", "d.txt");
+				item(views[1], "File", "d.txt").remove();
+				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, f => merge(f, "Rebase", tree => tree.Nodes[0]));
+				ItemDifference d = ((MergePreview) client.Main.getActiveView()).getSession().getDifferencesForSourceItem(item(views[0], "File", "d.txt"));
+				Assert.Equal("Deleted in target", d.getDifferenceType().ToString());
+				Assert.Equal(MergeAction.IGNORE, d.getAction());
+				Answers.Run(new VCMSessionCommitOp(), list(client), client.Errors, Answers.Ok);
+				Assert.Null(item(views[1], "File", "d.txt"));
 			}
 		}
 
@@ -223,8 +255,9 @@ namespace tests.vcm
 			}
 		}
 
-		/// <summary>An exported session (.vcmx, not a shortcut) opens again in a session window
-		/// with the actions chosen, resolved or not as they were.</summary>
+		/// <summary>An exported session (.vcmx, not a shortcut) of a folder opens again in a
+		/// session window with the folder's differences and the actions chosen, resolved or not
+		/// as they were.</summary>
 		[Fact]
 		public void AnExportedSessionOpensAgainInASessionWindow()
 		{
@@ -232,7 +265,7 @@ namespace tests.vcm
 			{
 				View[] views = parentAndChild(client, "a.txt");
 				checkin(views[1], fileIn(views[1]), "two\n");
-				Answers.Run(new ViewCompareMergeOp(), client.Main, client.Errors, promote);
+				Answers.Run(new ViewCompareMergeItemOp(), client.Main.getActiveViewComponent().getFolderTree(), client.Errors, promote);
 				ItemsPane files = select(client, fileIn(views[0]));
 				Answers.Run(new VCMItemMergeActionOp(MergeAction.NEEDS_REVIEW, ((MergePreview) client.Main.getActiveView()).getSession()), files, client.Errors);
 				string path = Path.Combine(client.Root, "promote.vcmx");
@@ -245,6 +278,7 @@ namespace tests.vcm
 				open.setShortcutFile(new java.io.File(path));
 				Tools.Run(open, client.Main, client.Errors);
 				Session session = ((MergePreview) client.Main.getActiveView()).getSession();
+				Assert.Single(session.getDifferences());
 				ItemDifference restored = session.getDifferencesForTargetItem(fileIn(views[0]));
 				Assert.Equal(MergeAction.NEEDS_REVIEW, restored.getAction());
 				Assert.True(restored.isUnresolved());

@@ -87,6 +87,7 @@ namespace com.tormelin.viewcomparemerge
 		internal static readonly DifferenceType CHANGED_IN_TARGET = new DifferenceType(4, "Changed in target");
 		internal static readonly DifferenceType CHANGED_IN_BOTH = new DifferenceType(5, "Changed in both");
 		internal static readonly DifferenceType MOVED = new DifferenceType(6, "Moved");
+		internal static readonly DifferenceType DELETED_IN_TARGET = new DifferenceType(7, "Deleted in target");
 
 		private readonly int m_id;
 		private readonly string m_name;
@@ -111,7 +112,7 @@ namespace com.tormelin.viewcomparemerge
 
 		internal static DifferenceType fromID(int id)
 		{
-			foreach (DifferenceType t in new DifferenceType[] { UNCHANGED, ADDED, DELETED, CHANGED_IN_SOURCE, CHANGED_IN_TARGET, CHANGED_IN_BOTH, MOVED })
+			foreach (DifferenceType t in new DifferenceType[] { UNCHANGED, ADDED, DELETED, CHANGED_IN_SOURCE, CHANGED_IN_TARGET, CHANGED_IN_BOTH, MOVED, DELETED_IN_TARGET })
 				if (t.m_id == id)
 					return t;
 			return null;
@@ -172,6 +173,56 @@ namespace com.tormelin.viewcomparemerge
 	public abstract partial class Scope
 	{
 		internal abstract bool includes(Session session, Item item);
+
+		/// <summary>Writes what the scope holds into an element of a saved session.</summary>
+		internal abstract void save(XmlElement e);
+
+		/// <summary>The scope a saved session's element holds, on the server it is joined to.</summary>
+		internal static Scope restore(Server server, XmlElement e)
+		{
+			switch (e.GetAttribute("kind"))
+			{
+				case "any":
+					AnyScope any = new AnyScope();
+					foreach (XmlNode n in e.ChildNodes)
+						any.add(restore(server, (XmlElement) n));
+					return any;
+				case "types":
+					return new ItemTypeScope(types(server, e));
+				case "items":
+					return new ItemListScope(e.GetAttribute("roots"));
+				case "folder":
+					return new FolderScope(int.Parse(e.GetAttribute("folder")), bool.Parse(e.GetAttribute("subfolders")), types(server, e));
+				case "label":
+					return new RevisionLabelScope((Label) server.wrap(server.repo().get(int.Parse(e.GetAttribute("label")), Labels.LABEL)), types(server, e));
+			}
+			ViewMember m = (ViewMember) server.wrap(server.repo().get(int.Parse(e.GetAttribute("member")), ViewMember.KIND));
+			ProcessItemScope scope = m is Item ? new ProcessItemScope((Item) m, bool.Parse(e.GetAttribute("exclude"))) : new ProcessItemScope(m);
+			scope.setRollup(bool.Parse(e.GetAttribute("rollup")));
+			return scope;
+		}
+
+		/// <summary>Writes the names of the types (none for all types).</summary>
+		internal static void saveTypes(XmlElement e, TypeCollection types)
+		{
+			if (types == null)
+				return;
+			ArrayList names = new ArrayList();
+			foreach (com.tormelin.Type t in types)
+				names.Add(t.getName());
+			e.SetAttribute("types", string.Join(",", names.ToArray()));
+		}
+
+		private static TypeCollection types(Server server, XmlElement e)
+		{
+			if (!e.HasAttribute("types"))
+				return null;
+			ArrayList list = new ArrayList();
+			foreach (string name in e.GetAttribute("types").Split(','))
+				if (server.getTypes().find(name) != null)
+					list.Add(server.getTypes().find(name));
+			return new TypeCollection((com.tormelin.Type[]) list.ToArray(typeof(com.tormelin.Type)));
+		}
 	}
 
 	/// <summary>Per-type settings of a session.</summary>
@@ -293,7 +344,7 @@ namespace com.tormelin.viewcomparemerge
 
 		private MergeAction defaultAction()
 		{
-			if (m_session.getMergeType() == MergeType.COMPARE || m_type == DifferenceType.UNCHANGED || m_type == DifferenceType.CHANGED_IN_TARGET || m_type == DifferenceType.DELETED)
+			if (m_session.getMergeType() == MergeType.COMPARE || m_type == DifferenceType.UNCHANGED || m_type == DifferenceType.CHANGED_IN_TARGET || m_type == DifferenceType.DELETED || m_type == DifferenceType.DELETED_IN_TARGET)
 				return MergeAction.IGNORE;
 			if (m_type == DifferenceType.CHANGED_IN_BOTH)
 				return m_source is File && !((File) m_source).isBinary() ? MergeAction.MERGE : MergeAction.NEEDS_REVIEW;
@@ -446,8 +497,9 @@ namespace com.tormelin.viewcomparemerge
 
 		/// <summary>Does the action in the target view: the source's values (or the merged content
 		/// and values) become a new revision of the target item, an item only in the source is
-		/// added to the matching folder, a moved one is moved. Returns the change made (as a change
-		/// package records it), or null.</summary>
+		/// added to the matching folder, a moved one is moved. A new revision keeps the source
+		/// revision as the objects' last common one. Returns the change made (as a change package
+		/// records it), or null.</summary>
 		internal Hashtable commit(View target)
 		{
 			if (m_source == null || m_action == MergeAction.IGNORE || m_action == MergeAction.NEEDS_REVIEW)
@@ -496,6 +548,12 @@ namespace com.tormelin.viewcomparemerge
 						m_target.stage(name, m_source.raw(name));
 				}
 			m_target.update();
+			lock (Repository.sync)
+			{
+				Record so = m_source.objectRecord(), to = m_target.objectRecord();
+				so.set("~MergeBase." + to.id, new int[] { so.id, m_source.getRevisionNumber() });
+				to.set("~MergeBase." + so.id, new int[] { so.id, m_source.getRevisionNumber() });
+			}
 			return Change.describe(Change.ChangeType.MODIFY, before, m_target);
 		}
 
@@ -572,6 +630,8 @@ namespace com.tormelin.viewcomparemerge
 		internal bool m_dirty;
 		private ArrayList m_differences;
 		private Hashtable m_savedActions;
+		/// <summary>A restored session's saved scope, made on the server it is joined to.</summary>
+		private XmlElement m_savedScope;
 		private readonly ArrayList m_locked = new ArrayList();
 		private MergePreview m_preview;
 
@@ -693,11 +753,12 @@ namespace com.tormelin.viewcomparemerge
 		}
 
 		/// <summary>The difference of an item present in one or both views. The common ancestor
-		/// is the revision both sides last shared (the branch point of a branched object).</summary>
+		/// is the revision both sides last shared (the source revision a commit between them last
+		/// merged, else the branch point of a branched object).</summary>
 		private ItemDifference difference(Item s, Item t)
 		{
 			if (t == null)
-				return new ItemDifference(this, s, null, null, null, DifferenceType.ADDED, null);
+				return new ItemDifference(this, s, null, null, null, deletedIn(getTargetView(), s) ? DifferenceType.DELETED_IN_TARGET : DifferenceType.ADDED, null);
 			if (s == null)
 				return new ItemDifference(this, null, t, null, null, DifferenceType.DELETED, null);
 			Item ancestor = null;
@@ -712,7 +773,7 @@ namespace com.tormelin.viewcomparemerge
 			else
 			{
 				int baseRev = branchBase(s, t);
-				ancestor = baseRev > 0 ? (Item) (s.getObjectID() == s.getRootObjectID() ? s : t).getFromHistory(baseRev) : null;
+				ancestor = mergeBase(s, t) ?? (baseRev > 0 ? (Item) (s.getObjectID() == s.getRootObjectID() ? s : t).getFromHistory(baseRev) : null);
 				sourceChanged = ancestor == null || differs(ancestor, s).Count > 0;
 				targetChanged = ancestor == null || differs(ancestor, t).Count > 0;
 			}
@@ -725,6 +786,26 @@ namespace com.tormelin.viewcomparemerge
 			}
 			DifferenceType type = sourceChanged && targetChanged ? DifferenceType.CHANGED_IN_BOTH : targetChanged ? DifferenceType.CHANGED_IN_TARGET : DifferenceType.CHANGED_IN_SOURCE;
 			return new ItemDifference(this, s, t, ancestor, ancestor, type, changed);
+		}
+
+		/// <summary>The revision the last commit between the two objects merged from its source
+		/// (kept on both objects as { object, revision }), or null.</summary>
+		private static Item mergeBase(Item s, Item t)
+		{
+			int[] point = s.objectRecord().ints("~MergeBase." + t.getObjectID());
+			return point.Length < 2 ? null : (Item) (point[0] == t.getObjectID() ? t : s).getFromHistory(point[1]);
+		}
+
+		/// <summary>True when the view had the item and deleted it.</summary>
+		private static bool deletedIn(View view, Item item)
+		{
+			foreach (Record m in view.repo().find(ViewMember.KIND, "View", view.getID()))
+			{
+				Record obj = view.repo().get(m.num("Object"));
+				if (m.flag("Deleted") && obj != null && obj.num(ViewMember.ROOT, obj.id) == item.getRootObjectID())
+					return true;
+			}
+			return false;
 		}
 
 		/// <summary>The revision of the root object a branched object started from (0 if unknown).</summary>
@@ -950,13 +1031,15 @@ namespace com.tormelin.viewcomparemerge
 			m_server = server;
 			m_serverInfo = server.getServerInfo();
 			m_differences = null;
+			if (m_savedScope != null)
+				m_scope = Scope.restore(server, m_savedScope);
 			if (m_assertLock && m_savedUser != 0 && m_savedUser != server.userID())
 				m_readOnly = true;
 		}
 
 		// ---- saving ----
 
-		/// <summary>Saves the session to a file: its views, type, scope-free settings and the
+		/// <summary>Saves the session to a file: its views, type, settings, scope and the
 		/// actions chosen (with <paramref name="full"/>, also the difference list as compared).</summary>
 		public virtual void saveTo(java.io.File file, bool full)
 		{
@@ -977,6 +1060,12 @@ namespace com.tormelin.viewcomparemerge
 			root.SetAttribute("root", m_rootDirectory ?? "");
 			root.SetAttribute("user", m_server.userID().ToString());
 			doc.AppendChild(root);
+			if (m_scope != null)
+			{
+				XmlElement scope = doc.CreateElement("scope");
+				m_scope.save(scope);
+				root.AppendChild(scope);
+			}
 			foreach (ItemDifference d in differences())
 			{
 				XmlElement e = doc.CreateElement("difference");
@@ -1020,6 +1109,7 @@ namespace com.tormelin.viewcomparemerge
 			int.TryParse(root.GetAttribute("sessionpackage"), out s.m_sessionPackageID);
 			s.m_description = root.GetAttribute("description");
 			s.m_rootDirectory = root.GetAttribute("root");
+			s.m_savedScope = root["scope"];
 			s.m_savedActions = new Hashtable();
 			foreach (XmlNode n in root.ChildNodes)
 			{
@@ -1096,6 +1186,17 @@ namespace com.tormelin
 					return true;
 			return false;
 		}
+
+		internal override void save(XmlElement e)
+		{
+			e.SetAttribute("kind", "any");
+			foreach (Scope s in m_scopes)
+			{
+				XmlElement child = e.OwnerDocument.CreateElement("scope");
+				s.save(child);
+				e.AppendChild(child);
+			}
+		}
 	}
 
 	/// <summary>Items of some types.</summary>
@@ -1122,6 +1223,12 @@ namespace com.tormelin
 		{
 			return ofTypes(m_types, item);
 		}
+
+		internal override void save(XmlElement e)
+		{
+			e.SetAttribute("kind", "types");
+			saveTypes(e, m_types);
+		}
 	}
 
 	/// <summary>Those items (matched in either view by their root object).</summary>
@@ -1135,9 +1242,22 @@ namespace com.tormelin
 				m_roots.Add(m.getRootObjectID());
 		}
 
+		internal ItemListScope(string roots) : this(new ViewMemberCollection())
+		{
+			foreach (string r in roots.Split(','))
+				if (r.Length > 0)
+					m_roots.Add(int.Parse(r));
+		}
+
 		internal override bool includes(Session session, Item item)
 		{
 			return m_roots.Contains(item.getRootObjectID());
+		}
+
+		internal override void save(XmlElement e)
+		{
+			e.SetAttribute("kind", "items");
+			e.SetAttribute("roots", string.Join(",", m_roots.ToArray()));
 		}
 	}
 
@@ -1148,11 +1268,23 @@ namespace com.tormelin
 		private readonly bool m_subfolders;
 		private readonly TypeCollection m_types;
 
-		public FolderScope(Folder folder, bool subfolders, TypeCollection types)
+		public FolderScope(Folder folder, bool subfolders, TypeCollection types) : this(folder.getRootObjectID(), subfolders, types)
 		{
-			m_folderRoot = folder.getRootObjectID();
+		}
+
+		internal FolderScope(int folderRoot, bool subfolders, TypeCollection types)
+		{
+			m_folderRoot = folderRoot;
 			m_subfolders = subfolders;
 			m_types = types;
+		}
+
+		internal override void save(XmlElement e)
+		{
+			e.SetAttribute("kind", "folder");
+			e.SetAttribute("folder", m_folderRoot.ToString());
+			e.SetAttribute("subfolders", m_subfolders.ToString());
+			saveTypes(e, m_types);
 		}
 
 		internal override bool includes(Session session, Item item)
@@ -1186,6 +1318,13 @@ namespace com.tormelin
 		internal override bool includes(Session session, Item item)
 		{
 			return ItemTypeScope.ofTypes(m_types, item) && Labels.attachedRevision(m_label.m_record, item.getObjectID()) > 0;
+		}
+
+		internal override void save(XmlElement e)
+		{
+			e.SetAttribute("kind", "label");
+			e.SetAttribute("label", m_label.getID().ToString());
+			saveTypes(e, m_types);
 		}
 	}
 
@@ -1241,6 +1380,14 @@ namespace com.tormelin
 					m_roots.Add(m_processItem.getRootObjectID());
 			}
 			return m_roots.Contains(item.getRootObjectID());
+		}
+
+		internal override void save(XmlElement e)
+		{
+			e.SetAttribute("kind", "process");
+			e.SetAttribute("member", (m_changePackage ?? (ViewMember) m_processItem).getID().ToString());
+			e.SetAttribute("exclude", m_excludeProcessItem.ToString());
+			e.SetAttribute("rollup", m_rollup.ToString());
 		}
 	}
 
