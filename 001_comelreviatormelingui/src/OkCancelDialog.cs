@@ -76,7 +76,8 @@ namespace com.elrevia.tormelin.gui
 		public  virtual System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
 		{
 			OkCancelDialog thisDlg = this;
-			// Filtering is paused before the modal loop starts and resumed by Hide or set_Visible.
+			// Filtering is paused before the modal loop starts and resumed once it ends, however the
+			// dialog closed (OK, Cancel, Escape, the close box).
 			thisDlg.disableFiltering();
 			pack();
 			// MinimumSize is taken after pack, so the user can enlarge the dialog but cannot
@@ -85,7 +86,9 @@ namespace com.elrevia.tormelin.gui
 			// With no owner there is no parent to centre on, so the screen is used instead.
 			if (owner == null)
 				thisDlg.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			return base.ShowDialog(owner);
+			System.Windows.Forms.DialogResult result = base.ShowDialog(owner);
+			thisDlg.enableFiltering();
+			return result;
 		}
 
 		public virtual System.Windows.Forms.DialogResult ShowDialog()
@@ -95,7 +98,9 @@ namespace com.elrevia.tormelin.gui
 			pack();
 			MinimumSize = thisDlg.Size;
 			thisDlg.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			return base.ShowDialog();
+			System.Windows.Forms.DialogResult result = base.ShowDialog();
+			thisDlg.enableFiltering();
+			return result;
 		}
 
 		public virtual void  Hide()

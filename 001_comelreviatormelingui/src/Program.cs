@@ -15,6 +15,10 @@ namespace com.elrevia.tormelin.gui
 		{
 			// Port files go beside the server list.
 			java.io.File portDir = com.tormelin.ConfigFiles.getServerList().getParentFile();
+			// A running client opens a forwarded shortcut from its own folder: hand on the full path.
+			for (int i = 0; i + 1 < args.Length; i++)
+				if (args[i] == "-" + OPEN_SHORTCUT_OPTION && !args[i + 1].StartsWith("-"))
+					args[i + 1] = new java.io.File(args[i + 1]).getAbsolutePath();
 			new com.elrevia.tormelin.gui.util.SingleInstanceAppRunner(new Program(), portDir, "tormelin", "com.elrevia.tormelin.gui").run(args);
 		}
 

@@ -936,7 +936,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 			{
 				t.CurrentCell = t[col, pos];
 			}
-			catch (InvalidOperationException)
+			// Mono's table throws ArgumentOutOfRangeException scrolling to a row while it shows no
+			// whole row (a window made small again after another MDI child closed); the cell is set.
+			catch (Exception e) when (e is InvalidOperationException || e is ArgumentOutOfRangeException)
 			{
 			}
 			finally

@@ -5,6 +5,7 @@ using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
 using com.tormelin;
+using tests.tools;
 using Xunit;
 using static tests.lists.ListsWindow;
 
@@ -67,6 +68,24 @@ namespace tests.lists
 			}
 		}
 
+		/// <summary>A dialog a menu's task opens, closed by Cancel or by its close box, leaves no
+		/// task running that would hold automatic refresh back.</summary>
+		[Fact]
+		public void ACancelledDialogLeavesNoTaskRunning()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				using (Tools.Answer(Tools.Cancel, f => null))
+					for (int i = 0; i < 2; i++)
+					{
+						new OpMenuItem("", null, new ToolsPersonalOptionsOp(), w.Client.Main, new ErrorHandlerImpl(w.Client.Main)).PerformClick();
+						Assert.True(MessageFilterImpl.setIsRunningTask(true, false));
+						MessageFilterImpl.setIsRunningTask(false, false);
+					}
+				Assert.Equal(2, Tools.Seen.Count);
+			}
+		}
+
 		/// <summary>With the server pushing changes (MPX), the window reads again by itself what
 		/// changed: the list an item was added to, the folder tree a folder was added to.</summary>
 		[Fact]
@@ -124,6 +143,24 @@ namespace tests.lists
 				windows[0].Location = new System.Drawing.Point(300, 10);
 				Run(new WindowArrangeIconsOp(), main);
 				Assert.NotEqual(300, windows[0].Left);
+			}
+		}
+
+		/// <summary>After another project window closed, the remaining window (made small again)
+		/// still takes a selection in its list on a row that is neither first nor last.</summary>
+		[Fact]
+		public void TheListTakesSelectionAfterAnotherWindowClosed()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b", "c");
+				Project other = ProjectModel.createNewProject(w.Window.getView().getServer(), "Other", "", Path.Combine(w.Client.Root, "other"), null);
+				w.Client.Main.showView(SDKTypedResourceUtils.getRefreshedDefaultView(other));
+				Run(new ProjectCloseOp(), w.Client.Main);
+				// The remaining window is laid out again as the message loop goes on.
+				System.Windows.Forms.Application.DoEvents();
+				Select(crs, 1);
+				Assert.Equal("b,", w.Syn(crs.getSelectedItems()));
 			}
 		}
 	}

@@ -7,11 +7,12 @@ using com.tormelin;
 using tests.items;
 using tests.views;
 using Xunit;
+using Shortcut = com.elrevia.tormelin.gui.model.Shortcut;
 
 namespace tests.moveshare
 {
 	/// <summary>Move, Share and Bulk Update from the item menu, run on the item list with its
-	/// selection, and a second launch of the client with -openurl.</summary>
+	/// selection, and a second launch of the client with -openurl or -shortcut.</summary>
 	[Collection("tormelin-server-home")]
 	public class MoveShareTests
 	{
@@ -84,9 +85,8 @@ namespace tests.moveshare
 			}
 		}
 
-		/// <summary>The client started as Main starts it; a second start with -openurl hands the
-		/// URL to it and returns, and the first client's window opens the item (after the
-		/// logon to its server).</summary>
+		/// <summary>A second start with -openurl hands the URL to the client started before it and
+		/// returns, and that client's window opens the item.</summary>
 		[Fact]
 		public void SecondLaunchWithOpenUrlOpensTheItemInTheFirstClientsWindow()
 		{
@@ -94,39 +94,74 @@ namespace tests.moveshare
 			{
 				Item item = s.New("ChangeRequest", "Synopsis", "opened");
 				string url = ServerConnectionsModel.getDefault().getApplication().toTormeLinURL(item, false, false);
-				s.Answer(Items.Press("okBtn", "userText", "Administrator", "pwdText", "Administrator"));
-				TestMain first = null;
-				ViewComponent opened = null;
-				System.Threading.Thread second = new System.Threading.Thread(() => Program.Main(new string[] { "-openurl", url }));
-				second.IsBackground = true;
-				int ticks = 0;
-				Timer timer = new Timer();
-				timer.Interval = 100;
-				timer.Tick += delegate
-				{
-					TestMain started = TormeLinDesktopContext.getDesktop() as TestMain;
-					if (first == null && started != null && started != s.Client.Main && started.Visible)
-					{
-						first = started;
-						second.Start();
-					}
-					else if (first != null && (opened = first.getActiveViewComponent()) != null || ++ticks > 300)
-					{
-						// Ends Program.Main: its window goes, or (never shown) its message loop.
-						timer.Dispose();
-						if (first != null)
-							first.Dispose();
-						else
-							System.Windows.Forms.Application.ExitThread();
-					}
-				};
-				timer.Start();
-				Program.Main(new string[] { "-nosplash" });
-				Assert.True(first != null, "the started client did not show");
-				Assert.True(second.Join(1000), "the second launch did not end");
+				ViewComponent opened = SecondLaunch(s, null, "-openurl", url);
 				Assert.Empty(s.Unanswered);
 				Assert.Equal(item.getID(), opened.getSelectedItems(item.getType()).getAt(0).getID());
 			}
+		}
+
+		/// <summary>A second start from another folder with a -shortcut relative to it: the client
+		/// started before opens that file's view.</summary>
+		[Fact]
+		public void SecondLaunchWithARelativeShortcutOpensItInTheFirstClientsWindow()
+		{
+			using (Items s = new Items())
+			{
+				string dir = System.IO.Path.Combine(s.Client.Root, "shortcuts");
+				System.IO.Directory.CreateDirectory(dir);
+				Shortcut.createShortcut(new java.io.File(dir, "atlas.stx"), s.Client.Main, s.View);
+				ViewComponent opened = SecondLaunch(s, dir, "-shortcut", "atlas.stx");
+				Assert.Empty(s.Unanswered);
+				Assert.Equal(s.View.getID(), opened.getView().getID());
+			}
+		}
+
+		/// <summary>Starts the client as Main starts it; once its window shows, a second start with
+		/// these arguments runs from the folder given (null: this one), as a process of its own
+		/// there, and must end. Returns the project window the first client then opens (after the
+		/// logon to its server).</summary>
+		private static ViewComponent SecondLaunch(Items s, string from, params string[] args)
+		{
+			s.Answer(Items.Press("okBtn", "userText", "Administrator", "pwdText", "Administrator"));
+			TestMain first = null;
+			ViewComponent opened = null;
+			bool ended = false;
+			int ticks = 0;
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				TestMain started = TormeLinDesktopContext.getDesktop() as TestMain;
+				if (first == null && started != null && started != s.Client.Main && started.Visible)
+				{
+					first = started;
+					// The forwarded request runs on this thread, after the second start ended.
+					string cwd = Environment.CurrentDirectory, userDir = java.lang.System.getProperty("user.dir");
+					Environment.CurrentDirectory = from ?? cwd;
+					java.lang.System.setProperty("user.dir", from ?? userDir);
+					System.Threading.Thread second = new System.Threading.Thread(() => Program.Main(args));
+					second.IsBackground = true;
+					second.Start();
+					ended = second.Join(10000);
+					Environment.CurrentDirectory = cwd;
+					java.lang.System.setProperty("user.dir", userDir);
+				}
+				else if (first != null && (opened = first.getActiveViewComponent()) != null || ++ticks > 300)
+				{
+					// Ends Program.Main: its window goes, or (never shown) its message loop.
+					timer.Dispose();
+					if (first != null)
+						first.Dispose();
+					else
+						System.Windows.Forms.Application.ExitThread();
+				}
+			};
+			timer.Start();
+			Program.Main(new string[] { "-nosplash" });
+			Assert.True(first != null, "the started client did not show");
+			Assert.True(ended, "the second launch did not end");
+			Assert.True(opened != null, "the started client opened no window");
+			return opened;
 		}
 
 		/// <summary>Selects the folder of that name in the dialog's tree, opening the tree's nodes
