@@ -8,12 +8,13 @@ using com.tormelin;
 using Xunit;
 using File = com.tormelin.File;
 using Label = com.tormelin.Label;
+using View = com.tormelin.View;
 
 namespace tests.files
 {
 	/// <summary>The file version-control jobs (add, check in, check out, history checkout, status
-	/// and ignore, edit, compare, revision content, rollback, locks) as a user starts them in a
-	/// project window.</summary>
+	/// and ignore, edit, compare, revision content and process item, rollback, locks) as a user
+	/// starts them in a project window.</summary>
 	[Collection("tormelin-server-home")]
 	public class FileJobsTests
 	{
@@ -179,6 +180,26 @@ namespace tests.files
 			}
 		}
 
+		/// <summary>The History tab open on a file follows its Add and its Check In.</summary>
+		[Fact]
+		public void HistoryTabFollowsAddAndCheckIn()
+		{
+			using (FilesWindow w = new FilesWindow())
+			{
+				w.Write("a.txt", "a1");
+				w.Select("a.txt");
+				HistoryComponent history = (HistoryComponent) w.DetailsTab("History", "historyComponent");
+				w.Answer(FilesWindow.Ok(f => { }));
+				FilesWindow.Run(w.Window.getSelectedTypeViewer(), typeof(FileAddOp));
+				Assert.Equal(1, history.getItemHistory()?.size());
+				w.Write("a.txt", "a2");
+				w.Answer(FilesWindow.Ok(f => { }));
+				FilesWindow.Run(w.Window.getSelectedTypeViewer(), typeof(FileCheckinOp));
+				Assert.Equal(2, history.getItemHistory()?.size());
+				w.Done();
+			}
+		}
+
 		[Fact]
 		public void IgnoreMarksTheFileIgnoredUntilToggledAgain()
 		{
@@ -253,6 +274,32 @@ namespace tests.files
 				FilesWindow.Run(w.History("a.txt", 1), typeof(HistoryViewContentOp));
 				Assert.Equal(new string[] { "a1" }, FilesWindow.ToolLog(log));
 				Assert.Equal("a2", w.Read("a.txt"));
+				w.Done();
+			}
+		}
+
+		/// <summary>Select Process Item on the first revision, added under none, tells the user so
+		/// instead of selecting the next revision's.</summary>
+		[Fact]
+		public void FirstRevisionAddedUnderNoProcessItemHasNoneToSelect()
+		{
+			using (FilesWindow w = new FilesWindow("a.txt"))
+			{
+				View view = w.Window.getView();
+				Item.Type crs = (Item.Type) view.getServer().getTypes().find("ChangeRequest");
+				Item cr = crs.createItem(view.getRootFolder());
+				cr.setValue(crs.getProperties().find("Synopsis"), "fix it");
+				cr.update();
+				w.Write("a.txt", "a2");
+				CheckinOptions options = new CheckinOptions(view);
+				options.setProcessItem(cr);
+				CheckinManager manager = view.createCheckinManager();
+				manager.setOptions(options);
+				manager.checkin(w.File("a.txt"));
+				manager.commit();
+				w.Answer(FilesWindow.Press(ErrorHandlerOption.OK));
+				FilesWindow.Run(w.History("a.txt", 1), typeof(HistoryProcessItemRevisionOp));
+				Assert.Equal("File", w.Window.getSelectedType().getName());
 				w.Done();
 			}
 		}

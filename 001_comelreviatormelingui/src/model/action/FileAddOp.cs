@@ -241,6 +241,10 @@ namespace com.elrevia.tormelin.gui.model.action
             this.m_reasonContext = null;
             IViewMembers success = @event.getSuccess();
             c.refreshProperties(success);
+            // The History tab reads the added files' revisions again.
+            ViewComponent vc = TormeLinDesktopContext.getDesktop().getActiveViewComponent();
+            if (vc != null)
+                vc.refreshDetailsPane("History");
             // The linked task is saved only when at least one file succeeded and the task has
             // unsaved changes.
             if (this.m_addContext.getProcessItem() != null)

@@ -195,6 +195,10 @@ public class FileCheckinOp : MultiItemsOperation, CheckinListener {
         successEx.addAll(success);
         successEx.addAll(this.m_currentItems);
         c.refreshProperties(successEx);
+        // The History tab reads the new revisions again.
+        ViewComponent vc = TormeLinDesktopContext.getDesktop().getActiveViewComponent();
+        if (vc != null)
+            vc.refreshDetailsPane("History");
         // Update the active process item
         if (((this.m_checkinContext.getProcessItem() != null) && (this.m_checkinContext.getProcessItem() is com.tormelin.Task)) && (success.size() > 0)) {
             com.tormelin.Task task = ((com.tormelin.Task)(this.m_checkinContext.getProcessItem()));

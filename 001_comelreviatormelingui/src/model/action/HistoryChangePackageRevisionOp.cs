@@ -86,7 +86,8 @@ namespace com.elrevia.tormelin.gui.model.action
       com.elrevia.tormelin.gui.model.IItemHistory hw = (com.elrevia.tormelin.gui.model.IItemHistory)container;
       com.tormelin.File f = (com.tormelin.File)item;
       // The rows are ordered newest first, so the row after the selected one is the previous
-      // revision. If the selected row is last, or is not found, f stays the selected revision.
+      // revision. If the selected row is last, or is not found, f stays the selected revision and
+      // only the change that produced it is searched.
       IViewMembers theEntireWindowsContents = hw.getAllItems();
       com.tormelin.ViewMember[] _items = (com.tormelin.ViewMember[])theEntireWindowsContents.toArray(new com.tormelin.ViewMember[0]);
       for (int i = 0; i < _items.Length; i++) {
@@ -111,7 +112,7 @@ namespace com.elrevia.tormelin.gui.model.action
       // notation. The first matching change that has a package is selected, and the search stops
       // there.
       for (int i = 0; i < changes.Length; i++) {
-          if (changes[i].getView()!=null) {
+          if (f != item && changes[i].getView()!=null) {
               if (changes[i].getView().getID() == ((com.tormelin.ViewMember)f).getView().getID()) {
                   if (changes[i].getSourceVersion().Equals(((com.tormelin.ViewMember)f).getDotNotation())) {
                       cp = changes[i].getChangePackage();

@@ -104,7 +104,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			IViewMembers vms = ih.getAllItems();
 			ViewMember[] revs = vms.toArray(new ViewMember[0]);
 			// History is walked in list order; the selected revision is swapped for the entry
-			// after it, and the last entry is kept as is.
+			// after it, and the last entry is kept as is and looked up only as a change's target.
 			for (int i = 0; i < revs.Length; ++i)
 			{
 				if (file == revs[i] && (i + 1) < revs.Length)
@@ -123,7 +123,7 @@ namespace com.elrevia.tormelin.gui.model.action
 			// several match, the last one wins.
 			for (int i = 0; i < changes.Length; ++i)
 			{
-				if ((changes[i].getView() != null) && (changes[i].getView().getID() == file.getView().getID())
+				if ((file != item) && (changes[i].getView() != null) && (changes[i].getView().getID() == file.getView().getID())
 				    && (changes[i].getSourceVersion().Equals(file.getDotNotation())))
 				{
 					cp = changes[i].getChangePackage();
