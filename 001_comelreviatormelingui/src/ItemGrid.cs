@@ -145,8 +145,9 @@ public class ItemGrid : UserControl
         sameFilter = filter != null && filter.isEqualTo(value); 
         bool setFilter =  m_refreshFilter || ! sameFilter;
         m_gridItems.setItems(items);
-        if (setFilter)
-            m_gridItems.setFilter(value);
+        // An equal filter is taken too (it gives the same column setup), so the grid holds the
+        // list's own object and edits made through getFilter reach the list and the toolbar box.
+        m_gridItems.setFilter(value);
         // Detaching the data source lets the columns be repopulated from the new filter without
         // the old binding in the way.
         m_grid.DataSource = null;

@@ -77,6 +77,30 @@ namespace tests.filters
 			}
 		}
 
+		/// <summary>On a refreshed list (a new copy of its stored filter), fields added by Show
+		/// Fields stay when a query is picked, the query filters the list and the box shows it.</summary>
+		[Fact]
+		public void QueryPickedAfterShowFieldsOnARefreshedListKeepsTheFields()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				w.SynopsisQuery("b");
+				crs.refresh(false, false);
+				Answers.Run(new ShowFieldsOp(), crs, new FailingErrorHandler(), f =>
+				{
+					PropertyChooserModel fields = ClientSession.Find<PropertyChooserComponent>(f).getPropertyChooserModel();
+					fields.addToSelection(w.Synopsis);
+					fields.addToSelection(w.Type("ChangeRequest").getProperties().find("Status"));
+					Answers.Ok(f);
+				});
+				Answers.Run(new EditQueriesOp(), crs, new FailingErrorHandler(), f => { ClientSession.Find<List>(f).selectRow(0); Answers.Ok(f); });
+				Assert.Equal("b,", w.Syn(crs.getAllItems()));
+				Assert.Equal(3, crs.getFilter().getColumns().Length);
+				InBox(crs, 1);
+			}
+		}
+
 		/// <summary>The toolbar box lists the manager's filters and shows the list's own filter.</summary>
 		private static void InBox(ItemsPane pane, int filters)
 		{

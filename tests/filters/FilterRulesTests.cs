@@ -1,14 +1,16 @@
 using System;
 using com.elrevia.tormelin.gui;
+using com.elrevia.tormelin.gui.model;
 using com.tormelin;
+using tests.client;
 using tests.lists;
 using Xunit;
 
 namespace tests.filters
 {
 	/// <summary>Rules the list's filters rest on: the list and its toolbar box pick the filter
-	/// asked for, not another with the same settings, and a stored filter does not take the
-	/// default's place.</summary>
+	/// asked for, not another with the same settings, a stored filter does not take the
+	/// default's place, and a filter with no name is not stored.</summary>
 	[Collection("tormelin-server-home")]
 	public class FilterRulesTests
 	{
@@ -38,6 +40,23 @@ namespace tests.filters
 				Stored(w.Type("ChangeRequest"), "Saved");
 				w.Window.setView(w.Window.getView());
 				Assert.Equal(2, w.Pane("ChangeRequest").getFilterChooser().Items.Count);
+			}
+		}
+
+		/// <summary>A filter is stored only with a name: the Filters dialog's New and Save As
+		/// with none are refused by the server.</summary>
+		[Fact]
+		public void FilterWithNoNameIsNotStored()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a");
+				FilterAndQueryManager manager = crs.getFilterAndQueryManager();
+				Assert.Contains("needs a name", Assert.ThrowsAny<Exception>(() => manager.createFilter("", false, null)).Message);
+				Assert.Contains("needs a name", Assert.ThrowsAny<Exception>(() => manager.saveFilterAs(crs.getFilter(), crs.getFilter().copy(), " ", false, new FailingErrorHandler())).Message);
+				Item.Type type = w.Type("ChangeRequest");
+				type.refreshFiltersAndQueries();
+				Assert.Single(type.getFilters());
 			}
 		}
 

@@ -110,6 +110,39 @@ namespace tests.itemjobs
 			}
 		}
 
+		/// <summary>Renaming a label to no name (View > Labels > Properties) is refused by the
+		/// server: its error is shown, the dialog stays open and the stored name stays.</summary>
+		[Fact]
+		public void LabelRenamedToNoNameIsRefusedAndTheDialogStaysOpen()
+		{
+			using (Items s = new Items())
+			{
+				com.tormelin.Label label = s.View.createViewLabel("L", "", null, false, false);
+				bool stayedOpen = false;
+				s.Answer(labels =>
+				{
+					((LabelTable) Items.Find(labels, "m_viewTable")).selectLabel(label.getID());
+					((Button) Items.Find(labels, "m_viewProperties")).PerformClick();
+					labels.Close();
+					return true;
+				}, edit =>
+				{
+					Items.Find(edit, "m_nameTxt").Text = "";
+					((Button) Items.Find(edit, "okBtn")).PerformClick();
+					stayedOpen = edit.Visible;
+					((Button) Items.Find(edit, "cancelBtn")).PerformClick();
+					return true;
+				}, error => { error.Close(); return true; });
+				s.Run(new ViewLabelsOp(), s.Client.Main);
+				Assert.True(stayedOpen);
+				Assert.Equal(0, s.Pending);
+				Server other = new Server(s.Client.Info);
+				other.logOn("Administrator", "Administrator");
+				Assert.Equal("L", Assert.Single(other.getProjects()[0].getDefaultView().getLabels()).getName());
+				other.disconnect();
+			}
+		}
+
 		/// <summary>Add Work cancelled, from the list or in the editor's work tab, leaves the task
 		/// as it was: no work record, New Sub-task still offered, and nothing stored with the
 		/// task's next save.</summary>

@@ -320,6 +320,8 @@ namespace com.tormelin
 		/// them; private ones belong to the user who stores them.</summary>
 		public override void update()
 		{
+			if (m_name == null || m_name.Trim().Length == 0)
+				throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "A filter needs a name.");
 			lock (Repository.sync)
 			{
 				Record r = m_record;
