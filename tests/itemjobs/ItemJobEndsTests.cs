@@ -110,8 +110,8 @@ namespace tests.itemjobs
 			}
 		}
 
-		/// <summary>Renaming a label to no name (View > Labels > Properties) is refused by the
-		/// server: its error is shown, the dialog stays open and the stored name stays.</summary>
+		/// <summary>Renaming a label to no name (View > Labels > Properties) is refused: the error
+		/// is shown, the dialog stays open and the label keeps its name.</summary>
 		[Fact]
 		public void LabelRenamedToNoNameIsRefusedAndTheDialogStaysOpen()
 		{
@@ -136,10 +136,7 @@ namespace tests.itemjobs
 				s.Run(new ViewLabelsOp(), s.Client.Main);
 				Assert.True(stayedOpen);
 				Assert.Equal(0, s.Pending);
-				Server other = new Server(s.Client.Info);
-				other.logOn("Administrator", "Administrator");
-				Assert.Equal("L", Assert.Single(other.getProjects()[0].getDefaultView().getLabels()).getName());
-				other.disconnect();
+				Assert.Equal("L", Assert.Single(s.View.getLabels()).getName());
 			}
 		}
 

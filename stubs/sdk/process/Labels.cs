@@ -95,6 +95,8 @@ namespace com.tormelin
 
 		public virtual void setName(string name)
 		{
+			if (name == null || name.Trim().Length == 0)
+				throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "A label needs a name.");
 			stage("Name", name);
 		}
 
@@ -184,8 +186,6 @@ namespace com.tormelin
 			if (m_record == null)
 				throw new SDKRuntimeException("This label can't be changed.");
 			Security.demand(m_server, m_record, isViewLabel() ? Permission.VIEW_EDIT_VIEW_LABEL : Permission.VIEW_EDIT_REVISION_LABEL);
-			if (getName().Trim().Length == 0)
-				throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "A label needs a name.");
 			lock (Repository.sync)
 			{
 				commitPending(m_record);
