@@ -95,6 +95,8 @@ namespace com.tormelin
 
 		public virtual void setName(string name)
 		{
+			if (name == null || name.Trim().Length == 0)
+				throw new ServerException(ServerException.SERVER_CLASS, ServerException.CONFLICT, "A label needs a name.");
 			stage("Name", name);
 		}
 
