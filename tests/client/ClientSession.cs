@@ -4,6 +4,10 @@ using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
 using com.tormelin;
 
+// One test collection at a time: Mono crashed (SIGSEGV) once when collections started together
+// loading assemblies on several threads.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace tests.client
 {
 	/// <summary>Fails the test on any error the client reports.</summary>
