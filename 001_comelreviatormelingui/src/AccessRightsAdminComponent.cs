@@ -991,7 +991,6 @@ namespace com.elrevia.tormelin.gui
 		{
 			if (isValidInput())
 			{
-				m_adminModel.updateAccessRights();
 				setEnablement(false);
 			}                   
 		}
