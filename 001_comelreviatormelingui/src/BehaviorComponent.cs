@@ -151,7 +151,7 @@ namespace com.elrevia.tormelin.gui
             {
                 com.tormelin.ViewMemberBehavior behavior = getViewMemberBehavior(0);
                 view = m_items.getAt(0).getView();
-                config = behavior.getConfiguration();
+                config = (behavior == null) ? null : behavior.getConfiguration();
                 m_initialConfig = config;
 
                 // A null behavior (the first item is not an Item) or a NOT_SUPPORTED branch state
@@ -207,7 +207,7 @@ namespace com.elrevia.tormelin.gui
                             floating = otherBehavior.getConfiguration().isTip();
                     }
                 }
-                else
+                else if (behavior != null)
                 {
                     pinned = behavior.isPinned();
                     floating = config.isTip();
