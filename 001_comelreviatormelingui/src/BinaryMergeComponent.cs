@@ -168,7 +168,7 @@ namespace com.elrevia.tormelin.gui
         /// </summary>
         public virtual void setChangedInfo(bool sourceChanged, bool targetChanged)
         {
-            // Only the radio buttons are updated here. The message chosen is not written to
+            // The radio buttons are updated here, and the message chosen is written to
             // statusField.
             System.String message = "";
             bool merged = false;
@@ -200,6 +200,7 @@ namespace com.elrevia.tormelin.gui
 
             useSourceBox.Checked = merged;
             useTargetBox.Checked = !merged;
+            ButtonFactory.configureLabel(statusField, com.elrevia.tormelin.gui.Res.getActionInfo(com.elrevia.tormelin.gui.ResIDs.FILE_METHOD_STATUS_LABEL_ACTION), new System.Object[] { message });
         }
     }
 }
