@@ -157,10 +157,13 @@ public class ChangeViewerComponent : FormLayoutControl
 			ChangesTableModel.ChangeColumn[] oldCols = m_model.getColumns();
 			ChangesTableModel.ChangeColumn[] newCols = new ChangesTableModel.ChangeColumn[count];
 			float pointSize = Font.Size;
+			int nextHidden = gridView.VisibleColumns.Count;
 			for (int i = 0; i < count; i++)
 			{
 				GridColumn c = cols[i];
 				int iNewIndex = c.VisibleIndex;
+				if (iNewIndex < 0)
+					iNewIndex = nextHidden++;
 				int iOldIndex = c.AbsoluteIndex;
 				ChangesTableModel.ChangeColumn t = oldCols[iOldIndex];
 				// Grid pixel widths are scaled by font size over 8 before saving, e.g. 160 px at a

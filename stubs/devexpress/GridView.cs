@@ -179,6 +179,20 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		public GridColumnCollection Columns { get { return m_columns; } }
+
+		/// <summary>The shown columns, in their shown order.</summary>
+		public List<GridColumn> VisibleColumns
+		{
+			get
+			{
+				List<GridColumn> shown = new List<GridColumn>();
+				foreach (GridColumn c in m_columns)
+					if (c.VisibleIndex >= 0)
+						shown.Add(c);
+				shown.Sort((a, b) => a.VisibleIndex.CompareTo(b.VisibleIndex));
+				return shown;
+			}
+		}
 		public GridOptionsBehavior OptionsBehavior { get { return m_optionsBehavior; } }
 		public GridOptionsCustomization OptionsCustomization { get { return m_optionsCustomization; } }
 		public GridOptionsMenu OptionsMenu { get { return m_optionsMenu; } }
