@@ -201,9 +201,8 @@ namespace com.elrevia.tormelin.gui
 				m_processItem = processItem;
 				if (processItem != null)
 				{
-					// Only Requirement items can be disabled. Once m_processRO is set it is never
-					// cleared when a different item is chosen later, and it also blocks these
-					// boxes when the link checkbox is toggled.
+					// Only Requirement items can be disabled. m_processRO also blocks these boxes
+					// when the link checkbox is toggled.
 					if (processItem.getType() is Requirement.Type)
 					{
 						m_processRO = isRequirementDisabled(processItem);
@@ -1317,12 +1316,17 @@ namespace com.elrevia.tormelin.gui
 						// ProcessItem.setProcessItem as well as kept locally in this component.
 						ProcessItem.setProcessItem(processItem, m_view);
 						m_processItem = processItem;
+						m_processRO = processItem != null && processItem.getType() is Requirement.Type && isRequirementDisabled(processItem);
 						txtProcess.Text = ProcessItem.getProcessItemDisplay(m_processItem, m_view);
 						m_processToolTip.SetToolTip(txtProcess, ProcessItem.getFullProcessToolTip(m_processItem, false));
 						// Unlike the toggle handler, this enables the boxes without looking at the
-						// link checkbox or m_processRO.
-						chkFinish.Enabled = getProcessItem() != null;
-						chkShowEditor.Enabled = getProcessItem() != null;
+						// link checkbox.
+						chkFinish.Enabled = getProcessItem() != null && !m_processRO;
+						if (chkFinish.Enabled == false)
+							chkFinish.Checked = false;
+						chkShowEditor.Enabled = getProcessItem() != null && !m_processRO;
+						if (chkShowEditor.Enabled == false)
+							chkShowEditor.Checked = false;
 					}
 					catch (System.Exception exc)
 					{
