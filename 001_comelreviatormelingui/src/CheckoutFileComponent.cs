@@ -774,7 +774,7 @@ namespace com.elrevia.tormelin.gui
 		{
 			FolderBrowserDialog folderDlg = new FolderBrowserDialog();
 			folderDlg.Description = Res.getString(ResIDs.CHECKOUT_CONTEXT_SELECT_DIRECTORY_TITLE);
-			folderDlg.RootFolder = Environment.SpecialFolder.DesktopDirectory;
+			folderDlg.RootFolder = Environment.SpecialFolder.Desktop;
 			DialogResult result = folderDlg.ShowDialog(this);
 			if (result.Equals(System.Windows.Forms.DialogResult.OK))
 				overrideText.Text = folderDlg.SelectedPath;
