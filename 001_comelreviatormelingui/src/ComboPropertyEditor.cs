@@ -385,7 +385,7 @@ namespace com.elrevia.tormelin.gui
 			int temp_val=-1;
 			// Searches after the last match first, then from the top. Pressing the same letter
 			// slowly therefore cycles through the entries that start with it.
-			if (curr_index < 0)
+			if (curr_index < 0 || curr_index >= comboBox.Items.Count)
 				temp_val=comboBox.FindString(lastSearch);
 			else
 			{
@@ -429,7 +429,7 @@ namespace com.elrevia.tormelin.gui
 				lastSearch=new String (c, 1);
 
 			int temp_val=-1;
-			if (curr_index < 0)
+			if (curr_index < 0 || curr_index >= listBox.Items.Count)
 				temp_val=listBox.FindString(lastSearch);
 			else
 			{
