@@ -115,7 +115,7 @@ namespace com.elrevia.tormelin.gui
                             filePath = __n214b0f1c28eed475ce67c68b.genCastToString(o);
                     }
                 }
-                if (filePath != null)
+                if (filePath != null || !m_type.Equals(RUN))
                     if (m_type.Equals(RUN))
                     {
                         try
