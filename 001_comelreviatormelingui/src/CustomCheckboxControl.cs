@@ -26,7 +26,7 @@ namespace com.elrevia.tormelin.gui
         {
             if (isPropertyControl())
             {
-                ((CheckBox) this.getControl()).Checked = val.ToString().Equals(m_checked.ToString());
+                ((CheckBox) this.getControl()).Checked = val != null && val.ToString().Equals(m_checked.ToString());
             }
         }
         
@@ -36,7 +36,8 @@ namespace com.elrevia.tormelin.gui
             if (isPropertyControl())
             {
                 com.tormelin.Property prop = it.getType().getProperties().find(m_propertyName);
-                ((CheckBox) this.getControl()).Checked = (it.getValue(prop)).ToString().Equals(m_checked.ToString());
+                System.Object propVal = it.getValue(prop);
+                ((CheckBox) this.getControl()).Checked = propVal != null && propVal.ToString().Equals(m_checked.ToString());
                 if (init)
                 {
                     m_currentProp = prop;
