@@ -189,7 +189,10 @@ namespace com.elrevia.tormelin.gui
 	      com.tormelin.Property prop = getPropertyOrNull(((TypedResource)it).getType()
 						      , m_propertyName);
 	      if (prop != null)
+	      {
 		((TypedResource)it).setIntegerValue(prop, sel);
+		processItemCheck(it, prop, sel);
+	      }
 	    }
 	  }
 	  return true;
