@@ -130,6 +130,7 @@ this.m_datePicker, this.m_timePicker};
                             this.m_initDate = new com.tormelin.util.DateTime(d1.toDateTime().toJavaMsec());
                         }
                         this.m_datePicker.Value = System.DateTime.FromOADate(d1.toDateTime().toOATime()).ToLocalTime();
+                        this.m_timePicker.Value = this.m_datePicker.Value;
                         // Date-only properties hide the time picker, but getDateTime still reads
                         // its value.
                         this.m_timePicker.Visible = false;
@@ -145,6 +146,10 @@ this.m_datePicker, this.m_timePicker};
                 this.m_currentProp = p;
                 if (p != null)
                 {
+                    if (this.m_initDate == null)
+                    {
+                        this.m_initDate = new com.tormelin.util.DateTime(this.getDateTime());
+                    }
                     this.m_timePicker.ValueChanged += new System.EventHandler(this.dateTime_Changed);
                     this.m_datePicker.ValueChanged += new System.EventHandler(this.dateTime_Changed);
                 }
