@@ -18,10 +18,10 @@ namespace com.elrevia.tormelin.gui {
 
 		//OVERRIDES
 		public override void setControlValue(ViewMember it, bool init) {
-			// Only non-init calls reach this cast, and it casts to a different type than the
-			// control created in the constructor.
+			// Only non-init calls reach this cast, which matches the type of the control created
+			// in the constructor.
 			if (!init)
-				((ItemAttachmentsControl)getControl()).setItem(it);
+				((ItemCustomControl)getControl()).setItem(it);
 		}
 
 		public override bool doUpdateOfValue(ViewMember it, bool doChange) {
