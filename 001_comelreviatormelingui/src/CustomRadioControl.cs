@@ -56,8 +56,8 @@ namespace com.elrevia.tormelin.gui {
 			//sets the item back
 			if (m_parent != null) {
 				Property prop= getPropertyOrNull(((TypedResource)it).getType(), m_parent.getPropertyAtt());
-				// A change is reported only when the checked state differs from its initial value.
-				if (prop!=null && m_initSelected!=((RadioButton)getControl()).Checked) {
+				// A change is reported only when the button is checked and its state differs from its initial value.
+				if (prop!=null && m_initSelected!=((RadioButton)getControl()).Checked && ((RadioButton)getControl()).Checked) {
 					if (doChange)
 						((TypedResource)it).setIntegerValue(prop, java.lang.Integer.parseInt(m_value));
 					return true;
