@@ -75,16 +75,15 @@ namespace com.elrevia.tormelin.gui {
         // *-
         [JavaFlags(4)]
         public override bool doUpdateOfValue(ViewMember it, bool doChange) {
-            // Reports a change when the label text no longer matches the text captured at init.
-            // This assumes setControlValue ran with init true and produced a non-null text,
-            // otherwise m_initValue is null here.
+            // Reports a change when the label text no longer matches the text captured at init;
+            // with no text captured at init (no such property, or no display text) none is reported.
             if (this.isPropertyControl()) {
                 // If this is a static control everything but the
                 // initial values should come from the item
                 string str = ((TormeLinLabel)this.getControl()).getLabelText();
                 
                 // original value of compared to initial text
-                if (!this.m_initValue.Equals(str)) {
+                if (this.m_initValue != null && !this.m_initValue.Equals(str)) {
                     return true;
                 }
             }
