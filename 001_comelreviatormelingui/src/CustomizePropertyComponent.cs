@@ -536,6 +536,8 @@ namespace com.elrevia.tormelin.gui
 			this.m_defaultIntField.Maximum = 999999999;
 			this.m_defaultRealField = new System.Windows.Forms.NumericUpDown();
 			this.m_defaultRealField.DecimalPlaces = 3;
+			this.m_defaultRealField.Minimum = System.Decimal.MinValue;
+			this.m_defaultRealField.Maximum = System.Decimal.MaxValue;
 			this.m_defaultRealField.ThousandsSeparator = false;
 			this.m_datePicker = new System.Windows.Forms.DateTimePicker();
 			this.m_timePicker = new System.Windows.Forms.DateTimePicker();
