@@ -205,15 +205,21 @@ namespace com.elrevia.tormelin.gui
 
             m_valueIntField = new System.Windows.Forms.NumericUpDown();
             m_valueIntField.Name = "m_valueIntField";
+            m_valueIntField.Minimum = int.MinValue;
+            m_valueIntField.Maximum = int.MaxValue;
 
 
             m_valueDoubleField = new System.Windows.Forms.NumericUpDown();
             m_valueDoubleField.Name = "m_valueDoubleField";
+            m_valueDoubleField.Minimum = decimal.MinValue;
+            m_valueDoubleField.Maximum = decimal.MaxValue;
             m_valueDoubleField.DecimalPlaces = 2;
 
 
             m_valueLongField = new System.Windows.Forms.NumericUpDown();
             m_valueLongField.Name = "m_valueLongField";
+            m_valueLongField.Minimum = long.MinValue;
+            m_valueLongField.Maximum = long.MaxValue;
             m_valueLongField.DecimalPlaces = 2;
 
 
