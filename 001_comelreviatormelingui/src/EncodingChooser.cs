@@ -52,8 +52,10 @@ namespace com.elrevia.tormelin.gui
 		
 		public virtual com.tormelin.util.Encoding getSelectedEncoding()
 		{
-			// With no selection SelectedIndex is -1, and indexing m_model with it throws.
+			// With no selection SelectedIndex is -1, so there is no encoding to return.
 			int index = SelectedIndex;
+			if (index < 0)
+				return null;
 			return m_model[index];
 		}
 		
