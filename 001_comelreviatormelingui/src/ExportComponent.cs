@@ -394,8 +394,8 @@ namespace com.elrevia.tormelin.gui
             System.String str = m_delimBox.Text;
             System.Object item = m_delimBox.SelectedItem;
 
-            // The selected list item takes priority over the edit text.
-            if (item != null)
+            // The edit text takes priority over the selected list item.
+            if (str == null && item != null)
                 str = item.ToString();
 
             if (str.Equals(COMMA_STRING))
