@@ -597,6 +597,7 @@ namespace com.elrevia.tormelin.gui
             this.tabs.ResumeLayout(false);
             this.nameTab.ResumeLayout(false);
             this.optionsTab.ResumeLayout(false);
+            this.itemTypesTab.ResumeLayout(false);
             this.rulesTab.ResumeLayout(false);
             this.editorsTab.ResumeLayout(false);
             this.ResumeLayout(true);
@@ -639,6 +640,16 @@ namespace com.elrevia.tormelin.gui
                 this.m_manager.addInitialValue("MarkUnlockedFilesReadOnly", this.m_project.getValue(pc.find("MarkUnlockedFilesReadOnly"))); }
             else {
                 this.m_manager.addInitialValue("MarkUnlockedFilesReadOnly", ProjectPropertiesComponent.nullInteger); }
+            if (this.m_projType.getServer().hasProductCode(com.tormelin.Server.ProductCode.ELITE))
+            {
+                foreach (string key in new string[] { "DisplayAltFileEditor", "AltFileEditorPath", "DisplayAltCREditor", "AltCREditorPath", "DisplayAltReqEditor", "AltReqEditorPath", "DisplayAltTaskEditor", "AltTaskEditorPath", "DisplayAltTopicEditor", "AltTopicEditorPath" })
+                {
+                    if (this.m_projType.getProperties().find(key) != null) {
+                        this.m_manager.addInitialValue(key, this.m_project.getValue(pc.find(key))); }
+                    else {
+                        this.m_manager.addInitialValue(key, ProjectPropertiesComponent.nullObject); }
+                }
+            }
         }
 
         /// <summary>
