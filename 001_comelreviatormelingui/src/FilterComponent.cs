@@ -593,8 +593,11 @@ namespace com.elrevia.tormelin.gui
                         return;
                     }
 
-                Query query = type.getQuery(id);
-                qComp.selectQuery(query);
+                    if (type != null)
+                    {
+                        Query query = type.getQuery(id);
+                        qComp.selectQuery(query);
+                    }
                 }
                 OkCancelDialog okd = new OkCancelDialog(Res.getString(ResIDs.QUERIES_DIALOG_TITLE));
                 okd.addCenterControl(qComp);
