@@ -397,9 +397,9 @@ namespace com.elrevia.tormelin.gui
 				Folder f = (Folder)item;
 				object flag = f.getValue(f.getType().getProperties().find("ExcludeFlags"));
 				object excludeSpec = f.getValue(f.getType().getProperties().find("ExcludeSpec"));
-				// Both folder values must be non-null, since Equals is called on them, and the
+				// A null folder value counts as different from the control, and the
 				// flag must equal a freshly boxed Integer by value.
-				if (flag.Equals(getFlag()) && excludeSpec.Equals(getLocal()))
+				if (object.Equals(flag, getFlag()) && object.Equals(excludeSpec, getLocal()))
 				{
 					return true;
 				}
