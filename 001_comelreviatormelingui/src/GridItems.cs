@@ -437,7 +437,7 @@ namespace com.elrevia.tormelin.gui
 			
 			IEnumerator enbtr = m_sort.GetEnumerator();
 			int sortCount = 0;
-			Filter.Grouping[] newGrouping = new Filter.Grouping[1];
+			Filter.Grouping[] newGrouping = new Filter.Grouping[4];
 			
 			while (enbtr.MoveNext())
 			{
@@ -455,23 +455,28 @@ namespace com.elrevia.tormelin.gui
 						{
 							DevExpress.Data.ColumnSortOrder sortOrder = info.Order;
 							com.tormelin.Property p = iid.getProperty();
-							newGrouping[0] = new Filter.Grouping(p, false);
-							newGrouping[0].setAscending(sortOrder != DevExpress.Data.ColumnSortOrder.Descending);
+							newGrouping[sortCount] = new Filter.Grouping(p, false);
+							newGrouping[sortCount].setAscending(sortOrder != DevExpress.Data.ColumnSortOrder.Descending);
 							++sortCount;
 						}
 					}
 				}
 			}
 			
+			System.Array.Resize(ref newGrouping, sortCount);
+			
 			// Copy old groupings if they match.
-			foreach (Filter.Grouping g in filter.getGroupings())
+			foreach (Filter.Grouping ng in newGrouping)
 			{
-				if (newGrouping[0].getProperty().getID() == g.getProperty().getID())
+				foreach (Filter.Grouping g in filter.getGroupings())
 				{
-					newGrouping[0].setByDateOnly(g.isByDateOnly());
-					newGrouping[0].setByTextValue(g.isByTextValue());
-					newGrouping[0].setCaseSensitive(g.isCaseSensitive());
-					break;
+					if (ng.getProperty().getID() == g.getProperty().getID())
+					{
+						ng.setByDateOnly(g.isByDateOnly());
+						ng.setByTextValue(g.isByTextValue());
+						ng.setCaseSensitive(g.isCaseSensitive());
+						break;
+					}
 				}
 			}
 			
