@@ -57,12 +57,14 @@ namespace com.elrevia.tormelin.gui
 			DevExpress.XtraGrid.Columns.GridColumnCollection columns = gv.Columns;
 			int numColumns = ((System.Collections.CollectionBase) columns).Count;
 			com.elrevia.tormelin.gui.model.IHistoryColumn[] old = m_model.getColumns();
-			com.elrevia.tormelin.gui.model.IHistoryColumn[] foo = new com.elrevia.tormelin.gui.model.IHistoryColumn[numColumns];
+			com.elrevia.tormelin.gui.model.IHistoryColumn[] foo = new com.elrevia.tormelin.gui.model.IHistoryColumn[gv.VisibleColumns.Count];
             float rep = Font.Size;
             for (int i = 0; i < numColumns; i++)
 			{
 				DevExpress.XtraGrid.Columns.GridColumn gc = columns[i];
 				int newIdx = gc.VisibleIndex;
+				if (newIdx < 0)
+					continue;
 				int oldIdx = gc.AbsoluteIndex;
 				com.elrevia.tormelin.gui.model.IHistoryColumn iml = old[oldIdx];
                 // This is the inverse of the conversion in reconfigColumns. Both must use the same
