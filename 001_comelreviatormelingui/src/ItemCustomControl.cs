@@ -283,7 +283,7 @@ namespace com.elrevia.tormelin.gui
 						// The item is written only on OK and only when the new value differs from
 						// the one read before the dialog opened, so the listener never hears of a
 						// no-op edit.
-						if (dialog.getIsOK() && !(initialValue.Equals(dialog.getValue())))
+						if (dialog.getIsOK() && !(object.Equals(initialValue, dialog.getValue())))
 						{
 							m_item.setValue(p, dialog.getValue());
 							m_details.fireStructureChanged();
@@ -408,7 +408,7 @@ namespace com.elrevia.tormelin.gui
 					System.Object value_Renamed = item.getValue(prop);
 					System.Windows.Forms.NumericUpDown nTextBox = new System.Windows.Forms.NumericUpDown();
 					nTextBox.ThousandsSeparator = false;
-					// Entry is limited to the 32-bit signed range, even for long properties.
+					// Entry is limited to the 32-bit signed range unless the stored value is a Long.
 					nTextBox.Minimum = System.Int32.MinValue;
 					nTextBox.Maximum = System.Int32.MaxValue;
 					nTextBox.Size = new System.Drawing.Size(200, 24);
@@ -422,7 +422,9 @@ namespace com.elrevia.tormelin.gui
 					}
 					if (value_Renamed is java.lang.Long)
 					{
-						int _val = ((java.lang.Long) value_Renamed).intValue();
+						long _val = ((java.lang.Long) value_Renamed).longValue();
+						nTextBox.Minimum = System.Int64.MinValue;
+						nTextBox.Maximum = System.Int64.MaxValue;
 						nTextBox.Value = _val;
 					}
 					m_value = nTextBox;
