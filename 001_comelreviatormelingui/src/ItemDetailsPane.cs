@@ -642,6 +642,7 @@ namespace com.elrevia.tormelin.gui
                     itm = m_pane.detailsComponent.getItem();
                     if (itm != m_pane.m_item)
                         m_pane.detailsComponent.setItem( m_pane.m_item );
+                    m_pane.detailsComponent.setProperties( m_pane.m_props );
                 }
                 else if ( m_pane.isHistorySelected() )
                 {
