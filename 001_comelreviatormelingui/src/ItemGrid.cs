@@ -363,6 +363,7 @@ public class ItemGrid : UserControl
                     // Columns in filter == those in Filter Designer, which might not agree with number in view
                     return;
                 }
+                int visCount = 0;
                 foreach (GridColumn col in gridCols)
                 {
                     int viewIndex = col.VisibleIndex;
@@ -370,7 +371,14 @@ public class ItemGrid : UserControl
                     {
                         Property prop = this.m_gridItems.getProperty(col.AbsoluteIndex);
                         cols[viewIndex] = new Filter.Column(prop, col.VisibleWidth);
+                        visCount++;
                     }
+                }
+                if (visCount < cols.Length)
+                {
+                    Filter.Column[] visCols = new Filter.Column[visCount];
+                    Array.Copy(cols, visCols, visCount);
+                    cols = visCols;
                 }
                 // The filter and the filter chooser are updated only on a real change. This method
                 // runs on every layout change, so writing unconditionally would refresh the
@@ -569,10 +577,31 @@ public class ItemGrid : UserControl
                 break;
             GridColumn gvcol = groupColumnArray[i];
             int gvinx = gvcol.AbsoluteIndex;
-            // A grouped column's AbsoluteIndex is used to index the filter columns. This assumes
-            // grouped columns are among the filter's own columns.
-            Filter.Column fcol = colsArray[gvinx];
-            filterGroupingArray[i] = new Filter.Grouping(fcol.getProperty(), true);
+            // A grouped column's AbsoluteIndex is used to index the filter columns when it is one
+            // of them. Otherwise the property is taken from the original non-filter groupings.
+            if (gvinx < colsArray.Length)
+            {
+                Filter.Column fcol = colsArray[gvinx];
+                filterGroupingArray[i] = new Filter.Grouping(fcol.getProperty(), true);
+            }
+            else
+            {
+                int offset = gvinx - colsArray.Length;
+                int count = 0;
+                for (int j = 0; j < origGroupingArray.Length; j++)
+                {
+                    Filter.Grouping gsi = origGroupingArray[j];
+                    if (!GridItems.showing(gsi.getProperty().getID(), colsArray))
+                    {
+                        if (offset == count)
+                        {
+                            filterGroupingArray[i] = new Filter.Grouping(gsi.getProperty(), true);
+                            break;
+                        }
+                        count++;
+                    }
+                }
+            }
             filterGroupingArray[i].setAscending(gvcol.SortOrder != DevExpress.Data.ColumnSortOrder.Descending);
         }
         // Sort-only entries are placed after the group entries.
@@ -987,7 +1016,12 @@ public class ItemGrid : UserControl
     private void expandToRow(GridView gv, int rowHandle)
     {
         if (gv.IsGroupRow(rowHandle))
+        {
             gv.SetRowExpanded(rowHandle, true);
+            int grpParent = gv.GetParentRowHandle(rowHandle);
+            if (gv.IsGroupRow(grpParent))
+                expandToRow(gv, grpParent);
+        }
         else
         {
             int parHandle = gv.GetParentRowHandle(rowHandle);
