@@ -1099,8 +1099,7 @@ public class ItemsPane
 						found = true;
 					}
 			}
-			// found is reset here, so this method returns false whatever the loop did.
-			found = false;
+			// found reports whether any qualifying filter was applied.
 		}
 		finally
 		{
