@@ -151,6 +151,7 @@ namespace com.elrevia.tormelin.gui
 		{
 			// The modifiers are narrowed by KeyStroke in the same way as at registration, so other
 			// modifier sets never match.
+			m_handled = false;
 			KeyStroke ks = new KeyStroke(e.Modifiers, e.KeyCode);
 			object action = m_actionsMap.get(ks);
 			if (action != null && action is Action)
