@@ -401,7 +401,7 @@ namespace com.elrevia.tormelin.gui {
             int len = m_props.Count;
             for ( int i = 0; i < len; i++ ) {
                 ItemPropertyDescriptor tpd = (ItemPropertyDescriptor)m_props[ i ];
-                if ( tpd.getProperty().getID() == id ) {
+                if ( tpd.getProperty() != null && tpd.getProperty().getID() == id ) {
                     return tpd;
                 }
             }
