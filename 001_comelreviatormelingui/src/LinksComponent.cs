@@ -856,7 +856,10 @@ namespace com.elrevia.tormelin.gui
         this.m_linkedItemBox,
         this.m_backLinkButton,
         this.m_forwardLinkButton,
-        this.m_linkTable
+        this.m_linkTable,
+        this.m_serversSearchedLabel,
+        this.m_serverListLabel,
+        this.m_includeExternalLinks
         };
             }
 
