@@ -514,6 +514,8 @@ namespace com.elrevia.tormelin.gui
                     // Only the link's text travels as drag data. The drop side reads m_dragLink
                     // from the shared outer instance.
                     DragDropEffects dde = DoDragDrop(outerInstance.m_dragLink.ToString(), DragDropEffects.Move);
+                    outerInstance.m_dragRect = System.Drawing.Rectangle.Empty;
+                    outerInstance.m_dragLink = null;
                 }
             }
 

@@ -446,6 +446,9 @@ namespace com.elrevia.tormelin.gui
 				// The dragged data is only a string; drag_Drop moves the remembered object, not
 				// what the data carries.
 				DragDropEffects dropEffect = this.DoDragDrop(m_dragProp.ToString(), DragDropEffects.Move);
+				m_dragRect = Rectangle.Empty;
+				m_dragProp = null;
+				m_dragIndex = -1;
 			}
 		}
 		public virtual void drag_Enter(System.Object obj, System.Windows.Forms.DragEventArgs args)
