@@ -227,8 +227,7 @@ namespace com.elrevia.tormelin.gui
                 else
                     viewConfig = ViewConfiguration.createTip();
 
-                bool floatingMode = m_typePanel.getViewType() == ViewTypeControl.BRANCH_ALL ||
-                    m_typePanel.getViewType() == ViewTypeControl.BRANCH_ALL_FLOAT;
+                bool floatingMode = m_typePanel.getViewType() == ViewTypeControl.BRANCH_ALL_FLOAT;
 
                 View theNewView = null;
                 if (selectionSupportsLimitedTypeViews())
