@@ -79,13 +79,10 @@ namespace com.elrevia.tormelin.gui
                     // The item leaves the list once its editor has been opened. Showing a
                     // notification's properties consumes it.
                     m_model.removeItem(item);
-                    // The table is refreshed only when rows remain. Properties is re-evaluated
+                    // The table is refreshed after every removal. Properties is re-evaluated
                     // because the removal can change the selection.
-                    if (m_model.getRowCount() > 0)
-                    {
-                        m_prop.Enabled = this.getSelectedRow() >= 0;
-                        m_table.fireDataChanged();
-                    }
+                    m_table.fireDataChanged();
+                    m_prop.Enabled = this.getSelectedRow() >= 0;
                 }
             }
         }
@@ -185,6 +182,7 @@ namespace com.elrevia.tormelin.gui
         private void clearClicked(object sender, System.EventArgs e)
         {
             m_model.removeAllItems();
+            m_table.fireDataChanged();
         }
 
         private void refreshClicked(object sender, System.EventArgs e)
