@@ -80,6 +80,7 @@ namespace com.elrevia.tormelin.gui {
             this.m_serverLabel.Size = new global::System.Drawing.Size(80, 16);
             if (this.m_northeast != null) {
                 this.Controls.Add(this.m_northeast);
+                this.Controls.Add((global::System.Windows.Forms.Control)this.m_serverLabel);
                 this.image = null;
             }
             this.m_area = (global::System.Windows.Forms.TextBox)global::com.elrevia.tormelin.gui.ButtonFactory.createTextBoxNote(this);
