@@ -416,7 +416,7 @@ namespace com.elrevia.tormelin.gui
 			public virtual void mouse_Move(System.Object obj, System.Windows.Forms.MouseEventArgs args)
             {
                 // An empty rectangle means no press has been recorded since the last release or
-                // drop.
+                // drag.
                 if (!m_dragRect.Equals(System.Drawing.Rectangle.Empty) &&
                     !m_dragRect.Contains(args.X, args.Y) &&
                     m_dragEnum != null)
@@ -424,6 +424,9 @@ namespace com.elrevia.tormelin.gui
                     // Only the text is carried. The drop uses m_dragEnum, so drops from outside
                     // this editor move nothing.
                     System.Windows.Forms.DragDropEffects src2 = this.DoDragDrop(m_dragEnum.ToString(), System.Windows.Forms.DragDropEffects.Move);
+                    m_dragRect = System.Drawing.Rectangle.Empty;
+                    m_dragEnum = null;
+                    m_dragIndex = - 1;
                 }
             }
 
