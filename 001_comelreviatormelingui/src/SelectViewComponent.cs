@@ -16,6 +16,7 @@ namespace com.elrevia.tormelin.gui
         
 		private ViewSelectionControl m_viewControl = null;
 		private java.util.Vector m_listeners = null;
+		private bool m_addOpenInNewWindowCheckBox = false;
 		
 		public SelectViewComponent():this(false)
 		{
@@ -23,6 +24,7 @@ namespace com.elrevia.tormelin.gui
 		
 		public SelectViewComponent(bool addOpenInNewWindowCheckBox):base()
 		{
+			m_addOpenInNewWindowCheckBox = addOpenInNewWindowCheckBox;
             InitializeComponent();
 			m_listeners = new java.util.Vector();
 			FormLayoutEngine engine = new FormLayoutEngine();
@@ -114,7 +116,7 @@ namespace com.elrevia.tormelin.gui
 			//
 			// m_viewControl
 			//
-			m_viewControl = new ViewSelectionControl(control, true);
+			m_viewControl = new ViewSelectionControl(control, m_addOpenInNewWindowCheckBox);
 			m_viewControl.addTreeSelectionListener(new System.Windows.Forms.TreeViewEventHandler(this.viewSelected));
 			m_viewControl.Name = "m_viewControl";
             m_viewControl.matchLabelBackground(this);
