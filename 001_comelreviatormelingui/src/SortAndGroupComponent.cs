@@ -382,6 +382,7 @@ public class SortAndGroupComponent : FormLayoutControl
 				props[i] = (com.tormelin.Property)m_props[index - 1];
 		}
 		populate();
+		m_changingModel = true;
 		for (int i = 0; i < MAX ; ++i)
 		{
 			// A property that is no longer listed, for example an advanced one after hiding
@@ -397,6 +398,8 @@ public class SortAndGroupComponent : FormLayoutControl
 			else
 				m_sortBy[i].SelectedIndex = 0;
 		}
+		m_changingModel = false;
+		fixEnabled();
 		return;
 	}
 
@@ -617,7 +620,7 @@ public class SortAndGroupComponent : FormLayoutControl
 		// Searches the current choice list first, if not found searches the whole list.
 		int found = -1;
 
-		if ( curr_index < 0 )
+		if ( curr_index < 0 || curr_index >= comboBox.Items.Count )
 			found = comboBox.FindString( lastSearch );
 		else
 		{
