@@ -424,6 +424,9 @@ namespace com.elrevia.tormelin.gui
 			// not lay out a form whose named controls are gone while the new set is built.
 			this.engine.SetEnabled(this, false);
 			this.Controls.Clear();
+			this.planBox.Dispose();
+			this.actualBox.Dispose();
+			this.varianceBox.Dispose();
 
 			// The model must hold the new task before InitializeComponent runs, since every
 			// field's text is read from the model during that call.
