@@ -178,6 +178,8 @@ namespace com.elrevia.tormelin.gui {
                 
             }
             catch (System.Exception expected) {
+                Debug.debug(
+                    "Error loading plugins", expected);
             }
         }
         
@@ -186,10 +188,10 @@ namespace com.elrevia.tormelin.gui {
             // the outer catch in cachePlugins and stops loading.
             System.Type[] assemblyTypes = assembly.GetTypes();
             System.Type gui = typeof(com.elrevia.tormelin.gui.model.action.Plugin);
-            // The first type assignable to Plugin wins, so an assembly with several Plugin types
-            // yields only one; that type may itself be the Plugin type.
+            // The first concrete type assignable to Plugin wins, so an assembly with several
+            // Plugin types yields only one; abstract types and interfaces are passed over.
             for (System.Int32 i = 0; i < assemblyTypes.Length; i++)
-                if (gui.IsAssignableFrom(assemblyTypes[i]))
+                if (gui.IsAssignableFrom(assemblyTypes[i]) && !assemblyTypes[i].IsAbstract)
                     return assemblyTypes[i];
             return null;
     }
