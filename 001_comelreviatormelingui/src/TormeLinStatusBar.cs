@@ -97,11 +97,15 @@ namespace com.elrevia.tormelin.gui
 			{
 				if (server.isMPXEnabled() && server.isMPXResponding())
 				{
-				    m_mpxStatus.Icon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(IconCache.getIcon(com.elrevia.tormelin.gui.view.StatusBarIcons.getMPXEnabledStatusBarIcon())).GetHicon());
+				    if (m_mpxEnabledIcon == null)
+				        m_mpxEnabledIcon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(IconCache.getIcon(com.elrevia.tormelin.gui.view.StatusBarIcons.getMPXEnabledStatusBarIcon())).GetHicon());
+				    m_mpxStatus.Icon = m_mpxEnabledIcon;
 				}
 				else
 				{
-				    m_mpxStatus.Icon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(IconCache.getIcon(com.elrevia.tormelin.gui.view.StatusBarIcons.getMPXDisabledStatusBarIcon())).GetHicon());
+				    if (m_mpxDisabledIcon == null)
+				        m_mpxDisabledIcon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(IconCache.getIcon(com.elrevia.tormelin.gui.view.StatusBarIcons.getMPXDisabledStatusBarIcon())).GetHicon());
+				    m_mpxStatus.Icon = m_mpxDisabledIcon;
 				}
 			}
 			else
@@ -239,6 +243,8 @@ namespace com.elrevia.tormelin.gui
 		private StatusBarPanel m_mpxStatus;
 		private StatusBarPanel m_serverRelease;
 		private StatusBarPanel m_localeLbl;
+		private Icon m_mpxEnabledIcon = null;
+		private Icon m_mpxDisabledIcon = null;
 
 		private void panelClicked(object sender, StatusBarPanelClickEventArgs e)
 		{
