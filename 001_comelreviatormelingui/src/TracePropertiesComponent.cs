@@ -682,8 +682,10 @@ public class TracePropertiesComponent : UserControl
 
 	private void  setEnablement()
 	{
-		m_srcFloatBtn.Enabled = (m_srcPin != null);
-		m_tgtFloatBtn.Enabled = (m_tgtPin != null);
+		if (m_srcFloatBtn != null)
+			m_srcFloatBtn.Enabled = (m_srcPin != null);
+		if (m_tgtFloatBtn != null)
+			m_tgtFloatBtn.Enabled = (m_tgtPin != null);
 	}
 	
 	/**
@@ -721,7 +723,7 @@ public class TracePropertiesComponent : UserControl
 		}
 		if (m_srcOrigVersion != null && m_srcPin != null && !m_srcOrigVersion.Equals(m_srcPin.getDotNotation().ToString()))
 		{
-			m_trace.setSource(m_srcItem);
+			m_trace.setSource(m_srcPin);
 			m_trace.pinSource();
 			changed = true;
 		}
@@ -740,7 +742,7 @@ public class TracePropertiesComponent : UserControl
 		}
 		if (m_tgtOrigVersion != null && m_tgtPin != null && !m_tgtOrigVersion.Equals(m_tgtPin.getDotNotation().ToString()))
 		{
-			m_trace.setTarget(m_tgtItem);
+			m_trace.setTarget(m_tgtPin);
 			m_trace.pinTarget();
 			changed = true;
 		}
