@@ -40,12 +40,20 @@ namespace com.elrevia.tormelin.gui
 			//If the model is not null, set this object to be a view configuration listener
 			if (m_model != null)
                 m_model.addViewConfigModelListener(this);
-			//Update our radio buttons based on the number of labels and states
-			fixRadioEnablement();
-			//Update the promotion states
-			updatePromotionStates();
-			//Update the labels
-			updateLabels();
+			try
+			{
+				modelUpdating = true;
+				//Update our radio buttons based on the number of labels and states
+				fixRadioEnablement();
+				//Update the promotion states
+				updatePromotionStates();
+				//Update the labels
+				updateLabels();
+			}
+			finally
+			{
+				modelUpdating = false;
+			}
 			//Update the UI
 			refreshFromModel();
 		}
