@@ -32,13 +32,11 @@ namespace com.elrevia.tormelin.gui
             // InitializeComponent reads m_isClientManaged, so it must be assigned before this
             // call.
             InitializeComponent();
-            // This runs before the branch on m_isClientManaged, when m_statusBox is only created
-            // for client-managed views.
-            TabOrder.setTabOrder("m_defaultStatus, m_centralStatus, m_perFolderStatus", m_statusBox);
             // The status-method group exists only for client-managed views, so its layout and tab
             // order are set only in that branch; the other branch must not name m_statusBox.
             if (m_isClientManaged)
             {
+                TabOrder.setTabOrder("m_defaultStatus, m_centralStatus, m_perFolderStatus", m_statusBox);
                 m_statusBox.setConstraints(
                         "m_defaultStatus.left=form.left+6, m_defaultStatus.top=form.top+24, " +
                         "m_centralStatus.left=m_defaultStatus.right+12, m_centralStatus.top=form.top+24, " +
