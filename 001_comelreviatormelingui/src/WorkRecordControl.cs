@@ -324,8 +324,9 @@ namespace com.elrevia.tormelin.gui
             // Display a dialog to contain the date chooser.
 
             dialog = new OkCancelDialog(Res.getString(ResIDs.SELECT_DATE_DIALOG_TITLE));
-            // The same calendar control is reused in every dialog, so its selection survives a
-            // cancelled dialog even though the button text is unchanged.
+            // The same calendar control is reused in every dialog, so its selection is put back
+            // when the dialog is cancelled.
+            SelectionRange previousRange = m_dateChooser.SelectionRange;
             dialog.addCenterControl(m_dateChooser);
             dialog.ShowDialog(this);
 
@@ -333,6 +334,8 @@ namespace com.elrevia.tormelin.gui
             if (dialog.getIsOK())
                 m_dateButton.Text =
                     SDKDisplayNames.getShortDateDisplay(getDateTime(m_dateChooser.SelectionStart));
+            else
+                m_dateChooser.SelectionRange = previousRange;
         }
 
         [com.ms.vjsharp.cor.JavaFlags(4)]
