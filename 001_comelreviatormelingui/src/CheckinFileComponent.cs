@@ -259,8 +259,8 @@ namespace com.elrevia.tormelin.gui
 				// Setting rules to false does not clear the link checkbox when a process item is
 				// already present.
 				chkLinkAndPin.Checked = (processRules || getProcessItem() != null);
-				chkFinish.Enabled = (chkLinkAndPin.Checked && !(getProcessItem() == null));
-				chkShowEditor.Enabled = (chkLinkAndPin.Checked && !(getProcessItem() == null));
+				chkFinish.Enabled = (chkLinkAndPin.Checked && !m_processRO && !(getProcessItem() == null));
+				chkShowEditor.Enabled = (chkLinkAndPin.Checked && !m_processRO && !(getProcessItem() == null));
 			}
 			
 			public virtual bool getProcessRules()

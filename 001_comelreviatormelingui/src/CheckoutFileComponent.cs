@@ -989,6 +989,10 @@ namespace com.elrevia.tormelin.gui
 					//set the Process Item preference for future actions
 					com.elrevia.tormelin.gui.model.ProcessItem.setProcessItem(artifact, m_view);
 					m_processItem = artifact;
+					m_processRO = artifact != null && artifact.getType() is com.tormelin.Requirement.Type && isRequirementDisabled(artifact);
+					m_chkOpen.Enabled = (m_chkLinkAndPin.Checked && !m_processRO);
+					if(!(m_chkOpen.Enabled))
+						m_chkOpen.Checked = false;
 					m_txtProcess.Text = com.elrevia.tormelin.gui
 							.model.ProcessItem.getProcessItemDisplay(m_processItem, m_view);
 					m_processToolTip.SetToolTip(m_txtProcess, com.elrevia.tormelin.gui

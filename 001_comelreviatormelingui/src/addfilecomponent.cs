@@ -295,8 +295,8 @@ namespace com.elrevia.tormelin.gui
 			// A process item already chosen keeps linking on even when process rules are not
 			// required.
 			chkLinkAndPin.Checked = processRules || getProcessItem() != null;
-			chkFinish.Enabled = chkLinkAndPin.Checked && getProcessItem() != null;
-			chkShowEditor.Enabled = chkLinkAndPin.Checked && getProcessItem() != null;	
+			chkFinish.Enabled = chkLinkAndPin.Checked && !m_processRO && getProcessItem() != null;
+			chkShowEditor.Enabled = chkLinkAndPin.Checked && !m_processRO && getProcessItem() != null;	
 		}
 
 		//<summary>
@@ -1031,14 +1031,16 @@ namespace com.elrevia.tormelin.gui
 					// that call throws, m_processItem and the display keep their earlier values.
 					ProcessItem.setProcessItem(item, m_view);
 					m_processItem = item;
+					m_processRO = (item != null) && (item.getType() is Requirement.Type) && isRequirementDisabled(item);
 					txtProcess.Text = ProcessItem.getProcessItemDisplay(m_processItem, m_view);
 					m_processToolTip.SetToolTip(
 						txtProcess, ProcessItem.getFullProcessToolTip(m_processItem, false));
-					// Unlike the link checkbox handler, this ignores m_processRO and the link
-					// state, so the finish and editor options can become enabled for a disabled
-					// requirement.
-					chkFinish.Enabled = getProcessItem() != null;
-					chkShowEditor.Enabled = getProcessItem() != null;
+					// As in the link checkbox handler, a disabled requirement keeps the finish and
+					// editor options off.
+					chkFinish.Enabled = chkLinkAndPin.Checked && !m_processRO && getProcessItem() != null;
+					if (!chkFinish.Enabled) chkFinish.Checked = false;
+					chkShowEditor.Enabled = chkLinkAndPin.Checked && !m_processRO && getProcessItem() != null;
+					if (!chkShowEditor.Enabled) chkShowEditor.Checked = false;
 				}
 				catch (Exception t) {
 					m_handler.handleError(null, null, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(t), null, null, 0, 0, 1);
