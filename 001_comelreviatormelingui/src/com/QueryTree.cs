@@ -140,6 +140,7 @@ namespace com
 							{
 								System.Windows.Forms.TreeNode p = node.Parent;
 								parent = (com.tormelin.QueryNode) p.Tag;
+								node = p;
 							}
 							
 							if (obj is com.tormelin.QueryPart)
@@ -456,6 +457,15 @@ namespace com
 							{
 								args.Effect = System.Windows.Forms.DragDropEffects.None;
 								return ;
+							}
+							// A drop onto the node itself or one of its descendants is refused.
+							for (System.Windows.Forms.TreeNode t = item; t != null; t = t.Parent)
+							{
+								if (t == copynode)
+								{
+									args.Effect = System.Windows.Forms.DragDropEffects.None;
+									return ;
+								}
 							}
 							
 							System.Object o = copynode.Tag;
