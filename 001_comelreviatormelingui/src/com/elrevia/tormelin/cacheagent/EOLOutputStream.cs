@@ -29,11 +29,12 @@ namespace com.elrevia.tormelin.cacheagent
 		{
 			if (b == '\n')
 				this.@out.write(m_eol);
-			else if (b != '\r')
+			else
 			{
 				if (m_last == '\r')
 					this.@out.write(m_eol);
-				this.@out.write(b);
+				if (b != '\r')
+					this.@out.write(b);
 			}
 			m_last = b;
 		}
