@@ -253,7 +253,7 @@ public class TormeLinURL
 				Debug.debug(i + " : " + segments[i]);
 		}
 
-		bool trailingSlash = path[path.Length - 1] == TormeLinURL.SLASH;
+		bool trailingSlash = path.Length > 0 && path[path.Length - 1] == TormeLinURL.SLASH;
 
 		return TormeLinURL.resolve(ROOT_RESOLVER, server, segments, 0, segments.Length == 1, trailingSlash, URI.parseQuery(uri.getRawQuery()));
 	}
@@ -336,7 +336,7 @@ public class TormeLinURL
 	private static ServerInfo createServerInfo(System.String username, System.String password, System.String alg, System.String hostinfo, int p, ServerFinder finder)
 	{
 		int port = p;
-		Server.EncryptionAlgorithm algorithm = null;
+		Server.EncryptionAlgorithm algorithm = getEncryptionAlg(alg);
         System.String server = null;
 
 		Segment info = new Segment(hostinfo);
