@@ -326,7 +326,8 @@ namespace com.elrevia.tormelin.url
         {
             View current = view;
             int nameLength = names.Length;
-            for (int i = nameLength - 1; i >= 0 && current != null; current = current.getParentView(), -- i)
+            int i = nameLength - 1;
+            for (; i >= 0 && current != null; current = current.getParentView(), -- i)
             {
                 System.String expectedName = names[i];
                 System.String actualName = current.getName();
@@ -335,7 +336,7 @@ namespace com.elrevia.tormelin.url
             }
             // A view deeper than the given names is rejected, so a partial path never matches a
             // nested view.
-            if (current != null)
+            if (current != null || i >= 0)
                 return false;
             return true;
         }
