@@ -54,10 +54,10 @@ namespace com.quavavio.tormelin.gui.basic
                 manager = new ResourceManager("com.quavavio.tormelin.gui.basic.Res", assembly.Assembly);
                 java.util.Locale currentLocale = java.util.Locale.getDefault();
                 System.String locale = currentLocale.ToString();
-                // Assumes the locale string contains "_"; a bare language such as "en" has no "_",
-                // so indexOf gives -1 and substring throws.
+                // The language is the part before "_"; a bare language such as "en" has no "_",
+                // so the whole string is used.
                 int pos = StringImpl.indexOf(locale, "_");
-                System.String lang = StringImpl.substring(locale, 0, pos);
+                System.String lang = pos < 0 ? locale : StringImpl.substring(locale, 0, pos);
                 resourceSet = manager.GetResourceSet(new System.Globalization.CultureInfo(lang), true, false);
             }
             return resourceSet;
