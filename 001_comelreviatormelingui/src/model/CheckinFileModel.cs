@@ -110,10 +110,11 @@ namespace com.elrevia.tormelin.gui.model
 				//
 				for (int i = 0; i < filterOrder.Length; i++)
 				{
-					// Saved order entries are property IDs; if an ID no longer resolves, find's
-					// result is appended as it is.
+					// Saved order entries are property IDs; if an ID no longer resolves, that
+					// entry is skipped.
 					com.tormelin.Property property = type.getProperties().find(filterOrder[i].intValue());
-					filter.appendColumn(property, 50);
+					if (property != null)
+						filter.appendColumn(property, 50);
 				}
 			}
 			// pass it off to the next method

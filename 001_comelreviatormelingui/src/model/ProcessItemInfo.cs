@@ -120,7 +120,8 @@ namespace com.elrevia.tormelin.gui.model
 				{
 					// Each saved entry is a property ID looked up on this type.
 					com.tormelin.Property property = type.getProperties().find(linkedItemListColumnOrder[k].intValue());
-					filter.appendColumn(property, 50);
+					if (property != null)
+						filter.appendColumn(property, 50);
 				}
 			}
 			initFromFilter(filter);
