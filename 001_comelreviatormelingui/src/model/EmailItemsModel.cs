@@ -379,8 +379,8 @@ namespace com.elrevia.tormelin.gui.model
 			// The charset META tag is written before <HTML>, ahead of the document element.
 			writer.write(UTF_HEADER);
 			writer.write(HTML_HTML + HTML_HEAD + HTML_TITLE);
-			// The title text goes in without escaping, unlike the property names and values below.
-			writer.write(generateSubject(items));
+			// The title text is escaped, like the property names and values below.
+			writer.write(getEscapedString(generateSubject(items)));
 			writer.write(HTML_TITLE_CLOSE + HTML_HEAD_CLOSE + HTML_BODY);
 			
 			try
