@@ -303,7 +303,7 @@ namespace com.elrevia.tormelin.gui.model
 		/// <summary>
 		/// Treated as the invariant locale whose entry may never be emptied.
 		/// </summary>
-		private static readonly java.util.Locale INVARIANT = java.util.Locale.US;
+		private static readonly java.util.Locale INVARIANT = new java.util.Locale("", "", "");
         #endregion
     }
 }
