@@ -161,8 +161,8 @@ namespace com.elrevia.tormelin.gui.model
 				if (error is com.tormelin.exceptions.SDKRuntimeException) 
 				{
 					String t = error.getLocalizedMessage();;
-					// Assumes every SDK exception in the chain has a non-null message.
-					if (t.EndsWith(message, StringComparison.Ordinal))
+					// SDK exceptions without a message are skipped.
+					if (t != null && message != null && t.EndsWith(message, StringComparison.Ordinal))
 						return t;
 				}
 				error = getNestedException(error);
