@@ -393,7 +393,7 @@ namespace com.elrevia.tormelin.gui.model
 									return null;
 								}
 							}
-							if (current.isPublic() && copy.getQuery() != null)
+							if ((current.isPublic() || isPublic) && copy.getQuery() != null)
 							{
 								if (!m_type.hasQuery(copy.getQuery().getID()))
 								{
