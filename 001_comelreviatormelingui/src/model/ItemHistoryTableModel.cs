@@ -8,7 +8,7 @@ namespace com.elrevia.tormelin.gui.model
 {
 	/// <summary>
 	/// History table model for one item. The columns come from saved per-type settings or from
-	/// defaults, and a scoped-revision column is added whenever files in scope are given.
+	/// defaults, and a scoped-revision column is added for file items whenever files in scope are given.
 	/// </summary>
 	public class ItemHistoryTableModel : com.elrevia.tormelin.gui.model.ITableModel
 	{
@@ -176,7 +176,7 @@ namespace com.elrevia.tormelin.gui.model
 			com.elrevia.tormelin.gui.model.IHistoryColumn col = null;
 
 			// The scoped-revision column is offered only when there are files in scope.
-			if (m_filesInScope.size() > 0 ) 
+			if (m_filesInScope.size() > 0 && this.m_item is com.tormelin.File) 
 			{
 				col = find(":ScopedRevision", shown);
 				if (col == null)
@@ -348,7 +348,7 @@ namespace com.elrevia.tormelin.gui.model
 				{
 					// Added once, ahead of the first saved column, because saveColumnState never
 					// stores it.
-					if( this.m_filesInScope.size() > 0 && i == 0 ) 
+					if( this.m_filesInScope.size() > 0 && i == 0 && item is com.tormelin.File ) 
 					{
 						com.elrevia.tormelin.gui.model.IHistoryColumn hc = _this.createColumn(item, ":ScopedRevision");
 						hcList.add(hc);
