@@ -715,12 +715,11 @@ namespace com.elrevia.tormelin.gui.model
 							else if (!isSource)
 								targetView = trace.getView();
 							
-							// The server-address test calls resolved.getServer(), and resolved is
-							// null when targetView comes from trace.getView(). The outer catch
-							// then turns that exception into an empty cell.
+							// When resolved is null, targetView comes from trace.getView() and the
+							// trace's own server is used for the server-address test.
 							if (targetView != null)
 							{
-								Server resolvedServer = resolved.getServer();
+								Server resolvedServer = (resolved != null) ? resolved.getServer() : remote;
 								Server traceServer = trace.getServer();
 								
 								// are the two serversd the same? if so, we don't need to print both server name and view name
