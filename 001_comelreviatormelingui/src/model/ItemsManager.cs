@@ -431,7 +431,8 @@ namespace com.elrevia.tormelin.gui.model
 						// Columns and groupings are looked up by property ID on this type. A
 						// column whose property is not on the type gives a null p here.
 						Property p = type.getProperties().find(columns[i].getProperty().getID());
-						table.put(p.getName(), p);
+						if (p != null)
+							table.put(p.getName(), p);
 					}
 				}
 				
@@ -442,7 +443,8 @@ namespace com.elrevia.tormelin.gui.model
 					for (int i = 0; i < groupings.Length; i++)
 					{
 						Property p = type.getProperties().find(groupings[i].getProperty().getID());
-						table.put(p.getName(), p);
+						if (p != null)
+							table.put(p.getName(), p);
 					}
 				}
 			}
