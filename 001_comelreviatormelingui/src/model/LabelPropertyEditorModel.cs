@@ -52,6 +52,7 @@ namespace com.elrevia.tormelin.gui.model
 		public virtual void  setServer(com.tormelin.Server server)
 		{
 			m_server = server;
+			m_type = null;
 			cacheType();
 		} 
 		public virtual void  setLabels(com.tormelin.Label[] labels)
