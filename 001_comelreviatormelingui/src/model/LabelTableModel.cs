@@ -515,8 +515,14 @@ namespace com.elrevia.tormelin.gui.model
 			public virtual System.String getText(System.Object a)
 			{
 				// Sorts by the display string of the column being sorted, so the text on screen
-				// sets the order.
-				return enclosing_Instance.getTableColumn(enclosing_Instance.m_sortedColumn).getDisplayValue(a);
+				// sets the order. An index past the current columns falls back to the name, as
+				// getLabelValueAt does.
+				int col = enclosing_Instance.m_sortedColumn;
+				if (col >= enclosing_Instance.getColumnCount())
+				{
+					col = 0;
+				}
+				return enclosing_Instance.getTableColumn(col).getDisplayValue(a);
 			}
 			public ColumnStringView(LabelTableModel a)
 			{
