@@ -299,12 +299,11 @@ namespace com.elrevia.tormelin.gui.model
 						if (StringImpl.equals(typeName, m_type.getName()))
 						{
 							com.tormelin.Item item = view.findItem((com.tormelin.Item.Type)m_type, linkValue.getVMID());
-							if (item != null)
+							if (item != null && !isDuplicate(item.getID()))
 							{
 								// The two lists and the name vector grow together, so index i in
-								// the copy matches entry i in the vector. A file linked to the
-								// same item twice adds it twice, and the first entry's file name
-								// wins when looked up.
+								// the copy matches entry i in the vector. An item already linked
+								// is added only once, and the first entry's file name is shown.
 								m_linkedItems.add(item);
 								m_linkedItemsCopy.add(item);
 								vector.addElement(stringValue);
