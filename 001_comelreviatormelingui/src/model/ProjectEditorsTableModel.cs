@@ -26,7 +26,7 @@ namespace com.elrevia.tormelin.gui.model
 				// Only tabbed component types that already have a non-empty alternate editor path
 				// become rows. A null path and an empty path both mean that no alternate editor is
 				// set.
-				if (!SDKTypeUtils.isTabbedComponent(type))
+				if (!isPotentialAPEType(type))
 					continue;	// inactive
 				System.String path = m_project.getAlternateEditorPath((com.tormelin.Item.Type) type);
 				if ((System.Object) path != null && !(path.Equals(EMPTY)))
