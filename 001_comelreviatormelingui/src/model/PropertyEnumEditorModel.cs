@@ -35,6 +35,7 @@ namespace com.elrevia.tormelin.gui.model
 			m_defaultValues = m_emptyValues;
 			m_defaultCode = (- 1);
 			m_allValues.removeAllElements();
+			m_validDefaults = null;
 
 			if (prop != null && prop is com.tormelin.EnumeratedProperty)
 			{
@@ -63,6 +64,7 @@ namespace com.elrevia.tormelin.gui.model
 				com.tormelin.EnumeratedValue[] ev = m_prop.getSortedValues();
 				for (int i = 0; i < ev.Length; i++)
 					m_allValues.addElement(ev[i]);
+				m_validDefaults = getEnabledEnums();
 			}
 			else if (prop != null)
 				throw new java.lang.IllegalArgumentException(PROP_NOT_ENUM_EXCEPTION + prop.getName());
@@ -308,6 +310,9 @@ namespace com.elrevia.tormelin.gui.model
 				// vector to store ev and it's sub-tree
 				java.util.Vector subTreeValues = new java.util.Vector();
 				int lastProgenyIndex = findRowOfLastProgeny(oldOrder);
+				// A value cannot be moved onto a row inside its own subtree.
+				if (row > oldOrder && row <= lastProgenyIndex)
+					return;
 				// Removing at oldOrder each time takes the whole contiguous subtree, since later
 				// entries shift down.
 				for (int i = oldOrder; i <= lastProgenyIndex; i++)
