@@ -64,9 +64,9 @@ namespace com.elrevia.tormelin.gui.model
 			else if (obj is QueryOp)
 			{
 				QueryOp qo = (QueryOp) obj;
-				// Text is compared by reference, not by content, so two ops with equal text in
-				// separate string instances are not equal.
-				vbResult = ((m_code == qo.m_code) && ((System.Object) m_text == (System.Object) qo.m_text) && (m_ignore == qo.m_ignore));
+				// Text is compared by content, so two ops with equal text in
+				// separate string instances are equal.
+				vbResult = ((m_code == qo.m_code) && String.Equals(m_text, qo.m_text) && (m_ignore == qo.m_ignore));
 			}
 			else
 			{
