@@ -1018,7 +1018,7 @@ namespace com.elrevia.tormelin.gui.model
 					if (keyword.IndexOf((System.String) LINK_TAG) >= 0)
 						keyword = keyword.Substring(keyword.IndexOf((System.String) LINK_TAG) + StringImpl.length(LINK_TAG));
 					temp = _reportsmodel.lookupLink(item, linkWrapper, keyword, writeHTMLLink);
-					// ITEM_DETAILS is written as returned. The standard-link and resolved-trace
+					// ITEM_DETAILS is written as returned. The standard-link and trace
 					// lookups escape it themselves, and the standard-link lookup may wrap it in an
 					// <a> tag that has to stay markup.
 					if (!StringImpl.equals(keyword, ITEM_DETAILS))
@@ -1323,7 +1323,7 @@ namespace com.elrevia.tormelin.gui.model
 				}
 				else if (StringImpl.equals(key, ITEM_DETAILS))
 				{
-					return otherLink.getURL();
+					return _reportsmodel.getEscapedString(otherLink.getURL());
 				}
 				else if (StringImpl.equals(key, ITEM_VERSION))
 				{
