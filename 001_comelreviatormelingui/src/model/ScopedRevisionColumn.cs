@@ -77,6 +77,6 @@ public class ScopedRevisionColumn : IHistoryColumn
     private int m_width;
     private TormeLin.ViewMemberCollection m_filesInScope;
     private const System.String REDARROW_ICON_FILE = "red.gif";
-    private static readonly IconInfo m_icon;
+    private static readonly IconInfo m_icon = new IconInfo(REDARROW_ICON_FILE);
 }
 }
