@@ -463,7 +463,7 @@ namespace com.elrevia.tormelin.gui.model
 							// A count mismatch means some IDs were not found in the change package
 							// cache. The cache is refreshed once and the lookup repeated, and
 							// whatever is found on the second pass is kept even if still short.
-							if (items.size() != ids.size())
+							if (ids != null && items.size() != ids.size())
 							{
 								//repopulate and try again
 								view.getChangePackages().getCache().refresh();
