@@ -99,16 +99,18 @@ namespace com.elrevia.tormelin.gui.model {
 						
 						com.tormelin.diff.EditCollection editCollection = diff.diff(sseqLeft, sseqRight, new com.tormelin.diff.StringCompare());
 						// A word-based writer adds no "<br>" between words, and StringSequence
-						// drops line breaks, so the paired lines get no trailing "<br>" here.
+						// drops line breaks, so a trailing "<br>" is added to each paired line here.
 						StringDiffWriter strDiff = new StringDiffWriter(true);
 						strDiff.prepare(sseqLeft, sseqRight);
 						strDiff.write(editCollection, sseqLeft.getSize(), sseqRight.getSize());
 						
 						System.String left = strDiff.getLeft();
 						m_left.Append(left);
+						m_left.Append("<br>\n");
 						
 						System.String right = strDiff.getRight();
 						m_right.Append(right);
+						m_right.Append("<br>\n");
 					}
 					else {
 						if (i < sourceLen) {
