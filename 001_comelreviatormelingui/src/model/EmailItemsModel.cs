@@ -403,7 +403,7 @@ namespace com.elrevia.tormelin.gui.model
                         if (url != null)
                         {
                             writer.write("[URL]: ");
-                            writer.write("<a href=\"" + url + "\">" + com.elrevia.tormelin.gui.util.HTMLUtils.escape(urlText) + "</a><br>");
+                            writer.write("<a href=\"" + System.Net.WebUtility.HtmlEncode(url) + "\">" + com.elrevia.tormelin.gui.util.HTMLUtils.escape(urlText) + "</a><br>");
                         }
                     }
 

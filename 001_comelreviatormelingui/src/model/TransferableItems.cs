@@ -96,8 +96,8 @@ namespace com.elrevia.tormelin.gui.model
 					}
 					firstLine = false;
 					plainbuf.Append(s);
-					// The display text is HTML-escaped; the URL is inserted as is.
-					System.String oneItem = "<a href=\"" + s + "\">" + com.elrevia.tormelin.gui.util.HTMLUtils.escape(display) + "</a>";
+					// The display text and the URL are HTML-escaped.
+					System.String oneItem = "<a href=\"" + System.Net.WebUtility.HtmlEncode(s) + "\">" + com.elrevia.tormelin.gui.util.HTMLUtils.escape(display) + "</a>";
 					htmlbuf.Append(oneItem);
 				}
 			}
