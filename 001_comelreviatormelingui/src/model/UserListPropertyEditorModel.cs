@@ -79,11 +79,14 @@ public class UserListPropertyEditorModel : ComboPropertyEditorModel {
       return null;
    }
    /// <summary>
-   /// There is no null check, so an ID that findUser cannot resolve, such as a deleted user, throws
-   /// here instead of showing a placeholder.
+   /// An ID that findUser cannot resolve, such as a deleted user, is shown as the raw ID as a
+   /// placeholder.
    /// </summary>
    public override string getValueDisplay(int value) {
       User u = m_prop.getServer().findUser(value);
+      if (u == null) {
+         return value.ToString();
+      }
       return u.getDisplayName();
    }
    private const string PROP_NOT_ENUM_EXCEPTION = "property is not of type User List: ";
