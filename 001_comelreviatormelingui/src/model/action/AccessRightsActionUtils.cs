@@ -201,6 +201,7 @@ namespace com.elrevia.tormelin.gui.model.action
             if (t is com.tormelin.Project.Type
                 || t is com.tormelin.Audit.Type
                 || t is com.tormelin.File.Type
+                || t is com.tormelin.Folder.Type
                 || t is com.tormelin.ChangeRequest.Type
                 || t is com.tormelin.Requirement.Type
                 || t is com.tormelin.Topic.Type
