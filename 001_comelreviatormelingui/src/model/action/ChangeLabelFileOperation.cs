@@ -136,8 +136,8 @@ namespace com.elrevia.tormelin.gui.model.action
 		}
 		
 		/// <summary>
-		/// Keeps the file with the ordinally greatest dot notation per ID. Example: versions with
-		/// dot notations "1.2" and "1.10" compare by character, so "1.2" is kept.
+		/// Keeps the file with the greatest dot notation per ID. Example: versions with
+		/// dot notations "1.2" and "1.10" compare part by part as numbers, so "1.10" is kept.
 		/// </summary>
 		private ViewMemberList removeMultipleVersions(ViewMemberList files)
 		{
@@ -152,7 +152,7 @@ namespace com.elrevia.tormelin.gui.model.action
                 fileList.TryGetValue(index, out current);
                 // TryGetValue leaves current null for an unseen ID, so the first file for that ID
                 // is always stored.
-                if (current == null || string.CompareOrdinal(current.getDotNotation(), file.getDotNotation()) < 0)
+                if (current == null || compareDotNotation(current.getDotNotation(), file.getDotNotation()) < 0)
                     fileList[index] = file;
 			}
             ViewMemberList result = new ViewMemberList();
@@ -161,6 +161,37 @@ namespace com.elrevia.tormelin.gui.model.action
                 result.add(kept);
             }
 			return result;
+		}
+
+		private static int compareDotNotation(string a, string b)
+		{
+			if (a == null || b == null)
+			{
+				return string.CompareOrdinal(a, b);
+			}
+			string[] pa = a.Split('.');
+			string[] pb = b.Split('.');
+			int n = Math.Min(pa.Length, pb.Length);
+			for (int i = 0; i < n; i++)
+			{
+				long va, vb;
+				if (long.TryParse(pa[i], out va) && long.TryParse(pb[i], out vb))
+				{
+					if (va != vb)
+					{
+						return va < vb ? -1 : 1;
+					}
+				}
+				else
+				{
+					int c = string.CompareOrdinal(pa[i], pb[i]);
+					if (c != 0)
+					{
+						return c;
+					}
+				}
+			}
+			return pa.Length.CompareTo(pb.Length);
 		}
 	}
 }
