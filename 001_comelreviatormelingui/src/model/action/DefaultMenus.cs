@@ -907,12 +907,11 @@ public class DefaultMenus {
             ++menuCount;
 
             if (hasVCMSessionId) {
-                builder.startSubMenu(Res.getActionInfo(ResIDs.VCM_SESSION_MENU));
                 {
                     com.tormelin.viewcomparemerge.MergePreview mergePreview = DialogUtils.getVCMView(container);
-                    // If there is no merge preview, the Session submenu is started but never ended
-                    // or counted. The builders that follow then nest inside it.
+                    // If there is no merge preview, no Session submenu is added or counted.
                     if (mergePreview != null) {
+                        builder.startSubMenu(Res.getActionInfo(ResIDs.VCM_SESSION_MENU));
                         buildVCMSessionMenu(builder, mergePreview.getSession(), desktop, container);
                         builder.endSubMenu(); // Session
                         // The Session and View menus share position 1 in the bar, and only the
@@ -1044,11 +1043,12 @@ public class DefaultMenus {
         // An out-of-range menu index or a menu that is not present is treated as a no-op.
         int currentMenu = (menu >= 0 && menu < menuIndex.Length) ? menuIndex[menu] : -1;
         if (currentMenu >= 0) {
-            // Every menu that follows the removed one in the menuIndex order moves one slot to the
-            // left in the menu bar, so its stored index drops by one. For example, with FOLDER=1,
+            // Every menu that follows the removed one in the menu bar moves one slot to the
+            // left, so its stored index drops by one. For example, with FOLDER=1,
             // ITEM=2, TOOLS=3, MDI=4, removing ITEM leaves FOLDER=1, TOOLS=2, MDI=3.
-            for (int m = menu + 1; m < menuIndex.Length; ++m)
-                --menuIndex[m];
+            for (int m = 0; m < menuIndex.Length; ++m)
+                if (menuIndex[m] > currentMenu)
+                    --menuIndex[m];
             --menuCount;
             menuIndex[menu] = -1;
             builder.removeMenuItemAt(currentMenu);
@@ -1088,10 +1088,11 @@ public class DefaultMenus {
                     return -1;
             }
 
-            // The menus after the new one shift right by one. Entries still at -1 also go up by
-            // one here, so an absent menu that was marked -1 becomes 0 at this point.
-            for (int m = menu + 1; m < menuIndex.Length; ++m)
-                ++menuIndex[m];
+            // The menus at or after the new position shift right by one. Entries still at -1
+            // stay at -1.
+            for (int m = 0; m < menuIndex.Length; ++m)
+                if (menuIndex[m] >= oldMenu)
+                    ++menuIndex[m];
             ++menuCount;
             menuIndex[menu] = oldMenu;
         }
@@ -1146,13 +1147,15 @@ public class DefaultMenus {
     /// </summary>
     /// <param name="container"> Currently active container </param>
     public static void configureVCMItemMenu(MenuBuilder builder, ItemContainer container) {
-        // When the session menu has no entry in menuIndex, this returns -1, and startSubMenuAt
-        // receives -1 as the position.
-        int menu = renewMenuIndex(builder, DIFFERENCE);
         com.tormelin.viewcomparemerge.MergePreview mergePreview = DialogUtils.getVCMView(container);
-        // If there is no merge preview, the old Difference menu has already been removed by
-        // renewMenuIndex but nothing replaces it, while menuIndex still holds its old position.
-        if (mergePreview != null) {
+        // If there is no merge preview, the old Difference menu is removed and its index cleared.
+        if (mergePreview == null) {
+            removeMenuIndex(builder, DIFFERENCE);
+            return;
+        }
+        // When the Difference menu has no entry in menuIndex, this returns -1 and nothing is added.
+        int menu = renewMenuIndex(builder, DIFFERENCE);
+        if (menu >= 0) {
             builder.startSubMenuAt(Res.getActionInfo(ResIDs.VCM_ITEM_MENU), menu);
             {
                 buildVCMItemListMenu(builder, mergePreview.getSession(), container);
