@@ -408,9 +408,11 @@ namespace com.elrevia.tormelin.gui.model.action
 		 */
 		public static void configureEmbeddedEditorToolbar(ToolbarBuilder builder, EmbeddedEditorContext cxt)
 		{
-			// The context is set but never cleared here, and no sub-bar end is called, unlike the
+			// The context is cleared in the finally block and the sub-bar is ended, as in the
 			// other configure methods.
 			builder.setContext(cxt);
+			try
+			{
 			builder.startSubBar("EmbeddedEditorIdentifier");
 			builder.addButton(Res.getActionInfo(ResIDs.EMBEDDED_EDITOR_COMPARE_PROPERTIES_ACTION), ShortcutAssignments.EMBEDDED_PROPERTIES_COMPARE, EmbeddedEditorIcons.getCompareIcon(), new EmbeddedEditorOp("tormelin.embeddededitor.compareproperties"));
 			builder.addButton(Res.getActionInfo(ResIDs.EMBEDDED_EDITOR_OK_ACTION), ShortcutAssignments.EMBEDDED_PROPERTIES_OK, EmbeddedEditorIcons.getOkIcon(), new EmbeddedEditorOp("tormelin.embeddededitor.ok"));
@@ -418,6 +420,12 @@ namespace com.elrevia.tormelin.gui.model.action
 			builder.addButton(Res.getActionInfo(ResIDs.EMBEDDED_EDITOR_RESET_ACTION), ShortcutAssignments.EMBEDDED_PROPERTIES_RESET, EmbeddedEditorIcons.getResetIcon(), new EmbeddedEditorOp("tormelin.embeddededitor.reset"));
 			builder.addButton(Res.getActionInfo(ResIDs.EMBEDDED_EDITOR_CANCEL_ACTION), ShortcutAssignments.EMBEDDED_PROPERTIES_CLOSE, EmbeddedEditorIcons.getCancelIcon(), new EmbeddedEditorOp("tormelin.embeddededitor.cancel"));
 			builder.addButton(Res.getActionInfo(ResIDs.EMBEDDED_EDITOR_CLOSE_ALL_ACTION), ShortcutAssignments.EMBEDDED_PROPERTIES_CLOSE_ALL, EmbeddedEditorIcons.getCloseAllIcon(), new EmbeddedEditorOp("tormelin.embeddededitor.closeall"));
+			builder.endSubBar();
+			}
+			finally
+			{
+				builder.setContext(null);
+			}
 		}
 
 		/**
