@@ -561,7 +561,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					this.m_failed.add(orig);
 					
 					// Post update event
-					m_olManager.postSubHookItems(new PostItemsOpEvent(m_olManager, null, items, null, this));
+					m_olManager.postSubHookItems(new PostItemsOpEvent(m_itemContainer, null, items, null, this));
 				}
 			}
 		}
