@@ -699,9 +699,8 @@ namespace com.elrevia.tormelin.gui.model.action
                 else
                 {
                     m_failed.add(origRevision);
-                    // The failure event uses the listener manager as its source, not the item
-                    // container.
-                    m_olManager.postSubHookItems(new PostItemsOpEvent(m_olManager, null, originalFileList, null, this));
+                    // The failure event uses the item container as its source.
+                    m_olManager.postSubHookItems(new PostItemsOpEvent(m_itemContainer, null, originalFileList, null, this));
                 }
             }
         }
