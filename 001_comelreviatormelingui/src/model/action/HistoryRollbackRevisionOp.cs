@@ -90,6 +90,8 @@ namespace com.elrevia.tormelin.gui.model.action
 				ViewMember tipVM = vm.getView().findViewMember(
 					(ViewMember.Type)((TypedResource)vm).getType(),
 					vm.getID());
+				if (tipVM == null)
+					return false;
 				com.tormelin.File.Status fileStatus = null;
 				if (tipVM is com.tormelin.File)
 				{
