@@ -49,7 +49,7 @@ namespace com.elrevia.tormelin.gui.model.action
 								com.elrevia.tormelin.gui.model.ItemContainer ic = (com.elrevia.tormelin.gui.model.ItemContainer)nc;
 								ic.setSelectedItems(edited);
 							}
-							om.postSubHookItems(new PostItemsOpEvent(source, null, null, null, this));
+							om.postSubHookItems(new PostItemsOpEvent(source, edited, null, null, this));
 						}
 						else
 						{
