@@ -45,11 +45,13 @@ namespace com.elrevia.tormelin.gui.model.action
 				}
 				if (((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType() != null)
 					TormeLinLogger.getDefaultLogger().logMessage(new System.Text.StringBuilder().Append(this.getID()).Append(" ").Append(((com.elrevia.tormelin.gui.model.ItemContainer)context).getItemType().getDisplayName()).ToString());
+				om.postHookItems(new PostItemsOpEvent(context, select, null, skipped, this));
 			}
 			catch (System.Exception t)
 			{
 				java.lang.Throwable wrapped = com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(t);
 				om.postSubHookItems(new PostItemsOpEvent(context, null, items, null, this));
+				om.postHookItems(new PostItemsOpEvent(context, null, items, null, this));
 				m_context.showError(wrapped);
 			}
 		}
