@@ -139,7 +139,9 @@ namespace com.elrevia.tormelin.gui.model.action
                             // The child item is looked up in its own view, which is located by ID
                             // across all projects on the server.
                             View child_view = this.findView(view.getServer(), child.getViewID());
-                            item = child_view.findItem((Item.Type)child.getType(), child.getVMID());
+                            if (child_view != null) {
+                                item = child_view.findItem((Item.Type)child.getType(), child.getVMID());
+                            }
                         }
                         else {
                             Trace trace = (Trace)linkObject;
