@@ -78,13 +78,14 @@ namespace com.elrevia.tormelin.gui.model.action
 				
 				if (thisChar == '&')
 				{
-					// After "&&", lastChar is still '&'. So in "&&&x", the third '&' adds another
-					// literal '&', and 'x' then becomes the mnemonic.
+					// After "&&", lastChar is reset. So in "&&&x", the third '&' starts a marker,
+					// and 'x' then becomes the mnemonic.
 					if (lastChar == '&')
 					{
 						/* just append this one, the previous append didn't do it. */
 						cacheBuffer.Append(thisChar);
 						displayIndex++;
+						thisChar = ((System.Char) '\x0000');
 					}
 					/* else don't do anything, wait to see what the next character is. */
 				}
