@@ -239,6 +239,10 @@ namespace com.elrevia.tormelin.gui.model.action
                         decision = m_context.continueError(getValidHandler(progress, defaultHandler), t, (i == itemsSize - 1));
                     if (!decision)
                     {
+                        failed.add(m);
+                        manager.postSubHookItems(new PostItemsOpEvent(container, null, _events, null, this));
+                        for (int j = i + 1; j < itemsSize; j++)
+                            skipped.add(_items.getAt(j));
                         isCanceled = true;
                         break;
                     }
