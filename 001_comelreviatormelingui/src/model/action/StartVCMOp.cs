@@ -22,24 +22,24 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// If this mode is specified, and the changepackage is committed or the
 		/// view is not a "Tip" view, then this operation will NOT be enabled.
 		/// </summary>
-		public static int WRITABLE;
+		public static int WRITABLE = 0;
 
 		/// <summary>
 		/// Use this read/write mode in cases where you want a read only view, but
 		/// there are cases in which you would like a read/write view.
 		/// </summary>
-		public static int READ_ONLY_OR_WRITABLE;
+		public static int READ_ONLY_OR_WRITABLE = 1;
 
 		/// <summary>
 		/// This mode specifies that you'd like a session in read-only mode, but 
 		/// you'd accept a session in read-write mode if the changepackage is yours.
 		/// </summary>
-		public static int READ_ONLY_OR_WRITABLE_IF_MINE;
+		public static int READ_ONLY_OR_WRITABLE_IF_MINE = 2;
 
 		/// <summary>
 		/// Use this read/write mode in cases where you want a read only view.
 		/// </summary>
-		public static int READ_ONLY;
+		public static int READ_ONLY = 3;
 
 		private int m_readWriteMode;
 
