@@ -404,7 +404,7 @@ namespace com.elrevia.tormelin.gui.model.action
 
             // For a whole-view scope only the File type starts out included. If the server has no
             // File type, the first type in component order is included instead, so at least one
-            // type is always selected.
+            // type is selected whenever any types are returned.
             bool hasFile = false;
 			com.tormelin.Type[] itemTypes = getItemTypes(server, false);
 			VCMOptions.ItemType[] typeScope = new VCMOptions.ItemType[itemTypes.Length];
@@ -416,7 +416,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				if (itemType is File.Type)
 					hasFile = type.m_bIncludeItems = true;
 			}
-			if (!hasFile)
+			if (!hasFile && typeScope.Length > 0)
 				typeScope[0].m_bIncludeItems = true;
 			return typeScope;
 		}
