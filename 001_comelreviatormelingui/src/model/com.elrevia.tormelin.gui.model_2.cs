@@ -32,7 +32,10 @@ namespace com.elrevia.tormelin.gui.model
             {
                 if (workingFolder.Trim().Equals(EMPTY_STRING)) // use default parent working folder
                     workingFolder = name;
-                else if (workingFolder.Trim().StartsWith(parent.getPath(), StringComparison.Ordinal)) // it has the parent working folders, so strip them out
+                else if (workingFolder.Trim().StartsWith(parent.getPath(), StringComparison.Ordinal)
+                         && (workingFolder.Trim().Length == parent.getPath().Length
+                             || workingFolder.Trim()[parent.getPath().Length] == '/'
+                             || workingFolder.Trim()[parent.getPath().Length] == '\\')) // it has the parent working folders, so strip them out
                 {
                     // When the working folder equals the parent path it is left as it is;
                     // otherwise the prefix and the separator after it are cut off.
