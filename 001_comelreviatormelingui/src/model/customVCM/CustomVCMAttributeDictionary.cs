@@ -6,16 +6,16 @@ namespace com.elrevia.tormelin.gui.model.customVCM {
     /// <summary>
     /// A Mapping of attrib objects to XML attributes (as opposed to children elements).
     /// </summary>
-    static public System.Collections.Hashtable m_AttribsByTags;
+    static public System.Collections.Hashtable m_AttribsByTags = new System.Collections.Hashtable();
     /// <summary>
     /// A Mapping between XML Elements and element types.
     /// </summary>
-    static public System.Collections.Hashtable m_TypesByTags;
+    static public System.Collections.Hashtable m_TypesByTags = new System.Collections.Hashtable();
     /// <summary>
     /// Mapping between element types and hashtables of element attributes.  Each
     /// attribute indicates whether or not it is required for the given type.
     /// </summary>
-    static public System.Collections.Hashtable m_AttribsByTypes;
+    static public System.Collections.Hashtable m_AttribsByTypes = new System.Collections.Hashtable();
     /// <summary>
     /// Whether or not we've been initialized.
     /// </summary>
@@ -23,8 +23,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM {
 
     /// <summary>
     /// The static hashtables declared here hide the base class's private maps, and the init methods
-    /// below fill these statics. They are never assigned in this class, so they must be created
-    /// elsewhere before initialization, or the init methods throw.
+    /// below fill these statics. They are created when the class is first loaded.
     /// </summary>
     public CustomVCMAttributeDictionary() {
     }
