@@ -132,16 +132,37 @@ namespace com.elrevia.tormelin.gui.model.customVCM {
 	    }
 
 	    /// <summary>
-	    /// The copy shares the override map, option map and item type list with this instance, so
-	    /// edits made through either one show in both.
+	    /// The copy gets its own override map, option map and item type list, so edits made
+	    /// through either one do not show in the other.
 	    /// </summary>
 	    public virtual CustomVCMMergeType createCopy(string name) {
 		    CustomVCMMergeType t = new CustomVCMMergeType(name, this.getParentType());
 		    t.setDescription(this.getDescription());
-		    t.setDifferenceTypeActionOverrides(this.getDifferenceTypeActionOverrides());
-		    t.setOptions(this.getOptions());
-		    t.setIncludedItemTypeNames(this.getIncludedItemTypeNames());
+		    t.setDifferenceTypeActionOverrides(copyMap(this.getDifferenceTypeActionOverrides()));
+		    t.setOptions(copyMap(this.getOptions()));
+		    ObjectList source = this.getIncludedItemTypeNames();
+		    ObjectList types = source;
+		    if (source != null) {
+			    types = new ObjectList();
+			    for (int m = 0; m < source.size(); m++) {
+				    types.add(source.get(m));
+			    }
+		    }
+		    t.setIncludedItemTypeNames(types);
 		    return t;
+	    }
+
+	    private static ObjectMap copyMap(ObjectMap source) {
+		    if (source == null) {
+			    return null;
+		    }
+		    ObjectMap copy = new ObjectMap();
+		    ObjectIterator i = source.keys();
+		    while (i.hasNext()) {
+			    object key = i.next();
+			    copy.put(key, source.get(key));
+		    }
+		    return copy;
 	    }
 
 	    public virtual ElementInfo getElementInfo(AttributeDictionary dictionary) {
