@@ -350,7 +350,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM
                 return ;
 
             if (m_value != null)
-                buffer.append(m_value);
+                buffer.append(m_value.Replace("&", "&amp;").Replace("<", "&lt;"));
         }
 
         /// <summary>
