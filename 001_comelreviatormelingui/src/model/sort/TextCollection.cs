@@ -34,6 +34,7 @@ namespace com.elrevia.tormelin.gui.model.sort
 					if (item.isDisembodied()) {
 						// Items without a body sort under the empty string.
 						val = EMPTY;
+						folder = null;
 					} else {
 						com.tormelin.Folder newFolder = item.getParentFolder();
 						if (!ReferenceEquals(folder, newFolder)) {
