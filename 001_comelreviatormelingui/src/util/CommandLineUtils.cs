@@ -22,7 +22,7 @@ namespace com.elrevia.tormelin.gui.util
 		public static System.String substitute(System.String source, System.String patt, System.String value_Renamed)
 		{
 			System.String v = source;
-			for (int i = v.IndexOf(patt); i != - 1; i = v.IndexOf(patt))
+			for (int i = v.IndexOf(patt); i != - 1; i = v.IndexOf(patt, i + value_Renamed.Length))
 			{
 				// A match at the start is rebuilt from the tail alone; when the pattern is the
 				// whole string the result is just the value.
@@ -41,8 +41,8 @@ namespace com.elrevia.tormelin.gui.util
 				}
 				else
 				{
-					// The search restarts from the start of the new string, so a value that
-					// contains the pattern makes this loop run without end.
+					// The search resumes after the inserted value, so a value that contains
+					// the pattern is not substituted again.
 					v = v.Substring(0, (i) - (0)) + value_Renamed + v.Substring(i + patt.Length);
 				}
 			}
