@@ -39,6 +39,8 @@ namespace com.elrevia.tormelin.gui.util
 		{
 			InitializeComponent();
 			m_control = control;
+			if (m_control != null)
+				this.Controls.Add(m_control);
 			redisplay();
 		}
 		
