@@ -483,9 +483,9 @@ namespace com.elrevia.tormelin.gui.view {
 				if (folderStates.containsKey(path)) {
 					itemState = ((com.tormelin.Folder.Status) folderStates.get(path)).getID();
 					if (itemState == 0 && ItemLockingModel.isLockedByAnotherUser(folder))
-						itemState = 13;
+						itemState = 12;
 					else if (itemState == 0 && ItemLockingModel.isMyLock(folder))
-						itemState = 9;
+						itemState = 8;
 				}
 				com.tormelin.Folder.Status status = folder.getStatus();
 				// New folders are not cached. Their state is recomputed on every call.
