@@ -132,7 +132,7 @@ namespace com.elrevia.gantry
 			if (_repositories != null)
 			{
 				SearchResultBean[] results = _repositories.results;
-				if (results.Length > 0)
+				if (results != null && results.Length > 0)
 				{
 					repositories = new com.elrevia.gantry.gui.model.GantryContainerContext[results.Length];
 					for (int i = 0; i < results.Length; i++)
@@ -161,7 +161,7 @@ namespace com.elrevia.gantry
 		{
 			Hashtable properties = new Hashtable();
 			
-			if (bean != null)
+			if (bean != null && bean.properties != null)
 			{
 				SearchResultPropertyBean[] srp = bean.properties;
 				for (int i = 0; i < srp.Length; i++)
@@ -171,7 +171,7 @@ namespace com.elrevia.gantry
 		}
 		private System.String getRepositoryIcon(com.elrevia.gantry.wsclient.fulltext.SearchResultBean bean)
 		{
-			if (bean != null)
+			if (bean != null && bean.properties != null)
 			{
 				SearchResultPropertyBean[] srp = bean.properties;
 				for (int i = 0; i < srp.Length; i++)
