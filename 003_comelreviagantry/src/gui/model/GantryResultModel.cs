@@ -479,6 +479,9 @@ namespace com.elrevia.gantry.gui.model
 				SearchResults res;
 				int pageSize;
 				
+				int savedIndex = model.m_searchIndex;
+				try
+				{
 				res = model.m_searcher.search(model.m_context, model.m_searchIndex);
 				
 				model.m_results = res.getResults();
@@ -488,8 +491,15 @@ namespace com.elrevia.gantry.gui.model
 				if (model.m_results.Length < pageSize)
 					pageSize = model.m_results.Length;
 				model.m_searchIndex += pageSize;
-				
-				model.fireSearchChanged();
+				}
+				catch (System.Exception)
+				{
+					model.m_searchIndex = savedIndex;
+				}
+				finally
+				{
+					model.fireSearchChanged();
+				}
 			}
 			public ForwardRunner(GantryResultModel enclosing_instance_ref)
 			{
@@ -508,6 +518,9 @@ namespace com.elrevia.gantry.gui.model
 				int pageSize;
 				int remainder;
 				
+				int savedIndex = model.m_searchIndex;
+				try
+				{
 				pageSize = model.m_context.getPageSize();
 				remainder = model.m_searchIndex % pageSize;
 				if (remainder == 0)
@@ -519,8 +532,15 @@ namespace com.elrevia.gantry.gui.model
 				
 				model.m_results = res.getResults();
 				model.m_searchIndex += pageSize;
-				
-				model.fireSearchChanged();
+				}
+				catch (System.Exception)
+				{
+					model.m_searchIndex = savedIndex;
+				}
+				finally
+				{
+					model.fireSearchChanged();
+				}
 			}
 			public PreviousRunner(GantryResultModel enclosing_instance_ref)
 			{
@@ -538,6 +558,9 @@ namespace com.elrevia.gantry.gui.model
 				SearchResults res;
 				int pageSize;
 				
+				int savedIndex = model.m_searchIndex;
+				try
+				{
 				pageSize = model.m_context.getPageSize();
 				model.m_searchIndex = 0;
 				
@@ -546,8 +569,15 @@ namespace com.elrevia.gantry.gui.model
 				
 				model.m_results = res.getResults();
 				model.m_searchIndex += pageSize;
-				
-				model.fireSearchChanged();
+				}
+				catch (System.Exception)
+				{
+					model.m_searchIndex = savedIndex;
+				}
+				finally
+				{
+					model.fireSearchChanged();
+				}
 			}
 			public BeginningRunner(GantryResultModel enclosing_instance_ref)
 			{
@@ -567,6 +597,9 @@ namespace com.elrevia.gantry.gui.model
 				int remainder;
 				int count;
 				
+				int savedIndex = model.m_searchIndex;
+				try
+				{
 				pageSize = model.m_context.getPageSize();
 				remainder = model.m_totalHits % pageSize;
 				
@@ -586,8 +619,15 @@ namespace com.elrevia.gantry.gui.model
 					count = model.m_results.Length;
 				
 				model.m_searchIndex += count;
-				
-				model.fireSearchChanged();
+				}
+				catch (System.Exception)
+				{
+					model.m_searchIndex = savedIndex;
+				}
+				finally
+				{
+					model.fireSearchChanged();
+				}
 			}
 			public EndRunner(GantryResultModel enclosing_instance_ref)
 			{
