@@ -1,4 +1,5 @@
 using System.IO;
+using System.Windows.Forms;
 using com.elrevia.tormelin.gui;
 using com.elrevia.tormelin.gui.model;
 using com.elrevia.tormelin.gui.model.action;
@@ -81,6 +82,54 @@ namespace tests.lists
 				Assert.Equal(2, answers.Messages);
 				Assert.Equal(0, links.getModel().getRowCount());
 				Assert.Equal(0, crs.getAllItems().getAt(0).getTraces(true).size());
+			}
+		}
+
+		/// <summary>Pinning a floating link's target in its properties to an older revision,
+		/// picked from the item's history, pins the link to that revision.</summary>
+		[Fact]
+		public void LinkPropertiesPinTheTargetToTheRevisionPickedFromItsHistory()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				Link(crs, 0, crs, 1);
+				Item b = (Item) crs.getAllItems().getAt(1);
+				b.setValue(w.Synopsis, "b2");
+				b.update();
+				LinksComponent.LinkComponent links = w.Links(crs, 0);
+				links.selectRow(0);
+				// The pin button opens the history in a dialog of its own, answered here with
+				// the first revision.
+				ClientSession.AnswerDialogs(f =>
+				{
+					Timer timer = new Timer();
+					timer.Interval = 50;
+					timer.Tick += delegate
+					{
+						foreach (Form h in System.Windows.Forms.Application.OpenForms)
+						{
+							HistoryComponent history = ClientSession.Find<HistoryComponent>(h);
+							if (history == null || !h.Modal || !h.Visible)
+								continue;
+							timer.Dispose();
+							ViewMemberList first = new ViewMemberList();
+							for (int i = 0; i < history.getItemHistory().size(); i++)
+								if (history.getItemHistory().getAt(i).getRevisionNumber() == 1)
+									first.add(history.getItemHistory().getAt(i));
+							history.setSelectedItems(first);
+							h.AcceptButton.PerformClick();
+							return;
+						}
+					};
+					timer.Start();
+					((Button) f.Controls.Find("m_tgtPinBtn", true)[0]).PerformClick();
+					return true;
+				});
+				Run(new LinkPropertiesOp(), links);
+				Trace trace = (Trace) crs.getAllItems().getAt(0).getTraces(true).toArray(new Trace[0])[0];
+				Assert.True(trace.getTarget().isPinned());
+				Assert.Equal("1", trace.getTarget().getVersionID());
 			}
 		}
 
