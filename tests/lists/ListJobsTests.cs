@@ -153,6 +153,29 @@ namespace tests.lists
 			}
 		}
 
+		/// <summary>Showing the advanced fields in the sort dialog keeps the order chosen on each
+		/// level.</summary>
+		[Fact]
+		public void SortDialogKeepsEachLevelsOrderWhenAdvancedFieldsAreShown()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b", "c");
+				Property status = w.Type("ChangeRequest").getProperties().find("Status");
+				ClientSession.AnswerDialogs(f =>
+				{
+					SortAndGroupComponent sort = ClientSession.Find<SortAndGroupComponent>(f);
+					sort.m_sortBy[0].SelectedIndex = sort.m_props.IndexOf(status) + 1;
+					sort.m_sortBy[1].SelectedIndex = sort.m_props.IndexOf(w.Synopsis) + 1;
+					sort.m_desc[1].Checked = true;
+					sort.m_advanced.Checked = true;
+					return true;
+				});
+				Run(new SortAndGroupOp(), crs);
+				Assert.Equal("c,b,a,", w.Syn(crs.getAllItems()));
+			}
+		}
+
 		[Fact]
 		public void FiltersAndQueriesArePickedSavedAndReset()
 		{
