@@ -71,6 +71,30 @@ namespace tests.items
 			}
 		}
 
+		/// <summary>A day picked in the work record's calendar and then cancelled is not the day
+		/// the work is recorded on.</summary>
+		[Fact]
+		public void AddWorkKeepsTheDayWhenAnotherDayIsPickedAndCancelled()
+		{
+			using (Items s = new Items())
+			{
+				Item task = s.New("Task", "StTaskName", "worked on");
+				s.Answer(f =>
+				{
+					((Button) Items.Find(f, "m_dateButton")).PerformClick();
+					return Items.Press("okBtn", "m_workField", "1")(f);
+				}, f =>
+				{
+					((MonthCalendar) Items.Find(f, "m_dateChooser")).SetDate(new System.DateTime(2001, 1, 10));
+					return Items.Press("cancelBtn")(f);
+				});
+				s.Run(new TaskAddWorkOp(), s.Select("Task", task));
+				WorkRecord record = Assert.Single(((Task) s.Fresh(task)).getWorkRecords());
+				Assert.NotEqual(2001, System.DateTime.FromOADate(record.getDateWorkedOn().toDateTime().toOATime()).Year);
+				Assert.Empty(s.Unanswered);
+			}
+		}
+
 		/// <summary>"Yes to all" with "delete working files" ticked on the first file's prompt
 		/// answers for the second file too.</summary>
 		[Fact]
