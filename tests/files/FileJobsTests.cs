@@ -81,6 +81,35 @@ namespace tests.files
 			}
 		}
 
+		/// <summary>The check-in's advanced options open when the saved order of the change request
+		/// columns names a field the type no longer has, and the check-in goes on.</summary>
+		[Fact]
+		public void CheckInAdvancedOptionsOpenWhenTheSavedColumnOrderNamesAGoneField()
+		{
+			using (FilesWindow w = new FilesWindow("a.txt"))
+			{
+				ExtraPersonalOptions.saveLinkedItemListColumnOrder(w.Window.getView().getServer().getTypes().CHANGE_REQUEST, new java.lang.Integer[] { new java.lang.Integer(987654) });
+				w.Write("a.txt", "a2");
+				Exception error = null;
+				w.Answer(f => f.BeginInvoke((MethodInvoker) delegate
+				{
+					try
+					{
+						FilesWindow.Named<Button>(f, "advancedBtn").PerformClick();
+					}
+					catch (Exception e)
+					{
+						error = e;
+					}
+					((Button) f.AcceptButton).PerformClick();
+				}), FilesWindow.Ok(f => { }));
+				FilesWindow.Run(w.Select("a.txt"), typeof(FileCheckinOp));
+				Assert.Null(error);
+				Assert.Equal(2, w.File("a.txt").getRevisionNumber());
+				w.Done();
+			}
+		}
+
 		/// <summary>The toolbar's Check In keeps the lock, Check In &amp; Unlock drops it.</summary>
 		[Theory]
 		[InlineData(true, 1)]
