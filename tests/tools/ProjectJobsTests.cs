@@ -82,6 +82,27 @@ namespace tests.tools
 			}
 		}
 
+		/// <summary>A shortcut whose component is the change packages, with none selected (no
+		/// selecteditems element), opens the view it names.</summary>
+		[Fact]
+		public void ShortcutOfChangePackagesWithNoneSelectedOpensTheView()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View view = client.OpenNewProject().getView();
+				string path = Path.Combine(client.Root, "changes.stx");
+				Shortcut.createShortcut(new java.io.File(path), client.Main, view);
+				string component = "    <component guid=\"" + view.getServer().getTypes().CHANGE_PACKAGE.getComponentGUID().getCanonicalFormat() + "\" name=\"Change Package\" fullscope=\"no\" viewtype=\"list\">\r\n    </component>\r\n";
+				File.WriteAllText(path, File.ReadAllText(path).Replace("  </projectshortcut>", component + "  </projectshortcut>"));
+				client.Main.closeActiveView();
+				ProjectOpenShortcutOp open = new ProjectOpenShortcutOp();
+				open.setShortcutFile(new java.io.File(path));
+				Tools.Run(open, client.Main, client.Errors);
+				Assert.True(open.getSucceeded());
+				Assert.Equal("Demo", client.Main.getActiveView().getProject().getName());
+			}
+		}
+
 		/// <summary>Open URL selects the item the URL names; an item deleted since is offered as
 		/// it was, in the view as of its last change.</summary>
 		[Theory]
