@@ -110,6 +110,36 @@ namespace tests.files
 			}
 		}
 
+		/// <summary>The process item chooser of Check In (as its button opens it), on its linked
+		/// items, lists a change request linked to both files checked in once.</summary>
+		[Fact]
+		public void CheckInListsAChangeRequestLinkedToTwoFilesOnce()
+		{
+			using (FilesWindow w = new FilesWindow("a.txt", "b.txt"))
+			{
+				View view = w.Window.getView();
+				Item.Type crs = (Item.Type) view.getServer().getTypes().find("ChangeRequest");
+				Item cr = crs.createItem(view.getRootFolder());
+				cr.update();
+				LinkSupport.createTrace(cr, w.File("a.txt"), Trace.TraceType.MANUAL);
+				LinkSupport.createTrace(cr, w.File("b.txt"), Trace.TraceType.MANUAL);
+				ProcessItemComponent chooser = new ProcessItemComponent();
+				chooser.setAllowLinkItems(true);
+				chooser.setProject(view.getProject());
+				chooser.setItems(w.Items("a.txt", "b.txt"));
+				using (Form host = new Form())
+				{
+					host.Controls.Add(chooser);
+					host.Show();
+					FilesWindow.Named<RadioButton>(chooser, "m_linked").Checked = true;
+					TabControl tabs = (TabControl) FilesWindow.field(chooser, "m_itemsTab");
+					LinkedItemGrid grid = FilesWindow.Named<LinkedItemGrid>(tabs.SelectedTab, "table");
+					Assert.Equal(1, ((System.Collections.IList) FilesWindow.Named<DevExpress.XtraGrid.GridControl>(grid, "grid").DataSource).Count);
+				}
+				w.Done();
+			}
+		}
+
 		/// <summary>The toolbar's Check In keeps the lock, Check In &amp; Unlock drops it.</summary>
 		[Theory]
 		[InlineData(true, 1)]
