@@ -30,6 +30,30 @@ namespace tests.filters
 			}
 		}
 
+		/// <summary>A private filter that the Filters dialog makes public may not point to a
+		/// private query: the user is told and the filter stays private.</summary>
+		[Fact]
+		public void PrivateFilterWithAPrivateQueryIsNotMadePublic()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a");
+				Item.Type type = w.Type("ChangeRequest");
+				w.SynopsisQuery("a");
+				Filter mine = Stored(type, "Mine");
+				crs.refresh(false, false);
+				FilterAndQueryManager manager = crs.getFilterAndQueryManager();
+				Filter current = manager.getFilter(mine.getID());
+				Filter copy = current.copy();
+				copy.setQuery(manager.getQueries()[0]);
+				Answering answers = new Answering();
+				Assert.Null(manager.updateFilter(current, copy, true, answers, false));
+				Assert.Equal(1, answers.Messages);
+				type.refreshFiltersAndQueries();
+				Assert.False(Array.Find(type.getFilters(), f => f.getID() == mine.getID()).isPublic());
+			}
+		}
+
 		/// <summary>A new server holds a default filter of each type the client lists, so a
 		/// stored filter does not take its place when the window is shown again.</summary>
 		[Fact]
