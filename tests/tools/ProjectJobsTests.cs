@@ -188,6 +188,39 @@ namespace tests.tools
 			}
 		}
 
+		/// <summary>Access Rights of the project: a user granted rights on the Folder entry keeps
+		/// them after OK (the Folder type is listed once).</summary>
+		[Fact]
+		public void ProjectAccessRightsKeepAGrantOnTheFolderType()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				View view = client.OpenNewProject().getView();
+				using (Tools.Answer(f =>
+				{
+					System.Windows.Forms.ListBox types = Tools.Named<System.Windows.Forms.ListBox>(f, "m_typesList");
+					foreach (AclTypeObject type in types.Items)
+						if (type.getTypeName() == "Folder")
+						{
+							types.SelectedItem = type;
+							break;
+						}
+					Tools.Named<System.Windows.Forms.Button>(f, "m_add").PerformClick();
+					Tools.Named<System.Windows.Forms.Button>(f, "m_selectAll").PerformClick();
+					return f.AcceptButton;
+				}, add =>
+				{
+					System.Windows.Forms.ListBox users = Tools.All<System.Windows.Forms.ListBox>(Tools.Named<System.Windows.Forms.Control>(add, "m_userList"))[0];
+					users.SelectedIndex = users.Items.Count - 1;
+					return add.AcceptButton;
+				}))
+					Tools.Run(new ProjectAccessRightsOp(), client.Main, client.Errors);
+				ACE entry = Assert.Single(view.getProject().getRights(view.getServer().getTypes().FOLDER));
+				Assert.True(entry.isGranted());
+				Assert.Equal("Administrator", ((User) entry.getPrincipal()).getName());
+			}
+		}
+
 		/// <summary>Delete asks, then wants the project's name typed: a wrong name deletes
 		/// nothing, the right one deletes the project and closes its window.</summary>
 		[Theory]
