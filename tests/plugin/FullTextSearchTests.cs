@@ -142,6 +142,28 @@ namespace tests.plugin
 			}
 		}
 
+		/// <summary>A next page the service refuses still ends the paging for the listeners, and
+		/// the model stays on the page it was on, free to page forward again.</summary>
+		[Fact]
+		public void refusedNextPageEndsThePagingOnThePageItWasOn()
+		{
+			GantryResultModel model = new GantryResultModel();
+			Populated listener = new Populated();
+			model.addSearchListener(listener);
+			GantrySearchContext context = query("fox nothing");
+			context.setPageSize(1);
+			model.search(m_searcher, context);
+			Assert.True(listener.done.WaitOne(30000));
+			Assert.Equal(1, model.getShowingEndVal());
+
+			context.setSearchString("(fox");
+			model.searchForward();
+
+			Assert.True(listener.done.WaitOne(30000));
+			Assert.Equal(1, model.getShowingEndVal());
+			Assert.True(model.canSearchForward());
+		}
+
 		/// <summary>A query the service refuses (a SOAP fault) still ends the search for the
 		/// listeners, and the model drops the last page instead of keeping it.</summary>
 		[Fact]
