@@ -46,6 +46,21 @@ namespace tests.views
 			}
 		}
 
+		/// <summary>A new folder's working folder beside its parent's, named with the parent's
+		/// name as prefix, is kept as that folder, not cut as if it were below the parent.</summary>
+		[Fact]
+		public void NewFolderKeepsAWorkingFolderBesideTheParents()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				client.OpenNewProject();
+				Folder root = client.Main.getActiveView().getRootFolder();
+				string beside = root.getPath() + "2";
+				Folder sub = FolderModel.createNewFolder(root, "Sub", "", beside, null);
+				Assert.Equal(beside, Path.GetFullPath(sub.getPath()));
+			}
+		}
+
 		[Fact]
 		public void CreateWorkingFoldersMakesTheWholeTreeOnDisk()
 		{
