@@ -98,6 +98,53 @@ namespace tests.views
 			}
 		}
 
+		/// <summary>A branch-all view based on a label starts from the label's revisions, not from
+		/// the parent's tip.</summary>
+		[Fact]
+		public void NewViewWizardBranchesFromTheChosenLabel()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				client.OpenNewProject();
+				View parent = client.Main.getActiveView();
+				string path = Path.Combine(client.Root, "a.txt");
+				System.IO.File.WriteAllText(path, "one\n");
+				File file = (File) parent.getServer().getTypes().FILE.createItem(parent.getRootFolder());
+				file.setName("a.txt");
+				CheckinManager checkin = parent.createCheckinManager();
+				checkin.checkinFrom(file, new java.io.File(path));
+				checkin.commit();
+				parent.createViewLabel("L1", "", null, false, false);
+				System.IO.File.WriteAllText(path, "two\n");
+				checkin = parent.createCheckinManager();
+				checkin.checkinFrom(file, new java.io.File(path));
+				checkin.commit();
+				string work = Path.Combine(client.Root, "branch");
+				Directory.CreateDirectory(work);
+				Answers.Run(new ViewNewOp(), client.Main, client.Errors, f =>
+				{
+					NewViewWizard wizard = (NewViewWizard) f;
+					Answers.Named(f, "m_name").Text = "Branch";
+					wizard.name_KeyUp(null, null);
+					for (int page = 0; wizard.getNextButton().Enabled && page < 5; page++)
+					{
+						Control folder = Answers.Named(f, "m_folder");
+						if (folder != null)
+							folder.Text = work;
+						CheckedListBox types = Answers.Named(f, "m_types") as CheckedListBox;
+						for (int i = 0; types != null && i < types.Items.Count; i++)
+							types.SetItemChecked(i, true);
+						wizard.getNextButton().PerformClick();
+					}
+					((RadioButton) Answers.Named(f, "labeledConfig")).Checked = true;
+					wizard.getFinishButton().PerformClick();
+				});
+				View branch = client.Main.getActiveView();
+				Assert.True(branch.getBaseConfiguration().isLabelBased());
+				Assert.Equal(1, ((File) branch.getRootFolder().getItems(branch.getServer().getTypes().FILE).get(0)).getRevisionNumber());
+			}
+		}
+
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]
