@@ -128,6 +128,37 @@ namespace tests.tools
 			}
 		}
 
+		/// <summary>Open URL of an item the list's filter hides shows the list through a filter
+		/// with no query, and selects the item.</summary>
+		[Fact]
+		public void UrlOfAnItemTheFilterHidesShowsAllItemsAndSelectsIt()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent window = client.OpenNewProject();
+				View view = window.getView();
+				Item.Type type = (Item.Type) view.getServer().getTypes().find("ChangeRequest");
+				Item item = (Item) type.createItem(view.getRootFolder());
+				item.update();
+				QueryNode node = new QueryNode(QueryNode.Operator.AND);
+				node.setQueryParts(new QueryPart[] { new QueryPart(type.getProperties().find("Synopsis"), QueryPart.Relation.STRING_CONTAINS_TEXT, "other") });
+				Query query = new Query(type, false, "Other", node);
+				query.update();
+				Filter hiding = new Filter(type, "Hiding", Filter.Context.SERVER, false);
+				hiding.appendColumn(type.getPrimaryDescriptor(), 80);
+				hiding.setQuery(query);
+				hiding.update();
+				window.selectComponentTab(type);
+				window.setCurrentFilter(type, hiding);
+				string url = ServerConnectionsModel.getDefault().getApplication().toTormeLinURL(item, false, false);
+				client.Main.ActiveMdiChild.Close();
+				using (Tools.Answer())
+					Tools.Run(new OpenURLOp(url, false), client.Main, new ErrorHandlerImpl(client.Main));
+				Assert.Empty(Tools.Seen);
+				Assert.Equal(item.getID(), client.Main.getActiveViewComponent().getSelectedItems(type).getAt(0).getID());
+			}
+		}
+
 		/// <summary>The windows saved as Workspace1.stx... beside the server list come back at the
 		/// next start, unless the workspace option is off.</summary>
 		[Theory]
