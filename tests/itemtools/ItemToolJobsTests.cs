@@ -222,6 +222,30 @@ namespace tests.itemtools
 			}
 		}
 
+		/// <summary>A delimiter typed into the delimiter box, while a list entry is still selected
+		/// there, is the one that separates the fields.</summary>
+		[Fact]
+		public void TypedDelimiterSeparatesTheExportedFields()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				ViewComponent vc = client.OpenNewProject();
+				Item item = Tools.Cr(vc, "one");
+				ItemsPane pane = Tools.Pane(vc, item);
+				Tools.Filter(pane, null, "ChangeNumber", "Synopsis");
+				pane.selectItems(new ViewMemberList(item));
+				string output = System.IO.Path.Combine(client.Root, "export.txt");
+				Tools.Answer(f =>
+				{
+					Tools.Named<Control>(f, "m_outputField").Text = output;
+					Tools.Named<ComboBox>(f, "m_delimBox").Text = "|";
+					return true;
+				});
+				Tools.Run(new ItemExportOp(), pane, client.Errors);
+				Assert.Equal(new[] { "\"1\"|\"one\"" }, System.IO.File.ReadAllLines(output));
+			}
+		}
+
 		/// <summary>Each kind of chart (ItemChartOp: simple, distribution of the grouping,
 		/// correlation, time series) opens a window whose chart draws the list's items.</summary>
 		[Theory]
