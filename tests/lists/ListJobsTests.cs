@@ -176,6 +176,33 @@ namespace tests.lists
 			}
 		}
 
+		/// <summary>Selecting an item inside collapsed groups two levels deep opens both groups, so
+		/// the item's row shows.</summary>
+		[Fact]
+		public void SelectingAnItemOpensItsCollapsedGroupsAboveIt()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				Property number = w.Type("ChangeRequest").getPrimaryDescriptor();
+				ClientSession.AnswerDialogs(f =>
+				{
+					SortAndGroupComponent sort = ClientSession.Find<SortAndGroupComponent>(f);
+					sort.m_sortBy[0].SelectedIndex = sort.m_props.IndexOf(w.Synopsis) + 1;
+					sort.m_sortBy[1].SelectedIndex = sort.m_props.IndexOf(number) + 1;
+					sort.m_groupBy[1].Checked = true;
+					return true;
+				});
+				Run(new SortAndGroupOp(), crs);
+				Assert.Equal(2, crs.getCurrentGrouping().Length);
+				Run(new CollapseAllOp(), crs);
+				DataGridView grid = ClientSession.Find<DataGridView>(crs);
+				Assert.Equal(2, grid.Rows.Count);
+				Select(crs, 1);
+				Assert.Equal(4, grid.Rows.Count);
+			}
+		}
+
 		[Fact]
 		public void FiltersAndQueriesArePickedSavedAndReset()
 		{
