@@ -116,6 +116,23 @@ namespace tests.lists
 			}
 		}
 
+		/// <summary>Fields chosen for the list while another details tab is shown are the fields
+		/// the Details tab shows once it is chosen again.</summary>
+		[Fact]
+		public void FieldsChosenBehindAnotherTabShowInTheDetailsTab()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a");
+				Select(crs, 0);
+				w.Window.setSelectedDetailsPane("History");
+				ClientSession.AnswerDialogs(f => Fields(f, w.Synopsis, true));
+				Run(new ShowFieldsOp(), crs);
+				w.Window.setSelectedDetailsPane("Detail");
+				Assert.Contains(w.Synopsis, ClientSession.Find<DetailsComponent>(w.Window).getProperties());
+			}
+		}
+
 		/// <summary>The order chosen in Sort and Group, or by clicking a column header twice, is
 		/// the list's order; a grouping lets the list expand and collapse. The linked-item list
 		/// (process item chooser) takes its fields and order the same way.</summary>
