@@ -77,6 +77,33 @@ namespace tests.filters
 			}
 		}
 
+		/// <summary>A stored number condition above 100 ("Number less than 150") shows its value
+		/// when selected in the query editor, and Modify keeps it.</summary>
+		[Fact]
+		public void QueryNumberAboveAHundredIsShownAndKeptByTheEditor()
+		{
+			using (ListsWindow w = new ListsWindow())
+			{
+				ItemsPane crs = w.Crs("a", "b");
+				QueryNode node = new QueryNode(QueryNode.Operator.AND);
+				node.setQueryParts(new QueryPart[] { new QueryPart(w.Type("ChangeRequest").getProperties().find("ChangeNumber"), QueryPart.Relation.LESS_THAN, new java.lang.Integer(150)) });
+				new Query(w.Type("ChangeRequest"), false, "n", node).update();
+				decimal shown = 0;
+				Answers.Run(new EditQueriesOp(), crs, new FailingErrorHandler(),
+					f => { ClientSession.Find<List>(f).selectRow(0); Answers.Click(f, "m_edit"); Answers.Ok(f); },
+					f =>
+					{
+						QueryTree tree = ClientSession.Find<QueryTree>(f);
+						tree.SelectedNode = tree.Nodes[0].Nodes[0];
+						shown = ((NumericUpDown) Answers.Named(f, "m_valueIntField")).Value;
+						Answers.Click(f, "m_modify");
+						Answers.Ok(f);
+					});
+				Assert.Equal(150, shown);
+				Assert.Equal("a,b,", w.Syn(crs.getAllItems()));
+			}
+		}
+
 		/// <summary>On a refreshed list (a new copy of its stored filter), fields added by Show
 		/// Fields stay when a query is picked, the query filters the list and the box shows it.</summary>
 		[Fact]
