@@ -35,6 +35,33 @@ namespace tests.items
 			}
 		}
 
+		/// <summary>Typing in the change request editor's status box picks statuses by their
+		/// letters while the choices narrow to those allowed next: "do" picks Documented (the list
+		/// becomes Open, Documented, Verified Documented), a later "d" keeps it.</summary>
+		[Fact]
+		public void StatusTypedInTheEditorPicksAmongTheNarrowedChoices()
+		{
+			using (Items s = new Items())
+			{
+				Item cr = s.New("ChangeRequest", "Synopsis", "a");
+				s.Answer(form =>
+				{
+					ComboBox status = (ComboBox) Items.Find(form, "statusComboBox");
+					System.Reflection.MethodInfo key = typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+					key.Invoke(status, new object[] { new KeyPressEventArgs('d') });
+					key.Invoke(status, new object[] { new KeyPressEventArgs('o') });
+					Assert.Equal(3, status.Items.Count);
+					System.Threading.Thread.Sleep(400);
+					key.Invoke(status, new object[] { new KeyPressEventArgs('d') });
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					return true;
+				});
+				s.Run(new ItemEditOp(), s.Select("ChangeRequest", cr));
+				Assert.Empty(s.Unanswered);
+				Assert.Equal(ChangeRequest.Status.DOCUMENTED.getID(), s.Fresh(cr).getIntegerValue(s.Type("ChangeRequest").getProperties().find("Status")));
+			}
+		}
+
 		[Fact]
 		public void NewAndNewSubTaskCreateATaskAndItsChild()
 		{
