@@ -363,6 +363,48 @@ namespace tests.files
 			}
 		}
 
+		/// <summary>A disabled requirement picked with Select in the check-in dialog leaves the
+		/// box that would mark it done off.</summary>
+		[Fact]
+		public void DisabledRequirementPickedInCheckInCannotBeMarkedDone()
+		{
+			using (FilesWindow w = new FilesWindow("a.txt"))
+			{
+				View view = w.Window.getView();
+				Item.Type reqs = (Item.Type) view.getServer().getTypes().find("Requirement");
+				Item req = reqs.createItem(view.getRootFolder());
+				req.setValue(reqs.getProperties().find("Name"), "old");
+				req.setIntegerValue(reqs.getProperties().find("Disabled"), 1);
+				req.update();
+				w.Write("a.txt", "a2");
+				bool finish = true;
+				// Select is pressed after this answer returns, so the chooser it opens is answered too.
+				w.Answer(f =>
+					{
+						FilesWindow.Named<CheckBox>(f, "chkLinkAndPin").Checked = true;
+						f.BeginInvoke((MethodInvoker) delegate
+						{
+							FilesWindow.Named<Button>(f, "selectProcessBtn").PerformClick();
+							finish = FilesWindow.Named<CheckBox>(f, "chkFinish").Enabled;
+							((Button) f.AcceptButton).PerformClick();
+						});
+					},
+					FilesWindow.Ok(f =>
+					{
+						TabControl tabs = FilesWindow.Named<TabControl>(f, "m_itemsTab");
+						foreach (TabPage page in tabs.TabPages)
+							if (page.Text == reqs.getDisplayName())
+								tabs.SelectedTab = page;
+						FilesWindow.Named<RadioButton>(f, "m_permitted").Checked = true;
+						FilesWindow.Named<LinkedItemGrid>(tabs.SelectedTab, "table").setSelectedItems(new ViewMemberList(new ViewMember[] { req }));
+					}));
+				FilesWindow.Run(w.Select("a.txt"), typeof(FileCheckinOp));
+				Assert.Equal("old", com.elrevia.tormelin.gui.model.ProcessItem.getProcessItem(view).getValue(reqs.getProperties().find("Name")));
+				Assert.False(finish);
+				w.Done();
+			}
+		}
+
 		/// <summary>Rollback is offered for a revision between the first and the tip while the
 		/// working file is current.</summary>
 		[Theory]
