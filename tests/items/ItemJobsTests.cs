@@ -7,6 +7,7 @@ using com.elrevia.tormelin.gui.model.action;
 using com.tormelin;
 using Xunit;
 using File = com.tormelin.File;
+using ProcessItem = com.elrevia.tormelin.gui.model.ProcessItem;
 
 namespace tests.items
 {
@@ -59,6 +60,30 @@ namespace tests.items
 				s.Run(new ItemEditOp(), s.Select("ChangeRequest", cr));
 				Assert.Empty(s.Unanswered);
 				Assert.Equal(ChangeRequest.Status.DOCUMENTED.getID(), s.Fresh(cr).getIntegerValue(s.Type("ChangeRequest").getProperties().find("Status")));
+			}
+		}
+
+		/// <summary>The active process item set to Fixed in its editor stops being the view's
+		/// process item.</summary>
+		[Fact]
+		public void FixedInTheEditorClearsTheActiveProcessItem()
+		{
+			using (Items s = new Items())
+			{
+				Item cr = s.New("ChangeRequest", "Synopsis", "a");
+				s.Run(new ProcessItemSet(s.View), s.Select("ChangeRequest", cr));
+				Assert.NotNull(ProcessItem.getProcessItem(s.View));
+				s.Answer(form =>
+				{
+					ComboBox status = (ComboBox) Items.Find(form, "statusComboBox");
+					status.SelectedIndex = status.Items.IndexOf(ChangeRequest.Status.FIXED.getDisplayName());
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					return true;
+				});
+				s.Run(new ItemEditOp(), s.Select("ChangeRequest", cr));
+				Assert.Empty(s.Unanswered);
+				Assert.Equal(ChangeRequest.Status.FIXED.getID(), s.Fresh(cr).getIntegerValue(s.Type("ChangeRequest").getProperties().find("Status")));
+				Assert.Null(ProcessItem.getProcessItem(s.View));
 			}
 		}
 
