@@ -178,11 +178,11 @@ namespace com.elrevia.tormelin.gui {
             // The level is clamped to the range 0..4 before the switch, so the NONE case can never
             // match. Levels above DEBUG, NONE included, print as "DEBUG".
             int clamped = level;
-            if (clamped > 4) {
-                clamped = 4;
+            if (clamped > DEBUG) {
+                clamped = DEBUG;
             }
-            if (clamped < 0) {
-                clamped = 0;
+            if (clamped < FATAL) {
+                clamped = FATAL;
             }
             
             switch (clamped) {

@@ -312,7 +312,7 @@ namespace com.elrevia.tormelin.gui
 			caseLabel.Size = new System.Drawing.Size(80, 16);
 
 			System.Windows.Forms.Label lengthLabel = new System.Windows.Forms.Label();
-			lengthLabel.Text = Res.formatKey(ResIDs.PASSWORD_LENGTH_LABEL, new object[]{m_model.getMinimumPasswordLength(), 127});
+			lengthLabel.Text = Res.formatKey(ResIDs.PASSWORD_LENGTH_LABEL, new object[]{m_model.getMinimumPasswordLength(), MyAccountModel.MAX_PASSWORD_LENGTH});
 			lengthLabel.Name = "length";
 			lengthLabel.Size = new System.Drawing.Size(80, 16);
 

@@ -38,7 +38,7 @@ namespace com.elrevia.tormelin.gui.util
 		{
 			// Same as callOnce but with a one-second interval that repeats until removeListener is
 			// called.
-			addListener(listener, 1000, false);
+			addListener(listener, DEFAULT_DELAY, false);
 		}
 
 		/// <summary> Tell the IdleEventManager to make a single call to the IdleEventListener
