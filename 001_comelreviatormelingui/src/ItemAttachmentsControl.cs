@@ -196,8 +196,7 @@ saveButton.Click += new System.EventHandler(saveButton_Click);
         /// then the changes are committed.
         ///</summary>
         ///<param name="doChange">  true to commit changes.</param>
-        ///<returns>  true of the tree has changed
-        ///@jikesBug 6027</returns>
+        ///<returns>  true of the tree has changed</returns>
         public virtual bool  updateAttachments(bool doChange)
         {
             // Passing false only reports whether the attachments differ; passing true also commits

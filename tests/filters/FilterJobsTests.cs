@@ -12,7 +12,7 @@ using static tests.lists.ListsWindow;
 
 namespace tests.filters
 {
-	/// <summary>The filter jobs of an item list (job 68) through the list's Filters menu: a picked
+	/// <summary>The filter jobs of an item list through the list's Filters menu: a picked
 	/// query, Reset Current Settings, Save Current Settings and a new filter of the Filters dialog
 	/// each reach the list and the toolbar filter box.</summary>
 	[Collection("tormelin-server-home")]

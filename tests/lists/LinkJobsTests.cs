@@ -10,7 +10,7 @@ using static tests.lists.ListsWindow;
 
 namespace tests.lists
 {
-	/// <summary>Links between items (jobs 61-63): made from the item menu, managed in the Links
+	/// <summary>Links between items: made from the item menu, managed in the Links
 	/// tab, and the files they lead to checked out and in.</summary>
 	[Collection("tormelin-server-home")]
 	public class LinkJobsTests

@@ -11,7 +11,7 @@ using static tests.lists.ListsWindow;
 
 namespace tests.lists
 {
-	/// <summary>The item list (jobs 64-69): finding and selecting items, its fields, sorting,
+	/// <summary>The item list: finding and selecting items, its fields, sorting,
 	/// filters and queries, and how it is shown.</summary>
 	[Collection("tormelin-server-home")]
 	public class ListJobsTests

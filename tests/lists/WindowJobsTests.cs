@@ -11,7 +11,7 @@ using static tests.lists.ListsWindow;
 
 namespace tests.lists
 {
-	/// <summary>The project windows (jobs 70-72): details pane or embedded editors, refreshing,
+	/// <summary>The project windows: details pane or embedded editors, refreshing,
 	/// arranging the windows.</summary>
 	[Collection("tormelin-server-home")]
 	public class WindowJobsTests

@@ -39,7 +39,7 @@ namespace com.elrevia.tormelin.gui.model
 
         /*
          * An interface to indicate that multi-changepackage processing
-         * is supported as per stcr 605072.
+         * is supported.
          */
         public interface MultiChangePackageSupport
         {

@@ -514,7 +514,7 @@ namespace com.elrevia.tormelin.gui.model
             // does the save.
             if (m_dontUpdate)
                 return true;
-            // Bug 470977: Always commit new items even if
+            // Always commit new items even if
             // they have not changed.
             if (!bulkEdit && m_item.isNew())
             {
