@@ -382,24 +382,24 @@ namespace com.elrevia.tormelin.gui
 			else
 				lastSearch=new String (c, 1);
 
-			int temp_val=-1;
+			int found=-1;
 			// Searches after the last match first, then from the top. Pressing the same letter
 			// slowly therefore cycles through the entries that start with it.
 			if (curr_index < 0 || curr_index >= comboBox.Items.Count)
-				temp_val=comboBox.FindString(lastSearch);
+				found=comboBox.FindString(lastSearch);
 			else
 			{
-				temp_val=comboBox.FindString(lastSearch,curr_index);
-				if (temp_val < 0)
-					temp_val = comboBox.FindString(lastSearch);
+				found=comboBox.FindString(lastSearch,curr_index);
+				if (found < 0)
+					found = comboBox.FindString(lastSearch);
 			}
 
-			if (temp_val >= 0)
-				comboBox.SelectedIndex = temp_val;
+			if (found >= 0)
+				comboBox.SelectedIndex = found;
 
 			// On a miss curr_index becomes -1, so the next search starts from the top.
 			ticks_last = curr_ticks;
-			curr_index = temp_val;
+			curr_index = found;
 		}
 
 		/// <summary>
@@ -428,21 +428,21 @@ namespace com.elrevia.tormelin.gui
 			else
 				lastSearch=new String (c, 1);
 
-			int temp_val=-1;
+			int found=-1;
 			if (curr_index < 0 || curr_index >= listBox.Items.Count)
-				temp_val=listBox.FindString(lastSearch);
+				found=listBox.FindString(lastSearch);
 			else
 			{
-				temp_val=listBox.FindString(lastSearch,curr_index);
-				if (temp_val < 0)
-					temp_val = listBox.FindString(lastSearch);
+				found=listBox.FindString(lastSearch,curr_index);
+				if (found < 0)
+					found = listBox.FindString(lastSearch);
 			}
 
-			if (temp_val >= 0)
-				listBox.SelectedIndex = temp_val;
+			if (found >= 0)
+				listBox.SelectedIndex = found;
 
 			ticks_last = curr_ticks;
-			curr_index = temp_val;
+			curr_index = found;
 		}
 	}
 }
