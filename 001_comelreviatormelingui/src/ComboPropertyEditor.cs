@@ -369,13 +369,13 @@ namespace com.elrevia.tormelin.gui
 
 			long curr_ticks;
 			curr_ticks = DateTime.Now.Ticks;
-			long tmp_ticks;
+			long elapsed_ms;
 			// Ticks are 100 ns, so dividing by 10000 gives milliseconds. Keys less than 300 ms
 			// apart extend the prefix: 'a' then 'b' 200 ms later searches "ab", but after 400 ms
 			// it searches "b".
-			tmp_ticks = (curr_ticks-ticks_last)/10000;
+			elapsed_ms = (curr_ticks-ticks_last)/10000;
 
-			if (tmp_ticks < 300)
+			if (elapsed_ms < 300)
 			{
 				lastSearch = new java.lang.StringBuffer().append(lastSearch).append((new String(c,1))).ToString();
 			}
@@ -418,10 +418,10 @@ namespace com.elrevia.tormelin.gui
 
 			long curr_ticks;
 			curr_ticks = DateTime.Now.Ticks;
-			long tmp_ticks;
-			tmp_ticks = (curr_ticks-ticks_last)/10000;
+			long elapsed_ms;
+			elapsed_ms = (curr_ticks-ticks_last)/10000;
 
-			if (tmp_ticks < 300)
+			if (elapsed_ms < 300)
 			{
 				lastSearch = new java.lang.StringBuffer().append(lastSearch).append((new String(c,1))).ToString();
 			}
