@@ -57,7 +57,7 @@ namespace com.elrevia.tormelin.gui
 			DevExpress.XtraGrid.Columns.GridColumnCollection columns = gv.Columns;
 			int numColumns = ((System.Collections.CollectionBase) columns).Count;
 			com.elrevia.tormelin.gui.model.IHistoryColumn[] old = m_model.getColumns();
-			com.elrevia.tormelin.gui.model.IHistoryColumn[] foo = new com.elrevia.tormelin.gui.model.IHistoryColumn[gv.VisibleColumns.Count];
+			com.elrevia.tormelin.gui.model.IHistoryColumn[] newColumns = new com.elrevia.tormelin.gui.model.IHistoryColumn[gv.VisibleColumns.Count];
             float rep = Font.Size;
             for (int i = 0; i < numColumns; i++)
 			{
@@ -71,9 +71,9 @@ namespace com.elrevia.tormelin.gui
                 // font size, or widths drift on every save.
                 int newWidth = com.ms.vjsharp.util.Utilities.floatToInt((gc.VisibleWidth * rep) / 8);
                 iml.setWidth(newWidth);
-                foo[newIdx] = iml;
+                newColumns[newIdx] = iml;
 			}
-            m_model.saveColumnState(foo);
+            m_model.saveColumnState(newColumns);
 		}
 		
 		private void  doHeaderClick(System.Object sender, DevExpress.XtraGrid.Views.Grid.GridMenuEventArgs e)

@@ -130,11 +130,11 @@ namespace com.elrevia.tormelin.gui.util
 			// header keeps a fixed width only for values from 0 to 9,999,999,999.
 			if (val >= 0 && length < paddedWidth)
 			{
-				char[] foo = new char[paddedWidth - length];
-				for (int i = 0; i < foo.Length; i++)
-					foo[i] = '0';
+				char[] zeros = new char[paddedWidth - length];
+				for (int i = 0; i < zeros.Length; i++)
+					zeros[i] = '0';
 				System.Text.StringBuilder pad = new System.Text.StringBuilder();
-				pad.Append(foo);
+				pad.Append(zeros);
 				pad.Append(result);
 				
 				result = pad.ToString();
