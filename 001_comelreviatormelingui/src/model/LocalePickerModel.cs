@@ -16,10 +16,10 @@ namespace com.elrevia.tormelin.gui.model
 
         public static System.String localeDisplay(java.util.Locale l)
         {
-            System.Object[] blah = new System.Object[2];
-            blah[0] = l.getDisplayName();
-            blah[1] = toString(l);
-            return Res.formatKey(ResIDs.LOCALE_DISPLAY, blah);
+            System.Object[] args = new System.Object[2];
+            args[0] = l.getDisplayName();
+            args[1] = toString(l);
+            return Res.formatKey(ResIDs.LOCALE_DISPLAY, args);
         }
 
         /// <summary>
