@@ -259,8 +259,8 @@ public class MessageComponent : System.Windows.Forms.Form
 		// OK; an index out of range keeps that choice.
 		if (selectedIndex >= 0 && selectedIndex < buttonPanel.Controls.Count)
 		{
-			Button b1d = (Button) buttonPanel.Controls[selectedIndex];
-			this.AcceptButton = b1d;
+			Button defaultButton = (Button) buttonPanel.Controls[selectedIndex];
+			this.AcceptButton = defaultButton;
 		}
 
 		System.String c1 = constraints.ToString();
