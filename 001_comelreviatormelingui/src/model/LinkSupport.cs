@@ -344,20 +344,20 @@ namespace com.elrevia.tormelin.gui.model
 
                 // The pairing project is named by the two server GUIDs in either order, so the
                 // same project is found whichever side started.
-                System.String git1 = source_guid + ":" + target_guid;
-                System.String git2 = target_guid + ":" + source_guid;
+                System.String pairName = source_guid + ":" + target_guid;
+                System.String reversePairName = target_guid + ":" + source_guid;
                 // Example: GUIDs A and B give "A:B" then "B:A"; only if neither exists is a
                 // project named "A:B" created.
-                Project srcProject = federatedServer.findProject(git1);
+                Project srcProject = federatedServer.findProject(pairName);
                 
                 if (srcProject == null)
                 {
-                    srcProject = federatedServer.findProject(git2);
+                    srcProject = federatedServer.findProject(reversePairName);
                 }
 
                 if (srcProject == null)
                 {
-                    srcProject = new Project(federatedServer, git1, null, null);
+                    srcProject = new Project(federatedServer, pairName, null, null);
                     // The new project must be saved before its default view can hold traces.
                     srcProject.update();
                 }
