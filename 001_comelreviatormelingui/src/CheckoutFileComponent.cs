@@ -35,7 +35,7 @@ namespace com.elrevia.tormelin.gui
 
 		private ViewConfigComponent viewConfig = null;
 
-		private bool m_tsn = true;
+		private bool m_timeStampNow = true;
 		private bool m_updateStatus = true;
 		private String m_eol = null;
 		private bool m_markUnlockedFilesRO = false;
@@ -663,14 +663,14 @@ namespace com.elrevia.tormelin.gui
 		/// <param name="value">Sets time stamp value</param>
 		public virtual void setTimeStampNow(bool val)
 		{
-			m_tsn = val;
+			m_timeStampNow = val;
 		}
 
 		/// <summary>Gets  Time Stamp value </summary>
 		/// <returns>time stamp value </returns>
 		public virtual bool getTimeStampNow()
 		{
-			return m_tsn ;
+			return m_timeStampNow ;
 		}
 
 		/// <summary>Sets EOL (format conversion) value </summary>
