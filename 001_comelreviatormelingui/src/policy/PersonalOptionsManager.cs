@@ -167,7 +167,7 @@ namespace com.elrevia.tormelin.gui.model {
 	    const int maxMinutes = 1440;
 	    // Scale for the per-type check intervals: a stored value must lie between 60 and 86400,
 	    // i.e. 1 to 1440 minutes multiplied by 60, while the warning still quotes 1 and 1440.
-	    const int inMilliseconds = 60;
+	    const int inSeconds = 60;
 	    Server currentServer = ExtraPersonalOptions.getCurrentServer();
 	    if (currentServer != null) {
 	      // This method can be called before the Options Dialog is
@@ -189,7 +189,7 @@ namespace com.elrevia.tormelin.gui.model {
 		}
 		if (!verifyNumberField(ExtraPersonalOptions.getCheckNewItemActivatedKey(typeNames[i], currentServer),
 				       ExtraPersonalOptions.getCheckNewItemIntervalKey(typeNames[i], currentServer),
-				       minMinutes, maxMinutes, inMilliseconds, h)) {
+				       minMinutes, maxMinutes, inSeconds, h)) {
 		  return false;
 		}
 	      }
