@@ -816,14 +816,14 @@ namespace com.elrevia.tormelin.gui.model.action
         {
 
 			// The parent argument goes to the base constructor as is.
-			return new TormeLinAuthenticator_V_DO_DIALOG_his(this, parent);
+			return new PausingAuthenticator(this, parent);
 
         }
 
         public virtual PasswordChooser getPasswordChooser(Object parent)
         {
 
-			return new PasswordChooser_V_DO_DIALOG_his(this, parent);
+			return new PausingPasswordChooser(this, parent);
 
         }
 
@@ -843,7 +843,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// Authenticator tied to its context, so a password prompt raised during the operation
 		/// pauses it the same way the other dialogs do.
 		/// </summary>
-		public class TormeLinAuthenticator_V_DO_DIALOG_his : TormeLinAuthenticator
+		public class PausingAuthenticator : TormeLinAuthenticator
 		{
 			public override PasswordAuthentication getPasswordAuthentication(PasswordAuthenticatorContext context)
 			{
@@ -855,7 +855,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				return result;
 			}
 			
-			public TormeLinAuthenticator_V_DO_DIALOG_his(OperationLoggingContext enclosingInstance, Object dummy)
+			public PausingAuthenticator(OperationLoggingContext enclosingInstance, Object dummy)
 				: base(dummy)
 			{
 				this.outerThis = enclosingInstance;
@@ -868,7 +868,7 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// Password chooser tied to its context. The prompt for the account password pauses the
 		/// operation and then resumes it.
 		/// </summary>
-		public class PasswordChooser_V_DO_DIALOG_his : TormeLinPasswordChooser
+		public class PausingPasswordChooser : TormeLinPasswordChooser
 		{
 			public override String getPassword(User account)
 			{
@@ -880,7 +880,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				return result;
 			}
 			
-			public PasswordChooser_V_DO_DIALOG_his(OperationLoggingContext enclosingInstance, Object dummy)
+			public PausingPasswordChooser(OperationLoggingContext enclosingInstance, Object dummy)
 				: base(dummy)
 			{
 				this.outerThis = enclosingInstance;
