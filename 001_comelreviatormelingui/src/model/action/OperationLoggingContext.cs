@@ -855,8 +855,8 @@ namespace com.elrevia.tormelin.gui.model.action
 				return result;
 			}
 			
-			public PausingAuthenticator(OperationLoggingContext enclosingInstance, Object dummy)
-				: base(dummy)
+			public PausingAuthenticator(OperationLoggingContext enclosingInstance, Object parent)
+				: base(parent)
 			{
 				this.outerThis = enclosingInstance;
 			}
@@ -880,8 +880,8 @@ namespace com.elrevia.tormelin.gui.model.action
 				return result;
 			}
 			
-			public PausingPasswordChooser(OperationLoggingContext enclosingInstance, Object dummy)
-				: base(dummy)
+			public PausingPasswordChooser(OperationLoggingContext enclosingInstance, Object parent)
+				: base(parent)
 			{
 				this.outerThis = enclosingInstance;
 			}
