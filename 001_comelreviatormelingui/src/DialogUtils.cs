@@ -165,7 +165,7 @@ namespace com.elrevia.tormelin.gui
 			if (!DialogUtils.editorsInitialized)
 			{
 				DialogUtils.editorsInitialized = true;
-				ItemEditorManager.registerEditorFactory(new DialogUtils_ItemEditorFactory1());
+				ItemEditorManager.registerEditorFactory(new DialogEditorFactory());
 			}
 		}
 		
@@ -176,9 +176,9 @@ namespace com.elrevia.tormelin.gui
 			WorkRecord[] records = task.getWorkRecords();
 			// The sort works in place on the array returned by getWorkRecords, so the control
 			// receives the records in sorted order.
-			java.util.Arrays.sort(records, new com.elrevia.tormelin.gui.DialogUtils.DialogUtils_ComparatorImpl2());
+			java.util.Arrays.sort(records, new com.elrevia.tormelin.gui.DialogUtils.WorkRecordComparator());
 			wrControl.setAllRecords(records, true);
-			InputValidator validator = new DialogUtils__InputValidatorImpl03(wrControl);
+			InputValidator validator = new WorkRecordValidator(wrControl);
 			if (DialogUtils.showOKCancel(wrControl, parent,Res.getString(ResIDs.WORK_RECORD_DIALOG_TITLE), validator))
 			{
 				// The returned record is not used here. The call is made for its effect of writing
@@ -779,7 +779,7 @@ namespace com.elrevia.tormelin.gui
 		public static void commitVCMChanges(object parent, com.tormelin.viewcomparemerge.Session session, ErrorHandler handler)
 		{
 			OperationControl meter = createProgressMeter(parent);
-			DialogUtils_RunnableImpl4 commit = new DialogUtils_RunnableImpl4(session, meter);
+			SessionCommitRunnable commit = new SessionCommitRunnable(session, meter);
 			meter.start(com.elrevia.tormelin.gui.model.action.Res.getActionInfo(com.elrevia.tormelin.gui.model.action.ResIDs.VCM_SESSION_COMMIT).getDisplayText(), 1, commit);
 			if (commit.m_error != null)
 				UserInput.showError(handler, com.ms.vjsharp.lang.ThrowableWrapper.wrapThrowable(commit.m_error));
@@ -984,7 +984,7 @@ namespace com.elrevia.tormelin.gui
 			return null;
 		}
 
-		public class DialogUtils_ItemEditorFactory1 : ItemEditorFactory
+		public class DialogEditorFactory : ItemEditorFactory
 		{
 			public virtual IItemEditor getEditor(ViewMember item)
 			{
@@ -1004,11 +1004,11 @@ namespace com.elrevia.tormelin.gui
 				return false;
 			}
 
-			public DialogUtils_ItemEditorFactory1()
+			public DialogEditorFactory()
 			{
 			}
 		}
-		public class DialogUtils_ComparatorImpl2 : java.util.Comparator
+		public class WorkRecordComparator : java.util.Comparator
 		{
 			public virtual int compare(object arg0, object arg1)
 			{
@@ -1025,11 +1025,11 @@ namespace com.elrevia.tormelin.gui
 				return 0;
 			}
 
-			public DialogUtils_ComparatorImpl2()
+			public WorkRecordComparator()
 			{
 			}
         }
-		public class DialogUtils_RunnableImpl4 : java.lang.Runnable
+		public class SessionCommitRunnable : java.lang.Runnable
 		{
 			public readonly com.tormelin.viewcomparemerge.Session m_session;
 			public readonly OperationControl m_meter;
@@ -1049,13 +1049,13 @@ namespace com.elrevia.tormelin.gui
 				}
 			}
 
-			public DialogUtils_RunnableImpl4(com.tormelin.viewcomparemerge.Session session, OperationControl meter)
+			public SessionCommitRunnable(com.tormelin.viewcomparemerge.Session session, OperationControl meter)
 			{
 				m_session = session;
 				m_meter = meter;
 			}
 		}
-		public class DialogUtils__InputValidatorImpl03 : InputValidator
+		public class WorkRecordValidator : InputValidator
 		{
 			public readonly WorkRecordControl workRecordControl;
 				
@@ -1064,7 +1064,7 @@ namespace com.elrevia.tormelin.gui
 				return workRecordControl.validateWorkRecord();
 			}
 				
-			public DialogUtils__InputValidatorImpl03(WorkRecordControl control)
+			public WorkRecordValidator(WorkRecordControl control)
 			{
 				workRecordControl = control;
 			}
