@@ -43,7 +43,7 @@ namespace com.elrevia.tormelin.gui
 		/// Any edit to the table model is written back to the selected category and marks the panel
 		/// dirty, which enables Apply and Reset.
 		/// </summary>
-		private class InnerAclModelListener_1 : com.elrevia.tormelin.gui.model.AclModelListener
+		private class AclEditListener : com.elrevia.tormelin.gui.model.AclModelListener
 		{
 			public virtual void aclModelChanged(com.tormelin.ACE[] acl)
 			{
@@ -58,7 +58,7 @@ namespace com.elrevia.tormelin.gui
 				}
 			}
 
-			public InnerAclModelListener_1(AccessRightsAdminComponent enclosingInstance)
+			public AclEditListener(AccessRightsAdminComponent enclosingInstance)
 			{
 				outerInstance = enclosingInstance;
 			}
@@ -75,7 +75,7 @@ namespace com.elrevia.tormelin.gui
 		/// <summary>
 		/// Listener for check boxes.
 		/// </summary>
-		private class InnerAclEntrySourceListener_1 : com.elrevia.tormelin.gui.model.AclEntrySourceListener
+		private class GrantDenyListener : com.elrevia.tormelin.gui.model.AclEntrySourceListener
 		{
 			/// <summary>
 			/// Keeps the Grant and Deny radio buttons in step with the current entry. A null entry
@@ -100,7 +100,7 @@ namespace com.elrevia.tormelin.gui
 				}
 			}
 			
-			public InnerAclEntrySourceListener_1(AccessRightsAdminComponent enclosingInstance, com.elrevia.tormelin.gui.model.AclEntrySource enclosing_Type)
+			public GrantDenyListener(AccessRightsAdminComponent enclosingInstance, com.elrevia.tormelin.gui.model.AclEntrySource enclosing_Type)
 			{
 				outerInstance = enclosingInstance;
 				this.enclosing_Type = enclosing_Type;
@@ -120,7 +120,7 @@ namespace com.elrevia.tormelin.gui
 		/// Rebuilds the check marks in the permission tree from the toggles of the current entry.
 		/// enclosing_Type holds whether the category was read-only when this listener was added.
 		/// </summary>
-		private class InnerAclEntrySourceListener_2 : com.elrevia.tormelin.gui.model.AclEntrySourceListener
+		private class PermissionTreeListener : com.elrevia.tormelin.gui.model.AclEntrySourceListener
 		{
 			virtual public void  aclEntryChanged(com.tormelin.ACE entry)
 			{
@@ -195,7 +195,7 @@ namespace com.elrevia.tormelin.gui
 					tn.Checked = full;
 				}
 			}
-			public InnerAclEntrySourceListener_2(AccessRightsAdminComponent enclosingInstance, System.Boolean enclosing_Type)
+			public PermissionTreeListener(AccessRightsAdminComponent enclosingInstance, System.Boolean enclosing_Type)
 			{
 				outerInstance = enclosingInstance;
 				this.enclosing_Type = enclosing_Type;
@@ -213,7 +213,7 @@ namespace com.elrevia.tormelin.gui
 		/// <summary>
 		/// Input validator class.
 		/// </summary>
-		private class InnerInputValidator_3 : com.elrevia.tormelin.gui.model.InputValidator
+		private class AddEntryValidator : com.elrevia.tormelin.gui.model.InputValidator
 		{
 			/// <summary>
 			/// Adds the picked user or group to the end of the table, then selects the new last
@@ -250,7 +250,7 @@ namespace com.elrevia.tormelin.gui
 			}
 			
 
-			public InnerInputValidator_3(AccessRightsAdminComponent enclosingInstance, System.Windows.Forms.RadioButton enclosing_Type)
+			public AddEntryValidator(AccessRightsAdminComponent enclosingInstance, System.Windows.Forms.RadioButton enclosing_Type)
 			{
 				outerInstance = enclosingInstance;
 				this.enclosing_Type = enclosing_Type;
@@ -264,7 +264,7 @@ namespace com.elrevia.tormelin.gui
 			}
 			private AccessRightsAdminComponent outerInstance;
 		}
-		private class InnerAclTable_4 : AclTable
+		private class AdminAclTable : AclTable
 		{
             /// <summary>
             /// Every change of table selection ends up in tableSelectionChanged.
@@ -273,7 +273,7 @@ namespace com.elrevia.tormelin.gui
             {
                 outerInstance.tableSelectionChanged();
             }
-			public InnerAclTable_4(AccessRightsAdminComponent enclosingInstance)
+			public AdminAclTable(AccessRightsAdminComponent enclosingInstance)
 			{
 				outerInstance = enclosingInstance;
 			}
@@ -381,7 +381,7 @@ namespace com.elrevia.tormelin.gui
 			AclEntrySource source = (AclEntrySource) clone_0;
 			
 			//Add a listener to listen for changes in the AccessRight.
-			clone_0.addAclEntrySourceListener(new InnerAclEntrySourceListener_1(this, source));
+			clone_0.addAclEntrySourceListener(new GrantDenyListener(this, source));
 			
 			return source;
 		}
@@ -406,7 +406,7 @@ namespace com.elrevia.tormelin.gui
 			
 			//Add a listener to listen for changes in the AccessRight.
 			if (m_source != null)
-				m_source.addAclEntrySourceListener(new InnerAclEntrySourceListener_2(this, isTypeReadOnly));
+				m_source.addAclEntrySourceListener(new PermissionTreeListener(this, isTypeReadOnly));
 		}
 		
 		/// <summary>
@@ -554,7 +554,7 @@ namespace com.elrevia.tormelin.gui
 				OkCancelDialog dlg = new OkCancelDialog(Res.getString(ResIDs.ADD_USER_OR_GROUP_CONFIRM_MSG));
 				dlg.addCenterControl(uc);
 				// The new entry is added only through the validator, when the dialog is confirmed.
-				dlg.setInputValidator(new InnerInputValidator_3(this, rb));
+				dlg.setInputValidator(new AddEntryValidator(this, rb));
 				dlg.ShowDialog();
 			}
 			catch (System.Exception thr)
@@ -618,7 +618,7 @@ namespace com.elrevia.tormelin.gui
 		private void  InitializeComponent()
 		{
 			m_tree = new AdminTree();
-			m_table = new InnerAclTable_4(this);
+			m_table = new AdminAclTable(this);
 			m_typesList = new System.Windows.Forms.ListBox();
 			m_typesLbl = new System.Windows.Forms.Label();
 			m_tableLbl = new System.Windows.Forms.Label();
@@ -1104,7 +1104,7 @@ namespace com.elrevia.tormelin.gui
 			m_model = m_table.getAclTableModel();
 			m_model.setAcl(new ACE[0]);
 			m_table.fireStructureChanged();
-			m_model.addAclModelListener(new InnerAclModelListener_1(this));
+			m_model.addAclModelListener(new AclEditListener(this));
 			FormLayoutEngine layout = new FormLayoutEngine();
 			FormLayoutEngine enable = new FormLayoutEngine();
 			FormLayoutEngine enableBtn = new FormLayoutEngine();
