@@ -83,29 +83,29 @@ namespace com.elrevia.tormelin.gui
 			/// </summary>
 			virtual public void  aclEntryChanged(com.tormelin.ACE entry)
 			{
-				if (enclosing_Type.getACE() != null)
+				if (source.getACE() != null)
 				{
-					outerInstance.m_grant.Checked = enclosing_Type.getACE().isGranted();
-					outerInstance.m_deny.Checked = !enclosing_Type.getACE().isGranted();
+					outerInstance.m_grant.Checked = source.getACE().isGranted();
+					outerInstance.m_deny.Checked = !source.getACE().isGranted();
 				}
 			}
 			
 			
 			virtual public void  aclEntryDataChanged()
 			{
-				if (enclosing_Type.getACE() != null)
+				if (source.getACE() != null)
 				{
-					outerInstance.m_grant.Checked = enclosing_Type.getACE().isGranted();
-					outerInstance.m_deny.Checked = !enclosing_Type.getACE().isGranted();
+					outerInstance.m_grant.Checked = source.getACE().isGranted();
+					outerInstance.m_deny.Checked = !source.getACE().isGranted();
 				}
 			}
 			
-			public GrantDenyListener(AccessRightsAdminComponent enclosingInstance, com.elrevia.tormelin.gui.model.AclEntrySource enclosing_Type)
+			public GrantDenyListener(AccessRightsAdminComponent enclosingInstance, com.elrevia.tormelin.gui.model.AclEntrySource source)
 			{
 				outerInstance = enclosingInstance;
-				this.enclosing_Type = enclosing_Type;
+				this.source = source;
 			}
-			public readonly com.elrevia.tormelin.gui.model.AclEntrySource enclosing_Type;
+			public readonly com.elrevia.tormelin.gui.model.AclEntrySource source;
 
 			override public System.String ToString()
 			{
@@ -118,7 +118,7 @@ namespace com.elrevia.tormelin.gui
 
 		/// <summary>
 		/// Rebuilds the check marks in the permission tree from the toggles of the current entry.
-		/// enclosing_Type holds whether the category was read-only when this listener was added.
+		/// typeReadOnly holds whether the category was read-only when this listener was added.
 		/// </summary>
 		private class PermissionTreeListener : com.elrevia.tormelin.gui.model.AclEntrySourceListener
 		{
@@ -153,11 +153,11 @@ namespace com.elrevia.tormelin.gui
 							}
 							// For a read-only category the whole TreeView is disabled, not just
 							// this node.
-							ctn.TreeView.Enabled = !enclosing_Type;
+							ctn.TreeView.Enabled = !typeReadOnly;
 						}
 					}
 					tn.Checked = full;
-					tn.TreeView.Enabled = !enclosing_Type;
+					tn.TreeView.Enabled = !typeReadOnly;
 				}
 			}
 			/// <summary>
@@ -195,12 +195,12 @@ namespace com.elrevia.tormelin.gui
 					tn.Checked = full;
 				}
 			}
-			public PermissionTreeListener(AccessRightsAdminComponent enclosingInstance, System.Boolean enclosing_Type)
+			public PermissionTreeListener(AccessRightsAdminComponent enclosingInstance, System.Boolean typeReadOnly)
 			{
 				outerInstance = enclosingInstance;
-				this.enclosing_Type = enclosing_Type;
+				this.typeReadOnly = typeReadOnly;
 			}
-			public readonly System.Boolean enclosing_Type;
+			public readonly System.Boolean typeReadOnly;
 
 			override public System.String ToString()
 			{
@@ -225,16 +225,16 @@ namespace com.elrevia.tormelin.gui
 				// most one of the two lists selected.
 				if (outerInstance.m_userList.getListBox().SelectedIndex >= 0)
 				{
-					// enclosing_Type is the dialog's Grant radio button, so Checked true makes a
+					// grantButton is the dialog's Grant radio button, so Checked true makes a
 					// grant entry and false makes a deny entry.
-					outerInstance.m_model.addACE(new com.tormelin.ACE(outerInstance.m_server.findUser(outerInstance.m_userList.getSelectedValue()), enclosing_Type.Checked));
+					outerInstance.m_model.addACE(new com.tormelin.ACE(outerInstance.m_server.findUser(outerInstance.m_userList.getSelectedValue()), grantButton.Checked));
 					outerInstance.m_table.fireStructureChanged();
 					System.Int32 rows = outerInstance.m_model.getRowCount();
 					outerInstance.m_table.selectRow(rows - 1);
 				}
 				else if (outerInstance.m_groupList.getListBox().SelectedIndex >= 0)
 				{
-					outerInstance.m_model.addACE(new com.tormelin.ACE(outerInstance.m_server.findGroup(outerInstance.m_groupList.getSelectedValue()), enclosing_Type.Checked));
+					outerInstance.m_model.addACE(new com.tormelin.ACE(outerInstance.m_server.findGroup(outerInstance.m_groupList.getSelectedValue()), grantButton.Checked));
 					outerInstance.m_table.fireStructureChanged();
 					System.Int32 rows = outerInstance.m_model.getRowCount();
 					outerInstance.m_table.selectRow(rows - 1);
@@ -250,12 +250,12 @@ namespace com.elrevia.tormelin.gui
 			}
 			
 
-			public AddEntryValidator(AccessRightsAdminComponent enclosingInstance, System.Windows.Forms.RadioButton enclosing_Type)
+			public AddEntryValidator(AccessRightsAdminComponent enclosingInstance, System.Windows.Forms.RadioButton grantButton)
 			{
 				outerInstance = enclosingInstance;
-				this.enclosing_Type = enclosing_Type;
+				this.grantButton = grantButton;
 			}
-			public readonly System.Windows.Forms.RadioButton enclosing_Type;
+			public readonly System.Windows.Forms.RadioButton grantButton;
 
 			override public System.String ToString()
 			{
