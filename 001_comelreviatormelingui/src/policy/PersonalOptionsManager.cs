@@ -84,7 +84,7 @@ namespace com.elrevia.tormelin.gui.model {
 		// Validation runs only when some value changed, and nothing is written if validation
 		// fails, though the changed values stay in m_options in memory.
 		if (saveControlSettings()) {
-		  // Fix for bug 315013: Non-number for refresh time seemingly is saved
+		  // A non-number for the refresh time must not seem to be saved
 		  if (validateSettings(h)) {
 			m_options.save();
 			return true;
@@ -171,7 +171,7 @@ namespace com.elrevia.tormelin.gui.model {
 	    Server currentServer = ExtraPersonalOptions.getCurrentServer();
 	    if (currentServer != null) {
 	      // This method can be called before the Options Dialog is
-	      // initialized.  We want to ignore this case.  Bug 107356
+	      // initialized.  We want to ignore this case.
 	      TypeCollection types = currentServer.getTypes();
 	      String[] typeNames = ExtraPersonalOptions.getComponentOrder(currentServer);
 	      for (int i = 0; i < typeNames.Length; i++) {
