@@ -105,12 +105,11 @@ namespace com.elrevia.tormelin.gui
 		/// </summary>
 		private void  setContextMenu()
 		{
-			HistoryComponent _this = this;
 			System.Windows.Forms.ContextMenu old = this.ContextMenu;
 			DotNetMenuBuilder bldr = new DotNetMenuBuilder(this, m_handler);
 			System.Windows.Forms.ContextMenu menu = bldr.startContextMenu();
             menu.Popup += new System.EventHandler(this.fixContextMenu);
-            com.elrevia.tormelin.gui.model.action.DefaultMenus.buildHistoryMenu(bldr, _this.getType());
+            com.elrevia.tormelin.gui.model.action.DefaultMenus.buildHistoryMenu(bldr, this.getType());
             this.ContextMenu = menu;
             if (old != null) old.Dispose();
 		}
@@ -131,8 +130,7 @@ namespace com.elrevia.tormelin.gui
 
 		public virtual com.tormelin.Type getItemType()
 		{
-			HistoryComponent _this = this;
-			return _this.getType();
+			return this.getType();
 		}
 		
 		public virtual com.tormelin.ViewMember getItem()
@@ -146,7 +144,6 @@ namespace com.elrevia.tormelin.gui
 		/// </summary>
 		public virtual void  setItem(com.tormelin.ViewMember item)
 		{
-			HistoryComponent _this = this;
 			if ((Object) item == (Object) m_model.getItem())
 				return ;
 			m_model.setItem(item);
@@ -162,9 +159,9 @@ namespace com.elrevia.tormelin.gui
 			}
             // The menu, structure and columns are refreshed after the history is set, so they
             // reflect the new item's type.
-            _this.setContextMenu();
+            this.setContextMenu();
 			fireStructureChanged();
-			_this.reconfigColumns(m_model.getColumns());
+			this.reconfigColumns(m_model.getColumns());
 		}
 
 		public virtual com.elrevia.tormelin.gui.model.IViewMembers getAllItems()

@@ -23,11 +23,10 @@ namespace com.elrevia.tormelin.gui.model
 		/// </summary>
 		public ItemDetailsTableModel(bool bulkEdit)
 		{
-			ItemDetailsTableModel _this = this;
 			this.m_item = null;
 			this.m_cols = null;
 			this.m_bulkEdit = bulkEdit;
-			_this.setupColumns();
+			this.setupColumns();
 		}
 		public virtual com.tormelin.ViewMember getItem()
 		{
@@ -71,7 +70,6 @@ namespace com.elrevia.tormelin.gui.model
 		}
 		private void setupColumns()
 		{
-			ItemDetailsTableModel _this = this;
 			int length = 2;
 			this.m_cols = new com.elrevia.tormelin.gui.model.ITableColumn[length];
 			this.m_cols[0] = new ItemDetailsTableModel.PropertyNameColumn(this);

@@ -29,7 +29,6 @@ namespace com.elrevia.tormelin.gui.model
 			this.m_logger = com.elrevia.sequoia.LogFactory.getLogger(java.lang.Class.FromType(typeof(ItemHistoryTableModel)));
 			this.m_item = null;
 			this.m_history = null;
-			ItemHistoryTableModel _this = this;
 			int length = 0;
 			this.m_cols = new com.elrevia.tormelin.gui.model.IHistoryColumn[length];
 			this.m_viewVersion = null;
@@ -50,7 +49,6 @@ namespace com.elrevia.tormelin.gui.model
 		}
 		public virtual void setItem(com.tormelin.ViewMember item)
 		{
-			ItemHistoryTableModel _this = this;
 			this.m_item = item;
 			this.m_viewVersion.setSourceItem(item);
 			com.tormelin.ViewMemberCollection history = null;
@@ -61,19 +59,18 @@ namespace com.elrevia.tormelin.gui.model
 				history = item.getHistory();
 			}
 			this.m_history = new com.elrevia.tormelin.gui.model.ViewMemberList((java.util.Collection) history);
-			_this.fixColumns();
+			this.fixColumns();
 		}
 		public virtual void setHistory(com.tormelin.ViewMember source, com.elrevia.tormelin.gui.model.IViewMembers history)
 		{
-			ItemHistoryTableModel _this = this;
 			this.m_item = source;
 			this.m_history = history;
 			// Columns are fixed before populating because getExtraProps reads them to decide which
 			// properties to prefetch.
-			_this.fixColumns();
+			this.fixColumns();
 			if (history != null)
 			{
-				com.tormelin.Property[] extraProps = _this.getExtraProps();
+				com.tormelin.Property[] extraProps = this.getExtraProps();
 				if (extraProps != null && extraProps.Length > 0)
 				{
 					history.populate(extraProps);
@@ -162,7 +159,6 @@ namespace com.elrevia.tormelin.gui.model
 		/// </summary>
 		public virtual com.elrevia.tormelin.gui.model.IHistoryColumn[] getAllPossible()
 		{
-			ItemHistoryTableModel _this = this;
 			com.elrevia.tormelin.gui.model.IHistoryColumn[] shown = this.m_cols;
 			if (this.m_item == null)
 			{
@@ -181,7 +177,7 @@ namespace com.elrevia.tormelin.gui.model
 				col = find(":ScopedRevision", shown);
 				if (col == null)
 				{
-					col = _this.createColumn(this.m_item, ":ScopedRevision");
+					col = this.createColumn(this.m_item, ":ScopedRevision");
 				}
 				set.put(":ScopedRevision", col);
 			}
@@ -189,14 +185,14 @@ namespace com.elrevia.tormelin.gui.model
 			col = find(":View", shown);
 			if (col == null)
 			{
-				col = _this.createColumn(this.m_item, ":View");
+				col = this.createColumn(this.m_item, ":View");
 			}
 			set.put(":View", col);
 
 			col = find(":ViewVersion", shown);
 			if (col == null)
 			{
-				col = _this.createColumn(this.m_item, ":ViewVersion");
+				col = this.createColumn(this.m_item, ":ViewVersion");
 			}
 			set.put(":ViewVersion", col);
 			// The chosen ViewVersion column replaces the tracked one so later setItem calls update
@@ -211,7 +207,7 @@ namespace com.elrevia.tormelin.gui.model
 					col = find(pname, shown);
 					if (col == null)
 					{
-						col = _this.createColumn(this.m_item, pname);
+						col = this.createColumn(this.m_item, pname);
 					}
 					set.put(pname, col);
 				}
@@ -273,7 +269,6 @@ namespace com.elrevia.tormelin.gui.model
 		}
 		public virtual com.elrevia.tormelin.gui.model.IHistoryColumn[] getColumns(com.tormelin.ViewMember item)
 		{
-			ItemHistoryTableModel _this = this;
 			com.elrevia.tormelin.gui.model.XMLHistoryColumnManager mgr = com.elrevia.tormelin.gui.model.XMLHistoryColumnManager.getDefault();
 			try
 			{
@@ -294,11 +289,11 @@ namespace com.elrevia.tormelin.gui.model
 			com.elrevia.tormelin.gui.model.IHistoryColumn[] cols = null;
 			if (colInfo == null)
 			{
-				cols = _this.createDefaultColumns(item);
+				cols = this.createDefaultColumns(item);
 			}
 			else
 			{
-				cols = _this.createColumns(item, colInfo);
+				cols = this.createColumns(item, colInfo);
 			}
 			return cols;
 		}
@@ -339,7 +334,6 @@ namespace com.elrevia.tormelin.gui.model
 		}
 		private com.elrevia.tormelin.gui.model.IHistoryColumn[] createColumns(com.tormelin.ViewMember item, com.elrevia.tormelin.gui.model.HistoryColumnInfo[] columns)
 		{
-			ItemHistoryTableModel _this = this;
 			com.elrevia.tormelin.gui.util.ObjectList hcList = new com.elrevia.tormelin.gui.util.ObjectList();
 			com.tormelin.Type t = ((com.tormelin.TypedResource) item).getType();
 			for (int i = 0; i < columns.Length; i++)
@@ -350,7 +344,7 @@ namespace com.elrevia.tormelin.gui.model
 					// stores it.
 					if( this.m_filesInScope.size() > 0 && i == 0 && item is com.tormelin.File ) 
 					{
-						com.elrevia.tormelin.gui.model.IHistoryColumn hc = _this.createColumn(item, ":ScopedRevision");
+						com.elrevia.tormelin.gui.model.IHistoryColumn hc = this.createColumn(item, ":ScopedRevision");
 						hcList.add(hc);
 					}
 					com.elrevia.tormelin.gui.model.HistoryColumnInfo info = columns[i];
@@ -362,7 +356,7 @@ namespace com.elrevia.tormelin.gui.model
 						//skip
 						continue;
 					}
-					com.elrevia.tormelin.gui.model.IHistoryColumn hc2 = _this.createColumn(item, columnName);
+					com.elrevia.tormelin.gui.model.IHistoryColumn hc2 = this.createColumn(item, columnName);
 					hc2.setWidth(info.getWidth());
 					hcList.add(hc2);
 				}

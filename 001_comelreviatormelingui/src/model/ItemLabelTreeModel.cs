@@ -21,11 +21,10 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				return builder.createNode(null);
 			}
-			ItemLabelTreeModel _this = this;
             com.tormelin.ViewMemberCollection vmc = ((com.tormelin.ViewMember)item).getHistory();
             int length = 0;
             com.tormelin.Item[] history = (com.tormelin.Item[])((com.tormelin.ViewMemberCollection)vmc).toArray((com.tormelin.Item[])new com.tormelin.Item[length]);
-			return _this.buildTree(history, ((com.tormelin.ViewMember) item).getAttachedLabels(), builder);
+			return buildTree(history, ((com.tormelin.ViewMember) item).getAttachedLabels(), builder);
 		}
 		
 		/// <summary>

@@ -71,13 +71,12 @@ checkFolder(m_root);
 }
 // Cache local folder mapping entries
 private void  cacheLocalMappings(com.tormelin.Folder folder){
-NIVFolderModel i_this=this;
 // New folders have no server mapping to record. Returning here keeps them out of m_locallyMapped.
 if(folder.isNew()&&(!m_filterDeleted||!folder.isDeleted())){
 return;
 }
-String canonicalPath=i_this.computeCanonicalPath(folder);
-i_this.saveLocalMapping(folder,canonicalPath);
+String canonicalPath=computeCanonicalPath(folder);
+saveLocalMapping(folder,canonicalPath);
 com.tormelin.Folder[] subfolders=folder.getSubFolders();
 for(int j=0;j<subfolders.Length;++j){
 com.tormelin.Folder subFolder=subfolders[j];
@@ -85,7 +84,7 @@ m_parents.put(subFolder,folder);
 // The condition matches the early return in the recursive call, so the recursion never stops on an
 // entry test. m_parents is still filled for every subfolder, new or not.
 if(!subFolder.isNew()||(m_filterDeleted&&subFolder.isDeleted())){
-i_this.cacheLocalMappings(subFolder);
+cacheLocalMappings(subFolder);
 }
 }
 }
@@ -98,14 +97,13 @@ m_folderPaths.put(f,canonicalPath);
 /// each new fragment on the way back down, so the existing ancestor's path comes first.
 /// </summary>
 private void  computeCanonicalPathForNew(com.tormelin.Folder folder,StringBuffer buf){
-NIVFolderModel i_this=this;
 if(folder.isNew()){
-i_this.computeCanonicalPathForNew(folder.getParentFolder(),buf);
+computeCanonicalPathForNew(folder.getParentFolder(),buf);
 buf.append(m_separator);
 buf.append(folder.getPathFragment());
 }
 else {
-String path=i_this.computeCanonicalPath(folder);
+String path=computeCanonicalPath(folder);
 buf.append(path);
 }
 }
@@ -128,7 +126,6 @@ g_canonicalPaths.put(path,result);
 return result;
 }
 private String computeCanonicalPath(com.tormelin.Folder f){
-NIVFolderModel i_this=this;
 // A cached path wins. New folders are never stored here, so their path is recomputed on every
 // call.
 String result=(String)m_folderPaths.get(f);
@@ -137,7 +134,7 @@ return result;
 }
 if(f.isNew()){
 StringBuffer buf=new StringBuffer(512);
-i_this.computeCanonicalPathForNew(f,buf);
+computeCanonicalPathForNew(f,buf);
 String canonical=buf.ToString();
 if(m_win32){
 return Win32FileNameUtils.getWin32CanonicalPath(canonical);
@@ -179,7 +176,7 @@ com.tormelin.Folder parent=(com.tormelin.Folder)m_parents.get(f);
 // the root, which fills both m_parents and m_folderPaths.
 if(parent==null){
 // Read the whole tree since some parent has failed!
-i_this.cacheLocalMappings(m_root);
+cacheLocalMappings(m_root);
 parent=(com.tormelin.Folder)m_parents.get(f);
 }
 if(parent==null){
@@ -204,7 +201,6 @@ return getJavaCanonicalPath(res);
 /// in m_children.
 /// </summary>
 public override com.tormelin.Folder[] getChildren(com.tormelin.Folder parent,bool showNIV){
-NIVFolderModel i_this=this;
 // A discarded folder has lost its loaded properties. These properties are reloaded for the whole
 // view before children are computed.
 if(parent.isDiscarded()){
@@ -220,14 +216,13 @@ com.tormelin.ViewMemberCollection members=parent.getView().getViewMembers(type);
 members.getCache().populate(props);
 }
 // we have to return a copy!
-com.tormelin.Folder[] ch=i_this.getCachedChildren(parent,showNIV);
+com.tormelin.Folder[] ch=getCachedChildren(parent,showNIV);
 int l=ch.Length;
 com.tormelin.Folder[] res=new com.tormelin.Folder[l];
 java.lang.System.arraycopy(ch,0,res,0,l);
 return res;
 }
 private void  cacheLocalPaths(){
-NIVFolderModel i_this=this;
 if(m_locallyMapped==null){
 // Twice the folder count is used because m_locallyMapped and m_folderPaths each hold an entry per
 // mapped folder, and new subfolders add more.
@@ -237,7 +232,7 @@ numberOfFolders=100;
 }
 m_locallyMapped=new java.util.HashMap(numberOfFolders);
 m_folderPaths=new IdentityMap(numberOfFolders);
-i_this.cacheLocalMappings(m_root);
+cacheLocalMappings(m_root);
 }
 }
 private bool  isRoot(String path){
@@ -245,7 +240,6 @@ return m_fileSystemRoots.get(path)!=null?true:false;
 }
 // compute the local NIV subfolders of f
 private void  cacheChildren(com.tormelin.Folder f){
-NIVFolderModel i_this=this;
 if(m_children.get(f)==null){
 // While filtering is on, a deleted folder caches an empty child list and never touches the file
 // system.
@@ -254,7 +248,7 @@ m_children.put(f,new com.tormelin.Folder[0]);
 return;
 }
 // Ensure we have the cached local paths!
-i_this.cacheLocalPaths();
+cacheLocalPaths();
 // compute
 // 1. list of valid names
 // 2. of those names, compute a key.
@@ -273,9 +267,9 @@ props.add((com.tormelin.Property)propExcludeSpec);
 members.getCache().populate(props);
 }
 String inherited=f.getEffectiveExcludeList();
-String key=i_this.computeCanonicalPath(f);
+String key=computeCanonicalPath(f);
 java.io.File folderPath=new java.io.File(key);
-bool isRoot=i_this.isRoot(key);
+bool isRoot=this.isRoot(key);
 // File system roots are never listed for local subfolders.
 if(folderPath.isDirectory()&&!isRoot){
 String[] children=LocalFileCache.getCachedLocalFolderNames(folderPath);
@@ -295,7 +289,7 @@ fpath=(!m_win32)?getJavaCanonicalPath(fpath):Win32FileNameUtils.getWin32Canonica
 if(m_locallyMapped.get(fpath)==null){
 // An existing new folder object is reused so repeated calls keep the same identity in the identity
 // maps.
-com.tormelin.Folder nif=i_this.getExistingNIVSubFolder(f,fname);
+com.tormelin.Folder nif=getExistingNIVSubFolder(f,fname);
 if(nif==null){
 nif=createNewFolder(f,fname);
 }
@@ -336,7 +330,6 @@ return cur;
 return null;
 }
 private com.tormelin.Folder[] getCachedChildren(com.tormelin.Folder f,bool showNIV){
-NIVFolderModel i_this=this;
 // When local folders are hidden, the child list is built fresh each time and is not cached.
 if(!showNIV){
 java.util.Vector res=new java.util.Vector();
@@ -356,7 +349,7 @@ com.tormelin.Folder[] children1stStep=new com.tormelin.Folder[newSize];
 res.copyInto(children1stStep);
 return children1stStep;
 }
-i_this.cacheChildren(f);
+cacheChildren(f);
 return (com.tormelin.Folder[])m_children.get(f);
 }
 private static bool validFolderName(String fname,bool casesens,String excludes){

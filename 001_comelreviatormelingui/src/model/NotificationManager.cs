@@ -75,19 +75,18 @@ m_ui.hide(component);
 }
 }
 public virtual void  refreshItems(GUID component){
-NotificationManager i_this=this;
 if(component!=null){
 java.util.Enumeration viewsEnumeration=m_views.elements();
 while(viewsEnumeration.hasMoreElements()){
 com.tormelin.View v=(com.tormelin.View)viewsEnumeration.nextElement();
 // A component with no matching type on a view's server is skipped for that view.
-com.tormelin.Item.Type type=(com.tormelin.Item.Type)i_this.typeForGUID(v.getServer(),component);
+com.tormelin.Item.Type type=(com.tormelin.Item.Type)typeForGUID(v.getServer(),component);
 if(type!=null){
 if(v.hasNewNotificationItems(type)){
 com.tormelin.ViewMemberCollection items=v.getNewNotificationItems(type);
 com.tormelin.Item[] ii=new com.tormelin.Item[items.size()];
 items.toArray(ii);
-i_this.notify(ii);
+notify(ii);
 }
 }
 }
@@ -154,7 +153,6 @@ timer.start();
 }
 }
 public virtual void  disposeView(com.tormelin.View view){
-NotificationManager i_this=this;
 if(m_views.contains(view)){
 m_views.removeElement(view);
 java.util.Enumeration components=m_items.keys();
@@ -185,7 +183,7 @@ m_ui.refresh(component);
 // After the last view closes, every panel is hidden and all timers are stopped.
 if(m_views.size()==0){
 m_ui.hideAll();
-i_this.stopTimers();
+stopTimers();
 }
 }
 }

@@ -163,8 +163,7 @@ namespace com.elrevia.tormelin.gui.model
 		
 		public virtual string[] getReportTemplates(com.tormelin.Type t, bool hasGroups, bool isLegacy)
 		{
-			ReportsModel _reportsmodel = this;
-			string name = _reportsmodel.getReportTypeName(t);
+			string name = getReportTypeName(t);
 			var reports = m_location.getReportTemplates(name, hasGroups, isLegacy);
 			// Falls back to the generic templates when the location returns null for any type. For
 			// legacy reports it also falls back when a custom or restricted type has no templates
@@ -177,10 +176,9 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		public virtual bool generateReport(ReportsContext context, ErrorHandler handler, bool isLegacy)
 		{
-			ReportsModel _reportsmodel = this;
-			if (_reportsmodel.checkValidFile(context.getOutputPath(), handler))
+			if (checkValidFile(context.getOutputPath(), handler))
 			{
-				_reportsmodel.generateReport(context, isLegacy);
+				generateReport(context, isLegacy);
 				return true;
 			}
 			return false;
@@ -255,8 +253,7 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  generateReport(ReportsContext context, bool isLegacy)
 		{
-			ReportsModel _reportsmodel = this;
-			string reportTypeName = _reportsmodel.getReportTypeName(context.getType());
+			string reportTypeName = getReportTypeName(context.getType());
 			IViewMembers items = context.getSelectedItems();
 			IViewMembers allItems = context.getAllItems();
 			// Counts every selected item, including those in no selected group.
@@ -266,11 +263,11 @@ namespace com.elrevia.tormelin.gui.model
 			ViewMemberList processTasks = new ViewMemberList();
 			// Uses the properties of the first item's type for all items, so the selection is
 			// assumed to share one type. An empty or null selection is skipped.
-			_reportsmodel.populateSelectedItems(items);
+			populateSelectedItems(items);
 			// Only leaf groups holding at least one selected item are kept. With no grouping, all
 			// selected items form one unnamed set. A grouping with no matching leaves gives an
 			// empty array.
-			var groups = _reportsmodel.getSelectedGroups(_reportsmodel.getLeaves(context.getGrouping()), items, allItems);
+			var groups = getSelectedGroups(getLeaves(context.getGrouping()), items, allItems);
 			IViewMembers[] groupedItems = null;
 			if (groups == null)
 			{
@@ -283,16 +280,16 @@ namespace com.elrevia.tormelin.gui.model
 				{
 					// Never null here, because getSelectedGroups kept only groups with selected
 					// items.
-					groupedItems[i] = _reportsmodel.getGroupedItems(groups[i], items, allItems);
+					groupedItems[i] = getGroupedItems(groups[i], items, allItems);
 				}
 			}
 			
 			// The history and link counts start at zero and the process-task list starts empty for
 			// the legacy generator to work with.
 			if (isLegacy)
-				_reportsmodel.generateLegacyReport(context, reportTypeName, items, allItems, recordCount, historyCount, linkCount, processTasks, groups, groupedItems);
+				generateLegacyReport(context, reportTypeName, items, allItems, recordCount, historyCount, linkCount, processTasks, groups, groupedItems);
 			else
-				_reportsmodel.generateRichReport(context, items);
+				generateRichReport(context, items);
 		}
 		
 		/// <summary>
@@ -304,7 +301,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  generateLegacyReport(ReportsContext context, string reportTypeName, IViewMembers items, IViewMembers allItems, int recordCount, int historyCount, int linkCount, ViewMemberList processTasks, GroupNode[] groups, IViewMembers[] groupedItems)
 		{
-			ReportsModel _reportsmodel = this;
 			string templateName = context.getTemplateName();
 			// A type with no template name of its own (null) takes the generic templates.
 			string[] files = reportTypeName == null ? null : m_location.getTemplateFileNames(reportTypeName, templateName);
@@ -320,7 +316,7 @@ namespace com.elrevia.tormelin.gui.model
 			ObjectList groupSections = new ObjectList();
 			for (int i = 0; i < files.Length; i++)
 			{
-				string section = _reportsmodel.getSection(files[i]);
+				string section = getSection(files[i]);
 				if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_GROUPINFO) || (section.ToLower().StartsWith(ReportLocation.REPORT_GROUP.ToLower()) && !StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_GROUPSUMMARY)))
 					groupSections.add(files[i]);
 			}
@@ -337,13 +333,13 @@ namespace com.elrevia.tormelin.gui.model
 				bool groupSectionsWritten = false;
 				for (int i = 0; i < files.Length; i++)
 				{
-					string section = _reportsmodel.getSection(files[i]);
+					string section = getSection(files[i]);
 					if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_TITLE))
 					{
-						java.io.Reader r = _reportsmodel.openSection(files[i]);
+						java.io.Reader r = openSection(files[i]);
 						try
 						{
-							_reportsmodel.writeReportHeader(r, w, context.getReportTitle());
+							writeReportHeader(r, w, context.getReportTitle());
 						}
 						finally
 						{
@@ -353,14 +349,14 @@ namespace com.elrevia.tormelin.gui.model
 					else if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_GROUPSUMMARY))
 					{
 						if (groups != null)
-							_reportsmodel.reportGroupSummary(w, groups, items, allItems);
+							reportGroupSummary(w, groups, items, allItems);
 					}
 					else if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_ENDREPORT))
 					{
-						java.io.Reader r = _reportsmodel.openSection(files[i]);
+						java.io.Reader r = openSection(files[i]);
 						try
 						{
-							_reportsmodel.writeReportSuffix(r, w, recordCount, counts[0], counts[1], context.getType().getDisplayName());
+							writeReportSuffix(r, w, recordCount, counts[0], counts[1], context.getType().getDisplayName());
 						}
 						finally
 						{
@@ -376,16 +372,16 @@ namespace com.elrevia.tormelin.gui.model
 							for (int j = 0; j < groupSections.size(); j++)
 							{
 								string file = (string) groupSections.get(j);
-								java.io.Reader r = _reportsmodel.openSection(file);
+								java.io.Reader r = openSection(file);
 								try
 								{
-									if (StringImpl.equalsIgnoreCase(_reportsmodel.getSection(file), ReportLocation.REPORT_GROUPINFO))
+									if (StringImpl.equalsIgnoreCase(getSection(file), ReportLocation.REPORT_GROUPINFO))
 									{
 										if (groups != null)
-											_reportsmodel.reportGroupInfo(r, w, groups[g], groupedItems[g]);
+											reportGroupInfo(r, w, groups[g], groupedItems[g]);
 									}
 									else
-										_reportsmodel.writeItemsSection(r, w, context, groupedItems[g], processTasks, counts);
+										writeItemsSection(r, w, context, groupedItems[g], processTasks, counts);
 								}
 								finally
 								{
@@ -402,16 +398,16 @@ namespace com.elrevia.tormelin.gui.model
 					int[] processCounts = new int[]{0, 0};
 					for (int i = 0; processFiles != null && i < processFiles.Length; i++)
 					{
-						string section = _reportsmodel.getSection(processFiles[i]);
-						java.io.Reader r = _reportsmodel.openSection(processFiles[i]);
+						string section = getSection(processFiles[i]);
+						java.io.Reader r = openSection(processFiles[i]);
 						try
 						{
 							if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_PROCESS_TITLE))
-								_reportsmodel.writeProcessTaskHeader(r, w);
+								writeProcessTaskHeader(r, w);
 							else if (StringImpl.equalsIgnoreCase(section, ReportLocation.REPORT_PROCESS_END))
-								_reportsmodel.writeProcessTaskSuffix(r, w, processTasks.size(), processCounts[1]);
+								writeProcessTaskSuffix(r, w, processTasks.size(), processCounts[1]);
 							else
-								_reportsmodel.writeItemsSection(r, w, context, processTasks, null, processCounts);
+								writeItemsSection(r, w, context, processTasks, null, processCounts);
 						}
 						finally
 						{
@@ -434,17 +430,16 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  generateRichReport(ReportsContext context, IViewMembers items)
 		{
-			ReportsModel _reportsmodel = this;
-			string body = "<TR><TH>" + _reportsmodel.getDelimitedString(INSERT_HEADING_TAG) + "</TH><TD>" + _reportsmodel.getDelimitedString(INSERT_DATA_TAG) + "</TD></TR>";
+			string body = "<TR><TH>" + getDelimitedString(INSERT_HEADING_TAG) + "</TH><TD>" + getDelimitedString(INSERT_DATA_TAG) + "</TD></TR>";
 			java.io.Writer w = new java.io.BufferedWriter(new java.io.OutputStreamWriter(new java.io.FileOutputStream(context.getOutputPath()), EncodingSupport.getUTF8()));
 			try
 			{
-				string title = "<HTML><HEAD>" + UTF_HEADER + "<TITLE>" + _reportsmodel.getEscapedString(context.getReportTitle()) + "</TITLE></HEAD><BODY><H1>" + _reportsmodel.getEscapedString(context.getReportTitle()) + "</H1>";
+				string title = "<HTML><HEAD>" + UTF_HEADER + "<TITLE>" + getEscapedString(context.getReportTitle()) + "</TITLE></HEAD><BODY><H1>" + getEscapedString(context.getReportTitle()) + "</H1>";
 				w.write(title, 0, StringImpl.length(title));
 				for (int i = 0; i < items.size(); i++)
 				{
 					w.write("<TABLE>", 0, 7);
-					_reportsmodel.repeatItemInfo(items.getAt(i), context.getCurrentFilter(), body, w);
+					repeatItemInfo(items.getAt(i), context.getCurrentFilter(), body, w);
 					w.write("</TABLE><BR>", 0, 12);
 				}
 				w.write("</BODY></HTML>", 0, 14);
@@ -465,7 +460,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  writeItemsSection(java.io.Reader r, java.io.Writer w, ReportsContext context, IViewMembers items, ViewMemberList processTasks, int[] counts)
 		{
-			ReportsModel _reportsmodel = this;
 			string delim = StringImpl.valueOf(DELIMITER) + StringImpl.valueOf(DELIMITER);
 			for (int c = r.read(); c >= 0; c = r.read())
 			{
@@ -474,7 +468,7 @@ namespace com.elrevia.tormelin.gui.model
 					c = r.read();
 					if ((System.Char) c == DELIMITER)
 					{
-						string keyword = _reportsmodel.getKeyWord(r);
+						string keyword = getKeyWord(r);
 						if (StringImpl.equals(keyword, REPORT_TITLE_TAG))
 						{
 							string title = context.getReportTitle();
@@ -482,7 +476,7 @@ namespace com.elrevia.tormelin.gui.model
 						}
 						else if (StringImpl.equals(keyword, BEGIN_REPEAT_TAG) || StringImpl.equals(keyword, BEGIN_REPEAT_FIFTY_TAG))
 						{
-							string body = _reportsmodel.getRepeatBody(r);
+							string body = getRepeatBody(r);
 							ViewMemberList rows = new ViewMemberList(items);
 							if (StringImpl.equals(keyword, BEGIN_REPEAT_FIFTY_TAG))
 								while (rows.size() > 50)
@@ -490,24 +484,24 @@ namespace com.elrevia.tormelin.gui.model
 							for (int i = 0; i < rows.size(); i++)
 							{
 								com.tormelin.ViewMember item = rows.getAt(i);
-								if (_reportsmodel.containsInfo(body, _reportsmodel.getDelimitedString(INSERT_DATA_TAG)))
-									_reportsmodel.repeatItemInfo(item, context.getCurrentFilter(), body, w);
-								else if (_reportsmodel.containsInfo(body, delim + LINK_TAG))
+								if (containsInfo(body, getDelimitedString(INSERT_DATA_TAG)))
+									repeatItemInfo(item, context.getCurrentFilter(), body, w);
+								else if (containsInfo(body, delim + LINK_TAG))
 								{
-									LinkWrapper[] links = _reportsmodel.getLinkWrappers(item, context.getTemplateName());
+									LinkWrapper[] links = getLinkWrappers(item, context.getTemplateName());
 									if (processTasks != null)
-										_reportsmodel.storeProcessTasks(item, links, processTasks);
-									_reportsmodel.reportItemLinks(item, links, body, w, processTasks != null);
+										storeProcessTasks(item, links, processTasks);
+									reportItemLinks(item, links, body, w, processTasks != null);
 									counts[1] += links.Length;
 								}
-								else if (_reportsmodel.containsInfo(body, delim + HISTORY_TAG))
+								else if (containsInfo(body, delim + HISTORY_TAG))
 								{
 									ViewMemberList history = new ViewMemberList((java.util.Collection) item.getHistory());
-									_reportsmodel.reportItems(history, body, w);
+									reportItems(history, body, w);
 									counts[0] += history.size();
 								}
 								else
-									_reportsmodel.reportItems(new ViewMemberList(item), body, w);
+									reportItems(new ViewMemberList(item), body, w);
 							}
 						}
 					}
@@ -589,7 +583,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  writeProcessTaskHeader(java.io.Reader r, java.io.Writer w)
 		{
-			ReportsModel _reportsmodel = this;
 			// Copies the template through, writing the title for its keyword. Any other keyword is
 			// dropped without output.
 			for (int c = r.read(); c >= 0; c = r.read())
@@ -599,7 +592,7 @@ namespace com.elrevia.tormelin.gui.model
 					c = r.read();
 					if ((System.Char) c == DELIMITER)
 					{
-						string keyword = _reportsmodel.getKeyWord(r);
+						string keyword = getKeyWord(r);
 						if (StringImpl.equals(keyword, PROCESS_TITLE_TAG))
 						{
 							string processLinkHeader = Res.getString(ResIDs.PROCESS_LINKS_TITLE);
@@ -617,7 +610,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  writeProcessTaskSuffix(java.io.Reader r, java.io.Writer w, int taskCount, int linkCount)
 		{
-			ReportsModel _reportsmodel = this;
 			for (int c = r.read(); c >= 0; c = r.read())
 			{
 				if ((System.Char) c == DELIMITER)
@@ -625,7 +617,7 @@ namespace com.elrevia.tormelin.gui.model
 					c = r.read();
 					if ((System.Char) c == DELIMITER)
 					{
-						string keyword = _reportsmodel.getKeyWord(r);
+						string keyword = getKeyWord(r);
 						if (StringImpl.equals(keyword, TOTAL_PROCESS_TASK_COUNT_TAG))
 						{
 							string s = StringImpl.valueOf(taskCount);
@@ -683,15 +675,14 @@ namespace com.elrevia.tormelin.gui.model
 		/// </summary>
 		public virtual GroupNode[] getLeaves(GroupNode[] group)
 		{
-			ReportsModel _reportsmodel = this;
 			if (group == null)
 				return null;
 			GroupNode[] leaves = new GroupNode[0];
 			for (int i = 0; i < group.Length; i++)
 				if (group[i].isLeaf())
-					leaves = _reportsmodel.appendNode(leaves, group[i]);
+					leaves = appendNode(leaves, group[i]);
 				else
-					leaves = _reportsmodel.appendNodes(leaves, _reportsmodel.getLeaves(group[i].getChildren()));
+					leaves = appendNodes(leaves, getLeaves(group[i].getChildren()));
 			return leaves;
 		}
 		
@@ -721,13 +712,12 @@ namespace com.elrevia.tormelin.gui.model
 		
 		public virtual GroupNode[] getSelectedGroups(GroupNode[] g, IViewMembers selItems, IViewMembers allItems)
 		{
-			ReportsModel _reportsmodel = this;
 			if (g == null)
 				return null;
 			GroupNode[] selGroups = new GroupNode[0];
 			for (int i = 0; i < g.Length; i++)
-				if (_reportsmodel.getGroupedItems(g[i], selItems, allItems) != null)
-					selGroups = _reportsmodel.appendNode(selGroups, g[i]);
+				if (getGroupedItems(g[i], selItems, allItems) != null)
+					selGroups = appendNode(selGroups, g[i]);
 			return selGroups;
 		}
 		
@@ -745,7 +735,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  reportGroupInfo(java.io.Reader r, java.io.Writer w, GroupNode group, IViewMembers items)
 		{
-			ReportsModel _reportsmodel = this;
 			int count = items.size();
 			for (int c = r.read(); c >= 0; c = r.read())
 			{
@@ -754,10 +743,10 @@ namespace com.elrevia.tormelin.gui.model
 					c = r.read();
 					if ((System.Char) c == DELIMITER)
 					{
-						string keyword = _reportsmodel.getKeyWord(r);
+						string keyword = getKeyWord(r);
 						if (StringImpl.equals(keyword, GROUPING_INFO_TAG))
 						{
-							string info = _reportsmodel.getGroupInfoString(group, count);
+							string info = getGroupInfoString(group, count);
 							w.write(info, 0, StringImpl.length(info));
 						}
 					}
@@ -785,7 +774,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  reportGroupSummary(java.io.Writer w, GroupNode[] groups, IViewMembers selItems, IViewMembers allItems)
 		{
-			ReportsModel _reportsmodel = this;
 			string HTML_DL = ReportsModel.HTML_DL;
 			string HTML_CLOSE_DL = ReportsModel.HTML_CLOSE_DL;
 			ObjectList roots = new ObjectList();
@@ -802,14 +790,14 @@ namespace com.elrevia.tormelin.gui.model
 					}
 					group = group.getParent();
 				}
-				if (!_reportsmodel.hasGroup(roots, group))
+				if (!hasGroup(roots, group))
 					roots.add(group);
 			}
 			for (int i = 0; i < roots.size(); i++)
 			{
 				GroupNode group = (GroupNode) roots.get(i);
 				w.write(HTML_DL, 0, StringImpl.length(HTML_DL));
-				_reportsmodel.writeNodes(w, group, selItems, allItems);
+				writeNodes(w, group, selItems, allItems);
 				w.write(HTML_CLOSE_DL, 0, StringImpl.length(HTML_CLOSE_DL));
 			}
 		}
@@ -817,12 +805,11 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  writeNodes(java.io.Writer w, GroupNode rt, IViewMembers selItems, IViewMembers allItems)
 		{
-			ReportsModel _reportsmodel = this;
 			string HTML_DL = ReportsModel.HTML_DL;
 			string HTML_DT = ReportsModel.HTML_DT;
 			string HTML_CLOSE_DT = ReportsModel.HTML_CLOSE_DT;
 			string HTML_CLOSE_DL = ReportsModel.HTML_CLOSE_DL;
-			IViewMembers rowItems = _reportsmodel.getGroupedItems(rt, selItems, allItems);
+			IViewMembers rowItems = getGroupedItems(rt, selItems, allItems);
 			// A node with no selected items in its range is skipped along with all its children.
 			if (rowItems != null)
 			{
@@ -843,7 +830,7 @@ namespace com.elrevia.tormelin.gui.model
 					for (int i = 0; i < children.Length; i++)
 					{
 						w.write(HTML_DL, 0, StringImpl.length(HTML_DL));
-						_reportsmodel.writeNodes(w, children[i], selItems, allItems);
+						writeNodes(w, children[i], selItems, allItems);
 						w.write(HTML_CLOSE_DL, 0, StringImpl.length(HTML_CLOSE_DL));
 					}
 				}
@@ -853,7 +840,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  repeatItemInfo(com.tormelin.ViewMember item, com.tormelin.Filter filter, string body, java.io.Writer w)
 		{
-			ReportsModel _reportsmodel = this;
 			com.tormelin.Type type = filter.getType();
 			com.tormelin.Filter.Column[] colObjects = filter.getColumns();
 			ObjectList props = new ObjectList();
@@ -863,8 +849,8 @@ namespace com.elrevia.tormelin.gui.model
 				if (type.getProperties().find(colObjects[i].getProperty().getID()) != null)
 					props.add(type.getProperties().find(colObjects[i].getProperty().getID()));
 			}
-			string insertData = _reportsmodel.getDelimitedString(INSERT_DATA_TAG);
-			string insertHeading = _reportsmodel.getDelimitedString(INSERT_HEADING_TAG);
+			string insertData = getDelimitedString(INSERT_DATA_TAG);
+			string insertHeading = getDelimitedString(INSERT_HEADING_TAG);
 			int iData = body.IndexOf((System.String) insertData);
 			int iHeading = body.IndexOf((System.String) insertHeading);
 			// Both InsertHeading and InsertData must appear in the repeat body. The body is split
@@ -898,10 +884,10 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.Property prop = (com.tormelin.Property) props.get(i);
 				string heading = SDKDisplayNames.getPropertyDisplayName(prop);
-				string data = _reportsmodel.lookup(item, prop.getName());
+				string data = lookup(item, prop.getName());
 				// Only the data is escaped. The heading comes from property display names and is
 				// written as is.
-				data = _reportsmodel.getEscapedString(data);
+				data = getEscapedString(data);
 				
 				w.write(left, 0, StringImpl.length(left));
 				if (insertHeadingFirst)
@@ -920,7 +906,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  reportItems(IViewMembers items, string body, java.io.Writer w)
 		{
-			ReportsModel _reportsmodel = this;
 			string temp = null;
 			string delim = StringImpl.valueOf(DELIMITER) + StringImpl.valueOf(DELIMITER);
 			for (int i = 0; i < items.size(); i++)
@@ -942,8 +927,8 @@ namespace com.elrevia.tormelin.gui.model
 					// "HistoryAuthor" is looked up as "Author".
 					if (keyword.IndexOf((System.String) HISTORY_TAG) >= 0)
 						keyword = keyword.Substring(keyword.IndexOf((System.String) HISTORY_TAG) + StringImpl.length(HISTORY_TAG));
-					temp = _reportsmodel.lookup(vm, keyword);
-					temp = _reportsmodel.getEscapedString(temp);
+					temp = lookup(vm, keyword);
+					temp = getEscapedString(temp);
 					w.write(temp, 0, StringImpl.length(temp));
 					// Moves past the two closing delimiter characters. Any text after the last
 					// keyword is written below.
@@ -999,7 +984,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  reportItemLinks(com.tormelin.ViewMember item, LinkWrapper[] links, string body, java.io.Writer w, bool writeHTMLLink)
 		{
-			ReportsModel _reportsmodel = this;
 			string temp = null;
 			string delim = StringImpl.valueOf(DELIMITER) + StringImpl.valueOf(DELIMITER);
 			for (int i = 0; i < links.Length; i++)
@@ -1017,12 +1001,12 @@ namespace com.elrevia.tormelin.gui.model
 					string keyword = body.Substring((System.Int32) (idx2) + 2, (System.Int32) (idx3) - (idx2 + 2));
 					if (keyword.IndexOf((System.String) LINK_TAG) >= 0)
 						keyword = keyword.Substring(keyword.IndexOf((System.String) LINK_TAG) + StringImpl.length(LINK_TAG));
-					temp = _reportsmodel.lookupLink(item, linkWrapper, keyword, writeHTMLLink);
+					temp = lookupLink(item, linkWrapper, keyword, writeHTMLLink);
 					// ITEM_DETAILS is written as returned. The standard-link and trace
 					// lookups escape it themselves, and the standard-link lookup may wrap it in an
 					// <a> tag that has to stay markup.
 					if (!StringImpl.equals(keyword, ITEM_DETAILS))
-						temp = _reportsmodel.getEscapedString(temp);
+						temp = getEscapedString(temp);
 					w.write(temp, 0, StringImpl.length(temp));
 					idx1 = idx3 + 2;
 					idx2 = body.IndexOf((System.String) delim, idx1);
@@ -1038,7 +1022,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private string getRepeatBody(java.io.Reader r)
 		{
-			ReportsModel _reportsmodel = this;
 			System.Text.StringBuilder body = new System.Text.StringBuilder();
 			// Collects the template text up to ~~EndRepeat~~ and puts the ~~ back around every
 			// other keyword, so the per-item writers can find them again. Without an EndRepeat it
@@ -1050,11 +1033,11 @@ namespace com.elrevia.tormelin.gui.model
 					c = r.read();
 					if ((System.Char) c == DELIMITER)
 					{
-						string keyword = _reportsmodel.getKeyWord(r);
+						string keyword = getKeyWord(r);
 						if (StringImpl.equals(keyword, END_REPEAT_TAG))
 							break;
 						else
-							body.Append(_reportsmodel.getDelimitedString(keyword));
+							body.Append(getDelimitedString(keyword));
 					}
 				}
 				else
@@ -1068,7 +1051,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  writeReportHeader(java.io.Reader r, java.io.Writer w, string reportTitle)
 		{
-			ReportsModel _reportsmodel = this;
 			for (int c = r.read(); c >= 0; c = r.read())
 			{
 				if ((System.Char) c == DELIMITER)
@@ -1076,7 +1058,7 @@ namespace com.elrevia.tormelin.gui.model
 					c = r.read();
 					if ((System.Char) c == DELIMITER)
 					{
-						string keyword = _reportsmodel.getKeyWord(r);
+						string keyword = getKeyWord(r);
 						if (StringImpl.equals(keyword, REPORT_TITLE_TAG))
 							w.write(reportTitle, 0, StringImpl.length(reportTitle));
 					}
@@ -1091,7 +1073,6 @@ namespace com.elrevia.tormelin.gui.model
 		[JavaThrownExceptions("1;java/io/IOException;")]
 		private void  writeReportSuffix(java.io.Reader r, java.io.Writer w, int recordCount, int historyCount, int linkCount, string typeName)
 		{
-			ReportsModel _reportsmodel = this;
 			for (int c = r.read(); c >= 0; c = r.read())
 			{
 				if ((System.Char) c == DELIMITER)
@@ -1099,7 +1080,7 @@ namespace com.elrevia.tormelin.gui.model
 					c = r.read();
 					if ((System.Char) c == DELIMITER)
 					{
-						string keyword = _reportsmodel.getKeyWord(r);
+						string keyword = getKeyWord(r);
 						if (StringImpl.equals(keyword, TOTAL_RECORD_COUNT_TAG))
 						{
 							string temp = StringImpl.valueOf(recordCount);
@@ -1167,12 +1148,11 @@ namespace com.elrevia.tormelin.gui.model
 		/// </summary>
 		public virtual string lookup(com.tormelin.ViewMember item, string key)
 		{
-			ReportsModel _reportsmodel = this;
 			string temp = null;
-			temp = _reportsmodel.getException(item, key);
+			temp = getException(item, key);
 			if (temp != null)
 				return temp;
-			temp = _reportsmodel.getExceptionPropNames(item, key);
+			temp = getExceptionPropNames(item, key);
 			if (temp != null)
 				key = temp;
 			return SDKDisplayNames.getDisplayValue((com.tormelin.TypedResource) item, key);
@@ -1180,18 +1160,16 @@ namespace com.elrevia.tormelin.gui.model
 		
 		private string lookupLink(com.tormelin.ViewMember item, LinkWrapper lw, string key, bool writeHTMLLink)
 		{
-			ReportsModel _reportsmodel = this;
 			if (lw.isStandardLink())
-				return _reportsmodel.lookupStandardLink(item, (com.tormelin.Link) lw.getLinkObject(), key, writeHTMLLink);
+				return lookupStandardLink(item, (com.tormelin.Link) lw.getLinkObject(), key, writeHTMLLink);
 			else
-				return _reportsmodel.lookupTrace(item, lw, key, writeHTMLLink);
+				return lookupTrace(item, lw, key, writeHTMLLink);
 		}
 		
 		private string lookupTrace(com.tormelin.ViewMember item, LinkWrapper lw, string key, bool writeHTMLLink)
 		{
 			var YES = true;
-			ReportsModel _reportsmodel = this;
-			bool resolved = _reportsmodel.isResolved(lw);
+			bool resolved = isResolved(lw);
 			bool itemIsSource = lw.isItemSourceOfLink();
 			com.tormelin.Trace link = (com.tormelin.Trace) lw.getLinkObject();
 			com.tormelin.LinkValue otherLink = LinkSupport.getOppositeLinkValue(link, itemIsSource);
@@ -1224,7 +1202,7 @@ namespace com.elrevia.tormelin.gui.model
 				else if (StringImpl.equals(key, ITEM_DETAILS))
 				{
 					string detail = SDKDisplayNames.getSecondaryDescriptor(((com.tormelin.TypedResource) linkedItem).getObjectID(), ((com.tormelin.TypedResource) linkedItem).getType(), false);
-					return _reportsmodel.getEscapedString(detail);
+					return getEscapedString(detail);
 				}
 				else if (StringImpl.equals(key, ITEM_VERSION))
 				{
@@ -1323,7 +1301,7 @@ namespace com.elrevia.tormelin.gui.model
 				}
 				else if (StringImpl.equals(key, ITEM_DETAILS))
 				{
-					return _reportsmodel.getEscapedString(otherLink.getURL());
+					return getEscapedString(otherLink.getURL());
 				}
 				else if (StringImpl.equals(key, ITEM_VERSION))
 				{
@@ -1364,7 +1342,6 @@ namespace com.elrevia.tormelin.gui.model
 		
 		private string lookupStandardLink(com.tormelin.ViewMember item, com.tormelin.Link link, string key, bool writeHTMLLink)
 		{
-			ReportsModel _reportsmodel = this;
 			com.tormelin.Link.Endpoint endpont = null;
 			// The end of the link that is not this item. If the item is the parent, the child is
 			// used; a link from an item to itself also yields the child.
@@ -1374,7 +1351,7 @@ namespace com.elrevia.tormelin.gui.model
 				endpont = link.getChildEndpoint();
 			if (StringImpl.equals(key, TYPE))
 			{
-				if (_reportsmodel.isLinkedProcessTask(link, endpont))
+				if (isLinkedProcessTask(link, endpont))
 					return SDKDisplayNames.getProcessTaskTypeDisplayName();
 				else
 					return SDKDisplayNames.getTypeDisplayName(endpont.getType());
@@ -1385,7 +1362,7 @@ namespace com.elrevia.tormelin.gui.model
 				return SDKDisplayNames.getFromCatalog(endpont.getFolderObjectID(), folderType, false);
 			}
 			else if (StringImpl.equals(key, FOLDER_PATH))
-				return _reportsmodel.folderPath(item, link.getParentFolderItemID());
+				return folderPath(item, link.getParentFolderItemID());
 			else if (StringImpl.equals(key, ITEM))
 			{
 				return SDKDisplayNames.getFromCatalog(endpont.getObjectID(), endpont.getType(), false);
@@ -1393,10 +1370,10 @@ namespace com.elrevia.tormelin.gui.model
 			else if (StringImpl.equals(key, ITEM_DETAILS))
 			{
 				string detail = SDKDisplayNames.getSecondaryDescriptor(endpont.getObjectID(), endpont.getType(), false);
-				detail = _reportsmodel.getEscapedString(detail);
+				detail = getEscapedString(detail);
 				// The details are escaped before being wrapped, so the anchor stays markup. The
 				// link points at a fragment named by the task's VMID.
-				if (writeHTMLLink && _reportsmodel.isLinkedProcessTask(link, endpont))
+				if (writeHTMLLink && isLinkedProcessTask(link, endpont))
 					detail = new System.Text.StringBuilder().Append("<a href=\"#").Append(endpont.getVMID()).Append("\">").Append(detail).Append("</a>").ToString();
 				return detail;
 			}
@@ -1440,13 +1417,12 @@ namespace com.elrevia.tormelin.gui.model
 		
 		private string folderPath(com.tormelin.ViewMember source, int folderItemID)
 		{
-			ReportsModel _reportsmodel = this;
 			string path = EMPTY_STRING;
 			// -1 means no folder. The folder is searched from the root above the item's parent,
 			// and the path is empty if it is not found or the source is not an Item.
 			if (folderItemID != - 1 && (source is com.tormelin.Item))
 			{
-				com.tormelin.Folder rootFolder = _reportsmodel.getRootFolder(((com.tormelin.Item) source).getParentFolder());
+				com.tormelin.Folder rootFolder = getRootFolder(((com.tormelin.Item) source).getParentFolder());
 				com.tormelin.Folder f = FolderModel.findFolder(rootFolder, folderItemID);
 				if (f != null)
 					path = f.getFolderHierarchy();
@@ -1456,11 +1432,10 @@ namespace com.elrevia.tormelin.gui.model
 		
 		private com.tormelin.Folder getRootFolder(com.tormelin.Folder f)
 		{
-			ReportsModel _reportsmodel = this;
 			com.tormelin.Folder p = f.getParentFolder();
 			if (p == null)
 				return f;
-			return _reportsmodel.getRootFolder(p);
+			return getRootFolder(p);
 		}
 		
 		private string getExceptionPropNames(com.tormelin.ViewMember item, string key)

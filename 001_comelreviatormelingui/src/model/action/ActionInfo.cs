@@ -115,10 +115,9 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// <summary>@see Object#hashCode()</summary>
 		public override int GetHashCode()
 		{
-			ActionInfo ai1 = this;
 			// Hashes the same two fields that Equals compares, keeping the equals/hash contract;
 			// the mnemonic is derived from the raw text and is left out.
-			return ai1.ohash(this.m_rawtext) + ai1.ohash(this.m_tooltip);
+			return this.ohash(this.m_rawtext) + this.ohash(this.m_tooltip);
 		} //GetHashCode
 
 		/// <summary>@see Object#equals(java.lang.Object)</summary>

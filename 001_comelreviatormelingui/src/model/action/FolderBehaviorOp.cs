@@ -108,7 +108,6 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// </summary>
 		public virtual void  modifyFolderBehavior(System.Object container, ErrorHandler handler, IViewMembers items)
 		{
-			FolderBehaviorOp _this = this;
 			BehaviorComponent behaviorComp = new BehaviorComponent();
 			behaviorComp.setItems(items);
 			if (m_context.showOKCancel(behaviorComp, container, Res.getString(ResIDs.FOLDER_BEHAVIOR_TITLE), (InputValidator) null))
@@ -180,7 +179,7 @@ namespace com.elrevia.tormelin.gui.model.action
 					Folder base_Renamed = (Folder) items.getAt(0);
 					// The folder count sets the progress meter's range, so it must match the
 					// folders applyToFolders will visit.
-					int numberOfFolders = _this.countFolders(base_Renamed);
+					int numberOfFolders = this.countFolders(base_Renamed);
 					progress = DialogUtils.createProgressMeter(container);
 					OperationControl p = progress;
 					java.lang.Runnable r = new FolderBehaviorOp.ApplyToFolderTreeTask(this, p, container, base_Renamed, behaviorComp, configurationCheck, branchCheck, handler);
@@ -211,7 +210,6 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// </summary>
 		private int countFolders(Folder f)
 		{
-			FolderBehaviorOp _this = this;
 			if (((com.tormelin.TypedResource)f).isNew())
 			{
 				return 0;
@@ -222,7 +220,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				Folder[] sub = f.getSubFolders();
 				for (int i = 0; i < sub.Length; i++)
 				{
-					total += _this.countFolders(sub[i]);
+					total += this.countFolders(sub[i]);
 				}
 				return total;
 			}

@@ -85,7 +85,6 @@ namespace com.elrevia.tormelin.gui.model.action
 		
 		public override int performSingleItemAction(com.tormelin.ViewMember item, bool last, ItemContainer container, OperationControl progress, ErrorHandler h)
 		{
-			FolderWorkingFoldersOp _this = this;
 			if (item == null || !(item is Folder))
 			{
 				return FAILED;
@@ -105,7 +104,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				yesToAll = false;
 
 				//Perform the create working folders action...
-				int create_working_folders_result = _this.createWorkingFolders(root, h)?SUCCESS:SKIPPED;
+				int create_working_folders_result = createWorkingFolders(root, h)?SUCCESS:SKIPPED;
 
 				TormeLinClientOptions stco = TormeLinClientOptions.getDefault();
 
@@ -155,7 +154,6 @@ namespace com.elrevia.tormelin.gui.model.action
 		/// </summary>
 		private bool createWorkingFolders(Folder folder, ErrorHandler handler)
 		{
-			FolderWorkingFoldersOp _this = this;
 			if (folder == null || ((com.tormelin.TypedResource)folder).isNew())
 			{
 				return false;
@@ -211,7 +209,7 @@ namespace com.elrevia.tormelin.gui.model.action
 				{
 					// Recursion depth follows the folder tree depth. The first failure stops all
 					// remaining siblings.
-					if (!_this.createWorkingFolders(folders[i], handler))
+					if (!createWorkingFolders(folders[i], handler))
 						return false;
 				}				
 			}

@@ -25,8 +25,7 @@ namespace com.elrevia.tormelin.gui.model.action
 
 		public override void  performDesktopAction(TormeLinDesktop desktop, ErrorHandler handler)
 		{
-			HelpTopicsOp _this = this;
-			_this.showHelp(handler);
+			showHelp(handler);
 			TormeLinLogger.getDefaultLogger().logMessage(getID());
 		}
 

@@ -57,10 +57,9 @@ namespace com.elrevia.tormelin.gui.model.sort
         }
         public override int compareDest(int x, int y)
         {
-            DoubleCollection _this = this;
             if (m_ascending)
-                return _this.compare(m_dest[x], m_dest[y]);
-            return _this.compare(m_dest[y], m_dest[x]);
+                return compare(m_dest[x], m_dest[y]);
+            return compare(m_dest[y], m_dest[x]);
         }
         /// <summary>
         /// NaN is neither greater nor less than anything, so it compares equal to every value.

@@ -43,10 +43,9 @@ namespace com.elrevia.tormelin.gui.model.sort
 
         public override int compareDest(int x, int y)
         {
-            IntArrayCollection _this = this;
             if (m_ascending)
-                return _this.compare(m_dest[x], m_dest[y]);
-            return _this.compare(m_dest[y], m_dest[x]);
+                return compare(m_dest[x], m_dest[y]);
+            return compare(m_dest[y], m_dest[x]);
         }
         /// <summary>
         /// Only length decides the order. Arrays of the same length compare equal whatever their

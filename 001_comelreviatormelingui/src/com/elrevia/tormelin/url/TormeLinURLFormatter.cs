@@ -174,10 +174,9 @@ namespace com.elrevia.tormelin.url
 
         public virtual void setFormatProperty(string name, string value)
         {
-            TormeLinURLFormatter _this = this;
             // Only the keys listed in isLegalKey can be set. Any other name, including null,
             // throws an exception, but the value itself is not checked.
-            if (_this.isLegalKey(name))
+            if (this.isLegalKey(name))
                 this.m_formatKeys[name] = value;
             else
                 throw new System.ArgumentException("Bad property name: " + name);
@@ -323,7 +322,6 @@ namespace com.elrevia.tormelin.url
 
         private string getEncodedFolderHierarchy(TormeLin.Folder root, TormeLin.Folder relative, bool useID)
         {
-            TormeLinURLFormatter _this = this;
             if (relative == null)
                 return Segment.encode(root.getName());
 
@@ -351,8 +349,8 @@ namespace com.elrevia.tormelin.url
                 if (useID)
                 {
                     buf.Append(System.Convert.ToString(((TormeLin.Item)acct).getItemID()));
-                    _this.appendParam(buf, "ns", "Folder");
-                    _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                    this.appendParam(buf, "ns", "Folder");
+                    this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
                 }
                 else buf.Append(Segment.encode(acct.getName()));
             }
@@ -361,14 +359,13 @@ namespace com.elrevia.tormelin.url
 
         public virtual string formatServer(TormeLin.Server server)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             buf.Append("tormelin");
             buf.Append(COLON);
             buf.Append(SLASH);
             buf.Append(SLASH);
-            string user = _this.getFormatProperty(USER);
-            string pwd = _this.getFormatProperty(PWD);
+            string user = this.getFormatProperty(USER);
+            string pwd = this.getFormatProperty(PWD);
             bool userAdded = false;
             // An empty user name counts the same as a missing one. The password is written only
             // after a user name, so a password set without a user is dropped from the URL.
@@ -384,23 +381,23 @@ namespace com.elrevia.tormelin.url
                 }
                 userAdded = true;
             }
-            if (_this.getBooleanProperty(ENCRYPT))
+            if (this.getBooleanProperty(ENCRYPT))
             {
                 TormeLin.Server.EncryptionAlgorithm enc = server.getEncryptionAlgorithm();
                 // The encryption parameter follows the credentials and is written before the '@'.
                 // If it appears, the '@' is added even when no user was set.
                 if (enc != TormeLin.Server.EncryptionAlgorithm.NULL)
                 {
-                    _this.appendParam(buf, "encrypt", enc.getDisplayName());
+                    this.appendParam(buf, "encrypt", enc.getDisplayName());
                     userAdded = true;
                 }
             }
             if (userAdded)
                 buf.Append(AT);
-            if (_this.getBooleanProperty(GUID))
+            if (this.getBooleanProperty(GUID))
             {
                 buf.Append(server.getRepositoryID().getCanonicalFormat());
-                _this.appendParam(buf, ID_PARAM, GUID_SCHEME);
+                this.appendParam(buf, ID_PARAM, GUID_SCHEME);
             }
             else
             {
@@ -413,41 +410,39 @@ namespace com.elrevia.tormelin.url
 
         public virtual string formatProject(TormeLin.Project project)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.Server server = project.getServer();
             buf.Append(this.formatServer(server));
             buf.Append(SLASH);
-            if (_this.isNameBased(PROJECT_SCHEME))
+            if (this.isNameBased(PROJECT_SCHEME))
                 buf.Append(Segment.encode(project.getName()));
             else
             {
                 buf.Append(System.Convert.ToString(project.getID()));
-                _this.appendParam(buf, "ns", "Project");
-                _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                this.appendParam(buf, "ns", "Project");
+                this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             }
             return buf.ToString();
         }
 
         public virtual string formatView(TormeLin.View view)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.Project project = view.getProject();
             buf.Append(this.formatProject(project));
             buf.Append(SLASH);
-            if (_this.isNameBased(VIEW_SCHEME))
-                buf.Append(_this.getEncodedViewHierarchy(view));
+            if (this.isNameBased(VIEW_SCHEME))
+                buf.Append(this.getEncodedViewHierarchy(view));
             else
             {
                 buf.Append(System.Convert.ToString(view.getID()));
-                _this.appendParam(buf, "ns", "View");
-                _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                this.appendParam(buf, "ns", "View");
+                this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             }
 
-            if (_this.getBooleanProperty(VIEW_CONFIGURATION))
+            if (this.getBooleanProperty(VIEW_CONFIGURATION))
             {
-                bool namebased = _this.isNameBased(VIEW_CONFIGURATION_SCHEME);
+                bool namebased = this.isNameBased(VIEW_CONFIGURATION_SCHEME);
                 TormeLin.ViewConfiguration cfg = view.getConfiguration();
                 // A view at its tip configuration adds no parameter, so its URL matches one built
                 // with this property set to "no".
@@ -456,7 +451,7 @@ namespace com.elrevia.tormelin.url
                     // default configuration, no params
                 }
                 else if (cfg.isTimeBased())
-                    _this.appendParam(buf, "cfgd", ISO8601.toGMTString(cfg.getTime().toJavaMsec()));
+                    this.appendParam(buf, "cfgd", ISO8601.toGMTString(cfg.getTime().toJavaMsec()));
                 else if (cfg.isLabelBased())
                 {
                     // With the name scheme the label is looked up among the view's active labels
@@ -473,10 +468,10 @@ namespace com.elrevia.tormelin.url
                                 break;
                             }
                         if (label != null)
-                            _this.appendParam(buf, "cfgl", Segment.encode(label.getName()));
+                            this.appendParam(buf, "cfgl", Segment.encode(label.getName()));
                         else throw new System.Exception("Unknown view configuration label ID: " + cfg.getLabel().getID());
                     }
-                    else _this.appendParam(buf, "cfglid", System.Convert.ToString(cfg.getLabel().getID()));
+                    else this.appendParam(buf, "cfglid", System.Convert.ToString(cfg.getLabel().getID()));
                 }
                 else if (cfg.isPromotionStateBased())
                 {
@@ -496,11 +491,11 @@ namespace com.elrevia.tormelin.url
                             }
                         }
                         if (state != null)
-                            _this.appendParam(buf, "cfgp", Segment.encode(state.getName()));
+                            this.appendParam(buf, "cfgp", Segment.encode(state.getName()));
                         else throw new System.Exception("Unknown view configuration promotionstate ID: " +
                                                          cfg.getPromotionState().getID());
                     }
-                    else _this.appendParam(buf, "cfgpid", System.Convert.ToString(cfg.getPromotionState().getID()));
+                    else this.appendParam(buf, "cfgpid", System.Convert.ToString(cfg.getPromotionState().getID()));
                 }
                 else throw new System.Exception("Unknown view configuration type: " + cfg); // should never occur
             }
@@ -510,58 +505,54 @@ namespace com.elrevia.tormelin.url
 
         public virtual string formatUser(TormeLin.User user)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.Server server = user.getServer();
             buf.Append(this.formatServer(server));
             buf.Append(SLASH);
-            if (_this.isNameBased(USER_SCHEME))
+            if (this.isNameBased(USER_SCHEME))
             {
                 buf.Append(Segment.encode(user.getName()));
-                _this.appendParam(buf, "ns", USER);
+                this.appendParam(buf, "ns", USER);
             }
             else
             {
                 buf.Append(System.Convert.ToString(user.getID()));
-                _this.appendParam(buf, "ns", USER);
-                _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                this.appendParam(buf, "ns", USER);
+                this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             }
             return buf.ToString();
         }
 
         public virtual string formatGroup(TormeLin.Group group)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.Server server = group.getServer();
             buf.Append(this.formatServer(server));
             buf.Append(SLASH);
             // Groups are always written by ID. GROUP_SCHEME is not consulted here.
             buf.Append(System.Convert.ToString(group.getID()));
-            _this.appendParam(buf, "ns", "Group");
-            _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+            this.appendParam(buf, "ns", "Group");
+            this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             return buf.ToString();
         }
 
         public virtual string formatType(TormeLin.Type type)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.Server server = type.getServer();
             buf.Append(this.formatServer(server));
             buf.Append(SLASH);
             // Types are always written by name and carry no scheme parameter.
             buf.Append(Segment.encode(type.getName()));
-            _this.appendParam(buf, "ns", "Type");
+            this.appendParam(buf, "ns", "Type");
             return buf.ToString();
         }
 
         public virtual string formatFolder(TormeLin.Folder folder, TormeLin.Folder relativeTo)
         {
-            TormeLinURLFormatter _this = this;
             // The relative folder is checked before anything is appended. If it is not an ancestor
             // of the folder, an ArgumentException is thrown and nothing is built.
-            relativeTo = _this.getValidRelativeFolder(folder, relativeTo);
+            relativeTo = this.getValidRelativeFolder(folder, relativeTo);
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.View view = ((TormeLin.ViewMember)folder).getView();
             buf.Append(this.formatView(view));
@@ -569,7 +560,7 @@ namespace com.elrevia.tormelin.url
             // The root folder adds nothing beyond the view URL and its slash.
             if (folder.getParentFolder() != null)
             {
-                bool namebased = _this.isNameBased(FOLDER_SCHEME);
+                bool namebased = this.isNameBased(FOLDER_SCHEME);
                 if (relativeTo != null)
                 {
                     // A relative root folder would yield only its own name from
@@ -578,8 +569,8 @@ namespace com.elrevia.tormelin.url
                     if (relativeTo.getParentFolder() != null)
                     {
                         if (namebased)
-                            buf.Append(_this.getEncodedFolderHierarchy(view.getRootFolder(), relativeTo, false));
-                        else buf.Append(_this.getEncodedFolderHierarchy(view.getRootFolder(), relativeTo, true));
+                            buf.Append(this.getEncodedFolderHierarchy(view.getRootFolder(), relativeTo, false));
+                        else buf.Append(this.getEncodedFolderHierarchy(view.getRootFolder(), relativeTo, true));
                         buf.Append(SLASH);
                     }
                     if (namebased)
@@ -587,16 +578,16 @@ namespace com.elrevia.tormelin.url
                     else
                     {
                         buf.Append(System.Convert.ToString(((TormeLin.Item)folder).getItemID()));
-                        _this.appendParam(buf, "ns", "Folder");
-                        _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                        this.appendParam(buf, "ns", "Folder");
+                        this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
                     }
-                    _this.appendParam(buf, "scope", "full");
+                    this.appendParam(buf, "scope", "full");
                 }
                 else
                 {
                     if (namebased)
-                        buf.Append(_this.getEncodedFolderHierarchy(view.getRootFolder(), folder, false));
-                    else buf.Append(_this.getEncodedFolderHierarchy(view.getRootFolder(), folder, true));
+                        buf.Append(this.getEncodedFolderHierarchy(view.getRootFolder(), folder, false));
+                    else buf.Append(this.getEncodedFolderHierarchy(view.getRootFolder(), folder, true));
                 }
                 // Folder URLs always end in a slash, which marks them as containers.
                 buf.Append(SLASH);
@@ -606,21 +597,20 @@ namespace com.elrevia.tormelin.url
 
         public virtual string formatProperty(TormeLin.Property property)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.Type type = property.getType();
             buf.Append(this.formatType(type));
             buf.Append(SLASH);
-            if (_this.isNameBased(PROPERTY_SCHEME))
+            if (this.isNameBased(PROPERTY_SCHEME))
             {
                 buf.Append(Segment.encode(property.getName()));
-                _this.appendParam(buf, "ns", "Property");
+                this.appendParam(buf, "ns", "Property");
             }
             else
             {
                 buf.Append(System.Convert.ToString(property.getID()));
-                _this.appendParam(buf, "ns", "Property");
-                _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                this.appendParam(buf, "ns", "Property");
+                this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             }
             return buf.ToString();
         }
@@ -659,12 +649,11 @@ namespace com.elrevia.tormelin.url
          */
         public virtual string formatItem(TormeLin.ViewMember item, TormeLin.Folder relativeTo, RevisionIdentifier identifier)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             bool rootItem = false;
             // A valid relative folder is formatted on its own as an absolute folder. "scope=full"
             // then tells the reader that the path starts there.
-            TormeLin.Folder valid = _this.getValidRelativeFolder(item, relativeTo);
+            TormeLin.Folder valid = this.getValidRelativeFolder(item, relativeTo);
             if (valid != null)
                 buf.Append(this.formatFolder(valid, null));
             else
@@ -683,7 +672,7 @@ namespace com.elrevia.tormelin.url
             }
             if (!rootItem)
             {
-                string itemnameOrScheme = _this.getFormatProperty(ITEM_SCHEME);
+                string itemnameOrScheme = this.getFormatProperty(ITEM_SCHEME);
                 // Unlike the other schemes, a missing or unrecognised ITEM_SCHEME value throws an
                 // exception instead of falling back to the ID form.
                 if (StringImpl.equals(itemnameOrScheme, SCHEME_NAME))
@@ -710,21 +699,21 @@ namespace com.elrevia.tormelin.url
                     // out only for them.
                     if (!isFileOrFolder(item))
                     {
-                        _this.appendParam(buf, "ns", type.getName());
-                        _this.appendParam(buf, SCHEME_PARAM, "name");
+                        this.appendParam(buf, "ns", type.getName());
+                        this.appendParam(buf, SCHEME_PARAM, "name");
                     }
                 }
                 else if (StringImpl.equals(itemnameOrScheme, SCHEME_ID))
                 {
                     TormeLin.Type type = ((TormeLin.TypedResource)item).getType();
                     buf.Append(System.Convert.ToString(item.getID()));
-                    _this.appendParam(buf, "ns", type.getName());
-                    _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                    this.appendParam(buf, "ns", type.getName());
+                    this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
                 }
                 else throw new System.Exception("Bad item format");
 
                 if (valid != null)
-                    _this.appendParam(buf, "scope", "full");
+                    this.appendParam(buf, "scope", "full");
 
                 /* Appending separator if item is a container of another item */
                 if (item is TormeLin.Folder) buf.Append(SLASH);
@@ -738,95 +727,91 @@ namespace com.elrevia.tormelin.url
                 {
                     TormeLin.Label label = identifier.getLabel();
                     if (label != null)
-                        if (identifier.useID()) _this.appendIdentifier(buf, REV_LABEL_ID, System.Convert.ToString(label.getID()));
-                        else _this.appendIdentifier(buf, REV_LABEL, label.getName());
+                        if (identifier.useID()) this.appendIdentifier(buf, REV_LABEL_ID, System.Convert.ToString(label.getID()));
+                        else this.appendIdentifier(buf, REV_LABEL, label.getName());
                 }
                 else if (identifier.isPromotionBased())
                 {
                     TormeLin.PromotionState state = identifier.getPromotionState();
                     if (state != null)
-                        if (identifier.useID()) _this.appendIdentifier(buf, REV_PSTATE_ID, System.Convert.ToString(state.getID()));
-                        else _this.appendIdentifier(buf, REV_PSTATE, state.getName());
+                        if (identifier.useID()) this.appendIdentifier(buf, REV_PSTATE_ID, System.Convert.ToString(state.getID()));
+                        else this.appendIdentifier(buf, REV_PSTATE, state.getName());
                 }
                 else if (identifier.isDateBased())
                 {
                     TormeLin.util.DateTime date = identifier.getDate();
                     if (date != null)
-                        _this.appendIdentifier(buf, REV_ASOF, ISO8601.toGMTString(date.toJavaMsec()));
+                        this.appendIdentifier(buf, REV_ASOF, ISO8601.toGMTString(date.toJavaMsec()));
                 }
                 else if (identifier.isVersionBased())
-                    _this.appendIdentifier(buf, REV_VER, System.Convert.ToString(identifier.getVersion()));
+                    this.appendIdentifier(buf, REV_VER, System.Convert.ToString(identifier.getVersion()));
                 else if (identifier.isDotNotationBased())
-                    _this.appendIdentifier(buf, REV_DOT, identifier.getDotNotation());
+                    this.appendIdentifier(buf, REV_DOT, identifier.getDotNotation());
                 else throw new System.Exception("Invalid RevisionIdentifier");
             return buf.ToString();
         }
 
         public virtual string formatLabel(TormeLin.Label label)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.View view = label.getView();
             buf.Append(this.formatView(view));
             buf.Append(SLASH);
-            if (_this.isNameBased(LABEL_SCHEME))
+            if (this.isNameBased(LABEL_SCHEME))
             {
                 buf.Append(Segment.encode(label.getName()));
-                _this.appendParam(buf, "ns", "Label");
+                this.appendParam(buf, "ns", "Label");
             }
             else
             {
                 buf.Append(System.Convert.ToString(label.getID()));
-                _this.appendParam(buf, "ns", "Label");
-                _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                this.appendParam(buf, "ns", "Label");
+                this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             }
             return buf.ToString();
         }
 
         public virtual string formatPromotionState(TormeLin.PromotionState state)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.View view = state.getPromotionModel().getView();
             buf.Append(this.formatView(view));
             buf.Append(SLASH);
-            if (_this.isNameBased(PROMOTION_STATE_SCHEME))
+            if (this.isNameBased(PROMOTION_STATE_SCHEME))
             {
                 buf.Append(Segment.encode(state.getName()));
-                _this.appendParam(buf, "ns", "PromotionState");
+                this.appendParam(buf, "ns", "PromotionState");
             }
             else
             {
                 buf.Append(System.Convert.ToString(state.getID()));
-                _this.appendParam(buf, "ns", "PromotionState");
-                _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+                this.appendParam(buf, "ns", "PromotionState");
+                this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             }
             return buf.ToString();
         }
 
         public virtual string formatFilter(TormeLin.Filter filter)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.Type type = filter.getType();
             buf.Append(this.formatType(type));
             buf.Append(SLASH);
             buf.Append(System.Convert.ToString(filter.getID()));
-            _this.appendParam(buf, "ns", "Filter");
-            _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+            this.appendParam(buf, "ns", "Filter");
+            this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             return buf.ToString();
         }
 
         public virtual string formatQuery(TormeLin.Query query)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder buf = new System.Text.StringBuilder();
             TormeLin.Type type = query.getType();
             buf.Append(this.formatType(type));
             buf.Append(SLASH);
             buf.Append(System.Convert.ToString(query.getID()));
-            _this.appendParam(buf, "ns", "Query");
-            _this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
+            this.appendParam(buf, "ns", "Query");
+            this.appendParam(buf, SCHEME_PARAM, ID_PARAM);
             return buf.ToString();
         }
 
@@ -849,7 +834,6 @@ namespace com.elrevia.tormelin.url
          */
         private string appendPropertyReference(string url, TormeLin.Property prop)
         {
-            TormeLinURLFormatter _this = this;
             System.Text.StringBuilder newurl = new System.Text.StringBuilder();
             string _string = "" + QUESTION_MARK + PROP_PARAM + EQUALS;
             int idx = url.IndexOf(_string);
@@ -860,7 +844,7 @@ namespace com.elrevia.tormelin.url
                 newurl.Append(url);
             // The old "?prop=" reference and everything after it are replaced, so at most one
             // property reference remains.
-            _this.appendIdentifier(newurl, PROP_PARAM, prop.getName());
+            this.appendIdentifier(newurl, PROP_PARAM, prop.getName());
             return newurl.ToString();
         }
 
