@@ -55,7 +55,7 @@ namespace com.elrevia.tormelin.gui
 			//must be at least one column existing here for columnsMoved to be well defined
 			DevExpress.XtraGrid.Views.Grid.GridView gv = (DevExpress.XtraGrid.Views.Grid.GridView) this.m_grid.MainView;
 			DevExpress.XtraGrid.Columns.GridColumnCollection columns = gv.Columns;
-			int numColumns = ((System.Collections.CollectionBase) columns).Count;
+			int numColumns = columns.Count;
 			com.elrevia.tormelin.gui.model.IHistoryColumn[] old = m_model.getColumns();
 			com.elrevia.tormelin.gui.model.IHistoryColumn[] newColumns = new com.elrevia.tormelin.gui.model.IHistoryColumn[gv.VisibleColumns.Count];
             float rep = Font.Size;

@@ -336,7 +336,7 @@ namespace com.elrevia.tormelin.gui
 					m_colWidthTable.clear();
 					setViewGrouping(v);
 					GridColumnCollection columns = v.Columns;
-					System.Collections.IEnumerator it = ((System.Collections.CollectionBase) columns).GetEnumerator();
+					System.Collections.IEnumerator it = columns.GetEnumerator();
 					while (it.MoveNext())
 					{
 						GridColumn col = (GridColumn) it.Current;
@@ -367,7 +367,7 @@ namespace com.elrevia.tormelin.gui
 				{
 					setViewGrouping(v);
 					GridColumnCollection columns = v.Columns;
-					System.Collections.IEnumerator it = ((System.Collections.CollectionBase) columns).GetEnumerator();
+					System.Collections.IEnumerator it = columns.GetEnumerator();
 					while (it.MoveNext())
 					{
 						GridColumn col = (GridColumn) it.Current;
@@ -402,7 +402,7 @@ namespace com.elrevia.tormelin.gui
 				{
 					setViewGrouping(v);
 					GridColumnCollection columns = v.Columns;
-					System.Collections.IEnumerator it = ((System.Collections.CollectionBase) columns).GetEnumerator();
+					System.Collections.IEnumerator it = columns.GetEnumerator();
 					while (it.MoveNext())
 					{
 						GridColumn col = (GridColumn) it.Current;
@@ -471,7 +471,7 @@ namespace com.elrevia.tormelin.gui
 
 			int colCount = gridColumns.Count;
 			int groupCount = 0;
-			System.Collections.IEnumerator it = ((System.Collections.CollectionBase) gridColumns).GetEnumerator();
+			System.Collections.IEnumerator it = gridColumns.GetEnumerator();
 			while (it.MoveNext())
 			{
 				GridColumn col = (GridColumn) it.Current;
