@@ -25,7 +25,7 @@ namespace com.elrevia.tormelin.gui
             customEngine = new FormLayoutEngine();
             commentEngine = new FormLayoutEngine();
             this.Name = "FileItemEditor";
-            this.Size = new Size ((int) 600 , (int) 505 );
+            this.Size = new Size (600 , 505 );
         }
     
         /// <summary>
@@ -132,7 +132,7 @@ namespace com.elrevia.tormelin.gui
     
             nameLabel.Location = new Point(0, 0);
             nameLabel.Name = "nameLabel";
-            nameLabel.Size = new Size((int) 80 , (int) 16 );
+            nameLabel.Size = new Size(80 , 16 );
             nameLabel.Text = actionInfo.getText();
     
             // nameTextBox
@@ -145,7 +145,7 @@ namespace com.elrevia.tormelin.gui
             nameTextBox.Location = new Point(0, 0);
             nameTextBox.Name = "nameTextBox";
             nameTextBox.TabIndex = 0;
-            nameTextBox.Size = new Size((int) 80 , (int) 20 );
+            nameTextBox.Size = new Size(80 , 20 );
     
             // descLabel
             control = new CustomLabelControl();
@@ -156,7 +156,7 @@ namespace com.elrevia.tormelin.gui
     
             descLabel.Location = new Point(0, 0);
             descLabel.Name = "descLabel";
-            descLabel.Size = new Size((int) 80 , (int) 16 );
+            descLabel.Size = new Size(80 , 16 );
             descLabel.Text = actionInfo.getText();
     
             // descTextBox
@@ -169,7 +169,7 @@ namespace com.elrevia.tormelin.gui
             descTextBox.Location = new Point(0, 0);
             descTextBox.Name = "descTextBox";
             descTextBox.TabIndex = 1;
-            descTextBox.Size = new Size((int) 300 , (int) 150 );
+            descTextBox.Size = new Size(300 , 150 );
     
             // statusLabel
             control = new CustomLabelControl();
@@ -180,7 +180,7 @@ namespace com.elrevia.tormelin.gui
     
             statusLabel.Location = new Point(0, 0);
             statusLabel.Name = "statusLabel";
-            statusLabel.Size = new Size((int) 80 , (int) 16 );
+            statusLabel.Size = new Size(80 , 16 );
             statusLabel.Text = actionInfo.getText();
     
             // statusTextBox
@@ -194,7 +194,7 @@ namespace com.elrevia.tormelin.gui
             statusTextBox.Name = "statusTextBox";
             statusTextBox.TabIndex = 2;
             ((TormeLinRichTextBox) statusTextBox).set_ReadOnly(true, this);
-            statusTextBox.Size = new Size((int) 80 , (int) 20 );
+            statusTextBox.Size = new Size(80 , 20 );
     
             // sizeLabel
             control = new CustomLabelControl();
@@ -205,7 +205,7 @@ namespace com.elrevia.tormelin.gui
     
             sizeLabel.Location = new Point(0, 0);
             sizeLabel.Name = "sizeLabel";
-            sizeLabel.Size = new Size((int) 80 , (int) 16 );
+            sizeLabel.Size = new Size(80 , 16 );
             sizeLabel.Text = actionInfo.getText();
     
             // sizeTextBox
@@ -219,7 +219,7 @@ namespace com.elrevia.tormelin.gui
             sizeTextBox.Name = "sizeTextBox";
             sizeTextBox.TabIndex = 3;
             ((TormeLinRichTextBox) sizeTextBox).set_ReadOnly(true, this);
-            sizeTextBox.Size = new Size((int) 80 , (int) 20 );
+            sizeTextBox.Size = new Size(80 , 20 );
     
             // modByLabel
             control = new CustomLabelControl();
@@ -230,7 +230,7 @@ namespace com.elrevia.tormelin.gui
     
             modByLabel.Location = new Point(0, 0);
             modByLabel.Name = "modByLabel";
-            modByLabel.Size = new Size((int) 80 , (int) 16 );
+            modByLabel.Size = new Size(80 , 16 );
             modByLabel.Text = actionInfo.getText();
     
             // modByTextBox
@@ -244,7 +244,7 @@ namespace com.elrevia.tormelin.gui
             modByTextBox.Name = "modByTextBox";
             modByTextBox.TabIndex = 4;
             ((TormeLinRichTextBox) modByTextBox).set_ReadOnly(true, this);
-            modByTextBox.Size = new Size((int) 80 , (int) 20 );
+            modByTextBox.Size = new Size(80 , 20 );
     
             // modOnLabel
             control = new CustomLabelControl();
@@ -255,7 +255,7 @@ namespace com.elrevia.tormelin.gui
     
             modOnLabel.Location = new Point(0, 0);
             modOnLabel.Name = "modOnLabel";
-            modOnLabel.Size = new Size((int) 80 , (int) 16 );
+            modOnLabel.Size = new Size(80 , 16 );
             modOnLabel.Text = actionInfo.getText();
     
             // modOnTextBox
@@ -269,7 +269,7 @@ namespace com.elrevia.tormelin.gui
             modOnTextBox.Name = "modOnTextBox";
             modOnTextBox.TabIndex = 5;
             ((TormeLinRichTextBox) modOnTextBox).set_ReadOnly(true, this);
-            modOnTextBox.Size = new Size((int) 80 , (int) 20 );
+            modOnTextBox.Size = new Size(80 , 20 );
     
             // timeStampLabel
             control = new CustomLabelControl();
@@ -280,7 +280,7 @@ namespace com.elrevia.tormelin.gui
     
             timeStampLabel.Location = new Point(0, 0);
             timeStampLabel.Name = "timeStampLabel";
-            timeStampLabel.Size = new Size((int) 80 , (int) 16 );
+            timeStampLabel.Size = new Size(80 , 16 );
             timeStampLabel.Text = actionInfo.getText();
     
             // timeStampTextBox
@@ -294,13 +294,13 @@ namespace com.elrevia.tormelin.gui
             timeStampTextBox.Name = "timeStampTextBox";
             timeStampTextBox.TabIndex = 6;
             ((TormeLinRichTextBox) timeStampTextBox).set_ReadOnly(true, this);
-            timeStampTextBox.Size = new Size((int) 80 , (int) 20 );
+            timeStampTextBox.Size = new Size(80 , 20 );
     
             // lastModBox
             lastModBox.Controls.AddRange(new Control[] {modByLabel, modByTextBox, modOnLabel, modOnTextBox, timeStampLabel, timeStampTextBox});
             lastModBox.Location = new Point(40, 40);
             lastModBox.Name = "lastModBox";
-            lastModBox.Size = new Size((int) 200 , (int) 75 );
+            lastModBox.Size = new Size(200 , 75 );
             lastModBox.Text = Res.getString(ResIDs.LAST_MODIFIED_TITLE_BORDER);
     
             // lockExclusiveLabel
@@ -312,7 +312,7 @@ namespace com.elrevia.tormelin.gui
     
             lockExclusiveLabel.Location = new Point(0, 0);
             lockExclusiveLabel.Name = "lockExclusiveLabel";
-            lockExclusiveLabel.Size = new Size((int) 80 , (int) 16 );
+            lockExclusiveLabel.Size = new Size(80 , 16 );
             lockExclusiveLabel.Text = actionInfo.getText();
     
             // lockExclusiveTextBox
@@ -326,7 +326,7 @@ namespace com.elrevia.tormelin.gui
             lockExclusiveTextBox.Name = "lockExclusiveTextBox";
             lockExclusiveTextBox.TabIndex = 7;
             ((TormeLinRichTextBox) lockExclusiveTextBox).set_ReadOnly(true, this);
-            lockExclusiveTextBox.Size = new Size((int) 80 , (int) 20 );
+            lockExclusiveTextBox.Size = new Size(80 , 20 );
     
             // lockNonExclusiveLabel
             control = new CustomLabelControl();
@@ -337,7 +337,7 @@ namespace com.elrevia.tormelin.gui
     
             lockNonExclusiveLabel.Location = new Point(0, 0);
             lockNonExclusiveLabel.Name = "lockNonExclusiveLabel";
-            lockNonExclusiveLabel.Size = new Size((int) 80 , (int) 16 );
+            lockNonExclusiveLabel.Size = new Size(80 , 16 );
             lockNonExclusiveLabel.Text = actionInfo.getText();
     
             // lockNonExclusiveTextBox
@@ -351,7 +351,7 @@ namespace com.elrevia.tormelin.gui
             lockNonExclusiveTextBox.Name = "lockNonExclusiveTextBox";
             lockNonExclusiveTextBox.TabIndex = 8;
             ((TormeLinRichTextBox) lockNonExclusiveTextBox).set_ReadOnly(true, this);
-            lockNonExclusiveTextBox.Size = new Size((int) 80 , (int) 20 );
+            lockNonExclusiveTextBox.Size = new Size(80 , 20 );
     
             // eolCharacterLabel
             control = new CustomLabelControl();
@@ -362,7 +362,7 @@ namespace com.elrevia.tormelin.gui
     
             eolCharacterLabel.Location = new Point(0, 0);
             eolCharacterLabel.Name = "eolCharacterLabel";
-            eolCharacterLabel.Size = new Size((int) 80 , (int) 16 );
+            eolCharacterLabel.Size = new Size(80 , 16 );
             eolCharacterLabel.Text = actionInfo.getText();
     
             // eolCharacterCombo
@@ -372,7 +372,7 @@ namespace com.elrevia.tormelin.gui
             eolCharacterCombo.Location = new Point(0, 0);
             eolCharacterCombo.Name = "eolCharacterCombo";
             eolCharacterCombo.TabIndex = 9;
-            eolCharacterCombo.Size = new Size((int) 120 , (int) 16 );
+            eolCharacterCombo.Size = new Size(120 , 16 );
     
             // fileTypeLabel
             control = new CustomLabelControl();
@@ -383,7 +383,7 @@ namespace com.elrevia.tormelin.gui
     
             fileTypeLabel.Location = new Point(0, 0);
             fileTypeLabel.Name = "fileTypeLabel";
-            fileTypeLabel.Size = new Size((int) 80 , (int) 16 );
+            fileTypeLabel.Size = new Size(80 , 16 );
             fileTypeLabel.Text = actionInfo.getText();
     
             // fileTypeCombo
@@ -393,7 +393,7 @@ namespace com.elrevia.tormelin.gui
             fileTypeCombo.Location = new Point(0, 0);
             fileTypeCombo.Name = "fileTypeCombo";
             fileTypeCombo.TabIndex = 10;
-            fileTypeCombo.Size = new Size((int) 120 , (int) 16 );
+            fileTypeCombo.Size = new Size(120 , 16 );
             fileTypeCombo.Enabled = false;
     
     
@@ -411,20 +411,20 @@ namespace com.elrevia.tormelin.gui
             execCheckBox.Name = "execCheckBox";
             execCheckBox.Text = actionInfo.getText();
             execCheckBox.TabIndex = 11;
-            execCheckBox.Size = new Size((int) 80 , (int) 16 );
+            execCheckBox.Size = new Size(80 , 16 );
     
     
             lockedBox.Controls.AddRange(new Control[] {lockExclusiveLabel, lockExclusiveTextBox, lockNonExclusiveLabel, lockNonExclusiveTextBox});
             lockedBox.Location = new Point(40, 40);
             lockedBox.Name = "lockedBox";
-            lockedBox.Size = new Size((int) 200 , (int) 75 );
+            lockedBox.Size = new Size(200 , 75 );
             lockedBox.Text = Res.getString(ResIDs.LOCKED_TITLE_BORDER);
     
             // generalTab
             generalTab.Controls.AddRange(new Control[] {nameLabel, nameTextBox, descLabel, descTextBox, statusLabel, statusTextBox, sizeLabel, sizeTextBox, lastModBox, lockedBox});
             generalTab.Location = new Point(4, 22);
             generalTab.Name = "generalTab";
-            generalTab.Size = new Size((int) 656 , (int) 374 );
+            generalTab.Size = new Size(656 , 374 );
             generalTab.TabIndex = 0;
             generalTab.Text = Res.getString(ResIDs.GENERAL_TAB_NAME);
             generalTab.Controls.AddRange(new Control[] {eolCharacterLabel, eolCharacterCombo});
@@ -444,7 +444,7 @@ namespace com.elrevia.tormelin.gui
     
             pathLabel.Location = new Point(0, 0);
             pathLabel.Name = "pathLabel";
-            pathLabel.Size = new Size((int) 80 , (int) 16 );
+            pathLabel.Size = new Size(80 , 16 );
             pathLabel.Text = actionInfo.getText();
     
             // pathTextBox
@@ -458,7 +458,7 @@ namespace com.elrevia.tormelin.gui
             pathTextBox.Name = "pathTextBox";
             pathTextBox.TabIndex = 0;
             ((TormeLinRichTextBox) pathTextBox).set_ReadOnly(true, this);
-            pathTextBox.Size = new Size((int) 80 , (int) 20 );
+            pathTextBox.Size = new Size(80 , 20 );
     
             // existsLabel
             control = new CustomLabelControl();
@@ -469,7 +469,7 @@ namespace com.elrevia.tormelin.gui
     
             existsLabel.Location = new Point(0, 0);
             existsLabel.Name = "existsLabel";
-            existsLabel.Size = new Size((int) 80 , (int) 16 );
+            existsLabel.Size = new Size(80 , 16 );
             existsLabel.Text = actionInfo.getText();
     
             // existsTextBox
@@ -483,7 +483,7 @@ namespace com.elrevia.tormelin.gui
             existsTextBox.Name = "existsTextBox";
             existsTextBox.TabIndex = 1;
             ((TormeLinRichTextBox) existsTextBox).set_ReadOnly(true, this);
-            existsTextBox.Size = new Size((int) 80 , (int) 20 );
+            existsTextBox.Size = new Size(80 , 20 );
     
             // workingSizeLabel
             control = new CustomLabelControl();
@@ -494,7 +494,7 @@ namespace com.elrevia.tormelin.gui
     
             workingSizeLabel.Location = new Point(0, 0);
             workingSizeLabel.Name = "workingSizeLabel";
-            workingSizeLabel.Size = new Size((int) 80 , (int) 16 );
+            workingSizeLabel.Size = new Size(80 , 16 );
             workingSizeLabel.Text = actionInfo.getText();
     
             // workingSizeTextBox
@@ -508,7 +508,7 @@ namespace com.elrevia.tormelin.gui
             workingSizeTextBox.Name = "workingSizeTextBox";
             workingSizeTextBox.TabIndex = 2;
             ((TormeLinRichTextBox) workingSizeTextBox).set_ReadOnly(true, this);
-            workingSizeTextBox.Size = new Size((int) 80 , (int) 20 );
+            workingSizeTextBox.Size = new Size(80 , 20 );
     
             // workingStampLabel
             control = new CustomLabelControl();
@@ -519,7 +519,7 @@ namespace com.elrevia.tormelin.gui
     
             workingStampLabel.Location = new Point(0, 0);
             workingStampLabel.Name = "workingStampLabel";
-            workingStampLabel.Size = new Size((int) 80 , (int) 16 );
+            workingStampLabel.Size = new Size(80 , 16 );
             workingStampLabel.Text = actionInfo.getText();
     
             // workingStampTextBox
@@ -533,7 +533,7 @@ namespace com.elrevia.tormelin.gui
             workingStampTextBox.Name = "workingStampTextBox";
             workingStampTextBox.TabIndex = 2;
             ((TormeLinRichTextBox) workingStampTextBox).set_ReadOnly(true, this);
-            workingStampTextBox.Size = new Size((int) 80 , (int) 20 );
+            workingStampTextBox.Size = new Size(80 , 20 );
     
             // workingExecLabel
             control = new CustomLabelControl();
@@ -544,7 +544,7 @@ namespace com.elrevia.tormelin.gui
     
             workingExecLabel.Location = new Point(0, 0);
             workingExecLabel.Name = "workingExecLabel";
-            workingExecLabel.Size = new Size((int) 80 , (int) 16 );
+            workingExecLabel.Size = new Size(80 , 16 );
             workingExecLabel.Text = actionInfo.getText();
     
             // workingExecTextBox
@@ -558,12 +558,12 @@ namespace com.elrevia.tormelin.gui
             workingExecTextBox.Name = "workingExecTextBox";
             workingExecTextBox.TabIndex = 3;
             ((TormeLinRichTextBox) workingExecTextBox).set_ReadOnly(true, this);
-            workingExecTextBox.Size = new Size((int) 80 , (int) 20 );
+            workingExecTextBox.Size = new Size(80 , 20 );
     
             workingTab.Controls.AddRange(new Control[] {pathLabel, pathTextBox, existsLabel, existsTextBox, workingSizeLabel, workingSizeTextBox, workingStampLabel, workingStampTextBox, workingExecLabel, workingExecTextBox});
             workingTab.Location = new Point(4, 22);
             workingTab.Name = "workingTab";
-            workingTab.Size = new Size((int) 656 , (int) 374 );
+            workingTab.Size = new Size(656 , 374 );
             workingTab.TabIndex = 1;
             workingTab.Text = Res.getString(ResIDs.WORKING_FILE_TAB_NAME);
     
@@ -580,13 +580,13 @@ namespace com.elrevia.tormelin.gui
             customTable.Location = new Point(0, 0);
             customTable.Name = "customTable";
             customTable.TabIndex = 0;
-            customTable.Size = new Size((int) 200 , (int) 150 );
+            customTable.Size = new Size(200 , 150 );
     
     
             customTab.Controls.AddRange(new Control[] {customTable});
             customTab.Location = new Point(4, 22);
             customTab.Name = "customTab";
-            customTab.Size = new Size((int) 656 , (int) 374 );
+            customTab.Size = new Size(656 , 374 );
             customTab.TabIndex = 3;
             customTab.Text = Res.getString(ResIDs.CUSTOM_TAB_NAME);
     
@@ -604,13 +604,13 @@ namespace com.elrevia.tormelin.gui
             commentControl.Location = new Point(0, 0);
             commentControl.Name = "commentControl";
             commentControl.TabIndex = 0;
-            commentControl.Size = new Size((int) 200 , (int) 150 );
+            commentControl.Size = new Size(200 , 150 );
     
     
             commentTab.Controls.AddRange(new Control[] {commentControl});
             commentTab.Location = new Point(4, 22);
             commentTab.Name = "commentTab";
-            commentTab.Size = new Size((int) 656 , (int) 374 );
+            commentTab.Size = new Size(656 , 374 );
             commentTab.TabIndex = 4;
             commentTab.Text = Res.getString(ResIDs.COMMENT_TAB_NAME);
     
