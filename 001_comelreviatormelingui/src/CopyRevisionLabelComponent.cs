@@ -246,7 +246,7 @@ namespace com.elrevia.tormelin.gui
         public virtual System.Object MemberwiseClone()
         {
             {
-                com.ms.vjsharp.lang.ObjectImpl.clone((System.Object) this);
+                com.ms.vjsharp.lang.ObjectImpl.clone(this);
                 return base.MemberwiseClone();
             }
         }

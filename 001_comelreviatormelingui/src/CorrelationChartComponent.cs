@@ -214,14 +214,14 @@ namespace com.elrevia.tormelin.gui
             [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
             public virtual System.Object MemberwiseClone()
             {
-                com.ms.vjsharp.lang.ObjectImpl.clone((System.Object)this);
+                com.ms.vjsharp.lang.ObjectImpl.clone(this);
                 return base.MemberwiseClone();
             }
             
             [JavaFlags(4227073)]
             public override System.String ToString()
             {
-                return com.ms.vjsharp.lang.ObjectImpl.jloToString((System.Object)this);
+                return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
             }
         }
     }

@@ -193,14 +193,14 @@ namespace com.elrevia.tormelin.gui
 		{
 			// The copy shares m_array with the original. Changes swap in a new array and never
 			// write into the old one, so neither copy sees the other's later changes.
-			com.ms.vjsharp.lang.ObjectImpl.clone((System.Object) this);
+			com.ms.vjsharp.lang.ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
 
 		[com.ms.vjsharp.cor.JavaFlags(0x408001)]
 		public override System.String ToString()
 		{
-			return com.ms.vjsharp.lang.ObjectImpl.jloToString((System.Object) this);
+			return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
 		}
 	}
 }

@@ -60,14 +60,14 @@ namespace com.elrevia.tormelin.gui
 		{
 			// If the J# clone step throws, as the declared CloneNotSupportedException allows, no
 			// copy is made.
-			com.ms.vjsharp.lang.ObjectImpl.clone((System.Object) this);
+			com.ms.vjsharp.lang.ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
 
 		[com.ms.vjsharp.cor.JavaFlags(0x408001)]
 		public override System.String ToString()
 		{
-			return com.ms.vjsharp.lang.ObjectImpl.jloToString((System.Object) this);
+			return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
 		}
 	}
 }

@@ -102,7 +102,7 @@ namespace com.elrevia.tormelin.gui
 		[com.ms.vjsharp.cor.JavaFlags(0x408005)]
 		public virtual object MemberwiseClone()
 		{
-			com.ms.vjsharp.lang.ObjectImpl.clone((System.Object) this);
+			com.ms.vjsharp.lang.ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
 	}

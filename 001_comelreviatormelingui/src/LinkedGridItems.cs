@@ -311,7 +311,7 @@ namespace com.elrevia.tormelin.gui {
 
         public virtual System.Object SyncRoot {
             get {
-                return (System.Object)this;
+                return this;
             }
         }
 

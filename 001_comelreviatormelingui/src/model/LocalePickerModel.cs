@@ -174,7 +174,7 @@ namespace com.elrevia.tormelin.gui.model
             //------------------------------------------------------------------------------------------
             public override System.String ToString()
             {
-                return ObjectImpl.jloToString((object)this);
+                return ObjectImpl.jloToString(this);
             }
         }
 
@@ -198,7 +198,7 @@ namespace com.elrevia.tormelin.gui.model
         //------------------------------------------------------------------------------------------
         public virtual Object MemberwiseClone()
         {
-            ObjectImpl.clone((System.Object)this);
+            ObjectImpl.clone(this);
             return base.MemberwiseClone();
         }
         //------------------------------------------------------------------------------------------
@@ -207,7 +207,7 @@ namespace com.elrevia.tormelin.gui.model
         //------------------------------------------------------------------------------------------
         public override System.String ToString()
         {
-            return ObjectImpl.jloToString((System.Object)this);
+            return ObjectImpl.jloToString(this);
         }
 
         public static readonly java.util.Locale INVARIANT = new java.util.Locale(EMPTY, EMPTY, EMPTY);

@@ -193,7 +193,7 @@ namespace com.elrevia.tormelin.gui.model.action {
         [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
         [JavaFlags(4227077)]
         public virtual object MemberwiseClone() {
-            com.ms.vjsharp.lang.ObjectImpl.clone(((object)(this)));
+            com.ms.vjsharp.lang.ObjectImpl.clone(this);
             return base.MemberwiseClone();
         }
         
@@ -213,7 +213,7 @@ namespace com.elrevia.tormelin.gui.model.action {
         
         [JavaFlags(4227073)]
         public override System.String ToString() {
-            return com.ms.vjsharp.lang.ObjectImpl.jloToString(((object)(this)));
+            return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
         }
     }
     
@@ -298,7 +298,7 @@ namespace com.elrevia.tormelin.gui.model.action {
         [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
         [JavaFlags(4227077)]
         public override System.Object MemberwiseClone() {
-            com.ms.vjsharp.lang.ObjectImpl.clone(((object)(this)));
+            com.ms.vjsharp.lang.ObjectImpl.clone(this);
             return base.MemberwiseClone();
         }
 
@@ -333,7 +333,7 @@ namespace com.elrevia.tormelin.gui.model.action {
         [JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
         [JavaFlags(4227077)]
         public override System.Object MemberwiseClone() {
-            com.ms.vjsharp.lang.ObjectImpl.clone(((object)(this)));
+            com.ms.vjsharp.lang.ObjectImpl.clone(this);
             return base.MemberwiseClone();
         }
         

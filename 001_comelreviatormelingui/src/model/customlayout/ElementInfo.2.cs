@@ -245,7 +245,7 @@ namespace com.elrevia.tormelin.gui.model.customlayout
         [JavaFlags(4227073)]
         public override string ToString()
         {
-            return (string)ObjectImpl.jloToString(this);
+            return ObjectImpl.jloToString(this);
         }
 
     }
@@ -351,7 +351,7 @@ namespace com.elrevia.tormelin.gui.model.customlayout
         [JavaFlags(4227073)]
         public override string ToString()
         {
-            return (string)ObjectImpl.jloToString(this);
+            return ObjectImpl.jloToString(this);
         }
 
     }
