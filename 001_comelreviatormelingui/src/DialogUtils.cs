@@ -286,7 +286,7 @@ namespace com.elrevia.tormelin.gui
 		public static bool isFrameMaximized(object window)
 		{
 			if (window != null && window is System.Windows.Forms.Form)
-				return ((System.Windows.Forms.Form) window).WindowState.Equals((object)(System.Windows.Forms.FormWindowState.Maximized));
+				return ((System.Windows.Forms.Form) window).WindowState.Equals(System.Windows.Forms.FormWindowState.Maximized);
 			return false;
 		}	
 		
@@ -350,7 +350,7 @@ namespace com.elrevia.tormelin.gui
 
 			System.Windows.Forms.DialogResult result = showTakingInput(delegate { return chooser.ShowDialog(win); });
 
-			if (result.Equals((object)(System.Windows.Forms.DialogResult.OK)))
+			if (result.Equals(System.Windows.Forms.DialogResult.OK))
 			{
 				java.io.File    file = new java.io.File(chooser.FileName);
 				String 			name = file.getName();
@@ -381,7 +381,7 @@ namespace com.elrevia.tormelin.gui
 
 			System.Windows.Forms.DialogResult result = showTakingInput(delegate { return chooser.ShowDialog(win); });
 
-			if (result.Equals((object)(System.Windows.Forms.DialogResult.OK)))
+			if (result.Equals(System.Windows.Forms.DialogResult.OK))
 			{
 				java.io.File file = new java.io.File(chooser.FileName);
 				return file;
@@ -714,7 +714,7 @@ namespace com.elrevia.tormelin.gui
 			foreach (char c in System.IO.Path.GetInvalidFileNameChars())
 				name = name.Replace(c, '_');
 			chooser.FileName = name + PERIOD + "txt";
-			if (!showTakingInput(delegate { return chooser.ShowDialog(win); }).Equals((object)(System.Windows.Forms.DialogResult.OK)))
+			if (!showTakingInput(delegate { return chooser.ShowDialog(win); }).Equals(System.Windows.Forms.DialogResult.OK))
 				return;
 			try
 			{

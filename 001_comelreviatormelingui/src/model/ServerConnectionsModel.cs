@@ -1515,7 +1515,7 @@ namespace com.elrevia.tormelin.gui.model
 						System.Object result = handler.handleMessage(null, Res.formatKey(ResIDs.PASSWORD_WILL_EXPIRE_WARNING_MSG, new System.Object[]{dayVal, dayVal}), new ErrorHandlerOption[]{ErrorHandlerOption.YES, ErrorHandlerOption.NO}, 0, 1, 0);
 						// Declining, or cancelling the chooser, keeps the current password and the
 						// logon stands.
-						if (result.Equals((System.Object) ErrorHandlerOption.YES))
+						if (result.Equals(ErrorHandlerOption.YES))
 						{
 							bool changed = false;
 							while (!changed)

@@ -827,7 +827,7 @@ namespace com.elrevia.tormelin.gui.model.action {
                     Session session = mp.getSession();
                     // A compare-merge session gets a shortcut only once it has been compared.
                     // Other sessions are skipped and consume no number.
-                    if (session.getSessionState().Equals(((object)(Session.State.COMPARED)))) {
+                    if (session.getSessionState().Equals(Session.State.COMPARED)) {
                         fileName = getFileNameForView(true, number);
                     }
                 }
