@@ -56,7 +56,7 @@ namespace com.elrevia.tormelin.gui.model
 		/// </summary>
 		public static bool getBooleanValue(com.tormelin.TormeLinClientOptions opts, string optionName, bool defaultValue)
 		{
-			string value_Renamed = (string) opts.getOption(optionName, defaultValue ? "1" : "0");
+			string value_Renamed = opts.getOption(optionName, defaultValue ? "1" : "0");
 			return (value_Renamed != null)?String.Equals(value_Renamed, "1"):defaultValue;
 		}
 		
@@ -67,7 +67,7 @@ namespace com.elrevia.tormelin.gui.model
 		private static bool getBooleanValue(string typeName, com.tormelin.Server s, com.tormelin.TormeLinClientOptions opts, string option, bool def)
 		{
 			string sOption = getTypeKey(makeServerSpecificKey(typeName, s), option);
-			string value_Renamed = (string) opts.getOption(sOption, (string) null);
+			string value_Renamed = opts.getOption(sOption, (string) null);
 			if (value_Renamed == null)
 				return def;
 			return String.Equals(value_Renamed, "1");
@@ -79,7 +79,7 @@ namespace com.elrevia.tormelin.gui.model
 		private static int getIntegerValue(string typeName, com.tormelin.Server s, com.tormelin.TormeLinClientOptions opts, string option, int def)
 		{
 			string sOption = getTypeKey(makeServerSpecificKey(typeName, s), option);
-			string value_Renamed = (string) opts.getOption(sOption, (string) null);
+			string value_Renamed = opts.getOption(sOption, (string) null);
 			if (value_Renamed == null)
 				return def;
 			try
@@ -161,7 +161,7 @@ namespace com.elrevia.tormelin.gui.model
 		{
 			// t must not be null. The key follows t's own server, not the active view.
 			string sUrlDisplayTemplateKey = getUrlDisplayTemplateKey(t.getName(), t.getServer());
-			return (string) opts.getOption(sUrlDisplayTemplateKey, (string) null);
+			return opts.getOption(sUrlDisplayTemplateKey, (string) null);
 		}
 		
 		public static void  setItemURLDisplayTemplate(com.tormelin.TormeLinClientOptions opts, com.tormelin.Type t, string value)
@@ -193,7 +193,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(PROMPT_APP_INSTANCE, (defaultValue?"1":"0"));
+				string value_Renamed = opts.getOption(PROMPT_APP_INSTANCE, (defaultValue?"1":"0"));
 				// Only an explicit "0" gives false; any other stored value gives true.
 				return !(String.Equals(value_Renamed, "0"))?retval:!retval;
 			}
@@ -242,7 +242,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(FILE_SHOW_DELETED_FILE_STATUSES, "1");
+				string value_Renamed = opts.getOption(FILE_SHOW_DELETED_FILE_STATUSES, "1");
 				cachedShowDeletedFileStatus = (String.Equals(value_Renamed, "1"));
 				cached = true;
 			}
@@ -261,7 +261,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(SHOW_CHANGE_PACKAGES_IN_ITEM_DETAILS, (defaultValue?"1":"0"));
+				string value_Renamed = opts.getOption(SHOW_CHANGE_PACKAGES_IN_ITEM_DETAILS, (defaultValue?"1":"0"));
 				return !(String.Equals(value_Renamed, "0"))?retval:!retval;
 			}
 			catch (System.Exception e)
@@ -295,7 +295,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(ALWAYS_RUN_APP_INSTANCE, (defaultValue?"1":"0"));
+				string value_Renamed = opts.getOption(ALWAYS_RUN_APP_INSTANCE, (defaultValue?"1":"0"));
 				return !(String.Equals(value_Renamed, "0"))?retval:!retval;
 			}
 			catch (System.Exception e)
@@ -313,7 +313,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(OPEN_URL_IN_NEW_WINDOW, (defaultValue?"1":"0"));
+				string value_Renamed = opts.getOption(OPEN_URL_IN_NEW_WINDOW, (defaultValue?"1":"0"));
 				return !(String.Equals(value_Renamed, "0"))?retval:!retval;
 			}
 			catch (System.Exception e)
@@ -347,7 +347,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(DISABLE_RESET_BUTTON, (defaultValue?"1":"0"));
+				string value_Renamed = opts.getOption(DISABLE_RESET_BUTTON, (defaultValue?"1":"0"));
 				return !(String.Equals(value_Renamed, "0"))?retval:!retval;
 			}
 			catch (System.Exception e)
@@ -476,10 +476,10 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string left = (string) opts.getOption(getWindowPositionKey(window, "Left"), (string) null);
-				string top = (string) opts.getOption(getWindowPositionKey(window, "Top"), (string) null);
-				string width = (string) opts.getOption(getWindowPositionKey(window, "Width"), (string) null);
-				string height = (string) opts.getOption(getWindowPositionKey(window, "Height"), (string) null);
+				string left = opts.getOption(getWindowPositionKey(window, "Left"), (string) null);
+				string top = opts.getOption(getWindowPositionKey(window, "Top"), (string) null);
+				string width = opts.getOption(getWindowPositionKey(window, "Width"), (string) null);
+				string height = opts.getOption(getWindowPositionKey(window, "Height"), (string) null);
 				if (left == null || top == null || width == null || height == null)
 					return def;
 				return new java.awt.Rectangle(java.lang.Integer.parseInt(left), java.lang.Integer.parseInt(top), java.lang.Integer.parseInt(width), java.lang.Integer.parseInt(height));
@@ -627,10 +627,10 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string spec = (string) opts.getOption(COMPONENT_ORDER, (string) null);
+				string spec = opts.getOption(COMPONENT_ORDER, (string) null);
 				if (s != null)
 				{
-					string serverSpec = (string) opts.getOption(getServerSpecificComponentOrderKey(s), (string) null);
+					string serverSpec = opts.getOption(getServerSpecificComponentOrderKey(s), (string) null);
 					if (serverSpec == null)
 					{
 						string[] tmp = (spec == null)?def:parseComponentOrder(spec);
@@ -825,7 +825,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string spec = (string) opts.getOption(getLinkedItemListColumnKey(t), (string) null);
+				string spec = opts.getOption(getLinkedItemListColumnKey(t), (string) null);
 				if (spec == null)
 					return null;
 				return parseLinkedItemListColumnOrder(spec);
@@ -898,8 +898,8 @@ namespace com.elrevia.tormelin.gui.model
 				opts.reloadIfNeeded();
 				// The per-view setting falls back to the global default, which itself falls back
 				// to "0". Any value other than "0", after trimming, means show.
-				string defValue = (string) opts.getOption(FOLDER_SHOW_NIV_FOLDERS_BY_DEFAULT, "0");
-				string value_Renamed = (string) opts.getOption(getShowNIVFoldersKey(view), defValue);
+				string defValue = opts.getOption(FOLDER_SHOW_NIV_FOLDERS_BY_DEFAULT, "0");
+				string value_Renamed = opts.getOption(getShowNIVFoldersKey(view), defValue);
 				return !(String.Equals(value_Renamed.Trim(), "0"))?retval:!retval;
 			}
 			catch (System.Exception e)
@@ -921,7 +921,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(MAX_RECENT_PROJECTS, "10");
+				string value_Renamed = opts.getOption(MAX_RECENT_PROJECTS, "10");
 				// A negative stored value falls back to 10. Zero is kept. Text that is not a
 				// number goes to the catch block and also returns 10.
 				int max = java.lang.Integer.parseInt(value_Renamed.Trim());
@@ -964,7 +964,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(EMBEDDED_FILE_COMPARE_LOCATION, "-1");
+				string value_Renamed = opts.getOption(EMBEDDED_FILE_COMPARE_LOCATION, "-1");
 				// -1 is returned both when nothing is stored and on any failure, so callers cannot
 				// tell the two apart.
 				return java.lang.Integer.parseInt(value_Renamed);
@@ -1004,7 +1004,7 @@ namespace com.elrevia.tormelin.gui.model
 			{
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
-				string value_Renamed = (string) opts.getOption(EMBEDDED_ITEM_TOOL_SELECTION, "");
+				string value_Renamed = opts.getOption(EMBEDDED_ITEM_TOOL_SELECTION, "");
 				return value_Renamed;
 			}
 			catch (System.Exception e)
@@ -1026,7 +1026,7 @@ namespace com.elrevia.tormelin.gui.model
 				string key = getLastFilterKey(view, type, vcmOnly);
 				// Returns null when no filter was saved for this view and type. A stored value
 				// that is not a number throws NumberFormatException, which is not caught here.
-				string val = (string) opts.getOption(key, (string) null);
+				string val = opts.getOption(key, (string) null);
 				if (val != null)
 					lastFilterID = new java.lang.Integer(java.lang.Integer.parseInt(val));
 			}
@@ -1091,7 +1091,7 @@ namespace com.elrevia.tormelin.gui.model
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
 				// Defaults to on when nothing is stored, but any read failure returns off.
-				string value_Renamed = (string) opts.getOption(WORKSPACE_SPELLCHECKER, (string) "1");
+				string value_Renamed = opts.getOption(WORKSPACE_SPELLCHECKER, "1");
 				bool res = String.Equals(value_Renamed, "1");
 				return res;
 			}
@@ -1127,7 +1127,7 @@ namespace com.elrevia.tormelin.gui.model
 				com.tormelin.TormeLinClientOptions opts = com.tormelin.TormeLinClientOptions.getDefault();
 				opts.reloadIfNeeded();
 				// Defaults to name sorting when nothing is stored; a read failure turns it off.
-				string value_Renamed = (string) opts.getOption(WORKSPACE_WINDOW_SORT, (string) "1");
+				string value_Renamed = opts.getOption(WORKSPACE_WINDOW_SORT, "1");
 				bool res = String.Equals(value_Renamed, "1");
 				return res;
 			}

@@ -136,13 +136,13 @@ m_ui.register(type);
 if(m_timers.get(type)!=null){
 continue;
 }
-string active=(string)opts.getOption(ExtraPersonalOptions.getCheckNewItemActivatedKey(type.getName(),s),PERSONAL_OPTIONS_TRUE);
+string active=opts.getOption(ExtraPersonalOptions.getCheckNewItemActivatedKey(type.getName(),s),PERSONAL_OPTIONS_TRUE);
 if(PERSONAL_OPTIONS_FALSE.Equals(active)){
 continue;
 }
 int seconds;
 try{
-seconds=java.lang.Integer.parseInt((string)opts.getOption(ExtraPersonalOptions.getCheckNewItemIntervalKey(type.getName(),s),PERSONAL_OPTIONS_SIX_HUNDRED));
+seconds=java.lang.Integer.parseInt(opts.getOption(ExtraPersonalOptions.getCheckNewItemIntervalKey(type.getName(),s),PERSONAL_OPTIONS_SIX_HUNDRED));
 }
 catch(System.Exception){
 seconds=java.lang.Integer.parseInt(PERSONAL_OPTIONS_SIX_HUNDRED);
