@@ -59,11 +59,10 @@ namespace com.elrevia.tormelin.gui
             System.String s = value;
             if (s != null)
             {
-                System.String s3;
-                if ((s.Equals((System.Object)(s3 = "None"))))
+                if ((s.Equals("None")))
                 {
                 }
-                else if ((s.Equals((System.Object)(s3 = "Solid"))))
+                else if ((s.Equals("Solid")))
                 {
                 }
             }
@@ -75,11 +74,10 @@ namespace com.elrevia.tormelin.gui
             System.String s = value.ToString();
             if (s != null)
             {
-                System.String s3;
-                if ((s.Equals((System.Object)(s3 = "Right"))))
+                if ((s.Equals("Right")))
                 {
                 }
-                else if ((s.Equals((System.Object)(s3 = "Center"))))
+                else if ((s.Equals("Center")))
                 {
                 }
             }
@@ -95,11 +93,10 @@ namespace com.elrevia.tormelin.gui
             System.String s = (System.String)value.ToString();
             if (s != null)
             {
-                System.String s3;
-                if ((s.Equals((System.Object)(s3 = "Above"))))
+                if ((s.Equals("Above")))
                 {
                 }
-                else if ((s.Equals((System.Object)(s3 = "Below"))))
+                else if ((s.Equals("Below")))
                 {
                 }
             }

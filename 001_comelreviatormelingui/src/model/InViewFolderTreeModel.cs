@@ -26,11 +26,10 @@ namespace com.elrevia.tormelin.gui.model
 		{
 			java.util.Vector vec = new java.util.Vector();
 			com.tormelin.Folder[] subs = parent.getSubFolders();
-			com.tormelin.Folder[] arr_subs = subs;
-			int num_subs = arr_subs.Length;
+			int num_subs = subs.Length;
 			for (int i = 0; i < num_subs; i++)
 			{
-				com.tormelin.Folder subfolder = arr_subs[i];
+				com.tormelin.Folder subfolder = subs[i];
 				if (!subfolder.isNew())
 				{
 					if ((!subfolder.isDeleted() || !m_filterDeleted))
