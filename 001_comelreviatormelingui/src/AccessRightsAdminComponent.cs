@@ -378,7 +378,7 @@ namespace com.elrevia.tormelin.gui
 		private AclEntrySource getNewSource()
 		{
 			AclEntrySource clone_0 = new AclEntrySource(null);
-			AclEntrySource source = (AclEntrySource) clone_0;
+			AclEntrySource source = clone_0;
 			
 			//Add a listener to listen for changes in the AccessRight.
 			clone_0.addAclEntrySourceListener(new GrantDenyListener(this, source));
@@ -496,11 +496,11 @@ namespace com.elrevia.tormelin.gui
 				clone_0.Name = "grant";
 				clone_0.Text = Res.getActionInfo(ResIDs.ACCESS_RIGHTS_GRANT_RADIO_ACTION).getText();
 				clone_0.Checked = true;
-				RadioButton rb = (System.Windows.Forms.RadioButton) clone_0;
+				RadioButton rb = clone_0;
 				RadioButton clone_1 = new RadioButton();
 				clone_1.Name = "deny";
 				clone_1.Text = Res.getActionInfo(ResIDs.ACCESS_RIGHTS_DENY_RADIO_ACTION).getText();
-				RadioButton db = (System.Windows.Forms.RadioButton) clone_1;
+				RadioButton db = clone_1;
 				ComboPropertyEditor clone_2 = new ComboPropertyEditor();
 				clone_2.setIsCombo(false);
 				clone_2.setModel(uModel);
@@ -509,14 +509,14 @@ namespace com.elrevia.tormelin.gui
 				clone_2.getListBox().SelectedIndexChanged += new System.EventHandler(this.userListChanged);
 				// The list editors are kept in fields because the validator and the selection
 				// handlers read them after this method returns.
-				m_userList = (ComboPropertyEditor) clone_2;
+				m_userList = clone_2;
 				ComboPropertyEditor clone_3 = new ComboPropertyEditor();
 				clone_3.setIsCombo(false);
 				clone_3.setModel(gModel);
 				clone_3.getListBox().SelectionMode = SelectionMode.One;
 				clone_3.getListBox().SelectedIndexChanged += new System.EventHandler(this.groupListChanged);
 				clone_3.Name = "m_groupList";
-				m_groupList = (ComboPropertyEditor) clone_3;
+				m_groupList = clone_3;
 				// Both lists start with nothing selected, so the validator warns until the user
 				// picks one.
 				m_userList.getListBox().ClearSelected();
@@ -524,17 +524,17 @@ namespace com.elrevia.tormelin.gui
 				System.Windows.Forms.Label clone_4 = new System.Windows.Forms.Label();
 				clone_4.Name = "lbl1";
 				clone_4.Text = Res.getActionInfo(ResIDs.ACCESS_GROUPS_LABEL_ACTION).getText();
-				System.Windows.Forms.Label lbl1 = (System.Windows.Forms.Label) clone_4;
+				System.Windows.Forms.Label lbl1 = clone_4;
 				System.Windows.Forms.Label clone_5 = new System.Windows.Forms.Label();
 				clone_5.Name = "lbl2";
 				clone_5.Text = Res.getActionInfo(ResIDs.ACCESS_USERS_LABEL_ACTION).getText();
-				System.Windows.Forms.Label lbl2 = (System.Windows.Forms.Label) clone_5;
+				System.Windows.Forms.Label lbl2 = clone_5;
 				GroupBox clone_6 = new GroupBox();
 				clone_6.Name = "box";
 				clone_6.Text = Res.getString(ResIDs.ACCESS_RIGHTS_TYPE_BORDER);
 				clone_6.Controls.Add(rb);
 				clone_6.Controls.Add(db);
-				GroupBox gb = (System.Windows.Forms.GroupBox) clone_6;
+				GroupBox gb = clone_6;
 				UserControl clone_7 = new UserControl();
 				clone_7.Controls.Add(m_userList);
 				clone_7.Controls.Add(m_groupList);
@@ -543,7 +543,7 @@ namespace com.elrevia.tormelin.gui
 				clone_7.Controls.Add(gb);
 				clone_7.Name = "ctrl";
 				clone_7.Size = new System.Drawing.Size(400, 225);
-				UserControl uc = (System.Windows.Forms.UserControl) clone_7;
+				UserControl uc = clone_7;
 				FormLayoutEngine engine1 = new FormLayoutEngine();
 				engine1.setConstraints("grant.left=form.left+6,grant.top=form.top+12,deny.left=form.left+6,deny.top=grant.bottom+6");
 				engine1.SetEnabled(gb, true);

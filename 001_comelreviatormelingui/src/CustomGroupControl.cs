@@ -90,7 +90,7 @@ namespace com.elrevia.tormelin.gui
 
         public virtual void setLabelPositionAtt(System.String value)
         {
-            System.String s = (System.String)value.ToString();
+            System.String s = value.ToString();
             if (s != null)
             {
                 if ((s.Equals("Above")))
