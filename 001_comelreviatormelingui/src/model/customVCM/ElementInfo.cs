@@ -336,7 +336,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM
 
                 // only store if not a comment
                 if (attrib.storeAsElementAttribute() && value_Renamed != null)
-                    buffer.append(attrib.getName() + EQUAL + QUOTE + attrib.serialize(value_Renamed).Replace("&", "&amp;").Replace("<", "&lt;").Replace("\"", "&quot;") + QUOTE + SINGLE_SPACE);
+                    buffer.append(attrib.getName() + EQUAL + QUOTE + System.Security.SecurityElement.Escape(attrib.serialize(value_Renamed)) + QUOTE + SINGLE_SPACE);
             }
         }
 
@@ -350,7 +350,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM
                 return ;
 
             if (m_value != null)
-                buffer.append(m_value.Replace("&", "&amp;").Replace("<", "&lt;"));
+                buffer.append(System.Security.SecurityElement.Escape(m_value));
         }
 
         /// <summary>

@@ -597,7 +597,7 @@ namespace com.elrevia.tormelin.gui.model.customlayout
                 }
                 else
                 {
-                    ((java.io.Writer)@out).write(new java.lang.StringBuffer().append(" ").append(attribute.getName()).append("=\"").append(PropertyListControl.escapeAttributeValue(thisAttribute.ToString())).append("\"").ToString());
+                    ((java.io.Writer)@out).write(new java.lang.StringBuffer().append(" ").append(attribute.getName()).append("=\"").append(System.Security.SecurityElement.Escape(thisAttribute.ToString())).append("\"").ToString());
                 }
             }
 
@@ -613,11 +613,6 @@ namespace com.elrevia.tormelin.gui.model.customlayout
             }
 
             ((java.io.Writer)@out).write(new java.lang.StringBuffer().append("</").append(this.m_type.getName()).append(">").ToString());
-        }
-
-        private static string escapeAttributeValue(string text)
-        {
-            return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
         }
 
         [JavaFlags(4)]
