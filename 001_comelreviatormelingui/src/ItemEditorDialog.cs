@@ -179,7 +179,7 @@ namespace com.elrevia.tormelin.gui
                 item.getCache().refresh();
             }
 
-            saveInitialReadStatus();
+            saveInitialReadStatus( item );
             m_editor.setItem( item );
             updateEditList( false );
         }
@@ -276,11 +276,10 @@ namespace com.elrevia.tormelin.gui
         /**
          * @return 1 if read/unread, 0 if read, -1 if N/A
          */
-        private int getReadStatus()
+        private int getReadStatus( ViewMember item )
         {
             // 1 when the item is unread and 0 when read. -1 for a non-Item, or a new, historical
             // or disembodied item, or a type without a ReadStatus property.
-            ViewMember item = m_editor.getItem();
             if ( !(item is com.tormelin.Item ) )
                 return -1;
 
@@ -305,11 +304,12 @@ namespace com.elrevia.tormelin.gui
 
         /**
          * Save the inital read status of the item we are editing. We save this separately because
-         * it is so weird and we need to handle it as a special case.
+         * it is so weird and we need to handle it as a special case. It is read from the item
+         * about to be shown, before the editor marks it read.
          */
-        private void saveInitialReadStatus()
+        private void saveInitialReadStatus( ViewMember item )
         {
-            m_initialReadStatus = getReadStatus();
+            m_initialReadStatus = getReadStatus( item );
         }
 
         /**
@@ -320,7 +320,7 @@ namespace com.elrevia.tormelin.gui
         {
             // Two -1 values compare equal, so an item without a read status never counts as
             // changed.
-            return m_initialReadStatus != getReadStatus();
+            return m_initialReadStatus != getReadStatus( m_editor.getItem() );
         }
 
 
