@@ -97,8 +97,8 @@ namespace com{
 						
 						/// <summary>
 						/// A null view means the current view. Clearing m_registeredView first
-						/// means a merge preview, a null view or a push-less server never stays
-						/// registered, so isRefreshRequired returns false for it.
+						/// means a merge preview or a null view never stays registered, so
+						/// isRefreshRequired returns false for it.
 						/// </summary>
 						public virtual void  changeRefreshType(com.tormelin.View view)
 						{
@@ -108,19 +108,19 @@ namespace com{
 								if (view == null)
 									view = m_context.getCurrentView();
 								m_registeredView = null;
-								// A listener is registered even when push is off, so a later
-								// online event can still be seen. Push is used only when the
-								// option is set and the server reports push enabled and
-								// responding; otherwise the timed option decides.
+								// The view is registered and a listener added even when push is
+								// off, so a later online event can still switch to push. Push is
+								// used only when the option is set and the server reports push
+								// enabled and responding; otherwise the timed option decides.
 								if (view != null && !(view is com.tormelin.viewcomparemerge.MergePreview))
 								{
 									com.tormelin.Server server = view.getServer();
 									registerMPXServerListener(server);
+									m_registeredView = view;
 									if (m_optionMPX)
 									{
 										if (server.isMPXEnabled() && server.isMPXResponding())
 										{
-											m_registeredView = view;
 											m_mpxEnabled = true;
 											m_autoEnabled = false;
 										}
