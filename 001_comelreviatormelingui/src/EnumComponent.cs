@@ -152,8 +152,8 @@ namespace com.elrevia.tormelin.gui
 		public virtual bool isValidInput()
 		{
 			// The code is read as a whole number from the up-down box, which is limited to 0
-			// through 1000000.
-			return m_model.verifyEnum(m_nameField.Text, decimal.ToInt32(m_codeField.Value), null, m_handler);
+			// through 1000000. An edited value keeps its parent.
+			return m_model.verifyEnum(m_nameField.Text, decimal.ToInt32(m_codeField.Value), m_model.getEnumValue() == null ? null : m_model.getEnumValue().getParentValue(), m_handler);
 		}
 		
 		/// <summary> Required method for Designer support -

@@ -252,6 +252,8 @@ namespace com.elrevia.tormelin.gui.model
 
 			if (m_enumValue == null)
 				m_enumValue = new com.tormelin.EnumeratedValue(code, nameTranslations);
+			else
+				m_enumValue.setCode(code);
 			
 			nameTranslations.setDefault(name);
 			// The parent is applied to both new and existing values; the parent choices from

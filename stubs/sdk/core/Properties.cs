@@ -656,7 +656,7 @@ namespace com.tormelin
 	{
 		private readonly EnumeratedProperty m_property;
 		private readonly Record m_record;
-		private readonly int m_code;
+		private int m_code;
 		private Translations m_names;
 		private EnumeratedValue m_parent;
 		private bool m_enabled = true;
@@ -687,6 +687,12 @@ namespace com.tormelin
 		public virtual int getCode()
 		{
 			return m_code;
+		}
+
+		/// <summary>Changes the code of a value not yet stored (stored by the property's update()).</summary>
+		public virtual void setCode(int code)
+		{
+			m_code = code;
 		}
 
 		/// <summary>The same as getCode (constants of the SDK read their code this way).</summary>
