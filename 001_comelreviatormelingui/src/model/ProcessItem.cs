@@ -458,16 +458,16 @@ namespace com.elrevia.tormelin.gui.model {
 				m_processItemErrorMessage = Res.getString(ResIDs.NO_PROCESS_ITEM_SELECTED_ERROR_MSG);
 				return false;
 			}
-			// Validation runs before any cache refresh, so the check uses the cached values.
-			if (!isPotentialProcessItem(project, item)) {
-				return false;
-			}
 			// Make sure it is a valid item again, some developers may have made changes...
 			if (discard) {
 				// In mpx the cache might be out of sync, so refresh it first.
 				if (((com.tormelin.TypedResource) item).getServer().isMPXEnabled()) {
 					((com.tormelin.ViewMember) item).getCache().refresh();
 				}
+			}
+			// Validation runs after the refresh, so the check uses the item's current values.
+			if (!isPotentialProcessItem(project, item)) {
+				return false;
 			}
 			if (checkLockState) {
 				if (isLockedByAnotherUser(item)) {
