@@ -159,7 +159,7 @@ namespace com.elrevia.tormelin.gui.model{
         {
             java.io.File[] allFiles = this.getAllFiles();
             TemplateFilter filter = new TemplateFilter(this,typeName,false,true);
-            for (int index = 0; index < allFiles.Length; index++)
+            for (int index = 0; allFiles != null && index < allFiles.Length; index++)
             {
                 System.String fileName = allFiles[index].getName();
                 if (filter.accept(fileName) && fileName.ToLower().EndsWith(ReportLocation.REPORT_NAME.ToLower()))

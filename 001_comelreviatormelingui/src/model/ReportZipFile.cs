@@ -41,17 +41,17 @@ namespace com.elrevia.tormelin.gui.model
                     entry = (ZipEntry)e.nextElement();
                     // For an entry "a.rpt" this yields "jar:file:/x/Reports.zip!/a.rpt", a form
                     // getFileInputStream can open directly.
-                    list.add("jar:" + reportZipFileURL + "!/" + entry.getName());
+                    list.add(new java.io.File("jar:" + reportZipFileURL + "!/" + entry.getName()));
                 }
             }
 
-            string[] tmpArray = null;
+            java.io.File[] tmpArray = null;
             {
                 int size = list.size();
-                tmpArray = new string[size];
+                tmpArray = new java.io.File[size];
                 list.toArray(tmpArray);
             }
-            return null;
+            return tmpArray;
         }//end getAllFiles
 
         [JavaFlags(4)]
