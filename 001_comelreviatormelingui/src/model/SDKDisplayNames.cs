@@ -102,8 +102,8 @@ namespace com.elrevia.tormelin.gui.model
 		/// </summary>
 		private const double HUNDRETH_SECOND = 1.1574074074074073E-07;
 		private static System.Object FILE_NEW_PROP = (System.Object)com.tormelin.File.Type.NEW_FILE;
-		private static System.Object FILE_EXISTS_PROP = (System.Object)com.tormelin.File.Type.NEW_FILE;
-		private static System.Object FILE_NEW_OR_EXISTS_PROP = (System.Object)com.tormelin.File.Type.NEW_FILE;
+		private static System.Object FILE_EXISTS_PROP = (System.Object)com.tormelin.File.Type.EXISTING_FILE;
+		private static System.Object FILE_NEW_OR_EXISTS_PROP = (System.Object)com.tormelin.File.Type.NEW_OR_EXISTING_FILE;
 
 		private static ObjectMap checkEmptyStringTable = U_L10N.SYNCH_PROPERTIES;
 

@@ -125,6 +125,10 @@ namespace com.tormelin
 		{
 			/// <summary>Marks a file not yet in the view (the client keys display choices by it).</summary>
 			public static readonly object NEW_FILE = new object();
+			/// <summary>Marks a file already in the view.</summary>
+			public static readonly object EXISTING_FILE = new object();
+			/// <summary>Marks either kind of file.</summary>
+			public static readonly object NEW_OR_EXISTING_FILE = new object();
 
 			/// <summary>The File type's Status property (computed on the client from the working file).</summary>
 			public partial class StatusProperty : EnumeratedProperty
