@@ -63,8 +63,8 @@ namespace com.elrevia.tormelin.gui.model
 		/// <param name="task">the data for this model.</param>
 		public virtual void  setTask(com.tormelin.Task task, bool reset)
 		{
-			// With reset false the pending edits are kept for the new task. updateTaskTime uses
-			// setTask(m_task, false) after writing, so the pending values survive that call.
+			// With reset false the pending edits are kept for the new task. updateTaskTime clears
+			// them with setTask(m_task, true) once they are written.
 			m_task = task;
             if (reset)
             {
@@ -341,6 +341,19 @@ namespace com.elrevia.tormelin.gui.model
             System.Object val;
 			bool result = false;
 			
+			// The date order is checked before any value is set on the task, so a bad order
+			// throws with the task unchanged.
+			if (doChange)
+			{
+				com.tormelin.util.DateTime start = getPlanStart();
+				com.tormelin.util.DateTime end = getPlanEnd();
+				
+				if (start.toJavaDate().after(end.toJavaDate()))
+				{
+					throw new BasicClientException(Res.getString(ResIDs.PLANNED_FINISH_TIME_WARNING_MSG));
+				}
+			}
+			
 			val = m_planStart;
 			if (val != null)
 			{
@@ -413,20 +426,9 @@ namespace com.elrevia.tormelin.gui.model
 				result = true;
 			}
 			
-			// The date order is checked after the values are already set on the task. A bad order
-			// therefore throws with the task partly modified, and the pending fields are not
-			// cleared.
+			// The pending fields are cleared once written, so the model is clean again.
 			if (doChange)
-			{
-				com.tormelin.util.DateTime start = getPlanStart();
-				com.tormelin.util.DateTime end = getPlanEnd();
-				
-				if (start.toJavaDate().after(end.toJavaDate()))
-				{
-					throw new BasicClientException(Res.getString(ResIDs.PLANNED_FINISH_TIME_WARNING_MSG));
-				}
-				setTask(m_task, false);
-			}
+				setTask(m_task, true);
 			
 			return result;
 		}
