@@ -53,7 +53,7 @@ namespace com.elrevia.tormelin.gui.model.action
 						}
 						else
 						{
-							om.postSubHookItems(new PostItemsOpEvent(source, edited, null, null, this));
+							om.postSubHookItems(new PostItemsOpEvent(source, null, edited, null, this));
 						}
 					}
 				}
