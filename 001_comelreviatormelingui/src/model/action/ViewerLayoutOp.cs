@@ -25,7 +25,7 @@ namespace com.elrevia.tormelin.gui.model.action {
 		/// <summary>Returns the id of this operation.</summary>
 		public override System.String getID()
 		{
-			return "tormelin.itemlist.changescope";
+			return "tormelin.itemlist.changelayout";
 		}
 		
 		/// <summary>Performs the action for this operation.</summary>
