@@ -10,8 +10,8 @@ namespace com.elrevia.tormelin.gui.model.customVCM {
 	public abstract class AttributeDictionary {
 		private const System.String BAD_ELEMENT_FORMAT = "Bad element type: {0}";
 		private const System.String BAD_ELEMENT = "Bad element type";
-		private System.Collections.Hashtable m_AttribsByTags;
-		private System.Collections.Hashtable m_TypesByTags;
+		protected System.Collections.Hashtable m_AttribsByTags;
+		protected System.Collections.Hashtable m_TypesByTags;
 		private System.Collections.Hashtable m_AttribsByTypes;
 		private bool m_inited;
 

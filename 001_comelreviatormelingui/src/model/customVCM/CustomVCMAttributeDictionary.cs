@@ -22,8 +22,8 @@ namespace com.elrevia.tormelin.gui.model.customVCM {
     static public bool m_inited;
 
     /// <summary>
-    /// The static hashtables declared here hide the base class's private maps, and the init methods
-    /// below fill these statics. They are created when the class is first loaded.
+    /// The static hashtables declared here hide the base class's maps; the tag init methods below
+    /// fill the base class's maps, which its lookups read.
     /// </summary>
     public CustomVCMAttributeDictionary() {
     }
@@ -124,12 +124,12 @@ namespace com.elrevia.tormelin.gui.model.customVCM {
       temp12[14] = CustomVCMElements.TYPE_VCM_TYPE;
       ElementType[] types = temp12;
       for (int i = 0; i < types.Length; i++) {
-				m_TypesByTags[types[i].ToString()] = types[i];
+				base.m_TypesByTags[types[i].ToString()] = types[i];
       }
     }
 
     /// <summary>
-    /// Maps each attribute's ToString() to the raw attribute, not an ElementAttributeInfo.
+    /// Maps each attribute's ToString() to an ElementAttributeInfo of it, as getAttribByTag reads.
     /// </summary>
     public override void initAttribTagMap() {
       ElementAttribute[] temp13 = new ElementAttribute[6];
@@ -141,7 +141,7 @@ namespace com.elrevia.tormelin.gui.model.customVCM {
       temp13[5] = CustomVCMElements.ATTRIBUTE_VERSION;
       ElementAttribute[] attribs = temp13;
       for (int i = 0; i < attribs.Length; i++) {
-				m_AttribsByTags[attribs[i].ToString()] = attribs[i];
+				base.m_AttribsByTags[attribs[i].ToString()] = new ElementAttributeInfo(attribs[i], false);
       }
     }
 

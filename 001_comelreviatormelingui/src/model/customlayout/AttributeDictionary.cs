@@ -257,7 +257,7 @@ namespace com.elrevia.tormelin.gui.model.customlayout
 			};
 			for (int i = 0; (i < attribs.Length); i++)
 			{
-				m_AttribsByTags.put(attribs[i].ToString(), attribs[i]);
+				m_AttribsByTags.put(attribs[i].ToString(), new ElementAttributeInfo(attribs[i], false));
 			}
 		}
 
