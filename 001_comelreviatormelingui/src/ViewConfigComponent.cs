@@ -311,6 +311,13 @@ namespace com.elrevia.tormelin.gui
                         promotionCombo.Enabled = true;
                         datePicker.Enabled = false;
                         timePicker.Enabled = false;
+						// As with labels, the combo is matched to the configured state by ID.
+						int stateID = cfg.getPromotionState().getID();
+						for (int i = 0; i < promotionCombo.Items.Count; i++)
+						{
+							if (((PromotionState) ((ComboDisplay) promotionCombo.Items[i]).getObject()).getID() == stateID)
+								promotionCombo.SelectedIndex = i;
+						}
 					}
 					else if (cfg.isTimeBased())
 					{
