@@ -71,5 +71,13 @@ namespace tests.itemtools
 					Assert.Equal(fault == "existing" ? "kept" : null, System.IO.File.Exists(output) ? System.IO.File.ReadAllText(output) : null);
 			}
 		}
+
+		/// <summary>The custom layout dictionary resolves an attribute's tag to that attribute.</summary>
+		[Fact]
+		public void CustomLayoutAttributeTagResolvesToTheAttribute()
+		{
+			com.elrevia.tormelin.gui.model.customlayout.ElementInfo.ElementAttribute name = com.elrevia.tormelin.gui.model.customlayout.ElementInfo.ElementAttribute.NAME;
+			Assert.Same(name, com.elrevia.tormelin.gui.model.customlayout.AttributeDictionary.getAttribByTag(name.ToString()));
+		}
 	}
 }

@@ -91,5 +91,33 @@ namespace tests.reports
 				Assert.Contains("<P>2 ", html);
 			}
 		}
+
+		/// <summary>A Reports.zip beside the client lists its templates for the type and gives
+		/// their sections in order; without it a template's sections are none, not an error.</summary>
+		[Fact]
+		public void ReportsZipBesideTheClientListsItsTemplates()
+		{
+			com.elrevia.tormelin.gui.util.ObjectMap names = new com.elrevia.tormelin.gui.util.ObjectMap();
+			names.put(com.tormelin.Type.__CHANGE_REQUEST, "ChangeRequests");
+			Assert.Null(new ReportZipFile(names).getProcessTemplateFileNames("ChangeRequests", "List"));
+
+			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+			string zip = Path.Combine(Path.GetDirectoryName(typeof(ReportZipFile).Assembly.Location), "Reports.zip");
+			try
+			{
+				Directory.CreateDirectory(folder);
+				foreach (string section in new string[] { "EndReport", "Group1", "Title" })
+					File.WriteAllText(Path.Combine(folder, "ChangeRequestsList." + section), "<P>" + section + "</P>");
+				System.IO.Compression.ZipFile.CreateFromDirectory(folder, zip);
+				ReportZipFile location = new ReportZipFile(names);
+				Assert.Equal(new string[] { "List" }, location.getReportTemplates("ChangeRequests", true, true));
+				Assert.Equal(new string[] { "ChangeRequestsList.Title", "ChangeRequestsList.Group1", "ChangeRequestsList.EndReport" }, location.getTemplateFileNames("ChangeRequests", "List"));
+			}
+			finally
+			{
+				File.Delete(zip);
+				Directory.Delete(folder, true);
+			}
+		}
 	}
 }
