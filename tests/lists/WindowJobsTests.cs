@@ -87,7 +87,8 @@ namespace tests.lists
 		}
 
 		/// <summary>With the server pushing changes (MPX), the window reads again by itself what
-		/// changed: the list an item was added to, the folder tree a folder was added to.</summary>
+		/// changed: the list an item was added to, the folder tree a folder was added to; a server
+		/// that turns push on only after the window set its refresh type is followed too.</summary>
 		[Fact]
 		public void PushedChangesRefreshTheWindowByThemselves()
 		{
@@ -102,6 +103,13 @@ namespace tests.lists
 				Assert.True(Until(() => crs.getAllItems().size() == 2));
 				new Folder(w.Window.getView().getRootFolder(), "sub", null).update();
 				Assert.True(Until(() => w.Window.getFolderTree().Nodes[0].Nodes.Count == 1));
+
+				Server server = w.Window.getView().getServer();
+				server.disableMPX();
+				w.Client.Main.resetAutoRefresh();
+				server.enableMPX();
+				w.Cr("c");
+				Assert.True(Until(() => crs.getAllItems().size() == 3));
 			}
 		}
 

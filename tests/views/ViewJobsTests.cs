@@ -67,6 +67,40 @@ namespace tests.views
 			}
 		}
 
+		/// <summary>Select Configuration opens on the promotion state the view is set to, not on the
+		/// first state of the list, so OK without a change keeps the view on its state.</summary>
+		[Fact]
+		public void SelectConfigurationOpensOnTheViewsPromotionState()
+		{
+			using (ClientSession client = new ClientSession())
+			{
+				client.OpenNewProject();
+				View view = client.Main.getActiveView();
+				PromotionModel model = view.getPromotionModel();
+				PromotionState qa = new PromotionState(model);
+				qa.setName("QA");
+				qa.setLabel(view.createViewLabel("L1", "", null, false, false));
+				PromotionState build = new PromotionState(model);
+				build.setName("Build");
+				build.setLabel(view.createViewLabel("L2", "", null, false, false));
+				model.setPromotionStates(new PromotionState[] { qa, build });
+				model.update();
+				Answers.Run(new ViewSelectCfgOp(), client.Main, client.Errors, f =>
+				{
+					((RadioButton) Answers.Named(f, "promotionConfig")).Checked = true;
+					ComboBox states = (ComboBox) Answers.Named(f, "promotionCombo");
+					states.SelectedIndex = states.FindStringExact("QA");
+					Answers.Ok(f);
+				});
+				Answers.Run(new ViewSelectCfgOp(), client.Main, client.Errors, f =>
+				{
+					Assert.Equal("QA", Answers.Named(f, "promotionCombo").Text);
+					Answers.Ok(f);
+				});
+				Assert.Equal("QA", client.Main.getActiveView().getConfiguration().getPromotionState().getName());
+			}
+		}
+
 		[Fact]
 		public void NewViewWizardMakesABranchWithItsOwnWorkingFolder()
 		{
