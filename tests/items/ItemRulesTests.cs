@@ -9,9 +9,9 @@ using File = com.tormelin.File;
 namespace tests.items
 {
 	/// <summary>The rules the item jobs rest on: the properties dialog's buttons (Apply, Cancel,
-	/// Next, history read-only), the task rules checked on save, the work hours check, a
-	/// cancelled new item, the delete prompt's "Yes to all" grouping by item status, and deleting
-	/// a folder.</summary>
+	/// Next and the items it reports edited, history read-only), the task rules and planned time
+	/// checked on save, the work hours check, a cancelled new item, the delete prompt's "Yes to
+	/// all" grouping by item status, and deleting a folder.</summary>
 	[Collection("tormelin-server-home")]
 	public class ItemRulesTests
 	{
@@ -58,6 +58,31 @@ namespace tests.items
 				Assert.Equal("b", shown);
 				Assert.Equal("a2", Items.Value(s.Fresh(a), "Synopsis"));
 				Assert.Equal("b2", Items.Value(s.Fresh(b), "Synopsis"));
+			}
+		}
+
+		/// <summary>Unread topics paged to in the dialog are marked read and reported edited even
+		/// with nothing typed; a read topic only looked at is reported skipped.</summary>
+		[Fact]
+		public void PagedToUnreadItemsAreReportedEditedAndAReadOneSkipped()
+		{
+			using (Items s = new Items())
+			using (OperationWatcher watcher = new OperationWatcher())
+			{
+				Item read = s.New("Topic", "Title", "read");
+				Item a = s.New("Topic", "Title", "a"), b = s.New("Topic", "Title", "b");
+				s.Run(new ChangeListViewOp(), s.Select("Topic"));
+				s.Run(new ItemMarkUnReadOp(), s.Select("Topic", a, b));
+				s.Answer(form =>
+				{
+					((Button) Items.Find(form, "m_next")).PerformClick();
+					((Button) Items.Find(form, "m_next")).PerformClick();
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					return true;
+				});
+				s.Run(new ItemEditOp(), s.Select("Topic", read, a, b));
+				Assert.False(s.Fresh(a).isUnread() || s.Fresh(b).isUnread());
+				Assert.Contains("Ended sub: tormelin.item.editprops [success: 2, failed: 0, skipped: 1]", Items.Find(watcher, "textBox1").Text);
 			}
 		}
 
@@ -124,6 +149,75 @@ namespace tests.items
 			}
 		}
 
+		/// <summary>A planned start picked after the planned finish is refused on save, and the
+		/// planned work typed with it is not put on the task either.</summary>
+		[Fact]
+		public void PlannedStartAfterTheFinishLeavesTheTaskAsItWas()
+		{
+			using (Items s = new Items())
+			{
+				ItemsPane pane = s.Select("Task", s.New("Task", "StTaskName", "planned"));
+				Task shown = (Task) pane.getSelectedItems().getAt(0);
+				string hours = "not looked at";
+				s.Answer(form =>
+				{
+					PlanWork(form, "5");
+					((Button) Items.Find(form, "m_planStartButton")).PerformClick();
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					hours = Items.Value(shown, "StTaskEstimatedHours") as string;
+					((Button) Items.Find(form, "cancelBtn")).PerformClick();
+					return true;
+				}, f =>
+				{
+					((MonthCalendar) Items.Find(f, "m_planStartChooser")).SetDate(new System.DateTime(2031, 1, 10));
+					return Items.Press("okBtn")(f);
+				}, form => false);
+				s.Run(new ItemEditOp(), pane);
+				Assert.Equal(new string[] { "MessageComponent" }, s.Unanswered.ToArray());
+				Assert.Null(hours);
+			}
+		}
+
+		/// <summary>Bulk Update of tasks: planned work written by Apply is not written again by OK
+		/// over a later change to the task.</summary>
+		[Fact]
+		public void AppliedPlannedWorkIsNotWrittenAgainOverALaterChange()
+		{
+			using (Items s = new Items())
+			{
+				Item a = s.New("Task", "StTaskName", "a"), b = s.New("Task", "StTaskName", "b");
+				double applied = 0;
+				s.Run(new ChangeListViewOp(), s.Select("Task"));
+				s.Answer(form =>
+				{
+					PlanWork(form, "5");
+					((Button) Items.Find(form, "m_apply")).PerformClick();
+					Task later = (Task) s.Fresh(a);
+					applied = later.getDoubleValue(later.getType().getProperties().find("StTaskEstimatedHours"));
+					later.setValue(later.getType().getProperties().find("StTaskEstimatedHours"), 7.0);
+					later.update();
+					((Button) Items.Find(form, "okBtn")).PerformClick();
+					return true;
+				});
+				s.Run(new ItemBulkEditOp(), s.Select("Task", a, b));
+				Assert.Empty(s.Unanswered);
+				Assert.Equal(5, applied);
+				Assert.Equal(7, s.Fresh(a).getDoubleValue(s.Type("Task").getProperties().find("StTaskEstimatedHours")));
+			}
+		}
+
+		/// <summary>Types the planned work on the task editor's time tab and leaves the box.</summary>
+		private static void PlanWork(Form editor, string hours)
+		{
+			Control work = Items.Find(editor, "m_planWork");
+			Control page = work;
+			while (!(page is TabPage))
+				page = page.Parent;
+			((TabControl) page.Parent).SelectedTab = (TabPage) page;
+			work.Text = hours;
+			typeof(Control).GetMethod("OnLostFocus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(work, new object[] { System.EventArgs.Empty });
+		}
+
 		/// <summary>Work and remaining hours must be numbers of zero or more: anything else is
 		/// refused with a warning, and the task is not started.</summary>
 		[Theory]
@@ -147,16 +241,20 @@ namespace tests.items
 			}
 		}
 
+		/// <summary>A new item cancelled in its editor is not made, and the operation's listeners
+		/// hear of it as failed.</summary>
 		[Fact]
 		public void CancelledNewItemIsNotCreated()
 		{
 			using (Items s = new Items())
+			using (OperationWatcher watcher = new OperationWatcher())
 			{
 				ItemsPane pane = s.Select("ChangeRequest");
 				s.Answer(Items.Press("cancelBtn", "synopsisTextBox", "never"));
 				s.Run(new ItemNewOp(), pane);
 				pane.refresh(false, false);
 				Assert.Equal(0, pane.getAllItems().size());
+				Assert.Contains("Ended sub: tormelin.item.new [success: 0, failed: 1, skipped: 0]", Items.Find(watcher, "textBox1").Text);
 			}
 		}
 
