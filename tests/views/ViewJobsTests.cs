@@ -48,14 +48,7 @@ namespace tests.views
 		{
 			using (ClientSession client = new ClientSession())
 			{
-				client.OpenNewProject();
-				View view = client.Main.getActiveView();
-				PromotionModel model = view.getPromotionModel();
-				PromotionState state = new PromotionState(model);
-				state.setName("QA");
-				state.setLabel(view.createViewLabel("L1", "", null, false, false));
-				model.setPromotionStates(new PromotionState[] { state });
-				model.update();
+				WithPromotionStates(client, "QA");
 				Answers.Run(new ViewSelectCfgOp(), client.Main, client.Errors, f =>
 				{
 					((RadioButton) Answers.Named(f, choice)).Checked = true;
@@ -74,17 +67,7 @@ namespace tests.views
 		{
 			using (ClientSession client = new ClientSession())
 			{
-				client.OpenNewProject();
-				View view = client.Main.getActiveView();
-				PromotionModel model = view.getPromotionModel();
-				PromotionState qa = new PromotionState(model);
-				qa.setName("QA");
-				qa.setLabel(view.createViewLabel("L1", "", null, false, false));
-				PromotionState build = new PromotionState(model);
-				build.setName("Build");
-				build.setLabel(view.createViewLabel("L2", "", null, false, false));
-				model.setPromotionStates(new PromotionState[] { qa, build });
-				model.update();
+				WithPromotionStates(client, "QA", "Build");
 				Answers.Run(new ViewSelectCfgOp(), client.Main, client.Errors, f =>
 				{
 					((RadioButton) Answers.Named(f, "promotionConfig")).Checked = true;
@@ -99,6 +82,24 @@ namespace tests.views
 				});
 				Assert.Equal("QA", client.Main.getActiveView().getConfiguration().getPromotionState().getName());
 			}
+		}
+
+		/// <summary>Opens a new project and gives its view a promotion state for each name, each on
+		/// a label of its own (L1, L2, ...).</summary>
+		private static void WithPromotionStates(ClientSession client, params string[] names)
+		{
+			client.OpenNewProject();
+			View view = client.Main.getActiveView();
+			PromotionModel model = view.getPromotionModel();
+			PromotionState[] states = new PromotionState[names.Length];
+			for (int i = 0; i < names.Length; i++)
+			{
+				states[i] = new PromotionState(model);
+				states[i].setName(names[i]);
+				states[i].setLabel(view.createViewLabel("L" + (i + 1), "", null, false, false));
+			}
+			model.setPromotionStates(states);
+			model.update();
 		}
 
 		[Fact]
